@@ -1,0 +1,8 @@
+namespace Selvolia.Data.Entity
+{
+    /// <summary>An entity that tells its kind through an enum value.</summary>
+    public interface IEntity<TEnum>
+    {
+        TEnum EnumType { get; }
+    }
+}

@@ -1,0 +1,4 @@
+namespace Selvolia.Dmp.Contract
+{
+    public enum eHpDefaultAccountType { Fees, Bank, Cash, Check }
+}

@@ -1,0 +1,4 @@
+namespace Selvolia.Medical.Mobile.WebApi
+{
+    public enum eRtcDoneState { NotDone, Done, PartiallyDone }
+}
