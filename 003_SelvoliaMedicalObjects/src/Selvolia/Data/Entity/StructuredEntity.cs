@@ -129,12 +129,6 @@ namespace Selvolia.Data.Entity
             serialisations[_name] = _getValue;
         }
 
-        /// <summary>The values registered with AddSerialisation, read now.</summary>
-        public IDictionary<string, object> GetSerialisedValues()
-        {
-            return serialisations.ToDictionary(s => s.Key, s => s.Value());
-        }
-
         protected static IEnumerable<IStructuredEntity> CollectionAsStructuredEntity<TE>(IEnumerable<TE> _collection) where TE : IStructuredEntity
         {
             return _collection?.Cast<IStructuredEntity>();

@@ -1,0 +1,28 @@
+using System;
+
+namespace Selvolia.Medical.AlbuSoins.App
+{
+    /// <summary>
+    /// The app's dialogs and messages, shown through the factory's UIHelper.
+    /// </summary>
+    public static class ASUiHelper
+    {
+        public static void ShowInfoDialog(string _message)
+        {
+            Factory.Singleton.UIHelper.ShowDialog(GlobalConsts.SoftwareName, _message, "OK", null);
+        }
+
+        public static void ShowErrorDialog(string _message)
+        {
+            Factory.Singleton.UIHelper.ShowError(_message);
+        }
+
+        /// <summary>
+        /// Tells that the update from the server failed, with a retry button when _refresh is given.
+        /// </summary>
+        public static void ShowRefreshSnackBar(Action _refresh)
+        {
+            Factory.Singleton.UIHelper.ShowSnackBar("La mise à jour depuis le serveur a échoué.", _refresh != null ? "Réessayer" : null, _refresh);
+        }
+    }
+}

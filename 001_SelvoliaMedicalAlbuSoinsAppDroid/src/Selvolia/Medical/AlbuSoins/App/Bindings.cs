@@ -1,0 +1,36 @@
+using ReactiveUI;
+
+namespace Selvolia.Medical.AlbuSoins.App
+{
+    /// <summary>
+    /// Which optional buttons the edition shows on each screen (all shown unless the edition's
+    /// factory says otherwise).
+    /// </summary>
+    public class Bindings
+    {
+        public TimelineBinding Timeline { get; } = new TimelineBinding();
+        public PatientsListBinding PatientsList { get; } = new PatientsListBinding();
+        public SeePatientBinding SeePatient { get; } = new SeePatientBinding();
+    }
+
+    public class TimelineBinding : ReactiveObject
+    {
+        private bool showBtSequence = true, showBtAdd = true, showBtShare = true;
+        public bool ShowBtSequence { get => showBtSequence; set => this.RaiseAndSetIfChanged(ref showBtSequence, value); }
+        public bool ShowBtAdd { get => showBtAdd; set => this.RaiseAndSetIfChanged(ref showBtAdd, value); }
+        public bool ShowBtShare { get => showBtShare; set => this.RaiseAndSetIfChanged(ref showBtShare, value); }
+    }
+
+    public class PatientsListBinding : ReactiveObject
+    {
+        private bool showTabs = true, showBtAdd = true;
+        public bool ShowTabs { get => showTabs; set => this.RaiseAndSetIfChanged(ref showTabs, value); }
+        public bool ShowBtAdd { get => showBtAdd; set => this.RaiseAndSetIfChanged(ref showBtAdd, value); }
+    }
+
+    public class SeePatientBinding : ReactiveObject
+    {
+        private bool showBtEdit = true;
+        public bool ShowBtEdit { get => showBtEdit; set => this.RaiseAndSetIfChanged(ref showBtEdit, value); }
+    }
+}

@@ -1,0 +1,35 @@
+using System;
+using Selvolia.Mobile.Common.Core;
+
+namespace Selvolia.Medical.AlbuSoins.App
+{
+    /// <summary>
+    /// Keeps the app's errors in the database (ErrorLog), for the logs screen.
+    /// </summary>
+    public class LogManager
+    {
+        private readonly DatabaseManager database;
+
+        public LogManager(DatabaseManager _database)
+        {
+            database = _database;
+        }
+
+        public void AddError(Exception ex, Guid? patientId = null)
+        {
+            AddError(ex.Message, ex.ToString(), patientId);
+        }
+
+        public void AddError(string msg, string details = null, Guid? patientId = null)
+        {
+            database.Insert(new ErrorLog
+            {
+                ErrorDt = DateTime.Now,
+                ErrorMsg = msg,
+                StackTrace = details,
+                Device = $"{Environment.MachineName} ({Environment.OSVersion})",
+                PatientId = patientId
+            });
+        }
+    }
+}

@@ -1,0 +1,43 @@
+using System;
+using Selvolia.Medical.Mobile.WebApi;
+using Selvolia.Mobile.Common.Core;
+
+namespace Selvolia.Medical.AlbuSoins.App
+{
+    /// <summary>
+    /// The app's settings, typed, over the settings store (one key per property).
+    /// </summary>
+    public static class SettingsHelper
+    {
+        public static Guid UserId { get => SettingsStore.Get<Guid>(nameof(UserId)); set => SettingsStore.Set(nameof(UserId), value); }
+
+        public static eAppCompteType LoginType { get => SettingsStore.Get<eAppCompteType>(nameof(LoginType)); set => SettingsStore.Set(nameof(LoginType), value); }
+
+        /// <summary>
+        /// The login shown again on the login screen when the user asked to be remembered.
+        /// </summary>
+        public static string RememberedLogin { get => SettingsStore.Get<string>(nameof(RememberedLogin)); set => SettingsStore.Set(nameof(RememberedLogin), value); }
+
+        public static bool RememberUser { get => SettingsStore.Get<bool>(nameof(RememberUser)); set => SettingsStore.Set(nameof(RememberUser), value); }
+
+        public static bool DisclaimerAccepted { get => SettingsStore.Get<bool>(nameof(DisclaimerAccepted)); set => SettingsStore.Set(nameof(DisclaimerAccepted), value); }
+
+        /// <summary>
+        /// The paid network version; only the in-app purchase manager sets it, from the store's answer.
+        /// </summary>
+        public static bool HasNetworkVersion { get => SettingsStore.Get<bool>(nameof(HasNetworkVersion)); internal set => SettingsStore.Set(nameof(HasNetworkVersion), value); }
+
+        public static bool ExportPromShowed { get => SettingsStore.Get<bool>(nameof(ExportPromShowed)); set => SettingsStore.Set(nameof(ExportPromShowed), value); }
+
+        /// <summary>
+        /// The patient a link asked to open; Guid.Empty when none.
+        /// </summary>
+        public static Guid DeepLinkPatientId { get => SettingsStore.Get<Guid>(nameof(DeepLinkPatientId)); set => SettingsStore.Set(nameof(DeepLinkPatientId), value); }
+
+        public static bool TutoPatientsAdd { get => SettingsStore.Get<bool>(nameof(TutoPatientsAdd)); set => SettingsStore.Set(nameof(TutoPatientsAdd), value); }
+
+        public static bool TutoTimelineAdd { get => SettingsStore.Get<bool>(nameof(TutoTimelineAdd)); set => SettingsStore.Set(nameof(TutoTimelineAdd), value); }
+
+        public static bool TutoTimelinePatient { get => SettingsStore.Get<bool>(nameof(TutoTimelinePatient)); set => SettingsStore.Set(nameof(TutoTimelinePatient), value); }
+    }
+}

@@ -1,0 +1,57 @@
+namespace Selvolia.Medical.AlbuSoins.App
+{
+    /// <summary>
+    /// One per screen; the platform's navigator maps each to its screen.
+    /// </summary>
+    public enum eViewKind
+    {
+        Login,
+        InscrClientType,
+        Home,
+        Settings,
+        PatientsList,
+        PatientForm,
+        SelectCabinet,
+        Timeline,
+        SeePatient,
+        AddElement,
+        AddNote,
+        AddPhoto,
+        PhotoPicker,
+        DisplayPicture,
+        Memo,
+        SelectConstanteType,
+        AddConstante,
+        AddNewConstante,
+        SelectSoinType,
+        AddNewSoin,
+        ConstanteChart,
+        SelectTreatment,
+        NewTreatment,
+        SeeTreatment,
+        AddSuiviPlaies,
+        SelectLocalisation,
+        SelectState,
+        SelectStage,
+        SelectCleaning,
+        SelectBandage,
+        AddNewSequence,
+        SequenceRecap,
+        DateTimePicker,
+        ExportTimelineInfo,
+        ExportTimelineDate,
+        ExportTimelineSelection,
+        Report,
+        SharePatient,
+        ImportPatient,
+        ImportSharePatient,
+        ShareReceivePatient,
+        ReceivePatientIllustration,
+        DisplayQRCode,
+        QrCodeScanner,
+        NetworkVersion,
+        DisplayLogs,
+        DisplayLog,
+        TextDisplay
+    }
+}

@@ -1,0 +1,15 @@
+namespace Selvolia.Medical.AlbuSoinsV2.Objects
+{
+    /// <summary>
+    /// The edition of the app (set by the edition's application class).
+    /// </summary>
+    public enum eSoftwareMark
+    {
+        Albudoc
+    }
+
+    public enum eSubSoftwareMark
+    {
+        Albudoc
+    }
+}

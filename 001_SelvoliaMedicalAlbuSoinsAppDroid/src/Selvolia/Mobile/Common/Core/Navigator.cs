@@ -1,0 +1,77 @@
+namespace Selvolia.Mobile.Common.Core
+{
+    /// <summary>
+    /// Starts screens and hands data between their view models: the view model of the screen that
+    /// calls StartView initialises the started one (AddInitiator), and a finished screen's view
+    /// model goes to the screen below it (OnResult).
+    /// </summary>
+    public abstract class Navigator<TViewKind>
+    {
+        private object caller;
+        private object finished;
+        private bool returning;
+
+        /// <summary>
+        /// Starts the screen of that kind; the platform calls SetCaller with the current screen's
+        /// view model first.
+        /// </summary>
+        public abstract void StartView(TViewKind _viewKind);
+
+        /// <summary>
+        /// The screen in front, as T (null when it is not a T).
+        /// </summary>
+        public abstract T GetCurrentView<T>() where T : class;
+
+        protected void SetCaller(object _callerViewModel)
+        {
+            caller = _callerViewModel;
+        }
+
+        /// <summary>
+        /// A started screen created its view model: runs its initiator for the caller, once.
+        /// </summary>
+        public void InitViewModel(object _viewModel)
+        {
+            var callerViewModel = caller;
+            caller = null;
+            if (callerViewModel != null && _viewModel is IViewModel vm)
+            {
+                vm.Initialize(callerViewModel);
+            }
+        }
+
+        /// <summary>
+        /// A screen leaves: its view model is destroyed and, with a result, kept for the screen
+        /// below.
+        /// </summary>
+        public void ViewFinished(object _viewModel, bool _withResult)
+        {
+            (_viewModel as IViewModel)?.OnDestroyed();
+            finished = _withResult ? _viewModel : null;
+            returning = true;
+        }
+
+        /// <summary>
+        /// A screen is in front again: after a screen above it finished, it gets that one's result
+        /// and reloads.
+        /// </summary>
+        public void ViewResumed(object _viewModel)
+        {
+            if (!returning)
+            {
+                return;
+            }
+            var result = finished;
+            finished = null;
+            returning = false;
+            if (_viewModel is IViewModel vm)
+            {
+                if (result != null)
+                {
+                    vm.OnResult(result);
+                }
+                vm.Reload();
+            }
+        }
+    }
+}

@@ -1,0 +1,11 @@
+// Stands in for Fabric Crashlytics' Xamarin binding (Com.Crashlytics.Android); no crash report leaves the device here.
+namespace Com.Crashlytics.Android
+{
+    public static class Crashlytics
+    {
+        /// <summary>The user id crash reports are tagged with.</summary>
+        public static string UserIdentifier { get; private set; }
+
+        public static void SetUserIdentifier(string _identifier) => UserIdentifier = _identifier;
+    }
+}

@@ -1,0 +1,304 @@
+// Stands in for the Xamarin binding of MPAndroidChart (MikePhil.Charting); it keeps the chart's data and settings and draws nothing.
+using System.Collections.Generic;
+using System.Linq;
+using Android.Content;
+using Android.Graphics;
+using Android.Util;
+using Android.Views;
+using Android.Widget;
+using MikePhil.Charting.Components;
+using MikePhil.Charting.Data;
+using MikePhil.Charting.Formatter;
+using MikePhil.Charting.Interfaces.Datasets;
+using MikePhil.Charting.Util;
+
+namespace MikePhil.Charting.Util
+{
+    public class ViewPortHandler : Java.Lang.Object
+    {
+        public float OffsetLeft { get; internal set; }
+        public float OffsetTop { get; internal set; }
+        public float OffsetRight { get; internal set; }
+        public float OffsetBottom { get; internal set; }
+    }
+}
+
+namespace MikePhil.Charting.Formatter
+{
+    public interface IValueFormatter
+    {
+        string GetFormattedValue(float _value, Entry _entry, int _dataSetIndex, ViewPortHandler _viewPortHandler);
+    }
+
+    public interface IAxisValueFormatter
+    {
+        string GetFormattedValue(float _value, AxisBase _axis);
+        int DecimalDigits { get; }
+    }
+}
+
+namespace MikePhil.Charting.Highlight
+{
+    public class Highlight : Java.Lang.Object
+    {
+        public Highlight(float _x, float _y, int _dataSetIndex)
+        {
+            X = _x;
+            Y = _y;
+            DataSetIndex = _dataSetIndex;
+        }
+
+        public float X { get; }
+        public float Y { get; }
+        public int DataSetIndex { get; }
+    }
+}
+
+namespace MikePhil.Charting.Interfaces.Datasets
+{
+    public interface ILineDataSet
+    {
+        string Label { get; }
+        int EntryCount { get; }
+        Entry GetEntryForIndex(int _index);
+        IValueFormatter ValueFormatter { get; }
+    }
+}
+
+namespace MikePhil.Charting.Data
+{
+    public class Entry : Java.Lang.Object
+    {
+        private readonly float x;
+        private readonly float y;
+
+        public Entry(float _x, float _y)
+        {
+            x = _x;
+            y = _y;
+        }
+
+        public float GetX() => x;
+        public float GetY() => y;
+    }
+
+    public class LineDataSet : Java.Lang.Object, ILineDataSet
+    {
+        private readonly List<Entry> values;
+
+        public LineDataSet(IList<Entry> _yVals, string _label)
+        {
+            values = _yVals.ToList();
+            Label = _label;
+        }
+
+        public string Label { get; }
+        public int EntryCount => values.Count;
+        public int Color { get; set; }
+        public int CircleColor { get; private set; }
+        public float LineWidth { get; set; } = 1f;
+        public float CircleRadius { get; set; } = 8f;
+        public bool DrawCircleHole { get; private set; } = true;
+        public bool DrawValues { get; private set; } = true;
+        public int HighLightColor { get; set; }
+        public int ValueTextColor { get; set; }
+        public float ValueTextSize { get; set; } = 17f;
+        public IValueFormatter ValueFormatter { get; set; }
+
+        public Entry GetEntryForIndex(int _index) => values[_index];
+        public void SetCircleColor(int _color) => CircleColor = _color;
+        public void SetDrawCircleHole(bool _enabled) => DrawCircleHole = _enabled;
+        public void SetDrawValues(bool _enabled) => DrawValues = _enabled;
+    }
+
+    public class LineData : Java.Lang.Object
+    {
+        public LineData(IList<ILineDataSet> _dataSets)
+        {
+            DataSets = _dataSets.ToList();
+        }
+
+        public IList<ILineDataSet> DataSets { get; }
+        public int DataSetCount => DataSets.Count;
+    }
+}
+
+namespace MikePhil.Charting.Components
+{
+    public abstract class ComponentBase : Java.Lang.Object
+    {
+        public bool Enabled { get; set; } = true;
+        public float TextSize { get; set; } = 10f;
+        public int TextColor { get; set; } = Color.Black.ToArgb();
+    }
+
+    public abstract class AxisBase : ComponentBase
+    {
+        public float Granularity { get; set; } = 1f;
+        public IAxisValueFormatter ValueFormatter { get; set; }
+        public bool DrawGridLines { get; private set; } = true;
+        public bool DrawAxisLine { get; private set; } = true;
+        public int LabelCount { get; private set; } = 6;
+        public bool ForceLabels { get; private set; }
+        public float? AxisMinimum { get; private set; }
+        public float? AxisMaximum { get; private set; }
+
+        public void SetDrawGridLines(bool _enabled) => DrawGridLines = _enabled;
+        public void SetDrawAxisLine(bool _enabled) => DrawAxisLine = _enabled;
+        public void SetAxisMinValue(float _min) => AxisMinimum = _min;
+        public void SetAxisMaxValue(float _max) => AxisMaximum = _max;
+
+        public void SetLabelCount(int _count, bool _force)
+        {
+            LabelCount = _count;
+            ForceLabels = _force;
+        }
+    }
+
+    public class XAxis : AxisBase
+    {
+        public enum XAxisPosition
+        {
+            Top,
+            Bottom,
+            BothSided,
+            TopInside,
+            BottomInside
+        }
+
+        public XAxisPosition Position { get; set; } = XAxisPosition.Top;
+        public float LabelRotationAngle { get; set; }
+    }
+
+    public class YAxis : AxisBase
+    {
+        public enum AxisDependency
+        {
+            Left,
+            Right
+        }
+
+        public enum YAxisLabelPosition
+        {
+            OutsideChart,
+            InsideChart
+        }
+
+        public YAxis(AxisDependency _axis)
+        {
+            Dependency = _axis;
+        }
+
+        public AxisDependency Dependency { get; }
+        public YAxisLabelPosition LabelPosition { get; private set; }
+
+        public void SetPosition(YAxisLabelPosition _position) => LabelPosition = _position;
+    }
+
+    public class Legend : ComponentBase
+    {
+        public enum LegendPosition
+        {
+            RightOfChart,
+            RightOfChartCenter,
+            RightOfChartInside,
+            LeftOfChart,
+            LeftOfChartCenter,
+            LeftOfChartInside,
+            BelowChartLeft,
+            BelowChartRight,
+            BelowChartCenter,
+            AboveChartLeft,
+            AboveChartRight,
+            AboveChartCenter
+        }
+
+        public enum LegendForm
+        {
+            None,
+            Empty,
+            Default,
+            Square,
+            Circle,
+            Line
+        }
+
+        public LegendPosition Position { get; set; } = LegendPosition.BelowChartLeft;
+        public LegendForm Form { get; set; } = LegendForm.Square;
+        public float FormSize { get; set; } = 8f;
+    }
+
+    /// <summary>The view shown over a highlighted value, inflated from its layout into itself.</summary>
+    public abstract class MarkerView : RelativeLayout
+    {
+        public MarkerView(Context _context, int _layoutResource) : base(_context)
+        {
+            LayoutInflater.From(_context).Inflate(_layoutResource, this);
+        }
+
+        public abstract void RefreshContent(Entry _e, MikePhil.Charting.Highlight.Highlight _highlight);
+        public abstract int GetXOffset(float _xpos);
+        public abstract int GetYOffset(float _ypos);
+    }
+}
+
+namespace MikePhil.Charting.Charts
+{
+    public class LineChart : ViewGroup
+    {
+        public LineChart(Context _context) : base(_context) { }
+        public LineChart(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
+
+        public XAxis XAxis { get; } = new XAxis();
+        public YAxis AxisLeft { get; } = new YAxis(YAxis.AxisDependency.Left);
+        public YAxis AxisRight { get; } = new YAxis(YAxis.AxisDependency.Right);
+        public Legend Legend { get; } = new Legend();
+        public ViewPortHandler ViewPortHandler { get; } = new ViewPortHandler();
+        public LineData Data { get; set; }
+        public MarkerView MarkerView { get; set; }
+        public string Description { get; private set; }
+        public bool TouchEnabled { get; private set; } = true;
+        public bool DragEnabled { get; set; } = true;
+        public bool ScaleXEnabled { get; set; } = true;
+        public bool ScaleYEnabled { get; set; } = true;
+        public bool HighlightPerDragEnabled { get; set; } = true;
+        public bool HighlightPerTapEnabled { get; set; } = true;
+        public bool KeepPositionOnRotation { get; set; }
+        public bool DrawBorders { get; private set; }
+        public float BorderWidth { get; private set; } = 1f;
+        public bool DrawGridBackground { get; private set; } = true;
+        public bool DrawMarkerViews { get; private set; } = true;
+        public MikePhil.Charting.Highlight.Highlight[] Highlighted { get; private set; }
+        public float VisibleXRangeMinimum { get; private set; }
+        public float ZoomScaleX { get; private set; } = 1f;
+        public float ZoomScaleY { get; private set; } = 1f;
+        public float CenterX { get; private set; }
+        public float CenterY { get; private set; }
+
+        public void SetDescription(string _description) => Description = _description;
+        public void SetTouchEnabled(bool _enabled) => TouchEnabled = _enabled;
+        public void SetScaleEnabled(bool _enabled) => ScaleXEnabled = ScaleYEnabled = _enabled;
+        public void SetDrawBorders(bool _enabled) => DrawBorders = _enabled;
+        public void SetBorderWidth(float _width) => BorderWidth = _width;
+        public void SetDrawGridBackground(bool _enabled) => DrawGridBackground = _enabled;
+        public void SetDrawMarkerViews(bool _enabled) => DrawMarkerViews = _enabled;
+        public void HighlightValues(MikePhil.Charting.Highlight.Highlight[] _highs) => Highlighted = _highs;
+        public void SetVisibleXRangeMinimum(float _minXRange) => VisibleXRangeMinimum = _minXRange;
+
+        public void SetViewPortOffsets(float _left, float _top, float _right, float _bottom)
+        {
+            ViewPortHandler.OffsetLeft = _left;
+            ViewPortHandler.OffsetTop = _top;
+            ViewPortHandler.OffsetRight = _right;
+            ViewPortHandler.OffsetBottom = _bottom;
+        }
+
+        public void ZoomAndCenter(float _scaleX, float _scaleY, float _xValue, float _yValue, YAxis.AxisDependency _axis)
+        {
+            ZoomScaleX = _scaleX;
+            ZoomScaleY = _scaleY;
+            CenterX = _xValue;
+            CenterY = _yValue;
+        }
+    }
+}

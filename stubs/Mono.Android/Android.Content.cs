@@ -1,0 +1,260 @@
+// Stands in for Xamarin.Android's Mono.Android (Android.Content, .PM, .Res); there is no Android here.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Xml.Linq;
+using Android.App;
+using Android.Graphics;
+using Android.Graphics.Drawables;
+using Android.OS;
+using Android.Util;
+
+namespace Android.Content
+{
+    public abstract class Context : Java.Lang.Object
+    {
+        public virtual Android.Content.Res.Resources Resources => Android.Content.Res.Resources.Instance;
+        public int ThemeResId { get; private set; }
+        public Java.IO.File FilesDir => new Java.IO.File(AndroidHost.DataDir);
+        public Context ApplicationContext => Android.App.Application.Context;
+
+        public virtual void SetTheme(int _resid) => ThemeResId = _resid;
+        public string GetString(int _resId) => Resources.GetString(_resId);
+        public virtual void StartActivity(Intent _intent) => AndroidHost.Launch(_intent, null, -1);
+        public void StartActivity(Type _type) => StartActivity(new Intent(this, _type));
+    }
+
+    public class Intent : Java.Lang.Object
+    {
+        public const string ActionMain = "android.intent.action.MAIN";
+        public const string ActionView = "android.intent.action.VIEW";
+        public const string CategoryDefault = "android.intent.category.DEFAULT";
+        public const string CategoryLauncher = "android.intent.category.LAUNCHER";
+
+        public Intent()
+        {
+        }
+
+        public Intent(Context _packageContext, Type _type)
+        {
+            ComponentType = _type;
+        }
+
+        public Intent(string _action, Android.Net.Uri _uri = null)
+        {
+            Action = _action;
+            Data = _uri;
+        }
+
+        public string Action { get; set; }
+        public Android.Net.Uri Data { get; set; }
+        /// <summary>The activity class this intent names (its component), or null for an implicit intent.</summary>
+        public Type ComponentType { get; set; }
+        public Bundle Extras { get; private set; }
+
+        public Intent SetClass(Context _packageContext, Type _type)
+        {
+            ComponentType = _type;
+            return this;
+        }
+
+        private Bundle Put()
+        {
+            Extras = Extras ?? new Bundle();
+            return Extras;
+        }
+
+        public Intent PutExtra(string _name, string _value) { Put().PutString(_name, _value); return this; }
+        public Intent PutExtra(string _name, int _value) { Put().PutInt(_name, _value); return this; }
+        public Intent PutExtra(string _name, long _value) { Put().PutLong(_name, _value); return this; }
+        public Intent PutExtra(string _name, bool _value) { Put().PutBoolean(_name, _value); return this; }
+
+        public bool HasExtra(string _name) => Extras != null && Extras.ContainsKey(_name);
+        public string GetStringExtra(string _name) => Extras?.GetString(_name);
+        public int GetIntExtra(string _name, int _default) => Extras == null ? _default : Extras.GetInt(_name, _default);
+        public long GetLongExtra(string _name, long _default) => Extras == null ? _default : Extras.GetLong(_name, _default);
+        public bool GetBooleanExtra(string _name, bool _default) => Extras == null ? _default : Extras.GetBoolean(_name, _default);
+    }
+
+    public enum DialogButtonType
+    {
+        Positive = -1,
+        Negative = -2,
+        Neutral = -3
+    }
+
+    public class DialogClickEventArgs : EventArgs
+    {
+        public DialogClickEventArgs(int _which)
+        {
+            Which = _which;
+        }
+
+        public int Which { get; }
+    }
+}
+
+namespace Android.Content.PM
+{
+    [Flags]
+    public enum ConfigChanges
+    {
+        Keyboard = 16,
+        KeyboardHidden = 32,
+        Orientation = 128,
+        ScreenSize = 1024
+    }
+
+    public enum ScreenOrientation
+    {
+        Unspecified = -1,
+        Landscape = 0,
+        Portrait = 1
+    }
+}
+
+namespace Android.Content.Res
+{
+    public enum Orientation
+    {
+        Undefined = 0,
+        Portrait = 1,
+        Landscape = 2
+    }
+
+    public class Configuration : Java.Lang.Object
+    {
+        public Orientation Orientation { get; set; } = Orientation.Portrait;
+    }
+
+    /// <summary>
+    /// The app's resources: ids from its generated Resource class, layouts and values/*.xml from the
+    /// same assembly's embedded resources (logical names layout/x.xml, values/x.xml).
+    /// </summary>
+    public class Resources : Java.Lang.Object
+    {
+        internal static readonly Resources Instance = new Resources();
+        private static readonly object sync = new object();
+        private static Assembly source;
+        private static Dictionary<string, Dictionary<string, int>> ids;
+        private static Dictionary<int, string[]> names;
+        private static Dictionary<string, string> values;
+
+        private Resources()
+        {
+        }
+
+        public Configuration Configuration { get; } = new Configuration();
+        public DisplayMetrics DisplayMetrics { get; } = new DisplayMetrics();
+
+        public sealed class Theme : Java.Lang.Object
+        {
+        }
+
+        /// <summary>Finds the app's Resource class once it is loaded; until then every lookup misses.</summary>
+        private static bool Load()
+        {
+            lock (sync)
+            {
+                if (source != null)
+                    return true;
+                Type res = AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic)
+                    .SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); } })
+                    .FirstOrDefault(t => t.Name == "Resource" && t != typeof(Android.Resource) && t.GetNestedType("Layout") != null);
+                if (res == null)
+                    return false;
+                ids = new Dictionary<string, Dictionary<string, int>>();
+                names = new Dictionary<int, string[]> { { Android.Resource.Id.Home, new[] { "id", "home" } } };
+                foreach (Type nested in res.GetNestedTypes())
+                {
+                    string kind = nested.Name.ToLowerInvariant();
+                    var map = ids[kind] = new Dictionary<string, int>();
+                    foreach (FieldInfo f in nested.GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => f.FieldType == typeof(int)))
+                    {
+                        int id = (int)f.GetValue(null);
+                        map[f.Name] = id;
+                        names.TryAdd(id, new[] { kind, f.Name });
+                    }
+                }
+                values = new Dictionary<string, string>();
+                foreach (string n in res.Assembly.GetManifestResourceNames().Where(n => n.StartsWith("values/")))
+                    using (Stream s = res.Assembly.GetManifestResourceStream(n))
+                        foreach (XElement e in XDocument.Load(s).Root.Elements())
+                            if (e.Attribute("name") != null)
+                                values[e.Name.LocalName + "/" + (string)e.Attribute("name")] = e.Value;
+                source = res.Assembly;
+                return true;
+            }
+        }
+
+        internal static int IdOf(string _kind, string _name) => Load() && ids.TryGetValue(_kind, out var map) && map.TryGetValue(_name, out int id) ? id : 0;
+
+        internal static string[] NameOf(int _id) => Load() && names.TryGetValue(_id, out string[] n) ? n : null;
+
+        internal static XDocument Layout(int _id)
+        {
+            string[] n = NameOf(_id);
+            Stream s = n == null ? null : source.GetManifestResourceStream("layout/" + n[1] + ".xml");
+            if (s == null)
+                throw new Resources.NotFoundException("Layout resource ID #0x" + _id.ToString("x"));
+            using (s)
+                return XDocument.Load(s);
+        }
+
+        /// <summary>Resolves "@kind/name" to its id (0 when not a reference).</summary>
+        internal static int RefId(string _value)
+        {
+            if (_value == null || !_value.StartsWith("@") || !_value.Contains('/'))
+                return 0;
+            string[] parts = _value.TrimStart('@', '+').Split('/');
+            return IdOf(parts[0], parts[1]);
+        }
+
+        private static string Value(string _kind, int _id)
+        {
+            string[] n = NameOf(_id);
+            if (n == null || n[0] != _kind || !values.TryGetValue(_kind + "/" + n[1], out string v))
+                throw new NotFoundException("Resource ID #0x" + _id.ToString("x"));
+            return v;
+        }
+
+        /// <summary>A layout attribute's text: "@string/x" is looked up, a literal is unescaped.</summary>
+        internal static string Text(string _value)
+        {
+            if (_value == null)
+                return null;
+            if (_value.StartsWith("@string/"))
+                return Instance.GetString(RefId(_value));
+            string v = _value.Trim();
+            if (v.Length > 1 && v[0] == '"' && v[v.Length - 1] == '"')
+                v = v.Substring(1, v.Length - 2);
+            return v.Replace("\\n", "\n").Replace("\\'", "'").Replace("\\\"", "\"").Replace("\\@", "@");
+        }
+
+        internal static int ColorValue(string _value) => _value.StartsWith("@color/") ? Instance.GetColor(RefId(_value)) : Color.ParseColor(_value.Trim()).ToArgb();
+
+        public string GetString(int _id) => Text(Value("string", _id));
+        public string GetString(int _id, params object[] _formatArgs) => string.Format(GetString(_id), _formatArgs);
+        public int GetColor(int _id) => ColorValue(Value("color", _id));
+        public string GetResourceEntryName(int _id) => NameOf(_id)?[1] ?? throw new NotFoundException("Unable to find resource ID #0x" + _id.ToString("x"));
+        public int GetIdentifier(string _name, string _defType, string _defPackage) => IdOf(_defType, _name);
+
+        /// <summary>A drawable (or mipmap) keeps its resource name; a color resource gives a ColorDrawable.</summary>
+        public Drawable GetDrawable(int _id)
+        {
+            string[] n = NameOf(_id);
+            if (n == null)
+                throw new NotFoundException("Resource ID #0x" + _id.ToString("x"));
+            return n[0] == "color" ? new ColorDrawable(new Color(GetColor(_id))) : new Drawable(n[1]);
+        }
+
+        public class NotFoundException : Exception
+        {
+            public NotFoundException(string _message) : base(_message)
+            {
+            }
+        }
+    }
+}

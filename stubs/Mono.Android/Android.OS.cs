@@ -1,0 +1,149 @@
+// Stands in for Xamarin.Android's Mono.Android (Android.OS, Android.Net, Android.Util, Android.Runtime); there is no Android here.
+using System;
+using System.Collections.Generic;
+using Android.App;
+
+namespace Android.Runtime
+{
+    public enum JniHandleOwnership
+    {
+        DoNotTransfer = 0,
+        TransferLocalRef = 1,
+        TransferGlobalRef = 2
+    }
+}
+
+namespace Android
+{
+    /// <summary>The platform's own resource ids (android.R).</summary>
+    public sealed partial class Resource
+    {
+        public sealed partial class Id
+        {
+            public const int Home = 16908332;
+        }
+    }
+}
+
+namespace Android.OS
+{
+    public class Bundle : Java.Lang.Object
+    {
+        private readonly Dictionary<string, object> values = new Dictionary<string, object>();
+
+        public bool ContainsKey(string _key) => values.ContainsKey(_key);
+        public object Get(string _key) => values.TryGetValue(_key, out object v) ? v : null;
+        public void PutString(string _key, string _value) => values[_key] = _value;
+        public void PutInt(string _key, int _value) => values[_key] = _value;
+        public void PutLong(string _key, long _value) => values[_key] = _value;
+        public void PutBoolean(string _key, bool _value) => values[_key] = _value;
+
+        public string GetString(string _key) => Get(_key) as string;
+        public string GetString(string _key, string _default) => Get(_key) as string ?? _default;
+        public int GetInt(string _key, int _default = 0) => Get(_key) is int v ? v : _default;
+        public long GetLong(string _key, long _default = 0) => Get(_key) is long v ? v : _default;
+        public bool GetBoolean(string _key, bool _default = false) => Get(_key) is bool v ? v : _default;
+    }
+
+    public enum BuildVersionCodes
+    {
+        Lollipop = 21,
+        N = 24,
+        P = 28
+    }
+
+    public static class Build
+    {
+        public static class VERSION
+        {
+            /// <summary>The stand-in device runs Android 9.</summary>
+            public static BuildVersionCodes SdkInt => BuildVersionCodes.P;
+        }
+    }
+
+    public sealed class Looper : Java.Lang.Object
+    {
+        public static Looper MainLooper { get; } = new Looper();
+    }
+
+    /// <summary>Posts work to the host's UI queue (run when the host pumps).</summary>
+    public class Handler : Java.Lang.Object
+    {
+        public Handler()
+        {
+        }
+
+        public Handler(Looper _looper)
+        {
+        }
+
+        public bool Post(Action _action)
+        {
+            AndroidHost.Post(_action, 0);
+            return true;
+        }
+
+        public bool PostDelayed(Action _action, long _delayMillis)
+        {
+            AndroidHost.Post(_action, _delayMillis);
+            return true;
+        }
+    }
+}
+
+namespace Android.Net
+{
+    public class Uri : Java.Lang.Object
+    {
+        private readonly string text;
+
+        private Uri(string _text)
+        {
+            text = _text;
+        }
+
+        public static Uri Parse(string _uriString) => new Uri(_uriString);
+
+        public string Scheme
+        {
+            get
+            {
+                int i = text.IndexOf(':');
+                return i > 0 ? text.Substring(0, i) : null;
+            }
+        }
+
+        public override string ToString() => text;
+    }
+}
+
+namespace Android.Util
+{
+    /// <summary>The attributes a layout XML element carried, by namespace URI and local name.</summary>
+    public interface IAttributeSet
+    {
+        int AttributeCount { get; }
+        string GetAttributeName(int _index);
+        string GetAttributeValue(int _index);
+        string GetAttributeValue(string _namespace, string _name);
+    }
+
+    public class DisplayMetrics : Java.Lang.Object
+    {
+        public float Density { get; set; } = 1f;
+        public int WidthPixels { get; set; } = 360;
+        public int HeightPixels { get; set; } = 640;
+    }
+
+    public enum ComplexUnitType
+    {
+        Px = 0,
+        Dip = 1,
+        Sp = 2
+    }
+
+    public static class TypedValue
+    {
+        public static float ApplyDimension(ComplexUnitType _unit, float _value, DisplayMetrics _metrics) => _unit == ComplexUnitType.Px ? _value : _value * _metrics.Density;
+    }
+}

@@ -1,0 +1,745 @@
+// Stands in for Xamarin.Android's support libraries (Android.Support.V4/V7/Design), bound like Mono.Android; there is no Android here.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Android.App;
+using Android.Content;
+using Android.Content.Res;
+using Android.Graphics.Drawables;
+using Android.OS;
+using Android.Util;
+using Android.Views;
+using Android.Widget;
+using Java.Lang;
+
+namespace Android.Support.V4.App
+{
+    using View = Android.Views.View;
+
+    /// <summary>Lifecycle: OnAttach, OnCreate, OnCreateView, OnViewCreated, then OnResume/OnPause with the activity.</summary>
+    public class Fragment : Java.Lang.Object
+    {
+        public FragmentActivity Activity { get; internal set; }
+        public Context Context => Activity;
+        public Resources Resources => Activity.Resources;
+        public Bundle Arguments { get; set; }
+        public View View { get; internal set; }
+        public FragmentManager FragmentManager { get; internal set; }
+        public bool IsAdded { get; internal set; }
+        public int Id { get; internal set; }
+        public string Tag { get; internal set; }
+
+        public virtual void OnAttach(Context _context) { }
+        public virtual void OnCreate(Bundle _savedInstanceState) { }
+        public virtual View OnCreateView(LayoutInflater _inflater, ViewGroup _container, Bundle _savedInstanceState) => null;
+        public virtual void OnViewCreated(View _view, Bundle _savedInstanceState) { }
+        public virtual void OnActivityCreated(Bundle _savedInstanceState) { }
+        public virtual void OnResume() { }
+        public virtual void OnPause() { }
+        public virtual void OnDestroyView() { }
+        public virtual void OnDestroy() { }
+    }
+
+    public class FragmentActivity : Activity
+    {
+        private FragmentManager fragments;
+
+        public FragmentManager SupportFragmentManager => fragments ?? (fragments = new FragmentManager(this));
+
+        internal override void PerformResume()
+        {
+            base.PerformResume();
+            fragments?.Each(f => f.OnResume());
+        }
+
+        internal override void PerformPause()
+        {
+            fragments?.Each(f => f.OnPause());
+            base.PerformPause();
+        }
+
+        internal override void PerformDestroy()
+        {
+            fragments?.Each(f => f.OnDestroy());
+            base.PerformDestroy();
+        }
+    }
+
+    public class FragmentManager : Java.Lang.Object
+    {
+        private readonly FragmentActivity activity;
+        private readonly List<Fragment> fragments = new List<Fragment>();
+
+        internal FragmentManager(FragmentActivity _activity)
+        {
+            activity = _activity;
+        }
+
+        public IList<Fragment> Fragments => fragments.ToList();
+        public Fragment FindFragmentById(int _id) => fragments.LastOrDefault(f => f.Id == _id);
+        public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
+
+        internal void Each(Action<Fragment> _action) => fragments.ToList().ForEach(_action);
+
+        internal void Add(Fragment _fragment, int _containerId, string _tag)
+        {
+            var container = _containerId == 0 ? null : activity.FindViewById(_containerId) as ViewGroup
+                ?? throw new ArgumentException("No view found for id 0x" + _containerId.ToString("x") + " for fragment " + _fragment.GetType().Name);
+            Add(_fragment, container, _tag);
+        }
+
+        internal void Add(Fragment _fragment, ViewGroup _container, string _tag)
+        {
+            _fragment.Activity = activity;
+            _fragment.FragmentManager = this;
+            _fragment.Id = _container?.Id ?? 0;
+            _fragment.Tag = _tag;
+            _fragment.IsAdded = true;
+            fragments.Add(_fragment);
+            _fragment.OnAttach(activity);
+            _fragment.OnCreate(null);
+            View v = _fragment.OnCreateView(activity.LayoutInflater, _container, null);
+            _fragment.View = v;
+            if (v != null)
+            {
+                _container?.AddView(v);
+                _fragment.OnViewCreated(v, null);
+            }
+            _fragment.OnActivityCreated(null);
+            if (activity.resumed)
+                _fragment.OnResume();
+        }
+
+        internal void Remove(Fragment _fragment)
+        {
+            if (!fragments.Remove(_fragment))
+                return;
+            if (activity.resumed)
+                _fragment.OnPause();
+            (_fragment.View?.Parent as ViewGroup)?.RemoveView(_fragment.View);
+            _fragment.OnDestroyView();
+            _fragment.OnDestroy();
+            _fragment.IsAdded = false;
+        }
+    }
+
+    /// <summary>Commit applies the operations at once.</summary>
+    public class FragmentTransaction : Java.Lang.Object
+    {
+        private readonly FragmentManager manager;
+        private readonly List<Action> operations = new List<Action>();
+
+        internal FragmentTransaction(FragmentManager _manager)
+        {
+            manager = _manager;
+        }
+
+        public FragmentTransaction Add(int _containerViewId, Fragment _fragment, string _tag = null) => Op(() => manager.Add(_fragment, _containerViewId, _tag));
+        public FragmentTransaction Remove(Fragment _fragment) => Op(() => manager.Remove(_fragment));
+
+        public FragmentTransaction Replace(int _containerViewId, Fragment _fragment, string _tag = null) => Op(() =>
+        {
+            foreach (Fragment f in manager.Fragments.Where(f => f.Id == _containerViewId))
+                manager.Remove(f);
+            manager.Add(_fragment, _containerViewId, _tag);
+        });
+
+        private FragmentTransaction Op(Action _operation)
+        {
+            operations.Add(_operation);
+            return this;
+        }
+
+        public int Commit()
+        {
+            operations.ForEach(o => o());
+            operations.Clear();
+            return -1;
+        }
+
+        public int CommitAllowingStateLoss() => Commit();
+    }
+
+    /// <summary>Each page is the fragment GetItem gives, added to the pager through the fragment manager.</summary>
+    public abstract class FragmentStatePagerAdapter : Android.Support.V4.View.PagerAdapter
+    {
+        private readonly FragmentManager manager;
+
+        public FragmentStatePagerAdapter(FragmentManager _fm)
+        {
+            manager = _fm;
+        }
+
+        public abstract Fragment GetItem(int _position);
+
+        public override Java.Lang.Object InstantiateItem(ViewGroup _container, int _position)
+        {
+            Fragment f = GetItem(_position);
+            if (!f.IsAdded)
+                manager.Add(f, _container, null);
+            return f;
+        }
+    }
+}
+
+namespace Android.Support.V4.View
+{
+    using View = Android.Views.View;
+
+    public abstract class PagerAdapter : Java.Lang.Object
+    {
+        internal ViewPager pager;
+
+        public abstract int Count { get; }
+        public virtual ICharSequence GetPageTitleFormatted(int _position) => null;
+        public virtual Java.Lang.Object InstantiateItem(ViewGroup _container, int _position) => throw new NotSupportedException("Required method InstantiateItem was not overridden");
+        public void NotifyDataSetChanged() => pager?.Populate();
+    }
+
+    /// <summary>Instantiates every page of its adapter; the current item is the page shown.</summary>
+    public class ViewPager : ViewGroup
+    {
+        private PagerAdapter adapter;
+        private int instantiated;
+
+        public ViewPager(Context _context) : base(_context) { }
+        public ViewPager(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
+
+        public event EventHandler<PageSelectedEventArgs> PageSelected;
+
+        public int CurrentItem { get; private set; }
+
+        public PagerAdapter Adapter
+        {
+            get => adapter;
+            set
+            {
+                if (adapter != null)
+                    adapter.pager = null;
+                adapter = value;
+                instantiated = 0;
+                CurrentItem = 0;
+                if (value != null)
+                {
+                    value.pager = this;
+                    Populate();
+                }
+            }
+        }
+
+        public void SetCurrentItem(int _item) => SetCurrentItem(_item, true);
+
+        public void SetCurrentItem(int _item, bool _smoothScroll)
+        {
+            if (adapter == null || adapter.Count == 0)
+                return;
+            int item = System.Math.Max(0, System.Math.Min(_item, adapter.Count - 1));
+            if (item == CurrentItem)
+                return;
+            CurrentItem = item;
+            PageSelected?.Invoke(this, new PageSelectedEventArgs(item));
+        }
+
+        internal void Populate()
+        {
+            for (; instantiated < adapter.Count; instantiated++)
+                adapter.InstantiateItem(this, instantiated);
+            if (CurrentItem >= adapter.Count)
+                CurrentItem = System.Math.Max(0, adapter.Count - 1);
+        }
+
+        public class PageSelectedEventArgs : EventArgs
+        {
+            public PageSelectedEventArgs(int _position)
+            {
+                Position = _position;
+            }
+
+            public int Position { get; }
+        }
+    }
+
+    public static class ViewCompat
+    {
+        public static void SetElevation(View _view, float _elevation) => _view.Elevation = _elevation;
+    }
+}
+
+namespace Android.Support.V4.Content
+{
+    public static class ContextCompat
+    {
+        public static int GetColor(Context _context, int _id) => _context.Resources.GetColor(_id);
+        public static Drawable GetDrawable(Context _context, int _id) => _context.Resources.GetDrawable(_id);
+    }
+}
+
+namespace Android.Support.V4.Content.Res
+{
+    public static class ResourcesCompat
+    {
+        public static Drawable GetDrawable(Resources _res, int _id, Resources.Theme _theme) => _res.GetDrawable(_id);
+    }
+}
+
+namespace Android.Support.V4.Widget
+{
+    public class SwipeRefreshLayout : ViewGroup
+    {
+        public SwipeRefreshLayout(Context _context) : base(_context) { }
+        public SwipeRefreshLayout(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
+
+        public event EventHandler Refresh;
+
+        public bool Refreshing { get; set; }
+        public int[] ColorSchemeResources { get; private set; }
+
+        public void SetColorSchemeResources(params int[] _colorResIds) => ColorSchemeResources = _colorResIds;
+
+        /// <summary>The user's pull-down gesture: starts refreshing and raises Refresh.</summary>
+        public void PerformRefresh()
+        {
+            if (!Enabled || Refreshing)
+                return;
+            Refreshing = true;
+            Refresh?.Invoke(this, EventArgs.Empty);
+        }
+    }
+
+}
+
+namespace Android.Support.V7.App
+{
+    using Android.Support.V7.Widget;
+
+    public interface IAppCompatCallback
+    {
+    }
+
+    /// <summary>Its title is the toolbar's title once a toolbar is set as the action bar.</summary>
+    public class ActionBar : Java.Lang.Object
+    {
+        private readonly Toolbar toolbar;
+        private string title;
+
+        internal ActionBar(Toolbar _toolbar, string _title)
+        {
+            toolbar = _toolbar;
+            Title = toolbar?.Title ?? _title;
+        }
+
+        public string Title
+        {
+            get => toolbar != null ? toolbar.Title : title;
+            set
+            {
+                if (toolbar != null)
+                    toolbar.Title = value;
+                else
+                    title = value;
+            }
+        }
+
+        public float Elevation { get; set; }
+        public int HomeAsUpIndicator { get; private set; }
+        public bool DisplayHomeAsUpEnabled { get; private set; }
+
+        public void SetHomeAsUpIndicator(int _resId) => HomeAsUpIndicator = _resId;
+        public void SetDisplayHomeAsUpEnabled(bool _showHomeAsUp) => DisplayHomeAsUpEnabled = _showHomeAsUp;
+    }
+
+    public class AppCompatDelegate : Java.Lang.Object
+    {
+        private readonly Activity activity;
+
+        private AppCompatDelegate(Activity _activity)
+        {
+            activity = _activity;
+            SupportActionBar = new ActionBar(null, _activity.Title);
+        }
+
+        public static AppCompatDelegate Create(Activity _activity, IAppCompatCallback _callback) => new AppCompatDelegate(_activity);
+
+        public ActionBar SupportActionBar { get; private set; }
+
+        public void SetSupportActionBar(Toolbar _toolbar) => SupportActionBar = new ActionBar(_toolbar, SupportActionBar?.Title ?? activity.Title);
+    }
+}
+
+namespace Android.Support.V7.Widget
+{
+    public class AppCompatTextView : TextView
+    {
+        public AppCompatTextView(Context _context) : base(_context) { }
+        public AppCompatTextView(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
+    }
+
+    public class AppCompatEditText : EditText
+    {
+        public AppCompatEditText(Context _context) : base(_context) { }
+        public AppCompatEditText(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
+    }
+
+    public class AppCompatButton : Button
+    {
+        public AppCompatButton(Context _context) : base(_context) { }
+        public AppCompatButton(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
+    }
+
+    public class AppCompatImageView : ImageView
+    {
+        public AppCompatImageView(Context _context) : base(_context) { }
+        public AppCompatImageView(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
+    }
+
+    public class AppCompatCheckBox : CheckBox
+    {
+        public AppCompatCheckBox(Context _context) : base(_context) { }
+        public AppCompatCheckBox(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
+    }
+
+    public class SwitchCompat : CompoundButton
+    {
+        public SwitchCompat(Context _context) : base(_context) { }
+        public SwitchCompat(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
+    }
+
+
+    public class Toolbar : ViewGroup
+    {
+        public Toolbar(Context _context) : base(_context) { }
+
+        public Toolbar(Context _context, IAttributeSet _attrs) : base(_context, _attrs)
+        {
+            if (_attrs?.GetAttributeValue("http://schemas.android.com/apk/res-auto", "title") is string t)
+                Title = Resources.Text(t);
+        }
+
+        public string Title { get; set; }
+    }
+
+    public class LinearLayoutManager : RecyclerView.LayoutManager
+    {
+        public const int Horizontal = 0;
+        public const int Vertical = 1;
+
+        public LinearLayoutManager(Context _context) : this(_context, Vertical, false) { }
+
+        public LinearLayoutManager(Context _context, int _orientation, bool _reverseLayout)
+        {
+            Orientation = _orientation;
+            ReverseLayout = _reverseLayout;
+        }
+
+        public int Orientation { get; set; }
+        public bool ReverseLayout { get; set; }
+    }
+
+    /// <summary>
+    /// Setting an adapter or any Notify* call asks the adapter for every item; the holders' ItemViews
+    /// become its children (holders of the same view type are reused, as recycling does).
+    /// </summary>
+    public class RecyclerView : ViewGroup
+    {
+        public const int NoPosition = -1;
+        private readonly List<ViewHolder> holders = new List<ViewHolder>();
+        private Adapter adapter;
+        private LayoutManager layout;
+
+        public RecyclerView(Context _context) : base(_context) { }
+        public RecyclerView(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
+
+        public void SetLayoutManager(LayoutManager _layout) => layout = _layout;
+        public LayoutManager GetLayoutManager() => layout;
+        public Adapter GetAdapter() => adapter;
+
+        public void SetAdapter(Adapter _adapter)
+        {
+            adapter?.owners.Remove(this);
+            holders.Clear();
+            adapter = _adapter;
+            adapter?.owners.Add(this);
+            Bind();
+        }
+
+        internal void Bind()
+        {
+            var pool = holders.ToList();
+            holders.Clear();
+            RemoveAllViews();
+            int count = adapter?.ItemCount ?? 0;
+            for (int i = 0; i < count; i++)
+            {
+                int type = adapter.GetItemViewType(i);
+                ViewHolder h = pool.FirstOrDefault(p => p.ItemViewType == type);
+                if (h != null)
+                    pool.Remove(h);
+                else
+                {
+                    h = adapter.OnCreateViewHolder(this, type);
+                    h.ItemViewType = type;
+                }
+                h.AdapterPosition = h.LayoutPosition = i;
+                adapter.OnBindViewHolder(h, i);
+                holders.Add(h);
+                AddView(h.ItemView);
+            }
+            foreach (ViewHolder p in pool)
+                p.AdapterPosition = p.LayoutPosition = NoPosition;
+        }
+
+        public abstract class LayoutManager : Java.Lang.Object
+        {
+        }
+
+        public abstract class Adapter : Java.Lang.Object
+        {
+            internal readonly List<RecyclerView> owners = new List<RecyclerView>();
+
+            public abstract int ItemCount { get; }
+            public abstract ViewHolder OnCreateViewHolder(ViewGroup _parent, int _viewType);
+            public abstract void OnBindViewHolder(ViewHolder _holder, int _position);
+            public virtual int GetItemViewType(int _position) => 0;
+            public virtual long GetItemId(int _position) => -1;
+
+            public void NotifyDataSetChanged() => owners.ToList().ForEach(r => r.Bind());
+            public void NotifyItemChanged(int _position) => NotifyDataSetChanged();
+            public void NotifyItemInserted(int _position) => NotifyDataSetChanged();
+            public void NotifyItemRemoved(int _position) => NotifyDataSetChanged();
+            public void NotifyItemMoved(int _fromPosition, int _toPosition) => NotifyDataSetChanged();
+            public void NotifyItemRangeChanged(int _positionStart, int _itemCount) => NotifyDataSetChanged();
+            public void NotifyItemRangeInserted(int _positionStart, int _itemCount) => NotifyDataSetChanged();
+            public void NotifyItemRangeRemoved(int _positionStart, int _itemCount) => NotifyDataSetChanged();
+        }
+
+        public abstract class ViewHolder : Java.Lang.Object
+        {
+            public ViewHolder(View _itemView)
+            {
+                ItemView = _itemView ?? throw new ArgumentNullException(nameof(_itemView), "itemView may not be null");
+            }
+
+            public View ItemView { get; }
+            public int AdapterPosition { get; internal set; } = NoPosition;
+            public int LayoutPosition { get; internal set; } = NoPosition;
+            public int ItemViewType { get; internal set; }
+        }
+    }
+}
+
+namespace Android.Support.Design.Widget
+{
+    public class FloatingActionButton : ImageButton
+    {
+        public FloatingActionButton(Context _context) : base(_context) { }
+        public FloatingActionButton(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
+
+        public void SetVisibility(ViewStates _visibility) => Visibility = _visibility;
+    }
+
+
+
+
+    public class AppBarLayout : LinearLayout
+    {
+        public AppBarLayout(Context _context) : base(_context) { }
+        public AppBarLayout(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
+
+        public override ViewGroup.LayoutParams GenerateLayoutParams(IAttributeSet _attrs) => new LayoutParams(_attrs);
+
+        /// <summary>Scroll flags come from app:layout_scrollFlags (e.g. "scroll|enterAlways").</summary>
+        public new class LayoutParams : ViewGroup.LayoutParams
+        {
+            public const int ScrollFlagScroll = 1;
+            public const int ScrollFlagExitUntilCollapsed = 2;
+            public const int ScrollFlagEnterAlways = 4;
+            public const int ScrollFlagEnterAlwaysCollapsed = 8;
+            public const int ScrollFlagSnap = 16;
+            private static readonly string[] names = { "scroll", "exitUntilCollapsed", "enterAlways", "enterAlwaysCollapsed", "snap" };
+
+            public LayoutParams(int _width, int _height) : base(_width, _height) { }
+
+            public LayoutParams(IAttributeSet _attrs) : base(_attrs)
+            {
+                string flags = _attrs?.GetAttributeValue("http://schemas.android.com/apk/res-auto", "layout_scrollFlags") ?? "";
+                foreach (string f in flags.Split('|'))
+                    if (Array.IndexOf(names, f.Trim()) is int i && i >= 0)
+                        ScrollFlags |= 1 << i;
+            }
+
+            public int ScrollFlags { get; set; }
+        }
+    }
+
+    /// <summary>
+    /// Its first child is the strip holding one view per tab (tapping one selects it). Set up with a
+    /// ViewPager, its tabs are the pages' titles and selecting a tab switches the page, and back.
+    /// </summary>
+    public class TabLayout : HorizontalScrollView
+    {
+        private readonly LinearLayout strip;
+        private readonly List<Tab> tabs = new List<Tab>();
+        private readonly List<IOnTabSelectedListener> listeners = new List<IOnTabSelectedListener>();
+        private IOnTabSelectedListener selectedListener;
+        private Tab selected;
+        private Android.Support.V4.View.ViewPager pager;
+
+        public TabLayout(Context _context) : this(_context, null) { }
+
+        public TabLayout(Context _context, IAttributeSet _attrs) : base(_context, _attrs)
+        {
+            strip = new LinearLayout(_context);
+            AddView(strip);
+        }
+
+        public int TabCount => tabs.Count;
+        public int SelectedTabPosition => selected?.Position ?? -1;
+        public Tab GetTabAt(int _index) => _index >= 0 && _index < tabs.Count ? tabs[_index] : null;
+        public Tab NewTab() => new Tab(this);
+
+        public void AddTab(Tab _tab)
+        {
+            _tab.Position = tabs.Count;
+            tabs.Add(_tab);
+            strip.AddView(_tab.view);
+            if (tabs.Count == 1)
+                SelectTab(_tab);
+        }
+
+        public void RemoveAllTabs()
+        {
+            tabs.Clear();
+            strip.RemoveAllViews();
+            selected = null;
+        }
+
+        public void AddOnTabSelectedListener(IOnTabSelectedListener _listener) => listeners.Add(_listener);
+
+        /// <summary>Replaces the listener set by an earlier call (others stay).</summary>
+        public void SetOnTabSelectedListener(IOnTabSelectedListener _listener)
+        {
+            listeners.Remove(selectedListener);
+            selectedListener = _listener;
+            if (_listener != null)
+                listeners.Add(_listener);
+        }
+
+        public void SetupWithViewPager(Android.Support.V4.View.ViewPager _viewPager)
+        {
+            if (pager != null)
+                pager.PageSelected -= OnPageSelected;
+            pager = _viewPager;
+            RemoveAllTabs();
+            if (pager?.Adapter == null)
+                return;
+            for (int i = 0; i < pager.Adapter.Count; i++)
+                AddTab(NewTab().SetText(pager.Adapter.GetPageTitleFormatted(i)?.ToString()));
+            SelectTab(GetTabAt(pager.CurrentItem));
+            pager.PageSelected += OnPageSelected;
+        }
+
+        private void OnPageSelected(object _sender, Android.Support.V4.View.ViewPager.PageSelectedEventArgs _e)
+        {
+            if (SelectedTabPosition != _e.Position)
+                SelectTab(GetTabAt(_e.Position));
+        }
+
+        internal void SelectTab(Tab _tab)
+        {
+            if (_tab == selected)
+            {
+                if (_tab != null)
+                    listeners.ToList().ForEach(l => l.OnTabReselected(_tab));
+                return;
+            }
+            Tab old = selected;
+            selected = _tab;
+            if (old != null)
+                listeners.ToList().ForEach(l => l.OnTabUnselected(old));
+            if (_tab == null)
+                return;
+            listeners.ToList().ForEach(l => l.OnTabSelected(_tab));
+            if (pager != null && pager.CurrentItem != _tab.Position)
+                pager.SetCurrentItem(_tab.Position);
+        }
+
+        public interface IOnTabSelectedListener
+        {
+            void OnTabSelected(Tab _tab);
+            void OnTabUnselected(Tab _tab);
+            void OnTabReselected(Tab _tab);
+        }
+
+        public sealed class Tab : Java.Lang.Object
+        {
+            private readonly TabLayout parent;
+            internal readonly TextView view;
+
+            internal Tab(TabLayout _parent)
+            {
+                parent = _parent;
+                view = new TextView(_parent.Context);
+                view.Click += (sender, e) => Select();
+            }
+
+            public int Position { get; internal set; } = -1;
+            public string Text => view.Text;
+            public bool IsSelected => parent.selected == this;
+
+            public Tab SetText(string _text)
+            {
+                view.Text = _text;
+                return this;
+            }
+
+            public void Select() => parent.SelectTab(this);
+        }
+    }
+
+    /// <summary>Shown snackbars are held by the host; PerformAction is the user tapping its action.</summary>
+    public sealed class Snackbar : Java.Lang.Object
+    {
+        public const int LengthIndefinite = -2;
+        public const int LengthShort = -1;
+        public const int LengthLong = 0;
+        private readonly Android.Views.View anchor;
+        private Action<Android.Views.View> action;
+
+        private Snackbar(Android.Views.View _view, string _text, int _duration)
+        {
+            anchor = _view;
+            Text = _text;
+            Duration = _duration;
+        }
+
+        public string Text { get; }
+        public string ActionText { get; private set; }
+        public int Duration { get; }
+        public bool IsShown { get; private set; }
+
+        public static Snackbar Make(Android.Views.View _view, string _text, int _duration) => new Snackbar(_view, _text, _duration);
+
+        public Snackbar SetAction(string _text, Action<Android.Views.View> _clickHandler)
+        {
+            ActionText = _text;
+            action = _clickHandler;
+            return this;
+        }
+
+        public void Show()
+        {
+            IsShown = true;
+            AndroidHost.Show(this);
+        }
+
+        public void Dismiss() => IsShown = false;
+
+        public void PerformAction()
+        {
+            if (action == null)
+                throw new InvalidOperationException("The snackbar has no action.");
+            action(anchor);
+            Dismiss();
+        }
+    }
+}

@@ -1,0 +1,79 @@
+// Stands in for Xamarin.Android's Mono.Android (Java.Lang, Java.IO); there is no Android here.
+using System;
+using Android.Runtime;
+
+namespace Java.Lang
+{
+    /// <summary>Base of every Java-side object; carries the string conversions used for View.Tag.</summary>
+    public class Object
+    {
+        public Object()
+        {
+        }
+
+        public Object(IntPtr _handle, JniHandleOwnership _transfer)
+        {
+        }
+
+        public static implicit operator Object(string _value) => _value == null ? null : new String(_value);
+
+        public static explicit operator string(Object _value) => _value?.ToString();
+    }
+
+    public interface ICharSequence
+    {
+        int Length();
+    }
+
+    public sealed class String : Object, ICharSequence
+    {
+        private readonly string value;
+
+        public String(string _value)
+        {
+            value = _value ?? "";
+        }
+
+        public int Length() => value.Length;
+
+        public override string ToString() => value;
+
+        public override bool Equals(object _other) => _other is String s && s.value == value;
+
+        public override int GetHashCode() => value.GetHashCode();
+    }
+
+    public interface IRunnable
+    {
+        void Run();
+    }
+
+    public class Runnable : Object, IRunnable
+    {
+        private readonly Action action;
+
+        public Runnable(Action _action)
+        {
+            action = _action;
+        }
+
+        public virtual void Run() => action?.Invoke();
+    }
+}
+
+namespace Java.IO
+{
+    public class File : Java.Lang.Object
+    {
+        public File(string _path)
+        {
+            Path = _path;
+        }
+
+        public string Path { get; }
+
+        public string AbsolutePath => System.IO.Path.GetFullPath(Path);
+
+        public override string ToString() => Path;
+    }
+}
