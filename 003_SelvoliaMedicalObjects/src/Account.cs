@@ -48,6 +48,7 @@ namespace Selvolia.Medical.Objects
 			AccountDt = _rhs.AccountDt;
 			UniqueAccountNumber = _rhs.UniqueAccountNumber;
 			AccountancyId = _rhs.AccountancyId;
+			AccountEntitled = _rhs.AccountEntitled;
 		}
 
 		#endregion

@@ -40,7 +40,7 @@ namespace Selvolia.Medical.Objects
             : this()
         {
             NgapArticleId = _rhs.NgapArticleId;
-            if (ReferenceEquals(NgapArticleTs, null) == ReferenceEquals(_rhs.NgapArticleTs, null)
+            if (ReferenceEquals(NgapArticleTs, null) != ReferenceEquals(_rhs.NgapArticleTs, null)
                 ||
                 !ReferenceEquals(NgapArticleTs, null) && ReferenceEquals(_rhs.NgapArticleTs, null)
                 )
@@ -88,7 +88,7 @@ namespace Selvolia.Medical.Objects
                     NgapArticleId = _rhs.NgapArticleId;
                     hasChange = true;
                 }
-                if (ReferenceEquals(NgapArticleTs, null) == ReferenceEquals(_rhs.NgapArticleTs, null)
+                if (ReferenceEquals(NgapArticleTs, null) != ReferenceEquals(_rhs.NgapArticleTs, null)
                     ||
                     !ReferenceEquals(NgapArticleTs, null) && ReferenceEquals(_rhs.NgapArticleTs, null)
                     )

@@ -37,7 +37,7 @@ namespace Selvolia.Medical.Objects
             : this()
         {
             NgapCoupleId = _rhs.NgapCoupleId;
-            if (ReferenceEquals(NgapCoupleTs, null) == ReferenceEquals(_rhs.NgapCoupleTs, null)
+            if (ReferenceEquals(NgapCoupleTs, null) != ReferenceEquals(_rhs.NgapCoupleTs, null)
                 ||
                 !ReferenceEquals(NgapCoupleTs, null) && ReferenceEquals(_rhs.NgapCoupleTs, null)
                 )
@@ -82,7 +82,7 @@ namespace Selvolia.Medical.Objects
                     NgapCoupleId = _rhs.NgapCoupleId;
                     hasChange = true;
                 }
-                if (ReferenceEquals(NgapCoupleTs, null) == ReferenceEquals(_rhs.NgapCoupleTs, null)
+                if (ReferenceEquals(NgapCoupleTs, null) != ReferenceEquals(_rhs.NgapCoupleTs, null)
                     ||
                     !ReferenceEquals(NgapCoupleTs, null) && ReferenceEquals(_rhs.NgapCoupleTs, null)
                     )
