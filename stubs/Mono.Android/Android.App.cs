@@ -144,6 +144,7 @@ namespace Android.App
         public virtual bool OnCreateOptionsMenu(IMenu _menu) => true;
         public virtual bool OnOptionsItemSelected(IMenuItem _item) => false;
         public virtual void OnBackPressed() => Finish();
+        public virtual void OnRequestPermissionsResult(int _requestCode, string[] _permissions, Permission[] _grantResults) { }
 
         internal virtual void PerformResume() => OnResume();
         internal virtual void PerformPause() => OnPause();
@@ -278,6 +279,7 @@ namespace Android.App
         private static readonly List<Activity> stack = new List<Activity>();
         private static readonly List<Dialog> dialogs = new List<Dialog>();
         private static long seq;
+        private static int operations;
         private static int uiThread = Environment.CurrentManagedThreadId;
 
         public static string DataDir { get; private set; } = Path.Combine(Path.GetTempPath(), "androidhost");
@@ -306,6 +308,8 @@ namespace Android.App
                 tasks.Clear();
             }
             uiThread = Environment.CurrentManagedThreadId;
+            operations = 0;
+            SynchronizationContext.SetSynchronizationContext(new UiContext());
             AppAssembly = _appAssembly;
             DataDir = _dataDir;
             Directory.CreateDirectory(_dataDir);
@@ -416,7 +420,7 @@ namespace Android.App
                 lock (sync)
                 {
                     tasks.RemoveAll(t => t.IsCompleted);
-                    if (queue.Count == 0 && tasks.Count == 0)
+                    if (queue.Count == 0 && tasks.Count == 0 && Volatile.Read(ref operations) == 0)
                         return true;
                 }
                 if (DateTime.UtcNow >= end)
@@ -424,6 +428,23 @@ namespace Android.App
                 Thread.Sleep(5);
             }
         }
+
+        /// <summary>
+        /// The UI thread's context, as on the phone: an await there resumes through the UI queue, and an
+        /// async void method counts as running work (for WaitIdle) until it ends.
+        /// </summary>
+        private sealed class UiContext : SynchronizationContext
+        {
+            public override void Post(SendOrPostCallback _d, object _state) => AndroidHost.Post(() => _d(_state), 0);
+            public override void Send(SendOrPostCallback _d, object _state) => _d(_state);
+            public override void OperationStarted() => Interlocked.Increment(ref operations);
+            public override void OperationCompleted() => Interlocked.Decrement(ref operations);
+            public override SynchronizationContext CreateCopy() => this;
+        }
+
+        /// <summary>The device grants every permission asked.</summary>
+        internal static void RequestPermissions(Activity _activity, string[] _permissions, int _requestCode) =>
+            Post(() => _activity.OnRequestPermissionsResult(_requestCode, _permissions, _permissions.Select(p => Permission.Granted).ToArray()), 0);
 
         internal static void Show(Dialog _dialog) => dialogs.Add(_dialog);
         internal static void Hide(Dialog _dialog) => dialogs.Remove(_dialog);

@@ -107,6 +107,12 @@ namespace Android.Content.PM
         ScreenSize = 1024
     }
 
+    public enum Permission
+    {
+        Granted = 0,
+        Denied = -1
+    }
+
     public enum ScreenOrientation
     {
         Unspecified = -1,

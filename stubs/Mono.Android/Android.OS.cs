@@ -23,6 +23,18 @@ namespace Android
             public const int Home = 16908332;
         }
     }
+
+    /// <summary>The platform's manifest constants (android.Manifest).</summary>
+    public sealed partial class Manifest
+    {
+        public static class Permission
+        {
+            public const string AccessFineLocation = "android.permission.ACCESS_FINE_LOCATION";
+            public const string Camera = "android.permission.CAMERA";
+            public const string RecordAudio = "android.permission.RECORD_AUDIO";
+            public const string WriteExternalStorage = "android.permission.WRITE_EXTERNAL_STORAGE";
+        }
+    }
 }
 
 namespace Android.OS

@@ -40,6 +40,11 @@ namespace Android.Support.V4.App
         public virtual void OnDestroy() { }
     }
 
+    public static class ActivityCompat
+    {
+        public static void RequestPermissions(Activity _activity, string[] _permissions, int _requestCode) => AndroidHost.RequestPermissions(_activity, _permissions, _requestCode);
+    }
+
     public class FragmentActivity : Activity
     {
         private FragmentManager fragments;
@@ -271,6 +276,9 @@ namespace Android.Support.V4.Content
     {
         public static int GetColor(Context _context, int _id) => _context.Resources.GetColor(_id);
         public static Drawable GetDrawable(Context _context, int _id) => _context.Resources.GetDrawable(_id);
+
+        /// <summary>The device grants every permission.</summary>
+        public static Android.Content.PM.Permission CheckSelfPermission(Context _context, string _permission) => Android.Content.PM.Permission.Granted;
     }
 }
 
@@ -416,6 +424,9 @@ namespace Android.Support.V7.Widget
         }
 
         public string Title { get; set; }
+        public int TitleMarginStart { get; private set; }
+
+        public void SetTitleMarginStart(int _margin) => TitleMarginStart = _margin;
     }
 
     public class LinearLayoutManager : RecyclerView.LayoutManager
@@ -449,6 +460,10 @@ namespace Android.Support.V7.Widget
         public RecyclerView(Context _context) : base(_context) { }
         public RecyclerView(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
 
+        /// <summary>The first row shown (nothing scrolls here; the position is kept).</summary>
+        public int ScrollPosition { get; private set; }
+
+        public void ScrollToPosition(int _position) => ScrollPosition = _position;
         public void SetLayoutManager(LayoutManager _layout) => layout = _layout;
         public LayoutManager GetLayoutManager() => layout;
         public Adapter GetAdapter() => adapter;

@@ -1,4 +1,5 @@
 using System;
+using System.Net.Http;
 
 namespace Selvolia.Medical.AlbuSoins.App
 {
@@ -15,6 +16,15 @@ namespace Selvolia.Medical.AlbuSoins.App
         public static void ShowErrorDialog(string _message)
         {
             Factory.Singleton.UIHelper.ShowError(_message);
+        }
+
+        /// <summary>
+        /// Shows why a server call failed: the server's own message for a refusal, else that the
+        /// server could not be reached.
+        /// </summary>
+        public static void ShowRemoteError(Exception _ex)
+        {
+            ShowErrorDialog(_ex is HttpRequestException http && http.StatusCode.HasValue ? _ex.Message : "Le serveur est injoignable. Vérifiez votre connexion internet.");
         }
 
         /// <summary>

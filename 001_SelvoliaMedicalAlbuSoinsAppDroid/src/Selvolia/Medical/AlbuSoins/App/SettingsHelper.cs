@@ -27,6 +27,8 @@ namespace Selvolia.Medical.AlbuSoins.App
         /// </summary>
         public static bool HasNetworkVersion { get => SettingsStore.Get<bool>(nameof(HasNetworkVersion)); internal set => SettingsStore.Set(nameof(HasNetworkVersion), value); }
 
+        public static bool SequencesPromShowed { get => SettingsStore.Get<bool>(nameof(SequencesPromShowed)); set => SettingsStore.Set(nameof(SequencesPromShowed), value); }
+
         public static bool ExportPromShowed { get => SettingsStore.Get<bool>(nameof(ExportPromShowed)); set => SettingsStore.Set(nameof(ExportPromShowed), value); }
 
         /// <summary>

@@ -1,0 +1,34 @@
+using System;
+using Selvolia.Mobile.Common.Core;
+
+namespace Selvolia.Medical.AlbuSoins.App
+{
+    /// <summary>
+    /// The app's links: albudoc:/patient/{patientId} opens that patient's timeline.
+    /// </summary>
+    public class ASDeviceManager : DeviceManager
+    {
+        public override void HandleDeepLinking(string _uri, bool _navigate)
+        {
+            Guid? patientId = GetPatientId(_uri);
+            if (patientId == null)
+            {
+                Factory.Singleton.UIHelper.ShowInfoNotModal("Ce lien ne peut pas être ouvert.");
+                return;
+            }
+            // The timeline reads it once when it opens.
+            SettingsHelper.DeepLinkPatientId = patientId.Value;
+            if (_navigate)
+            {
+                Factory.Singleton.Navigator.StartView(eViewKind.Timeline);
+            }
+        }
+
+        private static Guid? GetPatientId(string _uri)
+        {
+            string[] parts = _uri.Substring(_uri.IndexOf(':') + 1).Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
+            int index = Array.FindIndex(parts, p => p.Equals("patient", StringComparison.OrdinalIgnoreCase));
+            return index >= 0 && index + 1 < parts.Length && Guid.TryParse(parts[index + 1], out Guid id) ? id : (Guid?)null;
+        }
+    }
+}

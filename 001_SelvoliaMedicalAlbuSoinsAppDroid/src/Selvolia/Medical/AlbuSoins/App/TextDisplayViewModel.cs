@@ -1,0 +1,26 @@
+using Selvolia.Mobile.Common.Core;
+
+namespace Selvolia.Medical.AlbuSoins.App
+{
+    /// <summary>
+    /// A text to read, given by the calling screen.
+    /// </summary>
+    public class TextDisplayViewModel : ViewModel
+    {
+        private string title;
+
+        public TextDisplayViewModel()
+        {
+            AddInitiator<LoginViewModel>(vm =>
+            {
+                title = LoginViewModel.ConditionsTitle;
+                DisplayedText = LoginViewModel.ConditionsText;
+            });
+        }
+
+        public override string ScreenTitle => title;
+
+        [OWPropertyBinding(UIComponentName = "tvwDisplayedText")]
+        public string DisplayedText { get; private set; }
+    }
+}

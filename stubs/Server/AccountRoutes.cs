@@ -1,0 +1,49 @@
+// Stands in for the app's server: the account routes (sign-in, subscription, forgotten password).
+using System;
+using Microsoft.AspNetCore.Builder;
+using SQLite;
+
+namespace Server
+{
+    public static class AccountRoutes
+    {
+        public static void Map(WebApplication _app, SQLiteConnection _db)
+        {
+            _db.CreateTable<Account>();
+            _app.MapPost("Account/Login", (Credentials _body) =>
+            {
+                Account account = Find(_db, _body.Login);
+                return account == null || !account.HasPassword(_body.Password)
+                    ? Answer.Refuse(401, "Identifiant ou mot de passe incorrect.")
+                    : Answer.Ok(Session(account));
+            });
+            _app.MapPost("Account/Subscribe", (Credentials _body) =>
+            {
+                if (Find(_db, _body.Login) != null)
+                    return Answer.Refuse(409, "Cet identifiant est déjà utilisé.");
+                var account = new Account { UserId = Guid.NewGuid(), Login = _body.Login, LoginType = _body.ClientType };
+                account.SetPassword(_body.Password);
+                _db.Insert(account);
+                return Answer.Ok(Session(account));
+            });
+            _app.MapPost("Account/ForgottenPassword", (Credentials _body) =>
+            {
+                Account account = Find(_db, _body.Login);
+                return account == null
+                    ? Answer.Refuse(404, "Aucun compte ne correspond à cet identifiant.")
+                    : Answer.Ok(null, "Un e-mail de réinitialisation du mot de passe a été envoyé à " + account.Login + ".");
+            });
+        }
+
+        private static Account Find(SQLiteConnection _db, string _login) => _db.Table<Account>().FirstOrDefault(a => a.Login == _login);
+
+        private static object Session(Account _account) => new { _account.UserId, _account.LoginType, _account.Login };
+
+        public class Credentials
+        {
+            public string Login { get; set; }
+            public string Password { get; set; }
+            public int ClientType { get; set; }
+        }
+    }
+}

@@ -1,0 +1,102 @@
+using System;
+using Xunit;
+
+namespace Selvolia.Tests.App
+{
+    /// <summary>From the launcher to home: the disclaimer, log-in, sign-up and an albudoc link.</summary>
+    [Collection(AppCollection.Name)]
+    public class StartTests : IClassFixture<ServerProcess>
+    {
+        private readonly ServerProcess server;
+
+        public StartTests(ServerProcess _server)
+        {
+            server = _server;
+        }
+
+        /// <summary>Signs up with a fresh login on its own device, which ends on home.</summary>
+        internal static string SignUp(DeviceProcess _device, string _login)
+        {
+            _device.Send("dialog J'accepte");
+            _device.Send("type edtLogin " + _login);
+            _device.Send("type edtPassword secret");
+            Assert.Contains("== InscrClientTypeActivity", _device.Send("tap btSubscription"));
+            return _device.Send("row rvDataSource 0");
+        }
+
+        [Fact]
+        public void Log_in_is_refused_with_a_wrong_password_then_reaches_home()
+        {
+            string login = "login-" + Guid.NewGuid().ToString("N");
+            using (var first = new DeviceProcess(server.Url))
+                Assert.Contains("== HomeActivity", SignUp(first, login));
+
+            using var device = new DeviceProcess(server.Url);
+            Assert.Contains("DIALOG Avertissement", device.Screen);
+            device.Send("dialog J'accepte");
+            device.Send("type edtLogin " + login);
+            device.Send("type edtPassword faux");
+            string refused = device.Send("tap btConnection");
+            Assert.Contains("Identifiant ou mot de passe incorrect.", refused);
+            Assert.Contains("== LoginActivityBase", refused);
+
+            device.Send("dialog OK");
+            device.Send("type edtPassword secret");
+            Assert.Contains("== HomeActivity", device.Send("tap btConnection"));
+        }
+
+        [Fact]
+        public void Sign_up_creates_the_account_and_a_second_sign_up_with_it_is_refused()
+        {
+            string login = "login-" + Guid.NewGuid().ToString("N");
+            using (var device = new DeviceProcess(server.Url))
+                Assert.Contains("== HomeActivity", SignUp(device, login));
+
+            using var other = new DeviceProcess(server.Url);
+            string refused = SignUp(other, login);
+            Assert.Contains("Cet identifiant est déjà utilisé.", refused);
+            Assert.DoesNotContain("== HomeActivity", refused);
+        }
+
+        [Fact]
+        public void Forgotten_password_asks_the_server()
+        {
+            using var device = new DeviceProcess(server.Url);
+            device.Send("dialog J'accepte");
+            device.Send("type edtLogin inconnu-" + Guid.NewGuid().ToString("N"));
+            Assert.Contains("Aucun compte ne correspond à cet identifiant.", device.Send("tap btFogottenPassword"));
+        }
+
+        [Fact]
+        public void An_albudoc_link_is_kept_for_home_and_names_the_patient()
+        {
+            string login = "login-" + Guid.NewGuid().ToString("N");
+            Guid patientId = Guid.NewGuid();
+            using var device = new DeviceProcess(server.Url);
+            SignUp(device, login);
+            device.Send("dialog Plus tard");
+            device.Send("back");
+
+            string screen = device.Send("link albudoc:/patient/" + patientId);
+            Assert.Contains("== LoginActivity:", screen);
+            device.Send("type edtLogin " + login);
+            device.Send("type edtPassword secret");
+            device.Send("tap btConnection");
+            Assert.Contains(patientId.ToString(), System.IO.File.ReadAllText(System.IO.Path.Combine(device.DataDir, "settings.json")));
+        }
+
+        [Fact]
+        public void A_link_without_a_patient_cannot_be_opened()
+        {
+            using var device = new DeviceProcess(server.Url);
+            string login = "login-" + Guid.NewGuid().ToString("N");
+            SignUp(device, login);
+            device.Send("dialog Plus tard");
+            device.Send("back");
+            device.Send("link albudoc:/autre");
+            device.Send("type edtLogin " + login);
+            device.Send("type edtPassword secret");
+            Assert.Contains("Ce lien ne peut pas être ouvert.", device.Send("tap btConnection"));
+        }
+    }
+}
