@@ -90,7 +90,7 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
 	/// <summary>
 	/// Java object so it can be stored as a view tag, holding a selected flag and a stable id.
 	/// </summary>
-	class ImageTag : Object
+	class ImageTag : Java.Lang.Object
 	{
 		public bool Selected { get; set; }
 		public long StableId { get; set; }

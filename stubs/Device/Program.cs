@@ -3,6 +3,7 @@
 // each printout comes a line ">" so a driver knows the screen is complete.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -17,6 +18,8 @@ using Android.Support.V7.Widget;
 using Android.Views;
 using Android.Widget;
 using Com.Miguelcatalan.Materialsearchview;
+using MikePhil.Charting.Charts;
+using MikePhil.Charting.Interfaces.Datasets;
 
 namespace Device
 {
@@ -31,7 +34,11 @@ namespace Device
             string data = Option(_args, "--data"), server = Option(_args, "--server"), link = Option(_args, "--link");
             if (data == null)
             {
-                Console.Error.WriteLine("usage: Device --data DIR [--server URL] [--link URI]");
+                Console.Error.WriteLine("usage: Device --data DIR [--server URL] [--link URI]\n"
+                    + "then one command a line: tap ID, longtap ID, type ID TEXT, check ID, row LIST N, rowtap LIST N ID, menu TITLE, dialog BUTTON,\n"
+                    + "search TEXT, refresh ID, back, link URI, location LAT LON [STREET; POSTCODE; CITY] (the device's position and the address\n"
+                    + "found there), camera FILE (the picture the camera takes), microphone FILE (the sound the microphone hears),\n"
+                    + "touch CHART N [LINE] (a tap on value N of the chart's line, the first by default), screen, quit");
                 return 1;
             }
             data = Path.GetFullPath(data);
@@ -130,6 +137,25 @@ namespace Device
                     break;
                 case "link":
                     AndroidHost.OpenLink(arg);
+                    break;
+                case "location":
+                    string[] place = a.Length > 2 ? a[2].Split(';') : null;
+                    AndroidHost.SetLocation(double.Parse(a[0], CultureInfo.InvariantCulture), double.Parse(a[1], CultureInfo.InvariantCulture), place == null ? null
+                        : new Android.Locations.Address { Thoroughfare = place[0].Trim(), PostalCode = place.ElementAtOrDefault(1)?.Trim(), Locality = place.ElementAtOrDefault(2)?.Trim() });
+                    break;
+                case "camera":
+                    AndroidHost.SetCameraPicture(arg == "" ? null : Path.GetFullPath(arg));
+                    break;
+                case "microphone":
+                    AndroidHost.SetMicrophoneSound(arg == "" ? null : Path.GetFullPath(arg));
+                    break;
+                case "touch":
+                    var chart = Find(Root(), a[0]) as LineChart ?? throw new InvalidOperationException(a[0] + " is not a chart");
+                    int set = a.Length > 2 ? int.Parse(a[2]) : 0, value = int.Parse(a[1]);
+                    if (set >= (chart.Data?.DataSetCount ?? 0) || value < 0 || value >= chart.Data.DataSets[set].EntryCount)
+                        throw new InvalidOperationException(a[0] + " has no value " + value + " on line " + set);
+                    if (!chart.TapValue(set, value))
+                        throw new InvalidOperationException(a[0] + " does not answer a tap");
                     break;
                 case "screen":
                 case "":
@@ -238,6 +264,8 @@ namespace Device
                 Snackbar s = AndroidHost.Snackbars[snackbarsSeen];
                 Console.WriteLine("snackbar  " + Quote(s.Text) + (s.ActionText == null ? "" : "  [" + s.ActionText + "]"));
             }
+            foreach (string sound in AndroidHost.Sounds)
+                Console.WriteLine("playing  " + Quote(sound));
             Dialog dialog = AndroidHost.Dialog;
             if (dialog == null)
                 return;
@@ -259,6 +287,8 @@ namespace Device
             List<View> rows = Rows(_view);
             if (name != null)
                 Console.WriteLine(Describe(_view, name, rows));
+            if (_view is LineChart chart)
+                PrintChart(chart, name);
             if (rows == null)
             {
                 foreach (View c in Children(_view))
@@ -267,7 +297,29 @@ namespace Device
             }
             for (int i = 0; i < rows.Count; i++)
                 if (rows[i].Visibility == ViewStates.Visible)
-                    Console.WriteLine("  " + (name ?? _view.GetType().Name) + "[" + i + "]: " + string.Join("  ", Shown(rows[i]).Select(RowPart).Where(s => s != "")));
+                    Console.WriteLine("  " + (name ?? _view.GetType().Name) + "[" + i + "]: " + RowText(rows[i]));
+        }
+
+        /// <summary>A row's texts; a row without any shows its images ("faded" when drawn see-through).</summary>
+        private static string RowText(View _row)
+        {
+            string texts = string.Join("  ", Shown(_row).Select(RowPart).Where(s => s != ""));
+            return texts != "" ? texts : string.Join("  ", Shown(_row).OfType<ImageView>().Where(v => v.ImageName != null)
+                .Select(v => "[image=" + v.ImageName + (v.ImageAlpha < 255 ? ", faded" : "") + "]"));
+        }
+
+        /// <summary>Each line as drawn, "  ID "Title": x-label value, ...", then the marker of the value touched.</summary>
+        private static void PrintChart(LineChart _chart, string _name)
+        {
+            for (int d = 0; d < (_chart.Data?.DataSetCount ?? 0); d++)
+            {
+                ILineDataSet set = _chart.Data.DataSets[d];
+                Console.WriteLine("  " + _name + " " + Quote(set.Label) + ": " + string.Join(", ", Enumerable.Range(0, set.EntryCount).Select(set.GetEntryForIndex).Select(e =>
+                    (_chart.XAxis.ValueFormatter?.GetFormattedValue(e.GetX(), _chart.XAxis) ?? e.GetX().ToString(CultureInfo.InvariantCulture)) + " "
+                    + (set.ValueFormatter?.GetFormattedValue(e.GetY(), e, d, _chart.ViewPortHandler) ?? e.GetY().ToString(CultureInfo.InvariantCulture)))));
+            }
+            if (_chart.Highlighted?.Length > 0 && _chart.DrawMarkerViews && _chart.MarkerView != null)
+                PrintViews(_chart.MarkerView);
         }
 
         private static string Describe(View _view, string _name, List<View> _rows)
@@ -287,6 +339,8 @@ namespace Device
                 flags.Add("image=" + iv.ImageName);
             if (_view is SwipeRefreshLayout sr && sr.Refreshing)
                 flags.Add("refreshing");
+            if (_view is LineChart lc)
+                flags.Add("zoom=" + lc.ZoomScaleX.ToString("0.##", CultureInfo.InvariantCulture));
             if (_view is ViewPager vp)
                 flags.Add("page=" + vp.CurrentItem);
             if (_view is TabLayout tl)

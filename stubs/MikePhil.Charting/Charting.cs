@@ -285,6 +285,19 @@ namespace MikePhil.Charting.Charts
         public void HighlightValues(MikePhil.Charting.Highlight.Highlight[] _highs) => Highlighted = _highs;
         public void SetVisibleXRangeMinimum(float _minXRange) => VisibleXRangeMinimum = _minXRange;
 
+        /// <summary>A finger's tap on that value of that line: highlights it and shows the marker on it; false when taps highlight nothing.</summary>
+        public bool TapValue(int _dataSetIndex, int _index)
+        {
+            if (!TouchEnabled || !HighlightPerTapEnabled || Data == null)
+                return false;
+            Entry entry = Data.DataSets[_dataSetIndex].GetEntryForIndex(_index);
+            var highlight = new MikePhil.Charting.Highlight.Highlight(entry.GetX(), entry.GetY(), _dataSetIndex);
+            HighlightValues(new[] { highlight });
+            if (DrawMarkerViews)
+                MarkerView?.RefreshContent(entry, highlight);
+            return true;
+        }
+
         public void SetViewPortOffsets(float _left, float _top, float _right, float _bottom)
         {
             ViewPortHandler.OffsetLeft = _left;

@@ -15,6 +15,7 @@ using Android.Runtime;
 using Android.Support.Design.Widget;
 using Android.Views;
 using Android.Widget;
+using Environment = System.Environment;
 
 namespace Android.App
 {
@@ -363,6 +364,22 @@ namespace Android.App
             return ((Android.Views.MenuItem)item).Invoke() || a.OnOptionsItemSelected(item);
         }
 
+        /// <summary>Gives the device its position and the address found there (null: none).</summary>
+        public static void SetLocation(double _latitude, double _longitude, Android.Locations.Address _address)
+        {
+            Android.Locations.LocationManager.position = new Android.Locations.Location(Android.Locations.LocationManager.GpsProvider) { Latitude = _latitude, Longitude = _longitude };
+            Android.Locations.LocationManager.address = _address;
+        }
+
+        /// <summary>The files the speaker is playing.</summary>
+        public static IEnumerable<string> Sounds => Android.Media.MediaPlayer.playing.Select(p => p.DataSource).ToList();
+
+        /// <summary>The picture the camera takes from now on (null: none, taking one is cancelled).</summary>
+        public static void SetCameraPicture(string _file) => Android.Provider.MediaStore.picture = _file;
+
+        /// <summary>The sound the microphone hears from now on (null: no microphone).</summary>
+        public static void SetMicrophoneSound(string _file) => Android.Media.MediaRecorder.sound = _file;
+
         /// <summary>The name of a resource id, e.g. a view id's "btConnection" (null if unknown).</summary>
         public static string IdName(int _id) => Resources.NameOf(_id)?[1];
 
@@ -456,6 +473,8 @@ namespace Android.App
             Type type = _intent.ComponentType ?? Resolve(_intent);
             if (type == null)
             {
+                if (Android.Provider.MediaStore.Capture(_intent, _caller, _requestCode))
+                    return null;
                 OutsideIntents.Add(_intent);
                 return null;
             }

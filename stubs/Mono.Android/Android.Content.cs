@@ -20,7 +20,10 @@ namespace Android.Content
         public Java.IO.File FilesDir => new Java.IO.File(AndroidHost.DataDir);
         public Context ApplicationContext => Android.App.Application.Context;
 
+        public const string LocationService = "location";
+
         public virtual void SetTheme(int _resid) => ThemeResId = _resid;
+        public Java.Lang.Object GetSystemService(string _name) => _name == LocationService ? Android.Locations.LocationManager.Instance : null;
         public string GetString(int _resId) => Resources.GetString(_resId);
         public virtual void StartActivity(Intent _intent) => AndroidHost.Launch(_intent, null, -1);
         public void StartActivity(Type _type) => StartActivity(new Intent(this, _type));
@@ -70,12 +73,14 @@ namespace Android.Content
         public Intent PutExtra(string _name, int _value) { Put().PutInt(_name, _value); return this; }
         public Intent PutExtra(string _name, long _value) { Put().PutLong(_name, _value); return this; }
         public Intent PutExtra(string _name, bool _value) { Put().PutBoolean(_name, _value); return this; }
+        public Intent PutExtra(string _name, IParcelable _value) { Put().PutParcelable(_name, _value); return this; }
 
         public bool HasExtra(string _name) => Extras != null && Extras.ContainsKey(_name);
         public string GetStringExtra(string _name) => Extras?.GetString(_name);
         public int GetIntExtra(string _name, int _default) => Extras == null ? _default : Extras.GetInt(_name, _default);
         public long GetLongExtra(string _name, long _default) => Extras == null ? _default : Extras.GetLong(_name, _default);
         public bool GetBooleanExtra(string _name, bool _default) => Extras == null ? _default : Extras.GetBoolean(_name, _default);
+        public IParcelable GetParcelableExtra(string _name) => Extras?.GetParcelable(_name);
     }
 
     public enum DialogButtonType

@@ -49,12 +49,19 @@ namespace Android.OS
         public void PutInt(string _key, int _value) => values[_key] = _value;
         public void PutLong(string _key, long _value) => values[_key] = _value;
         public void PutBoolean(string _key, bool _value) => values[_key] = _value;
+        public void PutParcelable(string _key, IParcelable _value) => values[_key] = _value;
 
         public string GetString(string _key) => Get(_key) as string;
         public string GetString(string _key, string _default) => Get(_key) as string ?? _default;
         public int GetInt(string _key, int _default = 0) => Get(_key) is int v ? v : _default;
         public long GetLong(string _key, long _default = 0) => Get(_key) is long v ? v : _default;
         public bool GetBoolean(string _key, bool _default = false) => Get(_key) is bool v ? v : _default;
+        public IParcelable GetParcelable(string _key) => Get(_key) as IParcelable;
+    }
+
+    /// <summary>What an Intent or a Bundle can carry as an object.</summary>
+    public interface IParcelable
+    {
     }
 
     public enum BuildVersionCodes
@@ -105,7 +112,7 @@ namespace Android.OS
 
 namespace Android.Net
 {
-    public class Uri : Java.Lang.Object
+    public class Uri : Java.Lang.Object, Android.OS.IParcelable
     {
         private readonly string text;
 
@@ -115,6 +122,10 @@ namespace Android.Net
         }
 
         public static Uri Parse(string _uriString) => new Uri(_uriString);
+        public static Uri FromFile(Java.IO.File _file) => new Uri("file://" + _file.AbsolutePath);
+
+        /// <summary>The path, decoded (a file: uri's file path).</summary>
+        public string Path => System.Uri.UnescapeDataString(new System.Uri(text).AbsolutePath);
 
         public string Scheme
         {

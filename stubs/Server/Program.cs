@@ -26,6 +26,7 @@ namespace Server
             builder.Services.ConfigureHttpJsonOptions(o => o.SerializerOptions.PropertyNamingPolicy = null);
             WebApplication app = builder.Build();
             AccountRoutes.Map(app, db);
+            SyncRoutes.Map(app, db);
             app.Lifetime.ApplicationStarted.Register(() => Console.WriteLine("listening on " + url));
             app.Run();
         }

@@ -68,10 +68,11 @@ namespace Selvolia.Tests.App
         }
 
         [Fact]
-        public void An_albudoc_link_is_kept_for_home_and_names_the_patient()
+        public void An_albudoc_link_is_kept_for_home_and_opens_the_patient()
         {
             string login = "login-" + Guid.NewGuid().ToString("N");
-            Guid patientId = Guid.NewGuid();
+            // The sample patient, which every device holds.
+            Guid patientId = new Guid("00000000-0000-0000-0000-000000000001");
             using var device = new DeviceProcess(server.Url);
             SignUp(device, login);
             device.Send("dialog Plus tard");
@@ -81,8 +82,9 @@ namespace Selvolia.Tests.App
             Assert.Contains("== LoginActivity:", screen);
             device.Send("type edtLogin " + login);
             device.Send("type edtPassword secret");
-            device.Send("tap btConnection");
-            Assert.Contains(patientId.ToString(), System.IO.File.ReadAllText(System.IO.Path.Combine(device.DataDir, "settings.json")));
+            string timeline = device.Send("tap btConnection");
+            Assert.Contains("== TimelineActivity", timeline);
+            Assert.Contains("tvwName  AppCompatTextView  \"EXEMPLE Patient\"", timeline);
         }
 
         [Fact]

@@ -20,11 +20,16 @@ namespace Selvolia.Medical.AlbuSoins.App
 
         /// <summary>
         /// Shows why a server call failed: the server's own message for a refusal, else that the
-        /// server could not be reached.
+        /// server could not be reached (an error, kept in the logs).
         /// </summary>
         public static void ShowRemoteError(Exception _ex)
         {
-            ShowErrorDialog(_ex is HttpRequestException http && http.StatusCode.HasValue ? _ex.Message : "Le serveur est injoignable. Vérifiez votre connexion internet.");
+            bool refused = _ex is HttpRequestException http && http.StatusCode.HasValue;
+            if (!refused)
+            {
+                Factory.Singleton.LogManager.AddError(_ex);
+            }
+            ShowErrorDialog(refused ? _ex.Message : "Le serveur est injoignable. Vérifiez votre connexion internet.");
         }
 
         /// <summary>

@@ -48,7 +48,8 @@ namespace Selvolia.Medical.AlbuSoins.App
         public ICommand PatientsCommand => BuildCommand(() => Factory.Navigator.StartView(eViewKind.PatientsList));
 
         [CommandBinding(UIComponentName = "btSettings")]
-        public ICommand SettingsCommand => BuildCommand(() => Factory.Navigator.StartView(eViewKind.Settings));
+        public ICommand SettingsCommand => BuildCommand(() => Factory.UIHelper.ShowSelectionDialog("Paramètres", new[] { "Version réseau", "Journal des erreurs" },
+            i => Factory.Navigator.StartView(i == 0 ? eViewKind.NetworkVersion : eViewKind.DisplayLogs)));
 
         [CommandBinding(UIComponentName = "btShare")]
         public ICommand ShareCommand => BuildCommand(() =>

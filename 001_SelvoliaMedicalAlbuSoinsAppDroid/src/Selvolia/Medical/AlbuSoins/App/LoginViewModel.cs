@@ -1,6 +1,8 @@
 using System;
 using System.Windows.Input;
 using ReactiveUI;
+using Selvolia.Data.Entity;
+using Selvolia.Medical.AlbuSoinsV2.Objects;
 using Selvolia.Mobile.Common.Core;
 
 namespace Selvolia.Medical.AlbuSoins.App
@@ -131,6 +133,8 @@ namespace Selvolia.Medical.AlbuSoins.App
         private void SignedIn(LoginResult _account)
         {
             SettingsHelper.UserId = _account.UserId;
+            // The user is the author of what they add: their row names them in the timelines.
+            Factory.DatabaseManager.InsertOrReplace(new Auteur { AuteurId = _account.UserId, FullName = _account.Login, SyncStatus = eSyncStatus.Synced });
             SettingsHelper.LoginType = _account.LoginType;
             SettingsHelper.RememberUser = RememberUser;
             SettingsHelper.RememberedLogin = RememberUser ? _account.Login : null;

@@ -11,6 +11,21 @@ namespace Selvolia.Medical.AlbuSoins.App
     {
         public static Guid UserId { get => SettingsStore.Get<Guid>(nameof(UserId)); set => SettingsStore.Set(nameof(UserId), value); }
 
+        /// <summary>
+        /// This install's id, made on first use: the server tells devices apart by it in syncs.
+        /// </summary>
+        public static Guid DeviceId
+        {
+            get
+            {
+                if (SettingsStore.Get<Guid>(nameof(DeviceId)) == Guid.Empty)
+                {
+                    SettingsStore.Set(nameof(DeviceId), Guid.NewGuid());
+                }
+                return SettingsStore.Get<Guid>(nameof(DeviceId));
+            }
+        }
+
         public static eAppCompteType LoginType { get => SettingsStore.Get<eAppCompteType>(nameof(LoginType)); set => SettingsStore.Set(nameof(LoginType), value); }
 
         /// <summary>
@@ -23,9 +38,10 @@ namespace Selvolia.Medical.AlbuSoins.App
         public static bool DisclaimerAccepted { get => SettingsStore.Get<bool>(nameof(DisclaimerAccepted)); set => SettingsStore.Set(nameof(DisclaimerAccepted), value); }
 
         /// <summary>
-        /// The paid network version; only the in-app purchase manager sets it, from the store's answer.
+        /// The paid network version; only the in-app purchase manager sets it, from the store's answer
+        /// (asked at each start, never kept in the settings file).
         /// </summary>
-        public static bool HasNetworkVersion { get => SettingsStore.Get<bool>(nameof(HasNetworkVersion)); internal set => SettingsStore.Set(nameof(HasNetworkVersion), value); }
+        public static bool HasNetworkVersion { get; internal set; }
 
         public static bool SequencesPromShowed { get => SettingsStore.Get<bool>(nameof(SequencesPromShowed)); set => SettingsStore.Set(nameof(SequencesPromShowed), value); }
 
@@ -37,6 +53,8 @@ namespace Selvolia.Medical.AlbuSoins.App
         public static Guid DeepLinkPatientId { get => SettingsStore.Get<Guid>(nameof(DeepLinkPatientId)); set => SettingsStore.Set(nameof(DeepLinkPatientId), value); }
 
         public static bool TutoPatientsAdd { get => SettingsStore.Get<bool>(nameof(TutoPatientsAdd)); set => SettingsStore.Set(nameof(TutoPatientsAdd), value); }
+
+        public static bool TutoPatientsTabs { get => SettingsStore.Get<bool>(nameof(TutoPatientsTabs)); set => SettingsStore.Set(nameof(TutoPatientsTabs), value); }
 
         public static bool TutoTimelineAdd { get => SettingsStore.Get<bool>(nameof(TutoTimelineAdd)); set => SettingsStore.Set(nameof(TutoTimelineAdd), value); }
 

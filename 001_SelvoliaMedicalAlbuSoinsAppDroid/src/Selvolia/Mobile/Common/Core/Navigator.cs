@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Selvolia.Mobile.Common.Core
 {
     /// <summary>
@@ -8,8 +10,8 @@ namespace Selvolia.Mobile.Common.Core
     public abstract class Navigator<TViewKind>
     {
         private object caller;
-        private object finished;
-        private bool returning;
+        // The screens a screen above has left, with that one's view model when it left with a result.
+        private readonly Dictionary<object, object> returns = new Dictionary<object, object>();
 
         /// <summary>
         /// Starts the screen of that kind; the platform calls SetCaller with the current screen's
@@ -18,9 +20,19 @@ namespace Selvolia.Mobile.Common.Core
         public abstract void StartView(TViewKind _viewKind);
 
         /// <summary>
+        /// Closes the screen of that view model, which goes to the screen below as a result.
+        /// </summary>
+        public abstract void CloseView(object _viewModel);
+
+        /// <summary>
         /// The screen in front, as T (null when it is not a T).
         /// </summary>
         public abstract T GetCurrentView<T>() where T : class;
+
+        /// <summary>
+        /// The view model of the screen under that view model's screen (null when none).
+        /// </summary>
+        protected abstract object ViewModelBelow(object _viewModel);
 
         protected void SetCaller(object _callerViewModel)
         {
@@ -42,13 +54,16 @@ namespace Selvolia.Mobile.Common.Core
 
         /// <summary>
         /// A screen leaves: its view model is destroyed and, with a result, kept for the screen
-        /// below.
+        /// below it.
         /// </summary>
         public void ViewFinished(object _viewModel, bool _withResult)
         {
             (_viewModel as IViewModel)?.OnDestroyed();
-            finished = _withResult ? _viewModel : null;
-            returning = true;
+            object below = ViewModelBelow(_viewModel);
+            if (below != null)
+            {
+                returns[below] = _withResult ? _viewModel : null;
+            }
         }
 
         /// <summary>
@@ -57,13 +72,10 @@ namespace Selvolia.Mobile.Common.Core
         /// </summary>
         public void ViewResumed(object _viewModel)
         {
-            if (!returning)
+            if (_viewModel == null || !returns.Remove(_viewModel, out object result))
             {
                 return;
             }
-            var result = finished;
-            finished = null;
-            returning = false;
             if (_viewModel is IViewModel vm)
             {
                 if (result != null)

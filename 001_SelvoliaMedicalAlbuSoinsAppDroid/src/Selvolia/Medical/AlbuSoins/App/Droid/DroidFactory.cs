@@ -16,6 +16,36 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
             navigator.Register(eViewKind.InscrClientType, typeof(InscrClientTypeActivity));
             navigator.Register(eViewKind.Home, typeof(HomeActivity));
             navigator.Register(eViewKind.TextDisplay, typeof(TextDisplayActivity));
+            navigator.Register(eViewKind.PatientsList, typeof(PatientsListActivity));
+            navigator.Register(eViewKind.PatientForm, typeof(PatientFormActivity));
+            navigator.Register(eViewKind.SelectCabinet, typeof(SelectCabinetActivity));
+            navigator.Register(eViewKind.SeePatient, typeof(SeePatientActivity));
+            navigator.Register(eViewKind.Timeline, typeof(TimelineActivity));
+            navigator.Register(eViewKind.AddElement, typeof(AddElement));
+            navigator.Register(eViewKind.AddNote, typeof(AddNoteActivity));
+            navigator.Register(eViewKind.AddPhoto, typeof(AddPhotoActivity));
+            navigator.Register(eViewKind.PhotoPicker, typeof(PhotoPickerActivity));
+            navigator.Register(eViewKind.DisplayPicture, typeof(DisplayPictureActivity));
+            navigator.Register(eViewKind.Memo, typeof(MemoActivity));
+            navigator.Register(eViewKind.DateTimePicker, typeof(DateTimePickerActivity));
+            navigator.Register(eViewKind.SelectConstanteType, typeof(SelectConstanteTypeActivity));
+            navigator.Register(eViewKind.AddConstante, typeof(AddConstanteActivity));
+            navigator.Register(eViewKind.AddNewConstante, typeof(AddNewConstanteActivity));
+            navigator.Register(eViewKind.ConstanteChart, typeof(ConstanteChartActivity));
+            navigator.Register(eViewKind.SelectSoinType, typeof(SelectSoinTypeActivity));
+            navigator.Register(eViewKind.AddNewSoin, typeof(AddNewSoinActivity));
+            navigator.Register(eViewKind.NetworkVersion, typeof(NetworkVersionActivity));
+            navigator.Register(eViewKind.DisplayLogs, typeof(DisplayLogsActivity));
+            navigator.Register(eViewKind.DisplayLog, typeof(DisplayLogActivity));
+            navigator.Register(eViewKind.AddSuiviPlaies, typeof(AddSuiviPlaiesActivity));
+            navigator.Register(eViewKind.SelectLocalisation, typeof(SelectLocalisationActivity));
+            navigator.Register(eViewKind.SelectState, typeof(SelectStateActivity));
+            navigator.Register(eViewKind.SelectStage, typeof(SelectStageActivity));
+            navigator.Register(eViewKind.SelectCleaning, typeof(SelectCleaningActivity));
+            navigator.Register(eViewKind.SelectBandage, typeof(SelectBandageActivity));
+            navigator.Register(eViewKind.SelectTreatment, typeof(SelectTreatmentActivity));
+            navigator.Register(eViewKind.NewTreatment, typeof(NewTreatmentActivity));
+            navigator.Register(eViewKind.SeeTreatment, typeof(SeeTreatmentActivity));
             Binder = new DroidBinder();
             Navigator = navigator;
             UIHelper = new DroidUIHelper(() => navigator.GetCurrentView<Activity>());
@@ -30,6 +60,7 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
         {
             Singleton?.DatabaseManager.Dispose();
             Singleton = new DroidFactory(_softwareMark, _subSoftwareMark);
+            Singleton.InAppManager.CheckNetworkVersion();
         }
     }
 }

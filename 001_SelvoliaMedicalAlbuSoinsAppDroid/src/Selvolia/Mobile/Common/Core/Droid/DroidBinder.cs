@@ -208,7 +208,8 @@ namespace Selvolia.Mobile.Common.Core.Droid
             int distance = 0;
             for (Type t = _from; t != null; t = t.BaseType, distance++)
             {
-                if (t == _to)
+                // An interface counts from the class that implements it first.
+                if (t == _to || _to.IsInterface && _to.IsAssignableFrom(t) && (t.BaseType == null || !_to.IsAssignableFrom(t.BaseType)))
                 {
                     return distance;
                 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Android.App;
 using Android.Content;
 using Android.Widget;
@@ -12,6 +13,7 @@ namespace Selvolia.Mobile.Common.Core.Droid
     public class DroidNavigator<TViewKind> : Navigator<TViewKind>
     {
         private readonly Dictionary<TViewKind, Type> screens = new Dictionary<TViewKind, Type>();
+        private readonly List<Activity> opened = new List<Activity>();
         private Activity current;
 
         public void Register(TViewKind _viewKind, Type _activityType)
@@ -22,6 +24,11 @@ namespace Selvolia.Mobile.Common.Core.Droid
         internal void SetCurrent(Activity _activity)
         {
             current = _activity;
+            opened.RemoveAll(a => a.IsDestroyed);
+            if (!opened.Contains(_activity))
+            {
+                opened.Add(_activity);
+            }
         }
 
         /// <summary>
@@ -37,6 +44,17 @@ namespace Selvolia.Mobile.Common.Core.Droid
             }
             SetCaller((current as IBoundView)?.BoundViewModel);
             context.StartActivity(new Intent(context, activityType));
+        }
+
+        public override void CloseView(object _viewModel)
+        {
+            opened.Find(a => !a.IsFinishing && (a as IBoundView)?.BoundViewModel == _viewModel)?.Finish();
+        }
+
+        protected override object ViewModelBelow(object _viewModel)
+        {
+            int index = opened.FindIndex(a => (a as IBoundView)?.BoundViewModel == _viewModel);
+            return opened.Take(index < 0 ? 0 : index).LastOrDefault(a => !a.IsFinishing) is IBoundView below ? below.BoundViewModel : null;
         }
 
         public override T GetCurrentView<T>()

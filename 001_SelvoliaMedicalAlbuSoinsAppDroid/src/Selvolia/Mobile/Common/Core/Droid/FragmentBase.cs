@@ -13,6 +13,11 @@ namespace Selvolia.Mobile.Common.Core.Droid
     {
         protected abstract int LayoutRessourceId { get; }
 
+        /// <summary>
+        /// The fragment's view model, for its screen's (FragmentedActivity hands them to its own).
+        /// </summary>
+        internal virtual object BoundViewModel => null;
+
         protected virtual void FindFragmentViews(View _view)
         {
         }
@@ -37,12 +42,16 @@ namespace Selvolia.Mobile.Common.Core.Droid
 
         public abstract TFactory Factory { get; }
 
-        public TViewModel ViewModel { get; private set; }
+        /// <summary>
+        /// Created with the fragment, so its screen can reach it before the fragment is shown.
+        /// </summary>
+        public TViewModel ViewModel { get; } = new TViewModel();
+
+        internal override object BoundViewModel => ViewModel;
 
         public override void OnViewCreated(View _view, Bundle _savedInstanceState)
         {
             base.OnViewCreated(_view, _savedInstanceState);
-            ViewModel = new TViewModel();
             binding = ((DroidBinder)Factory.Binder).Bind(this, ViewModel, Activity);
         }
 

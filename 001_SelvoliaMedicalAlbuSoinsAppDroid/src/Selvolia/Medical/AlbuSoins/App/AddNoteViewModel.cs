@@ -1,0 +1,51 @@
+using System;
+using I18NPortable;
+using ReactiveUI;
+using Selvolia.Data.Entity;
+using Selvolia.Medical.AlbuSoinsV2.Objects;
+using Selvolia.Mobile.Common.Core;
+
+namespace Selvolia.Medical.AlbuSoins.App
+{
+    /// <summary>
+    /// Writes a note into the patient's timeline.
+    /// </summary>
+    public class AddNoteViewModel : ViewModel
+    {
+        private string note;
+
+        public AddNoteViewModel()
+        {
+            AddInitiator<AddElementViewModel>(vm => PatientId = vm.PatientId);
+        }
+
+        public Guid PatientId { get; private set; }
+
+        /// <summary>
+        /// A step of a routine (handed over by the routine); the button then goes to the next step.
+        /// </summary>
+        public bool ModeSequence { get; private set; }
+
+        public override string ScreenTitle => "Note";
+
+        [TWPropertyBinding(UIComponentName = "edtNote")]
+        public string Note { get => note; set => this.RaiseAndSetIfChanged(ref note, value); }
+
+        public string GetRightBarButtonText() => (ModeSequence ? "next" : "save").Translate();
+
+        public void SaveNote()
+        {
+            if (string.IsNullOrWhiteSpace(Note))
+            {
+                Factory.UIHelper.ShowError("Saisissez le texte de la note.");
+                return;
+            }
+            Factory.DatabaseManager.Insert(new Evenement
+            {
+                EvenementId = Guid.NewGuid(), PatientId = PatientId, DateCreation = DateTime.Now, AuteurId = SettingsHelper.UserId,
+                Type = eEvenementType.Note, Texte = Note.Trim(), SyncStatus = eSyncStatus.PushNeeded
+            });
+            Factory.Navigator.CloseView(this);
+        }
+    }
+}

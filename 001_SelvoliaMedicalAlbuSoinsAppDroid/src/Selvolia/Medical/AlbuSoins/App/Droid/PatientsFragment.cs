@@ -1,0 +1,37 @@
+using Android.Support.V7.Widget;
+using Android.Views;
+using Android.Widget;
+
+namespace Selvolia.Medical.AlbuSoins.App.Droid
+{
+    /// <summary>
+    /// A tab of the patients list.
+    /// </summary>
+    public abstract class PatientsFragment<TView, TViewModel> : FragmentBase<TView, TViewModel>
+        where TView : PatientsFragment<TView, TViewModel>
+        where TViewModel : PatientsFragmentViewModel, new()
+    {
+        public RecyclerView rvPatients;
+        public TextView vEmptyPlaceHolder;
+        public ProgressBar pbLoading;
+
+        protected override int LayoutRessourceId => Resource.Layout.f_patients;
+
+        protected override void FindFragmentViews(View _view)
+        {
+            rvPatients = _view.FindViewById<RecyclerView>(Resource.Id.rvPatients);
+            vEmptyPlaceHolder = _view.FindViewById<TextView>(Resource.Id.vEmptyPlaceHolder);
+            pbLoading = _view.FindViewById<ProgressBar>(Resource.Id.pbLoading);
+        }
+    }
+
+    public class AllPatientsFragment : PatientsFragment<AllPatientsFragment, AllPatientsViewModel>
+    {
+        public static AllPatientsFragment NewInstance() => new AllPatientsFragment();
+    }
+
+    public class RecentPatientsFragment : PatientsFragment<RecentPatientsFragment, RecentPatientsViewModel>
+    {
+        public static RecentPatientsFragment NewInstance() => new RecentPatientsFragment();
+    }
+}

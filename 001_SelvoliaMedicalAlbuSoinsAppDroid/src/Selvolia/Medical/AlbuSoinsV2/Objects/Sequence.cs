@@ -1,0 +1,23 @@
+using System;
+using Selvolia.Data.Entity;
+using SQLite;
+
+namespace Selvolia.Medical.AlbuSoinsV2.Objects
+{
+    /// <summary>
+    /// A routine: entries of a patient's timeline saved under a name, to add again in one go.
+    /// </summary>
+    [Table("Sequence")]
+    public class Sequence : IEntitySync
+    {
+        [PrimaryKey]
+        public Guid SequenceId { get; set; }
+        [Indexed]
+        public Guid PatientId { get; set; }
+        public string Nom { get; set; }
+        public eSyncStatus SyncStatus { get; set; }
+
+        [Ignore]
+        public Guid Id => SequenceId;
+    }
+}

@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+
+namespace Selvolia.Medical.AlbuSoinsV2.Objects.Synchro
+{
+    /// <summary>
+    /// A page of a pull: the rows other devices changed, each with its server version; Partial when more remain.
+    /// </summary>
+    public class PullInfo<TEntity>
+    {
+        public List<PullItem<TEntity>> Items { get; set; }
+        public bool HasUpdate { get; set; }
+        public eSplitStatus? SplitStatus { get; set; }
+    }
+
+    public class PullItem<TEntity>
+    {
+        public Guid Id { get; set; }
+        public long Version { get; set; }
+        public TEntity Entity { get; set; }
+    }
+
+    public enum eSplitStatus
+    {
+        Partial,
+        Complete
+    }
+}

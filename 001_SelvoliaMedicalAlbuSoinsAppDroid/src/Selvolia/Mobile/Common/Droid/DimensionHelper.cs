@@ -1,0 +1,15 @@
+using Android.App;
+
+namespace Selvolia.Mobile.Common.Droid
+{
+    public static class DimensionHelper
+    {
+        /// <summary>
+        /// Density-independent pixels in the screen's pixels.
+        /// </summary>
+        public static int DpToPx(this int _dp)
+        {
+            return (int)(_dp * Application.Context.Resources.DisplayMetrics.Density + 0.5f);
+        }
+    }
+}

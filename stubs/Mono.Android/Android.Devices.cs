@@ -1,0 +1,89 @@
+// Stands in for Mono.Android's Android.Provider.MediaStore, Android.OS.Environment and Android.Media.MediaRecorder, and
+// for the phone's camera app, gallery and microphone; there is no Android here. The camera and the microphone hand back
+// the files the device shell gives (AndroidHost.SetCameraPicture, SetMicrophoneSound); the gallery is a folder of the
+// device's data folder.
+using System;
+using System.IO;
+using Android.App;
+using Android.Content;
+
+namespace Android.Provider
+{
+    public static class MediaStore
+    {
+        public const string ActionImageCapture = "android.media.action.IMAGE_CAPTURE";
+        public const string ExtraOutput = "output";
+        internal static string picture;
+
+        /// <summary>The camera app: writes the picture it was given into the intent's output file and answers Ok, or is cancelled without one.</summary>
+        internal static bool Capture(Intent _intent, Activity _caller, int _requestCode)
+        {
+            if (_intent.Action != ActionImageCapture)
+                return false;
+            string output = (_intent.GetParcelableExtra(ExtraOutput) as Android.Net.Uri)?.Path;
+            bool taken = picture != null && output != null;
+            if (taken)
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(output));
+                File.Copy(picture, output, true);
+                File.SetLastWriteTimeUtc(output, DateTime.UtcNow);
+            }
+            if (_caller != null && _requestCode >= 0)
+                AndroidHost.Post(() => _caller.OnActivityResult(_requestCode, taken ? Result.Ok : Result.Canceled, null), 0);
+            return true;
+        }
+    }
+}
+
+namespace Android.OS
+{
+    public static class Environment
+    {
+        public const string DirectoryPictures = "Pictures";
+
+        /// <summary>The shared folder of that type: a folder of the device's data folder.</summary>
+        public static Java.IO.File GetExternalStoragePublicDirectory(string _type) => new Java.IO.File(Path.Combine(AndroidHost.DataDir, _type));
+    }
+}
+
+namespace Android.Media
+{
+    public enum AudioSource
+    {
+        Mic = 1
+    }
+
+    public enum OutputFormat
+    {
+        Mpeg4 = 2
+    }
+
+    public enum AudioEncoder
+    {
+        Aac = 3
+    }
+
+    /// <summary>Records what the microphone hears (the sound file the device was given) into the output file.</summary>
+    public class MediaRecorder : Java.Lang.Object
+    {
+        internal static string sound;
+        private string output, heard;
+
+        public void SetAudioSource(AudioSource _source) { }
+        public void SetOutputFormat(OutputFormat _format) { }
+        public void SetAudioEncoder(AudioEncoder _encoder) { }
+        public void SetOutputFile(string _path) => output = _path;
+        public void Prepare() { }
+
+        /// <summary>Fails without a microphone, as Android's start does.</summary>
+        public void Start() => heard = sound ?? throw new InvalidOperationException("start failed: no microphone");
+
+        public void Stop()
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(output));
+            File.Copy(heard, output, true);
+        }
+
+        public void Release() { }
+    }
+}

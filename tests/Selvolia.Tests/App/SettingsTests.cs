@@ -1,0 +1,109 @@
+using System;
+using System.IO;
+using System.Threading;
+using Android.App;
+using Selvolia.Medical.AlbuSoins.App;
+using Selvolia.Medical.AlbuSoins.App.Droid;
+using Xamarin.InAppBilling;
+using Xunit;
+
+namespace Selvolia.Tests.App
+{
+    /// <summary>Home's settings: the network-version offer and the error logs.</summary>
+    [Collection(AppCollection.Name)]
+    public class SettingsTests : IClassFixture<ServerProcess>
+    {
+        private readonly ServerProcess server;
+
+        public SettingsTests(ServerProcess _server)
+        {
+            server = _server;
+        }
+
+        [Fact]
+        public void The_offer_starts_a_purchase_the_store_answers_unpaid()
+        {
+            using var device = new DeviceProcess(server.Url);
+            StartTests.SignUp(device, "login-" + Guid.NewGuid().ToString("N"));
+            Assert.Contains("== NetworkVersionActivity", device.Send("dialog Découvrir"));
+            Assert.Contains("== NetworkVersionActivity", device.Send("tap btTryNetworkVersion"));
+            Assert.Contains("flHomeInfos", device.Send("back"));
+            device.Send("tap btSettings");
+            Assert.Contains("== NetworkVersionActivity", device.Send("dialog Version réseau"));
+            Assert.DoesNotContain("HasNetworkVersion", File.ReadAllText(Path.Combine(device.DataDir, "settings.json")));
+        }
+
+        /// <summary>
+        /// Nothing a user of the shell can give (option, setting, command) makes the store take payment, so the paid
+        /// answer is tested in this process: the app runs on the Android host here, with the store made paid.
+        /// </summary>
+        [Fact]
+        public void A_paid_purchase_gives_the_network_version()
+        {
+            string home = Environment.GetEnvironmentVariable("HOME"), data = Path.Combine(Path.GetTempPath(), "device-" + Guid.NewGuid().ToString("N"));
+            SynchronizationContext context = SynchronizationContext.Current;
+            try
+            {
+                Environment.SetEnvironmentVariable("HOME", data);
+                InAppBillingHandler.TestSetPaid(true);
+                AndroidHost.Start(typeof(Selvolia.Medical.AlbuSoins.App.Droid.AlbuDoc.ASApplication).Assembly, data);
+                Factory.Singleton.Navigator.StartView(eViewKind.NetworkVersion);
+                ((NetworkVersionActivity)AndroidHost.Current).btTryNetworkVersion.PerformClick();
+                AndroidHost.WaitIdle(TimeSpan.FromSeconds(10));
+                Assert.True(SettingsHelper.HasNetworkVersion);
+            }
+            finally
+            {
+                InAppBillingHandler.TestSetPaid(false);
+                Factory.Singleton?.DatabaseManager.Dispose();
+                Environment.SetEnvironmentVariable("HOME", home);
+                SynchronizationContext.SetSynchronizationContext(context);
+                Directory.Delete(data, true);
+            }
+        }
+
+        [Fact]
+        public void Errors_met_are_listed_seen_and_deleted()
+        {
+            string data = Path.Combine(Path.GetTempPath(), "device-" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                // Twice the server can't be reached: two errors kept.
+                using (var down = new DeviceProcess("http://127.0.0.1:1", null, data))
+                {
+                    down.Send("dialog J'accepte");
+                    down.Send("tap btConnection");
+                    down.Send("dialog OK");
+                    Assert.Contains("Le serveur est injoignable.", down.Send("tap btConnection"));
+                }
+                using var device = new DeviceProcess(server.Url, null, data);
+                device.Send("type edtLogin login-" + Guid.NewGuid().ToString("N"));
+                device.Send("type edtPassword secret");
+                // A refusal is the server's answer, not an error: not kept.
+                Assert.Contains("Identifiant ou mot de passe incorrect.", device.Send("tap btConnection"));
+                device.Send("dialog OK");
+                device.Send("tap btSubscription");
+                device.Send("row rvDataSource 0");
+                device.Send("dialog Plus tard");
+                device.Send("tap btSettings");
+                Assert.Contains("rvErrorLogs  RecyclerView  [2 rows]", device.Send("dialog Journal des erreurs"));
+
+                string log = device.Send("rowtap rvErrorLogs 0 flErrorLog");
+                Assert.Contains("== DisplayLogActivity", log);
+                Assert.Contains("tvwLogStackTrace  AppCompatTextView  \"System.Net.Http.HttpRequestException", log);
+                device.Send("back");
+
+                device.Send("rowtap rvErrorLogs 0 flErrorLogDelete");
+                Assert.Contains("[2 rows]", device.Send("dialog Annuler"));
+                device.Send("rowtap rvErrorLogs 0 flErrorLogDelete");
+                Assert.Contains("[1 rows]", device.Send("dialog Supprimer"));
+                device.Send("tap btDeleteAll");
+                Assert.Contains("Aucune erreur enregistrée", device.Send("dialog Supprimer"));
+            }
+            finally
+            {
+                Directory.Delete(data, true);
+            }
+        }
+    }
+}
