@@ -4,6 +4,8 @@ namespace Selvolia.Mobile.Common.Core.Enumerators { }
 namespace Selvolia.Mobile.Common.Core.Services { }
 namespace Selvolia.Mobile.Common.Core.Utils { }
 namespace Selvolia.Medical.AlbuSoins.Objects { }
+namespace Selvolia.Medical.AlbuSoins.Objects.Client { }
+namespace Selvolia.Medical.AlbuSoins.Objects.Client.Enums { }
 namespace Selvolia.Medical.AlbuSoins.Core { }
 namespace Selvolia.Medical.AlbuSoins.App.Core { }
 namespace Selvolia.Medical.AlbuSoins.App.Common { }

@@ -37,7 +37,8 @@ namespace Device
                 Console.Error.WriteLine("usage: Device --data DIR [--server URL] [--link URI]\n"
                     + "then one command a line: tap ID, longtap ID, type ID TEXT, check ID, row LIST N, rowtap LIST N ID, menu TITLE, dialog BUTTON,\n"
                     + "search TEXT, refresh ID, back, link URI, location LAT LON [STREET; POSTCODE; CITY] (the device's position and the address\n"
-                    + "found there), camera FILE (the picture the camera takes), microphone FILE (the sound the microphone hears),\n"
+                    + "found there), camera FILE (the picture the camera takes), microphone FILE (the sound the microphone hears), scan TEXT (a code\n"
+                    + "with that text before the scanner),\n"
                     + "touch CHART N [LINE] (a tap on value N of the chart's line, the first by default), screen, quit");
                 return 1;
             }
@@ -148,6 +149,9 @@ namespace Device
                     break;
                 case "microphone":
                     AndroidHost.SetMicrophoneSound(arg == "" ? null : Path.GetFullPath(arg));
+                    break;
+                case "scan":
+                    AndroidHost.Scan(arg);
                     break;
                 case "touch":
                     var chart = Find(Root(), a[0]) as LineChart ?? throw new InvalidOperationException(a[0] + " is not a chart");

@@ -380,6 +380,9 @@ namespace Android.App
         /// <summary>The sound the microphone hears from now on (null: no microphone).</summary>
         public static void SetMicrophoneSound(string _file) => Android.Media.MediaRecorder.sound = _file;
 
+        /// <summary>Holds a code with that text before the open scanner.</summary>
+        public static void Scan(string _text) => Android.Hardware.CodeScanner.Scan(_text);
+
         /// <summary>The name of a resource id, e.g. a view id's "btConnection" (null if unknown).</summary>
         public static string IdName(int _id) => Resources.NameOf(_id)?[1];
 

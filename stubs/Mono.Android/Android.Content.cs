@@ -35,6 +35,9 @@ namespace Android.Content
         public const string ActionView = "android.intent.action.VIEW";
         public const string CategoryDefault = "android.intent.category.DEFAULT";
         public const string CategoryLauncher = "android.intent.category.LAUNCHER";
+        public const string ActionSend = "android.intent.action.SEND";
+        public const string ExtraText = "android.intent.extra.TEXT";
+        public const string ExtraSubject = "android.intent.extra.SUBJECT";
 
         public Intent()
         {
@@ -56,6 +59,14 @@ namespace Android.Content
         /// <summary>The activity class this intent names (its component), or null for an implicit intent.</summary>
         public Type ComponentType { get; set; }
         public Bundle Extras { get; private set; }
+        /// <summary>The MIME type of the data sent.</summary>
+        public string Type { get; private set; }
+
+        public Intent SetType(string _type)
+        {
+            Type = _type;
+            return this;
+        }
 
         public Intent SetClass(Context _packageContext, Type _type)
         {

@@ -1,7 +1,8 @@
 // Stands in for Mono.Android's Android.Provider.MediaStore, Android.OS.Environment and Android.Media.MediaRecorder, and
 // for the phone's camera app, gallery and microphone; there is no Android here. The camera and the microphone hand back
 // the files the device shell gives (AndroidHost.SetCameraPicture, SetMicrophoneSound); the gallery is a folder of the
-// device's data folder.
+// device's data folder. The camera as a code scanner sees it hands back the text of the code put before it
+// (AndroidHost.Scan).
 using System;
 using System.IO;
 using Android.App;
@@ -85,5 +86,32 @@ namespace Android.Media
         }
 
         public void Release() { }
+    }
+}
+
+namespace Android.Hardware
+{
+    /// <summary>The camera opened to read codes: gives the listener the text of each code held before it; the torch is a state.</summary>
+    public sealed class CodeScanner : Java.Lang.Object
+    {
+        private static CodeScanner open;
+        private readonly Action<string> onCode;
+
+        private CodeScanner(Action<string> _onCode)
+        {
+            onCode = _onCode;
+        }
+
+        public bool Torch { get; set; }
+
+        public static CodeScanner Open(Action<string> _onCode) => open = new CodeScanner(_onCode);
+
+        public void Release()
+        {
+            if (open == this)
+                open = null;
+        }
+
+        internal static void Scan(string _text) => (open ?? throw new InvalidOperationException("no scanner is open")).onCode(_text);
     }
 }

@@ -27,6 +27,7 @@ namespace Server
             WebApplication app = builder.Build();
             AccountRoutes.Map(app, db);
             SyncRoutes.Map(app, db);
+            ShareRoutes.Map(app, db);
             app.Lifetime.ApplicationStarted.Register(() => Console.WriteLine("listening on " + url));
             app.Run();
         }

@@ -29,8 +29,8 @@ namespace Server
                 SyncContext c = _body._context;
                 List<SyncRow> rows = _db.Query<SyncRow>("SELECT r.* FROM SyncRow r LEFT JOIN SyncDischarge d ON d.DeviceId = ? AND d.RowKey = r.Key "
                     + "WHERE r.Entity = ? AND r.PatientId = ? AND r.DeviceId <> ? AND r.ChangedAt > ? "
-                    + "AND (d.Version IS NULL OR d.Version < r.Version) ORDER BY r.Version LIMIT ?",
-                    c.DeviceId, entity, c.PatientId, c.DeviceId, c.LastSyncDate ?? DateTime.MinValue, PageSize + 1);
+                    + "AND (d.Version IS NULL OR d.Version < r.Version) AND " + string.Format(ShareRoutes.ReadRule, "r.PatientId", "?") + " ORDER BY r.Version LIMIT ?",
+                    c.DeviceId, entity, c.PatientId, c.DeviceId, c.LastSyncDate ?? DateTime.MinValue, c.UserId, c.UserId, PageSize + 1);
                 var page = new PullResult { SplitStatus = rows.Count > PageSize ? eSplitStatus.Partial : eSplitStatus.Complete };
                 page.Items.AddRange(rows.Take(PageSize).Select(r => new PulledRow { Id = r.Id, Version = r.Version, Entity = JsonDocument.Parse(r.Json).RootElement }));
                 return Answer.Ok(page);

@@ -112,7 +112,7 @@ namespace Selvolia.Tests.App
             {
                 Guid patientId = db.Table<Patient>().First(p => p.Nom == "Dupont").PatientId;
                 foreach (var (date, constanteId, value) in new[] { (first, temperatureId, "36,8"), (second, temperatureId, "37,2"), (DateTime.Today.AddDays(-10).AddHours(9), tensionId, "130/85") })
-                    db.Insert(new Evenement { EvenementId = Guid.NewGuid(), PatientId = patientId, DateCreation = date, Type = eEvenementType.Constante, ConstanteId = constanteId, Valeur = value, SyncStatus = eSyncStatus.PushNeeded });
+                    db.Insert(new Evenement { EvenementId = Guid.NewGuid(), PatientId = patientId, DateCreation = date, Type = eEvenementType.Constante, ConstanteId = constanteId, Valeur = value, SyncStatus = eSyncStatus.None });
             }
             device.Send("back");
             Assert.Contains("menu  Voir les graphiques", device.Send("rowtap rvPatients 0 flPatient"));

@@ -87,6 +87,34 @@ namespace Selvolia.Tests.App
             Assert.Contains("tvwName  AppCompatTextView  \"EXEMPLE Patient\"", timeline);
         }
 
+        /// <summary>Home offers the located patient closest to the device (within 200 m) and opens its timeline.</summary>
+        [Fact]
+        public void Home_shows_the_patient_near_the_device()
+        {
+            using var device = new DeviceProcess(server.Url);
+            SignUp(device, "login-" + Guid.NewGuid().ToString("N"));
+            Assert.DoesNotContain("flHomePatient", device.Send("dialog Plus tard"));
+            device.Send("location 45.76 4.83 12 rue de la République; 69002; Lyon");
+            void Tutorials(string _screen)
+            {
+                while (_screen.Contains("DIALOG "))
+                    _screen = device.Send("dialog OK");
+            }
+            Tutorials(device.Send("tap btPatients"));
+            device.Send("tap btPatientForm");
+            device.Send("type edtLastname Durand");
+            device.Send("tap btLocateMe");
+            Tutorials(device.Send("menu Sauvegarder patient"));
+            Tutorials(device.Send("back"));
+            device.Send("location 45.761 4.831");
+            string home = device.Send("back");
+            Assert.Contains("ivPatientAvatar  ImageView  [image=ic_patient]\ntvPatientName  AppCompatTextView  \"DURAND\"", home);
+            Assert.Contains("tvwName  AppCompatTextView  \"DURAND\"", device.Send("tap flHomePatient"));
+
+            device.Send("location 45.765 4.83");
+            Assert.DoesNotContain("flHomePatient", device.Send("back"));
+        }
+
         [Fact]
         public void A_link_without_a_patient_cannot_be_opened()
         {

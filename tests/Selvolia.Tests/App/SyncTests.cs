@@ -30,7 +30,7 @@ namespace Selvolia.Tests.App
 
         private static DatabaseManager Db => Factory.Singleton.DatabaseManager;
 
-        private static void SignUp(Phone _phone, string _login)
+        internal static void SignUp(Phone _phone, string _login)
         {
             _phone.Send("dialog J'accepte");
             _phone.Send("type edtLogin " + _login);
@@ -40,7 +40,7 @@ namespace Selvolia.Tests.App
         }
 
         /// <summary>Creates a patient from the patients list, which opens its timeline.</summary>
-        private static string NewPatient(Phone _phone, string _lastname)
+        internal static string NewPatient(Phone _phone, string _lastname)
         {
             _phone.Send("tap btPatients");
             // With the network version the button offers import too.
@@ -60,7 +60,7 @@ namespace Selvolia.Tests.App
             return note;
         }
 
-        private static Evenement Note(Guid _patientId, string _text) => new Evenement
+        internal static Evenement Note(Guid _patientId, string _text) => new Evenement
         {
             EvenementId = Guid.NewGuid(), PatientId = _patientId, DateCreation = DateTime.Now, AuteurId = SettingsHelper.UserId, Type = eEvenementType.Note, Texte = _text
         };
@@ -187,7 +187,7 @@ namespace Selvolia.Tests.App
         /// A device run in this process, the only place the store can be made paid, with the device shell's own
         /// commands; one at a time, each with its own data folder.
         /// </summary>
-        private sealed class Phone : IDisposable
+        internal sealed class Phone : IDisposable
         {
             private static readonly MethodInfo run = typeof(Device.Program).GetMethod("Run", BindingFlags.NonPublic | BindingFlags.Static);
             private static readonly MethodInfo print = typeof(Device.Program).GetMethod("Print", BindingFlags.NonPublic | BindingFlags.Static);

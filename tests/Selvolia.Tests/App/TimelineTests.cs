@@ -168,6 +168,7 @@ namespace Selvolia.Tests.App
                 {
                     db.Insert(new Patient { PatientId = patient, Nom = "Durand" });
                     db.InsertAll(new[] { fresh, sent });
+                    db.Insert(new SuiviPlaie { EvenementId = sent.EvenementId, Localisation = "Talon" });
                     SettingsHelper.UserId = user;
                     SettingsHelper.DisclaimerAccepted = SettingsHelper.SequencesPromShowed = SettingsHelper.TutoTimelineAdd = SettingsHelper.TutoTimelinePatient = true;
                     SettingsStore.Set("ServerUrl", server.Url);
@@ -206,6 +207,7 @@ namespace Selvolia.Tests.App
                 Evenement archived = db.Find<Evenement>(sent.EvenementId), copy = db.Table<Evenement>().Single(e => e.Texte == "Envoyée" && !e.Archive);
                 Assert.Equal((true, eSyncStatus.PushNeeded), (archived.Archive, archived.SyncStatus));
                 Assert.Equal((Today.AddHours(10.5), true, eSyncStatus.None), (copy.DateCreation, copy.DateModifiee, copy.SyncStatus));
+                Assert.Equal("Talon", db.Find<SuiviPlaie>(copy.EvenementId).Localisation);
                 Assert.Equal(copy.EvenementId, timeline.ViewModel.Items[1].EventId);
 
                 // Sharing sends the changes first.

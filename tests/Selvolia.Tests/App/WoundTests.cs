@@ -59,7 +59,7 @@ namespace Selvolia.Tests.App
             using (var db = new SQLiteConnection(Path.Combine(device.DataDir, "app.db3")))
             {
                 Evenement evenement = db.Table<Evenement>().Where(e => e.Type == eEvenementType.SuiviPlaies).First();
-                Assert.Equal(eSyncStatus.PushNeeded, evenement.SyncStatus);
+                Assert.Equal(eSyncStatus.None, evenement.SyncStatus);
                 Assert.Equal("Thorax", db.Find<SuiviPlaie>(evenement.EvenementId).Localisation);
             }
 

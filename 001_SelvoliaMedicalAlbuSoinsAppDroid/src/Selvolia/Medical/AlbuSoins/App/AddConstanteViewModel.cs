@@ -19,11 +19,21 @@ namespace Selvolia.Medical.AlbuSoins.App
 
         private Constante constante;
         private Guid patientId;
-        private string value, value1, value2;
+        private string value, value1, value2, stepButtonText;
 
         public AddConstanteViewModel()
         {
             AddInitiator<SelectConstanteTypeViewModel>(vm => Init(vm.PatientId, vm.SelectedConstante));
+            AddInitiator<AddNewSequenceViewModel>(vm =>
+            {
+                Evenement step = vm.CurrentStep[0];
+                Init(vm.PatientId, Factory.DatabaseManager.GetConstantes().First(c => c.ConstanteId == step.ConstanteId));
+                ModeSequence = true;
+                stepButtonText = vm.StepButtonText;
+                string[] values = (step.Valeur ?? "").Split('/');
+                Value = Value1 = values[0];
+                Value2 = values.Length > 1 ? values[1] : null;
+            });
         }
 
         public override string ScreenTitle => constante?.Nom;
@@ -89,7 +99,7 @@ namespace Selvolia.Medical.AlbuSoins.App
 
         public string GetRightBarButtonText()
         {
-            return "next".Translate();
+            return stepButtonText;
         }
 
         /// <summary>
@@ -113,7 +123,7 @@ namespace Selvolia.Medical.AlbuSoins.App
                 Type = eEvenementType.Constante,
                 ConstanteId = constante.ConstanteId,
                 Valeur = string.Join("/", numbers.Select(ConstanteChartViewModel.GetFormattedValue)),
-                SyncStatus = eSyncStatus.PushNeeded
+                SyncStatus = eSyncStatus.None
             });
             Factory.Navigator.CloseView(this);
         }

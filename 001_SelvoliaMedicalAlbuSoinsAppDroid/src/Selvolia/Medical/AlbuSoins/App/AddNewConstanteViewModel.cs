@@ -15,7 +15,7 @@ namespace Selvolia.Medical.AlbuSoins.App
 
         protected override void Insert(string _name, string _icon)
         {
-            Factory.DatabaseManager.Insert(new Constante { ConstanteId = Guid.NewGuid(), Nom = _name, Icone = _icon, SyncStatus = eSyncStatus.PushNeeded });
+            Factory.DatabaseManager.Insert(new Constante { ConstanteId = Guid.NewGuid(), Nom = _name, Icone = _icon, SyncStatus = eSyncStatus.None });
         }
     }
 }

@@ -12,11 +12,18 @@ namespace Selvolia.Medical.AlbuSoins.App
     /// </summary>
     public class AddNoteViewModel : ViewModel
     {
-        private string note;
+        private string note, stepButtonText;
 
         public AddNoteViewModel()
         {
             AddInitiator<AddElementViewModel>(vm => PatientId = vm.PatientId);
+            AddInitiator<AddNewSequenceViewModel>(vm =>
+            {
+                PatientId = vm.PatientId;
+                ModeSequence = true;
+                stepButtonText = vm.StepButtonText;
+                Note = vm.CurrentStep[0].Texte;
+            });
         }
 
         public Guid PatientId { get; private set; }
@@ -31,7 +38,7 @@ namespace Selvolia.Medical.AlbuSoins.App
         [TWPropertyBinding(UIComponentName = "edtNote")]
         public string Note { get => note; set => this.RaiseAndSetIfChanged(ref note, value); }
 
-        public string GetRightBarButtonText() => (ModeSequence ? "next" : "save").Translate();
+        public string GetRightBarButtonText() => ModeSequence ? stepButtonText : "save".Translate();
 
         public void SaveNote()
         {
@@ -43,7 +50,7 @@ namespace Selvolia.Medical.AlbuSoins.App
             Factory.DatabaseManager.Insert(new Evenement
             {
                 EvenementId = Guid.NewGuid(), PatientId = PatientId, DateCreation = DateTime.Now, AuteurId = SettingsHelper.UserId,
-                Type = eEvenementType.Note, Texte = Note.Trim(), SyncStatus = eSyncStatus.PushNeeded
+                Type = eEvenementType.Note, Texte = Note.Trim(), SyncStatus = eSyncStatus.None
             });
             Factory.Navigator.CloseView(this);
         }

@@ -74,7 +74,7 @@ namespace Selvolia.Medical.AlbuSoins.App
                 evenement = new Evenement
                 {
                     EvenementId = Guid.NewGuid(), PatientId = PatientId, DateCreation = DateTime.Now, AuteurId = SettingsHelper.UserId,
-                    Type = eEvenementType.Photo, SyncStatus = eSyncStatus.PushNeeded
+                    Type = eEvenementType.Photo, SyncStatus = eSyncStatus.None
                 };
             }
             else if (evenement.SyncStatus == eSyncStatus.Synced)

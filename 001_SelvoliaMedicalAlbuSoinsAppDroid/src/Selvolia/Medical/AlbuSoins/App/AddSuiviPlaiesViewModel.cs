@@ -15,10 +15,20 @@ namespace Selvolia.Medical.AlbuSoins.App
     /// </summary>
     public class AddSuiviPlaiesViewModel : ViewModel
     {
+        private string stepButtonText;
+
         public AddSuiviPlaiesViewModel()
         {
             Items = Factory.Binder.BuildReactiveList(BuildItems(), OnItemClicked);
             AddInitiator<AddElementViewModel>(vm => PatientId = vm.PatientId);
+            AddInitiator<AddNewSequenceViewModel>(vm =>
+            {
+                PatientId = vm.PatientId;
+                ModeSequence = true;
+                stepButtonText = vm.StepButtonText;
+                Plaie = Factory.DatabaseManager.Find<SuiviPlaie>(vm.CurrentStep[0].EvenementId) ?? Plaie;
+                Refresh();
+            });
             AddInitiator<TimelineViewModel>(vm =>
             {
                 ReadMode = true;
@@ -39,7 +49,7 @@ namespace Selvolia.Medical.AlbuSoins.App
         public bool ReadMode { get; private set; }
 
         /// <summary>
-        /// A routine's step; routines don't open this screen yet.
+        /// A routine's step (handed over by the routine).
         /// </summary>
         public bool ModeSequence { get; set; }
 
@@ -129,7 +139,7 @@ namespace Selvolia.Medical.AlbuSoins.App
 
         public string GetRightBarButtonText()
         {
-            return "next".Translate();
+            return stepButtonText;
         }
 
         /// <summary>
@@ -151,7 +161,7 @@ namespace Selvolia.Medical.AlbuSoins.App
                 AuteurId = SettingsHelper.UserId,
                 Type = eEvenementType.SuiviPlaies,
                 Texte = string.Join("\n", filled.Select(p => $"{p.Title} : {p.Value}")),
-                SyncStatus = eSyncStatus.PushNeeded
+                SyncStatus = eSyncStatus.None
             };
             Plaie.EvenementId = evenement.EvenementId;
             Factory.DatabaseManager.RunInTransaction(() =>

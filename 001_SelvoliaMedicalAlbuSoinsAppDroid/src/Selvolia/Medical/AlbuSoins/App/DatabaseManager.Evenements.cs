@@ -72,6 +72,7 @@ namespace Selvolia.Medical.AlbuSoins.App
                 _evenement.SyncStatus = eSyncStatus.PushNeeded;
                 Update(_evenement);
                 Insert(copy);
+                Execute("UPDATE SuiviPlaie SET EvenementId = ? WHERE EvenementId = ?", copy.EvenementId, _evenement.EvenementId);
             });
             return copy.EvenementId;
         }

@@ -19,6 +19,8 @@ namespace Selvolia.Medical.AlbuSoins.App
             SetDateTime(DateTime.Now);
             // The timeline changes its selected entry's date.
             AddInitiator<TimelineViewModel>(vm => SetDateTime(Factory.DatabaseManager.Find<Evenement>(vm.SelectedEventId.Value).DateCreation));
+            // The export's custom period: the bound being picked.
+            AddInitiator<ExportTimelineDateViewModel>(vm => SetDateTime(vm.PickerDateTime));
         }
 
         public override string ScreenTitle => "Date et heure";

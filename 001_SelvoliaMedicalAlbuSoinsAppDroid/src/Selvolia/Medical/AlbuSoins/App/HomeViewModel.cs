@@ -1,6 +1,12 @@
 using System;
+using System.Linq;
 using System.Windows.Input;
+using Android.App;
+using Android.Content;
+using Android.Locations;
 using ReactiveUI;
+using Selvolia.Data.Entity;
+using Selvolia.Medical.AlbuSoinsV2.Objects;
 using Selvolia.Mobile.Common.Core;
 
 namespace Selvolia.Medical.AlbuSoins.App
@@ -11,7 +17,14 @@ namespace Selvolia.Medical.AlbuSoins.App
     /// </summary>
     public class HomeViewModel : ViewModel
     {
+        /// <summary>
+        /// A patient is near within this many metres of the device.
+        /// </summary>
+        private const double NearDistance = 200;
+
         private Guid? nearPatientId;
+        private string nearPatientName;
+        private string nearPatientAvatar;
 
         public HomeViewModel()
         {
@@ -21,6 +34,7 @@ namespace Selvolia.Medical.AlbuSoins.App
                 DeepLinkUri = vm.DeepLinkUri;
                 vm.DeepLinkUri = null;
             });
+            FindNearPatient();
         }
 
         public string DeepLinkUri { get; set; }
@@ -41,6 +55,12 @@ namespace Selvolia.Medical.AlbuSoins.App
         [OWPropertyBinding(UIComponentName = "flHomePatient", PropertyNameLogic = ePropertyNameLogic.Visible)]
         public bool ShowNearPatient => NearPatientId.HasValue;
 
+        [OWPropertyBinding(UIComponentName = "tvPatientName")]
+        public string NearPatientName { get => nearPatientName; set => this.RaiseAndSetIfChanged(ref nearPatientName, value); }
+
+        [ImageBinding(UIComponentName = "ivAvatar", Type = eImageSourceType.ValueDetermined, Way = eBindingWay.OneWay, Target = "PatientAvatarSmall")]
+        public string NearPatientAvatar { get => nearPatientAvatar; set => this.RaiseAndSetIfChanged(ref nearPatientAvatar, value); }
+
         [CommandBinding(UIComponentName = "btFlHomePatient")]
         public ICommand NearPatientCommand => BuildCommand(() => Factory.Navigator.StartView(eViewKind.Timeline));
 
@@ -48,8 +68,13 @@ namespace Selvolia.Medical.AlbuSoins.App
         public ICommand PatientsCommand => BuildCommand(() => Factory.Navigator.StartView(eViewKind.PatientsList));
 
         [CommandBinding(UIComponentName = "btSettings")]
-        public ICommand SettingsCommand => BuildCommand(() => Factory.UIHelper.ShowSelectionDialog("Paramètres", new[] { "Version réseau", "Journal des erreurs" },
-            i => Factory.Navigator.StartView(i == 0 ? eViewKind.NetworkVersion : eViewKind.DisplayLogs)));
+        public ICommand SettingsCommand => BuildCommand(() => Factory.UIHelper.ShowSelectionDialog("Paramètres", new[] { "Version réseau", "Journal des erreurs", "Recevoir des patients" }, i =>
+        {
+            if (i < 2 || Factory.InAppManager.ShowAlbuSoinsReseauPopupIfNeeded())
+            {
+                Factory.Navigator.StartView(new[] { eViewKind.NetworkVersion, eViewKind.DisplayLogs, eViewKind.ShareReceivePatient }[i]);
+            }
+        }));
 
         [CommandBinding(UIComponentName = "btShare")]
         public ICommand ShareCommand => BuildCommand(() =>
@@ -99,11 +124,37 @@ namespace Selvolia.Medical.AlbuSoins.App
         }
 
         /// <summary>
-        /// Back from another screen, the network version may have been bought.
+        /// The located patient closest to the device's last known position, within NearDistance.
+        /// </summary>
+        private void FindNearPatient()
+        {
+            var locationManager = (LocationManager)Application.Context.GetSystemService(Context.LocationService);
+            Location location = locationManager.GetLastKnownLocation(LocationManager.GpsProvider) ?? locationManager.GetLastKnownLocation(LocationManager.NetworkProvider);
+            Patient near = location == null ? null : Factory.DatabaseManager.Table<Patient>().Where(p => p.Latitude != null && p.Longitude != null && p.SyncStatus != eSyncStatus.Deleted).ToList()
+                .Select(p => new { Patient = p, Distance = Distance(location, p.Latitude.Value, p.Longitude.Value) }).Where(d => d.Distance <= NearDistance)
+                .OrderBy(d => d.Distance).FirstOrDefault()?.Patient;
+            NearPatientName = near?.GetFullName();
+            NearPatientAvatar = near?.GetAvatar(false);
+            NearPatientId = near?.PatientId;
+        }
+
+        /// <summary>
+        /// In metres, on a plane tangent to the earth (fine at a few kilometres).
+        /// </summary>
+        private static double Distance(Location _from, double _latitude, double _longitude)
+        {
+            double radians = Math.PI / 180, y = (_latitude - _from.Latitude) * radians;
+            double x = (_longitude - _from.Longitude) * radians * Math.Cos((_latitude + _from.Latitude) / 2 * radians);
+            return Math.Sqrt(x * x + y * y) * 6371000;
+        }
+
+        /// <summary>
+        /// Back from another screen, the network version may have been bought, the patients or the position changed.
         /// </summary>
         internal override void OnReload()
         {
             this.RaisePropertyChanged(nameof(ShowInfos));
+            FindNearPatient();
         }
     }
 }

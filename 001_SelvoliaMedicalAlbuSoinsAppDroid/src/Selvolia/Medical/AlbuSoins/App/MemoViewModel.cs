@@ -129,7 +129,7 @@ namespace Selvolia.Medical.AlbuSoins.App
             Factory.DatabaseManager.Insert(new Evenement
             {
                 EvenementId = memoId, PatientId = PatientId, DateCreation = DateTime.Now, AuteurId = SettingsHelper.UserId,
-                Type = eEvenementType.Memo, Fichier = RecordPath, Description = Description?.Trim(), SyncStatus = eSyncStatus.PushNeeded
+                Type = eEvenementType.Memo, Fichier = RecordPath, Description = Description?.Trim(), SyncStatus = eSyncStatus.None
             });
             saved = true;
             Factory.Navigator.CloseView(this);

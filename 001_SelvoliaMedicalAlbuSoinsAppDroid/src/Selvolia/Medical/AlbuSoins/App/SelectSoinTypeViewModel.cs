@@ -40,7 +40,7 @@ namespace Selvolia.Medical.AlbuSoins.App
                 AuteurId = SettingsHelper.UserId,
                 Type = eEvenementType.Soin,
                 Texte = _type.Nom,
-                SyncStatus = eSyncStatus.PushNeeded
+                SyncStatus = eSyncStatus.None
             });
             Factory.Navigator.CloseView(this);
         }

@@ -18,6 +18,7 @@ namespace Selvolia.Medical.AlbuSoins.App
     public class SelectTreatmentViewModel : ViewModel
     {
         private bool containerRefreshing;
+        private string stepButtonText;
 
         public SelectTreatmentViewModel()
         {
@@ -25,6 +26,19 @@ namespace Selvolia.Medical.AlbuSoins.App
             {
                 item.Selected = !item.Selected;
                 Items.Refresh(item);
+                OnSelectionChanged();
+            });
+            AddInitiator<AddNewSequenceViewModel>(vm =>
+            {
+                PatientId = vm.PatientId;
+                ModeSequence = true;
+                stepButtonText = vm.StepButtonText;
+                Load();
+                foreach (TreatmentItem item in Items)
+                {
+                    item.Selected = vm.CurrentStep.Any(e => e.TraitementId == item.Traitement.TraitementId);
+                }
+                Items.UpdateAllItemsData();
                 OnSelectionChanged();
             });
             AddInitiator<AddElementViewModel>(vm =>
@@ -72,7 +86,7 @@ namespace Selvolia.Medical.AlbuSoins.App
 
         public bool ContainerRefreshing { get => containerRefreshing; set => this.RaiseAndSetIfChanged(ref containerRefreshing, value); }
 
-        public string GetRightBarButtonText() => ModeSequence ? "next".Translate() : "Dispenser";
+        public string GetRightBarButtonText() => ModeSequence ? stepButtonText : "Dispenser";
 
         /// <summary>
         /// The patient's treatments in force, by name; the ones selected stay so.
@@ -127,7 +141,7 @@ namespace Selvolia.Medical.AlbuSoins.App
                 AuteurId = SettingsHelper.UserId,
                 Type = eEvenementType.Traitement,
                 TraitementId = i.Traitement.TraitementId,
-                SyncStatus = eSyncStatus.PushNeeded
+                SyncStatus = eSyncStatus.None
             }).ToList());
             Factory.Navigator.CloseView(this);
         }

@@ -48,6 +48,13 @@ namespace Selvolia.Medical.AlbuSoins.App
         public static bool ExportPromShowed { get => SettingsStore.Get<bool>(nameof(ExportPromShowed)); set => SettingsStore.Set(nameof(ExportPromShowed), value); }
 
         /// <summary>
+        /// When the patient's timeline was last exported; null when never.
+        /// </summary>
+        public static DateTime? GetLastExportDate(Guid _patientId) => SettingsStore.Get<DateTime?>("LastExportDate_" + _patientId);
+
+        public static void SetLastExportDate(Guid _patientId, DateTime _date) => SettingsStore.Set("LastExportDate_" + _patientId, _date);
+
+        /// <summary>
         /// The patient a link asked to open; Guid.Empty when none.
         /// </summary>
         public static Guid DeepLinkPatientId { get => SettingsStore.Get<Guid>(nameof(DeepLinkPatientId)); set => SettingsStore.Set(nameof(DeepLinkPatientId), value); }

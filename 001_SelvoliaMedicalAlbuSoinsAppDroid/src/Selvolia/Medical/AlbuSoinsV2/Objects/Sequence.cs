@@ -15,6 +15,10 @@ namespace Selvolia.Medical.AlbuSoinsV2.Objects
         [Indexed]
         public Guid PatientId { get; set; }
         public string Nom { get; set; }
+        /// <summary>
+        /// Its entries' ids, in the order they were done, joined by ",".
+        /// </summary>
+        public string EvenementIds { get; set; }
         public eSyncStatus SyncStatus { get; set; }
 
         [Ignore]

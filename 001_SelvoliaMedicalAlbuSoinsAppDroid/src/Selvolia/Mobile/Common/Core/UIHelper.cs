@@ -49,6 +49,11 @@ namespace Selvolia.Mobile.Common.Core
         /// </summary>
         public abstract void ShowTuto(object _target, string _title, string _text, Action _done);
 
+        /// <summary>
+        /// Sends the text through another app the user picks (mail, messages...).
+        /// </summary>
+        public abstract void ShareText(string _subject, string _text);
+
         public void ShowError(string _message)
         {
             ShowDialog("Erreur", _message, "OK", null);

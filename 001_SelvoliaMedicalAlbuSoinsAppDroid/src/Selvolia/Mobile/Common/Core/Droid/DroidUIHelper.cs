@@ -62,6 +62,11 @@ namespace Selvolia.Mobile.Common.Core.Droid
             snackbar.Show();
         }
 
+        public override void ShareText(string _subject, string _text)
+        {
+            Context.StartActivity(new Intent(Intent.ActionSend).SetType("text/plain").PutExtra(Intent.ExtraSubject, _subject).PutExtra(Intent.ExtraText, _text));
+        }
+
         public override void ScrollTopOfList(string _listName)
         {
             Activity activity = currentActivity();

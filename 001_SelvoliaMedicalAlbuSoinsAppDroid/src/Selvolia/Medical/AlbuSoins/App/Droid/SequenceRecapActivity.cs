@@ -1,0 +1,18 @@
+using Android.App;
+using Android.Support.V7.Widget;
+
+namespace Selvolia.Medical.AlbuSoins.App.Droid
+{
+    [Activity]
+    public class SequenceRecapActivity : NotMainActivity<SequenceRecapActivity, SequenceRecapViewModel>
+    {
+        public RecyclerView rvTimeline;
+
+        protected override int LayoutRessourceId => Resource.Layout.a_sequence_recap;
+
+        protected override void FindActivityViews()
+        {
+            rvTimeline = FindViewById<RecyclerView>(Resource.Id.rvTimeline);
+        }
+    }
+}

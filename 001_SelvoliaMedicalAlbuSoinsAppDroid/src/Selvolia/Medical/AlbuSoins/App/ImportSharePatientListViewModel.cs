@@ -1,0 +1,19 @@
+using System.Windows.Input;
+using Selvolia.Mobile.Common.Core;
+
+namespace Selvolia.Medical.AlbuSoins.App
+{
+    /// <summary>
+    /// The patients colleagues shared with the user that this device does not hold: the ones accepted come
+    /// with their data.
+    /// </summary>
+    public class ImportSharePatientListViewModel : ImportPatientListViewModel
+    {
+        public override string ScreenTitle => "Patients partagés avec moi";
+
+        protected override string Route => "Share/Received";
+
+        [CommandBinding(UIComponentName = "fab")]
+        public ICommand AcceptCommand => BuildCommand(ImportPatients);
+    }
+}

@@ -1,0 +1,103 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows.Input;
+using ReactiveUI;
+using Selvolia.Data.Entity;
+using Selvolia.Medical.AlbuSoinsV2.Objects;
+using Selvolia.Medical.AlbuSoinsV2.Synchro.Core.Synchro;
+using Selvolia.Mobile.Common.Core;
+
+namespace Selvolia.Medical.AlbuSoins.App
+{
+    /// <summary>
+    /// Picks the patients to share (those handed by the calling screen come selected); sharing sends their
+    /// changes to the server, makes the share there, then shows its QR code.
+    /// </summary>
+    public class SharePatientListViewModel : CheckablePatientListViewModel
+    {
+        private bool loading = true;
+        private bool showEmptyPlaceHolder;
+        private string emptyText;
+
+        public SharePatientListViewModel()
+        {
+            AddInitiator<ShareablePatientViewModel>(vm => Array.ForEach(vm.PatientIdsToShare, Select));
+            Load();
+        }
+
+        public override string ScreenTitle => "Partager des patients";
+
+        /// <summary>
+        /// The share made, which the QR code screen shows.
+        /// </summary>
+        public Guid ShareId { get; private set; }
+
+        [OWPropertyBinding(UIComponentName = "pbLoading", PropertyNameLogic = ePropertyNameLogic.Visible)]
+        public bool Loading { get => loading; private set => this.RaiseAndSetIfChanged(ref loading, value); }
+
+        [OWPropertyBinding(UIComponentName = "vEmptyPlaceHolder", PropertyNameLogic = ePropertyNameLogic.Visible)]
+        public bool ShowEmptyPlaceHolder { get => showEmptyPlaceHolder; private set => this.RaiseAndSetIfChanged(ref showEmptyPlaceHolder, value); }
+
+        [OWPropertyBinding(UIComponentName = "vEmptyPlaceHolderMessage")]
+        public string EmptyText { get => emptyText; private set => this.RaiseAndSetIfChanged(ref emptyText, value); }
+
+        [CommandBinding(UIComponentName = "fab")]
+        public ICommand ShareCommand => BuildCommand(Share);
+
+        /// <summary>
+        /// The user's patients, but the sample one (read-only) and those deleted.
+        /// </summary>
+        protected override Task<List<Patient>> LoadPatients()
+        {
+            return Task.Run(() => Factory.DatabaseManager.Table<Patient>().Where(p => p.SyncStatus != eSyncStatus.Deleted && p.PatientId != GlobalConsts.PatientSampleId).ToList());
+        }
+
+        protected override void OnShown(string _search)
+        {
+            base.OnShown(_search);
+            EmptyText = string.IsNullOrEmpty(_search) ? "Vous n'avez aucun patient à partager." : $"Aucun patient ne correspond à « {_search} ».";
+            ShowEmptyPlaceHolder = Patients.Count == 0;
+            Loading = false;
+        }
+
+        private async void Share()
+        {
+            Guid[] patientIds = SelectedPatientIds;
+            if (patientIds.Length == 0)
+            {
+                ASUiHelper.ShowInfoDialog("Sélectionnez les patients à partager.");
+                return;
+            }
+            Loading = true;
+            try
+            {
+                SyncResult failed = await Task.Run(() => patientIds.Select(Push).FirstOrDefault(r => !r.IsSuccess));
+                if (failed != null)
+                {
+                    throw new Exception(failed.Message);
+                }
+                ShareId = (await Factory.RemoteManager.AlbuSoins.GetItem<ShareResult>("Share/Create", new { SettingsHelper.UserId, PatientIds = patientIds })).Data.ShareId;
+                Factory.Navigator.StartView(eViewKind.DisplayQRCode);
+            }
+            catch (Exception ex)
+            {
+                ASUiHelper.ShowRemoteError(ex);
+            }
+            Loading = false;
+        }
+
+        private static SyncResult Push(Guid _patientId)
+        {
+            SyncResult result = null;
+            SynchronizerManager.New().TimelinePush(_patientId, r => result = r);
+            return result;
+        }
+
+        public class ShareResult
+        {
+            public Guid ShareId { get; set; }
+        }
+    }
+}

@@ -1,0 +1,161 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Threading.Tasks;
+using Android.App;
+using Android.Content;
+using Selvolia.Data.Entity;
+using Selvolia.Medical.AlbuSoins.App;
+using Selvolia.Medical.AlbuSoinsV2.Objects;
+using Selvolia.Medical.AlbuSoinsV2.Synchro.Core.Synchro;
+using Xunit;
+using Phone = Selvolia.Tests.App.SyncTests.Phone;
+
+namespace Selvolia.Tests.App
+{
+    /// <summary>Patients shared through the server (a QR code scanned by a colleague) and imported on another device (paid only).</summary>
+    [Collection(AppCollection.Name)]
+    public class ShareTests : IClassFixture<ServerProcess>
+    {
+        private readonly ServerProcess server;
+
+        public ShareTests(ServerProcess _server)
+        {
+            server = _server;
+        }
+
+        private static DatabaseManager Db => Factory.Singleton.DatabaseManager;
+
+        private static string Login() => "login-" + Guid.NewGuid().ToString("N");
+
+        /// <summary>Creates a patient (its card pushed on leaving its timeline) and goes back home.</summary>
+        private static Patient OwnPatient(Phone _phone, string _lastname)
+        {
+            SyncTests.NewPatient(_phone, _lastname);
+            _phone.Send("back");
+            _phone.Send("back");
+            return Db.Table<Patient>().First(p => p.Nom == _lastname);
+        }
+
+        [Fact]
+        public void Shared_patients_are_received_by_scanning_the_share_QR_code_and_accepted_with_their_events()
+        {
+            string link;
+            Evenement note;
+            using (var alice = new Phone(server.Url, true))
+            {
+                SyncTests.SignUp(alice, Login());
+                Patient dupont = OwnPatient(alice, "Dupont");
+                OwnPatient(alice, "Martin");
+                // A change still waiting is sent before the share.
+                Db.Insert(note = SyncTests.Note(dupont.PatientId, "Pansement refait"));
+                alice.Send("tap btShare");
+                alice.Send("menu Rechercher");
+                alice.Send("search Dup");
+                Assert.Contains("rvPatient  RecyclerView  [1 rows]", alice.Send("menu Tout sélectionner"));
+                // The selection outlives the search: only Dupont is shared.
+                Assert.Contains("rvPatient  RecyclerView  [2 rows]", alice.Send("search "));
+                string qr = alice.Send("tap fab");
+                Assert.Contains("ivwQRCodeImage", qr);
+                Assert.Contains("<svg", File.ReadAllText(Path.Combine(Environment.GetEnvironmentVariable("HOME"), "qrcode.svg")));
+                alice.Send("menu Enregistrer");
+                link = AndroidHost.OutsideIntents.Last().GetStringExtra(Intent.ExtraText);
+                alice.Send("tap btSendToNurse");
+                Assert.Equal(Intent.ActionSend, AndroidHost.OutsideIntents.Last().Action);
+                Assert.EndsWith(link, AndroidHost.OutsideIntents.Last().GetStringExtra(Intent.ExtraText));
+            }
+
+            using var bob = new Phone(server.Url, true);
+            SyncTests.SignUp(bob, Login());
+            bob.Send("tap btSettings");
+            bob.Send("dialog 2");
+            bob.Send("row rvDataSource 0");
+            bob.Send("tap btGo");
+            bob.Send("menu Flash");
+            bob.Send("scan https://example.org");
+            Assert.Equal("Ce QR code n'est pas un partage de patients.", AndroidHost.Toasts.Last());
+            string shared = bob.Send("scan " + link);
+            Assert.Contains("DUPONT", shared);
+            Assert.DoesNotContain("MARTIN", shared);
+            bob.Send("rowtap rvPatient 0 flSharePatient");
+            bob.Send("tap fab");
+            Assert.Equal("1 patient ajouté.", AndroidHost.Toasts.Last());
+            Assert.Contains("ReceivePatientIllustrationActivity", bob.Screen);
+            Assert.Equal("Pansement refait", Db.Find<Evenement>(note.EvenementId).Texte);
+            bob.Send("back");
+            Assert.Contains("rvPatient  RecyclerView  [0 rows]", bob.Send("row rvDataSource 1"));
+        }
+
+        [Fact]
+        public void The_accounts_patients_this_device_lacks_are_imported_with_their_events()
+        {
+            string login = Login();
+            Evenement note;
+            using (var first = new Phone(server.Url, true))
+            {
+                SyncTests.SignUp(first, login);
+                SyncTests.NewPatient(first, "Dupont");
+                // Added under the timeline, as the add screens do: leaving it pushes the note.
+                first.Send("tap btSeePatient");
+                Db.Insert(note = SyncTests.Note(Db.Table<Patient>().First(p => p.Nom == "Dupont").PatientId, "Pansement refait"));
+                first.Send("back");
+                first.Send("back");
+                first.Until(() => Db.Find<Evenement>(note.EvenementId).SyncStatus == eSyncStatus.Synced);
+            }
+
+            using var second = new Phone(server.Url, true);
+            second.Send("dialog J'accepte");
+            second.Send("type edtLogin " + login);
+            second.Send("type edtPassword secret");
+            second.Send("tap btConnection");
+            second.Send("tap btPatients");
+            second.Send("tap btPatientForm");
+            Assert.Contains("rvPatient[0]: \"DUPONT\"", second.Send("tap fabImport"));
+            second.Send("rowtap rvPatient 0 flSharePatient");
+            second.Send("tap fab");
+            Assert.Equal("1 patient ajouté.", AndroidHost.Toasts.Last());
+            Assert.Contains("PatientsListActivity", second.Screen);
+            Assert.Equal("Pansement refait", Db.Find<Evenement>(note.EvenementId).Texte);
+            second.Send("tap btPatientForm");
+            Assert.Contains("rvPatient  RecyclerView  [0 rows]", second.Send("tap fabImport"));
+        }
+
+        [Fact]
+        public void A_patient_reaches_only_the_accounts_that_sent_it_or_received_its_share()
+        {
+            Guid patientId;
+            using (var alice = new Phone(server.Url, true))
+            {
+                SyncTests.SignUp(alice, Login());
+                SyncTests.NewPatient(alice, "Dupont");
+                patientId = Db.Table<Patient>().First(p => p.Nom == "Dupont").PatientId;
+                alice.Send("back");
+            }
+
+            using var eve = new Phone(server.Url, true);
+            SyncTests.SignUp(eve, Login());
+            var pulled = new TaskCompletionSource<TimelinePullResult>();
+            SynchronizerManager.New().TimelinePull(patientId, pulled.SetResult, null);
+            Assert.True(pulled.Task.Wait(TimeSpan.FromSeconds(30)) && pulled.Task.Result.IsSuccess);
+            Assert.Null(Db.Find<Patient>(patientId));
+            Assert.Equal("Ces patients ne peuvent pas être partagés.", Refusal("Share/Create", new { SettingsHelper.UserId, PatientIds = new[] { patientId } }));
+            Assert.Equal("Ce partage n'existe pas.", Refusal("Share/Receive", new { SettingsHelper.UserId, ShareId = Guid.NewGuid() }));
+        }
+
+        private static string Refusal(string _route, object _body) =>
+            Assert.ThrowsAny<HttpRequestException>(() => Task.Run(() => Factory.Singleton.RemoteManager.AlbuSoins.GetResult(_route, _body)).GetAwaiter().GetResult()).Message;
+
+        [Fact]
+        public void Without_the_network_version_sharing_and_receiving_offer_it()
+        {
+            using var device = new DeviceProcess(server.Url);
+            StartTests.SignUp(device, Login());
+            device.Send("dialog Plus tard");
+            Assert.Contains("Cette fonctionnalité fait partie de la version réseau.", device.Send("tap btShare"));
+            device.Send("dialog Plus tard");
+            device.Send("tap btSettings");
+            Assert.Contains("Cette fonctionnalité fait partie de la version réseau.", device.Send("dialog 2"));
+        }
+    }
+}
