@@ -160,9 +160,6 @@ namespace MikePhil.Charting.Components
         public enum XAxisPosition
         {
             Top,
-            Bottom,
-            BothSided,
-            TopInside,
             BottomInside
         }
 
@@ -180,7 +177,6 @@ namespace MikePhil.Charting.Components
 
         public enum YAxisLabelPosition
         {
-            OutsideChart,
             InsideChart
         }
 
@@ -199,28 +195,14 @@ namespace MikePhil.Charting.Components
     {
         public enum LegendPosition
         {
-            RightOfChart,
-            RightOfChartCenter,
             RightOfChartInside,
-            LeftOfChart,
-            LeftOfChartCenter,
-            LeftOfChartInside,
             BelowChartLeft,
-            BelowChartRight,
-            BelowChartCenter,
-            AboveChartLeft,
-            AboveChartRight,
-            AboveChartCenter
         }
 
         public enum LegendForm
         {
-            None,
-            Empty,
-            Default,
             Square,
-            Circle,
-            Line
+            Circle
         }
 
         public LegendPosition Position { get; set; } = LegendPosition.BelowChartLeft;

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Threading;
-using System.Threading.Tasks;
 using Android.Content;
 using Android.Content.PM;
 using Android.Content.Res;
@@ -22,7 +21,6 @@ namespace Android.App
     public enum Result
     {
         Canceled = 0,
-        FirstUser = 1,
         Ok = -1
     }
 
@@ -120,7 +118,6 @@ namespace Android.App
         public void StartActivityForResult(Intent _intent, int _requestCode) => AndroidHost.Launch(_intent, this, _requestCode);
         public void StartActivityForResult(Type _activityType, int _requestCode) => StartActivityForResult(new Intent(this, _activityType), _requestCode);
 
-        public void SetResult(Result _resultCode) => SetResult(_resultCode, null);
 
         public void SetResult(Result _resultCode, Intent _data)
         {
@@ -130,7 +127,6 @@ namespace Android.App
 
         public virtual void Finish() => AndroidHost.Finish(this);
         public void RunOnUiThread(Action _action) => AndroidHost.RunOnUiThread(_action);
-        public void InvalidateOptionsMenu() => AndroidHost.InvalidateMenu(this);
 
         protected internal virtual void OnCreate(Bundle _savedInstanceState) { }
         protected internal virtual void OnStart() { }
@@ -249,7 +245,6 @@ namespace Android.App
             public Builder SetCancelable(bool _cancelable) => Step(d => d.SetCancelable(_cancelable));
             public Builder SetPositiveButton(string _text, EventHandler<DialogClickEventArgs> _handler) => Step(d => d.SetButton((int)DialogButtonType.Positive, _text, _handler));
             public Builder SetNegativeButton(string _text, EventHandler<DialogClickEventArgs> _handler) => Step(d => d.SetButton((int)DialogButtonType.Negative, _text, _handler));
-            public Builder SetNeutralButton(string _text, EventHandler<DialogClickEventArgs> _handler) => Step(d => d.SetButton((int)DialogButtonType.Neutral, _text, _handler));
             public Builder SetItems(string[] _items, EventHandler<DialogClickEventArgs> _handler) => Step(d => { d.Items = _items; d.itemsHandler = _handler; });
 
             public AlertDialog Create()
@@ -276,7 +271,6 @@ namespace Android.App
     {
         private static readonly object sync = new object();
         private static readonly List<(DateTime Due, long Seq, Action Work)> queue = new List<(DateTime, long, Action)>();
-        private static readonly List<Task> tasks = new List<Task>();
         private static readonly List<Activity> stack = new List<Activity>();
         private static readonly List<Dialog> dialogs = new List<Dialog>();
         private static long seq;
@@ -306,7 +300,6 @@ namespace Android.App
             lock (sync)
             {
                 queue.Clear();
-                tasks.Clear();
             }
             uiThread = Environment.CurrentManagedThreadId;
             operations = 0;
@@ -401,14 +394,6 @@ namespace Android.App
                 Post(_work, 0);
         }
 
-        /// <summary>Background work the host should wait for in WaitIdle.</summary>
-        public static Task Track(Task _task)
-        {
-            lock (sync)
-                tasks.Add(_task);
-            return _task;
-        }
-
         /// <summary>Runs the queued UI work that is due, including work it queues; returns how many ran.</summary>
         public static int RunPending()
         {
@@ -430,7 +415,7 @@ namespace Android.App
             }
         }
 
-        /// <summary>Pumps until no queued work and no tracked task remain; false if the time ran out first.</summary>
+        /// <summary>Pumps until no queued work and no async operation remain; false if the time ran out first.</summary>
         public static bool WaitIdle(TimeSpan _timeout)
         {
             DateTime end = DateTime.UtcNow + _timeout;
@@ -439,8 +424,7 @@ namespace Android.App
                 RunPending();
                 lock (sync)
                 {
-                    tasks.RemoveAll(t => t.IsCompleted);
-                    if (queue.Count == 0 && tasks.Count == 0 && Volatile.Read(ref operations) == 0)
+                    if (queue.Count == 0 && Volatile.Read(ref operations) == 0)
                         return true;
                 }
                 if (DateTime.UtcNow >= end)
@@ -539,14 +523,6 @@ namespace Android.App
             Stop(_activity);
             _activity.PerformDestroy();
             _activity.IsDestroyed = true;
-        }
-
-        /// <summary>Rebuilds the menu now if the activity is showing, else when it next resumes.</summary>
-        internal static void InvalidateMenu(Activity _activity)
-        {
-            _activity.menuCreated = false;
-            if (_activity.resumed)
-                CreateMenu(_activity);
         }
 
         private static void Pause(Activity _activity)

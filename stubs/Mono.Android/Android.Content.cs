@@ -17,8 +17,6 @@ namespace Android.Content
     {
         public virtual Android.Content.Res.Resources Resources => Android.Content.Res.Resources.Instance;
         public int ThemeResId { get; private set; }
-        public Java.IO.File FilesDir => new Java.IO.File(AndroidHost.DataDir);
-        public Context ApplicationContext => Android.App.Application.Context;
 
         public const string LocationService = "location";
 
@@ -34,7 +32,6 @@ namespace Android.Content
         public const string ActionMain = "android.intent.action.MAIN";
         public const string ActionView = "android.intent.action.VIEW";
         public const string CategoryDefault = "android.intent.category.DEFAULT";
-        public const string CategoryLauncher = "android.intent.category.LAUNCHER";
         public const string ActionSend = "android.intent.action.SEND";
         public const string ExtraText = "android.intent.extra.TEXT";
         public const string ExtraSubject = "android.intent.extra.SUBJECT";
@@ -68,12 +65,6 @@ namespace Android.Content
             return this;
         }
 
-        public Intent SetClass(Context _packageContext, Type _type)
-        {
-            ComponentType = _type;
-            return this;
-        }
-
         private Bundle Put()
         {
             Extras = Extras ?? new Bundle();
@@ -82,15 +73,10 @@ namespace Android.Content
 
         public Intent PutExtra(string _name, string _value) { Put().PutString(_name, _value); return this; }
         public Intent PutExtra(string _name, int _value) { Put().PutInt(_name, _value); return this; }
-        public Intent PutExtra(string _name, long _value) { Put().PutLong(_name, _value); return this; }
-        public Intent PutExtra(string _name, bool _value) { Put().PutBoolean(_name, _value); return this; }
         public Intent PutExtra(string _name, IParcelable _value) { Put().PutParcelable(_name, _value); return this; }
 
-        public bool HasExtra(string _name) => Extras != null && Extras.ContainsKey(_name);
         public string GetStringExtra(string _name) => Extras?.GetString(_name);
         public int GetIntExtra(string _name, int _default) => Extras == null ? _default : Extras.GetInt(_name, _default);
-        public long GetLongExtra(string _name, long _default) => Extras == null ? _default : Extras.GetLong(_name, _default);
-        public bool GetBooleanExtra(string _name, bool _default) => Extras == null ? _default : Extras.GetBoolean(_name, _default);
         public IParcelable GetParcelableExtra(string _name) => Extras?.GetParcelable(_name);
     }
 
@@ -125,14 +111,12 @@ namespace Android.Content.PM
 
     public enum Permission
     {
-        Granted = 0,
-        Denied = -1
+        Granted = 0
     }
 
     public enum ScreenOrientation
     {
         Unspecified = -1,
-        Landscape = 0,
         Portrait = 1
     }
 }
@@ -142,8 +126,7 @@ namespace Android.Content.Res
     public enum Orientation
     {
         Undefined = 0,
-        Portrait = 1,
-        Landscape = 2
+        Portrait = 1
     }
 
     public class Configuration : Java.Lang.Object
@@ -258,9 +241,7 @@ namespace Android.Content.Res
         internal static int ColorValue(string _value) => _value.StartsWith("@color/") ? Instance.GetColor(RefId(_value)) : Color.ParseColor(_value.Trim()).ToArgb();
 
         public string GetString(int _id) => Text(Value("string", _id));
-        public string GetString(int _id, params object[] _formatArgs) => string.Format(GetString(_id), _formatArgs);
         public int GetColor(int _id) => ColorValue(Value("color", _id));
-        public string GetResourceEntryName(int _id) => NameOf(_id)?[1] ?? throw new NotFoundException("Unable to find resource ID #0x" + _id.ToString("x"));
         public int GetIdentifier(string _name, string _defType, string _defPackage) => IdOf(_defType, _name);
 
         /// <summary>A drawable (or mipmap) keeps its resource name; a color resource gives a ColorDrawable.</summary>

@@ -46,8 +46,6 @@ namespace Android.Graphics
     {
         Normal = 0,
         Bold = 1,
-        Italic = 2,
-        BoldItalic = 3
     }
 
     public sealed class Typeface : Java.Lang.Object
@@ -123,7 +121,6 @@ namespace Android.Graphics.Drawables
 
         public bool OneShot { get; set; }
         public bool IsRunning { get; private set; }
-        public int NumberOfFrames => frames.Count;
         public Drawable Current => frames.Count == 0 ? null : frames[current];
         public override string Name => Current?.Name;
 
@@ -148,7 +145,6 @@ namespace Android.Animation
     {
         public long Duration { get; private set; } = 300;
         public bool IsRunning { get; private set; }
-        public bool IsStarted => IsRunning;
 
         public event EventHandler AnimationStart;
         public event EventHandler AnimationEnd;
@@ -262,16 +258,12 @@ namespace Android.Text
 
     public enum SpanTypes
     {
-        InclusiveExclusive = 17,
-        InclusiveInclusive = 18,
         ExclusiveExclusive = 33,
-        ExclusiveInclusive = 34
     }
 
     public enum FromHtmlOptions
     {
         ModeLegacy = 0,
-        ModeCompact = 63
     }
 
     /// <summary>Text with markup objects (spans) over ranges; only the text is shown here.</summary>

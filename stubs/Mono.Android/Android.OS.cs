@@ -7,9 +7,7 @@ namespace Android.Runtime
 {
     public enum JniHandleOwnership
     {
-        DoNotTransfer = 0,
-        TransferLocalRef = 1,
-        TransferGlobalRef = 2
+        DoNotTransfer = 0
     }
 }
 
@@ -47,15 +45,10 @@ namespace Android.OS
         public object Get(string _key) => values.TryGetValue(_key, out object v) ? v : null;
         public void PutString(string _key, string _value) => values[_key] = _value;
         public void PutInt(string _key, int _value) => values[_key] = _value;
-        public void PutLong(string _key, long _value) => values[_key] = _value;
-        public void PutBoolean(string _key, bool _value) => values[_key] = _value;
         public void PutParcelable(string _key, IParcelable _value) => values[_key] = _value;
 
         public string GetString(string _key) => Get(_key) as string;
-        public string GetString(string _key, string _default) => Get(_key) as string ?? _default;
         public int GetInt(string _key, int _default = 0) => Get(_key) is int v ? v : _default;
-        public long GetLong(string _key, long _default = 0) => Get(_key) is long v ? v : _default;
-        public bool GetBoolean(string _key, bool _default = false) => Get(_key) is bool v ? v : _default;
         public IParcelable GetParcelable(string _key) => Get(_key) as IParcelable;
     }
 
@@ -154,15 +147,12 @@ namespace Android.Util
     public class DisplayMetrics : Java.Lang.Object
     {
         public float Density { get; set; } = 1f;
-        public int WidthPixels { get; set; } = 360;
-        public int HeightPixels { get; set; } = 640;
     }
 
     public enum ComplexUnitType
     {
         Px = 0,
         Dip = 1,
-        Sp = 2
     }
 
     public static class TypedValue

@@ -22,7 +22,6 @@ namespace Android.Support.V4.App
         public FragmentActivity Activity { get; internal set; }
         public Context Context => Activity;
         public Resources Resources => Activity.Resources;
-        public Bundle Arguments { get; set; }
         public View View { get; internal set; }
         public FragmentManager FragmentManager { get; internal set; }
         public bool IsAdded { get; internal set; }
@@ -81,7 +80,6 @@ namespace Android.Support.V4.App
         }
 
         public IList<Fragment> Fragments => fragments.ToList();
-        public Fragment FindFragmentById(int _id) => fragments.LastOrDefault(f => f.Id == _id);
         public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
 
         internal void Each(Action<Fragment> _action) => fragments.ToList().ForEach(_action);
@@ -161,8 +159,6 @@ namespace Android.Support.V4.App
             operations.Clear();
             return -1;
         }
-
-        public int CommitAllowingStateLoss() => Commit();
     }
 
     /// <summary>Each page is the fragment GetItem gives, added to the pager through the fragment manager.</summary>
@@ -313,7 +309,6 @@ namespace Android.Support.V4.Widget
             Refresh?.Invoke(this, EventArgs.Empty);
         }
     }
-
 }
 
 namespace Android.Support.V7.App
@@ -388,12 +383,6 @@ namespace Android.Support.V7.Widget
         public AppCompatEditText(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
     }
 
-    public class AppCompatButton : Button
-    {
-        public AppCompatButton(Context _context) : base(_context) { }
-        public AppCompatButton(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
-    }
-
     public class AppCompatImageView : ImageView
     {
         public AppCompatImageView(Context _context) : base(_context) { }
@@ -411,7 +400,6 @@ namespace Android.Support.V7.Widget
         public SwitchCompat(Context _context) : base(_context) { }
         public SwitchCompat(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
     }
-
 
     public class Toolbar : ViewGroup
     {
@@ -466,7 +454,6 @@ namespace Android.Support.V7.Widget
         public void ScrollToPosition(int _position) => ScrollPosition = _position;
         public void SetLayoutManager(LayoutManager _layout) => layout = _layout;
         public LayoutManager GetLayoutManager() => layout;
-        public Adapter GetAdapter() => adapter;
 
         public void SetAdapter(Adapter _adapter)
         {
@@ -518,13 +505,6 @@ namespace Android.Support.V7.Widget
             public virtual long GetItemId(int _position) => -1;
 
             public void NotifyDataSetChanged() => owners.ToList().ForEach(r => r.Bind());
-            public void NotifyItemChanged(int _position) => NotifyDataSetChanged();
-            public void NotifyItemInserted(int _position) => NotifyDataSetChanged();
-            public void NotifyItemRemoved(int _position) => NotifyDataSetChanged();
-            public void NotifyItemMoved(int _fromPosition, int _toPosition) => NotifyDataSetChanged();
-            public void NotifyItemRangeChanged(int _positionStart, int _itemCount) => NotifyDataSetChanged();
-            public void NotifyItemRangeInserted(int _positionStart, int _itemCount) => NotifyDataSetChanged();
-            public void NotifyItemRangeRemoved(int _positionStart, int _itemCount) => NotifyDataSetChanged();
         }
 
         public abstract class ViewHolder : Java.Lang.Object
@@ -552,9 +532,6 @@ namespace Android.Support.Design.Widget
         public void SetVisibility(ViewStates _visibility) => Visibility = _visibility;
     }
 
-
-
-
     public class AppBarLayout : LinearLayout
     {
         public AppBarLayout(Context _context) : base(_context) { }
@@ -565,11 +542,6 @@ namespace Android.Support.Design.Widget
         /// <summary>Scroll flags come from app:layout_scrollFlags (e.g. "scroll|enterAlways").</summary>
         public new class LayoutParams : ViewGroup.LayoutParams
         {
-            public const int ScrollFlagScroll = 1;
-            public const int ScrollFlagExitUntilCollapsed = 2;
-            public const int ScrollFlagEnterAlways = 4;
-            public const int ScrollFlagEnterAlwaysCollapsed = 8;
-            public const int ScrollFlagSnap = 16;
             private static readonly string[] names = { "scroll", "exitUntilCollapsed", "enterAlways", "enterAlwaysCollapsed", "snap" };
 
             public LayoutParams(int _width, int _height) : base(_width, _height) { }
@@ -594,8 +566,7 @@ namespace Android.Support.Design.Widget
     {
         private readonly LinearLayout strip;
         private readonly List<Tab> tabs = new List<Tab>();
-        private readonly List<IOnTabSelectedListener> listeners = new List<IOnTabSelectedListener>();
-        private IOnTabSelectedListener selectedListener;
+        private IOnTabSelectedListener listener;
         private Tab selected;
         private Android.Support.V4.View.ViewPager pager;
 
@@ -607,7 +578,6 @@ namespace Android.Support.Design.Widget
             AddView(strip);
         }
 
-        public int TabCount => tabs.Count;
         public int SelectedTabPosition => selected?.Position ?? -1;
         public Tab GetTabAt(int _index) => _index >= 0 && _index < tabs.Count ? tabs[_index] : null;
         public Tab NewTab() => new Tab(this);
@@ -628,16 +598,7 @@ namespace Android.Support.Design.Widget
             selected = null;
         }
 
-        public void AddOnTabSelectedListener(IOnTabSelectedListener _listener) => listeners.Add(_listener);
-
-        /// <summary>Replaces the listener set by an earlier call (others stay).</summary>
-        public void SetOnTabSelectedListener(IOnTabSelectedListener _listener)
-        {
-            listeners.Remove(selectedListener);
-            selectedListener = _listener;
-            if (_listener != null)
-                listeners.Add(_listener);
-        }
+        public void SetOnTabSelectedListener(IOnTabSelectedListener _listener) => listener = _listener;
 
         public void SetupWithViewPager(Android.Support.V4.View.ViewPager _viewPager)
         {
@@ -664,16 +625,16 @@ namespace Android.Support.Design.Widget
             if (_tab == selected)
             {
                 if (_tab != null)
-                    listeners.ToList().ForEach(l => l.OnTabReselected(_tab));
+                    listener?.OnTabReselected(_tab);
                 return;
             }
             Tab old = selected;
             selected = _tab;
             if (old != null)
-                listeners.ToList().ForEach(l => l.OnTabUnselected(old));
+                listener?.OnTabUnselected(old);
             if (_tab == null)
                 return;
-            listeners.ToList().ForEach(l => l.OnTabSelected(_tab));
+            listener?.OnTabSelected(_tab);
             if (pager != null && pager.CurrentItem != _tab.Position)
                 pager.SetCurrentItem(_tab.Position);
         }
@@ -699,7 +660,6 @@ namespace Android.Support.Design.Widget
 
             public int Position { get; internal set; } = -1;
             public string Text => view.Text;
-            public bool IsSelected => parent.selected == this;
 
             public Tab SetText(string _text)
             {
@@ -715,7 +675,6 @@ namespace Android.Support.Design.Widget
     public sealed class Snackbar : Java.Lang.Object
     {
         public const int LengthIndefinite = -2;
-        public const int LengthShort = -1;
         public const int LengthLong = 0;
         private readonly Android.Views.View anchor;
         private Action<Android.Views.View> action;

@@ -174,7 +174,6 @@ namespace Android.Views
 
         public int ChildCount => children.Count;
         public View GetChildAt(int _index) => _index >= 0 && _index < children.Count ? children[_index] : null;
-        public int IndexOfChild(View _child) => children.IndexOf(_child);
 
         public void AddView(View _child) => AddView(_child, -1);
         public void AddView(View _child, int _index) => AddView(_child, _index, _child.LayoutParameters ?? GenerateDefaultLayoutParams());
@@ -194,8 +193,6 @@ namespace Android.Views
             if (children.Remove(_view))
                 _view.Parent = null;
         }
-
-        public void RemoveViewAt(int _index) => RemoveView(GetChildAt(_index));
 
         public virtual void RemoveAllViews()
         {
@@ -218,7 +215,6 @@ namespace Android.Views
         public class LayoutParams : Java.Lang.Object
         {
             public const int MatchParent = -1;
-            public const int FillParent = -1;
             public const int WrapContent = -2;
 
             public LayoutParams(int _width, int _height)
@@ -387,8 +383,6 @@ namespace Android.Views
         Never = 0,
         IfRoom = 1,
         Always = 2,
-        WithText = 4,
-        CollapseActionView = 8
     }
 
     public interface IMenuItemOnMenuItemClickListener

@@ -12,7 +12,6 @@ namespace Xamarin.InAppBilling
     public static class ItemType
     {
         public const string Product = "inapp";
-        public const string Subscription = "subs";
     }
 
     public static class BillingResult
@@ -33,7 +32,6 @@ namespace Xamarin.InAppBilling
         public string ProductId { get; set; }
         public string Type { get; set; }
         public DateTime PurchaseTime { get; set; }
-        public int PurchaseState { get; set; }
         public string DeveloperPayload { get; set; }
     }
 

@@ -3,41 +3,17 @@ using System.IO;
 using System.Linq;
 using Selvolia.Data.Entity;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
-using SQLite;
 using Xunit;
+using static Selvolia.Tests.App.Steps;
 
 namespace Selvolia.Tests.App
 {
     /// <summary>Notes, photos (gallery, camera, picture screen) and voice memos, added from the timeline's add button.</summary>
     [Collection(AppCollection.Name)]
-    public class EntriesMediaTests : IClassFixture<ServerProcess>
+    public class EntriesMediaTests : AppTests
     {
-        private readonly ServerProcess server;
-
-        public EntriesMediaTests(ServerProcess _server)
+        public EntriesMediaTests(ServerProcess _server) : base(_server)
         {
-            server = _server;
-        }
-
-        /// <summary>Signs up, creates the patient (its photo picked when _photoRow is given) and ends on its timeline.</summary>
-        private static string OpenTimeline(DeviceProcess _device, int? _photoRow = null)
-        {
-            StartTests.SignUp(_device, "login-" + Guid.NewGuid().ToString("N"));
-            _device.Send("dialog Plus tard");
-            string screen = _device.Send("tap btPatients");
-            while (screen.Contains("DIALOG "))
-                screen = _device.Send("dialog OK");
-            _device.Send("tap btPatientForm");
-            _device.Send("type edtLastname Dupont");
-            if (_photoRow != null)
-            {
-                Assert.Contains("== PhotoPickerActivity", _device.Send("tap flPhoto"));
-                Assert.Contains("== PatientFormActivity", _device.Send("row rvPhotoPicker " + _photoRow));
-            }
-            screen = _device.Send("menu Sauvegarder patient");
-            while (screen.Contains("DIALOG "))
-                screen = _device.Send("dialog OK");
-            return screen;
         }
 
         private static string Gallery(DeviceProcess _device, string _name)
@@ -117,7 +93,11 @@ namespace Selvolia.Tests.App
         {
             using var device = new DeviceProcess(server.Url);
             Gallery(device, "visage.png");
-            string timeline = OpenTimeline(device, 1);
+            string timeline = OpenTimeline(device, "Dupont", () =>
+            {
+                Assert.Contains("== PhotoPickerActivity", device.Send("tap flPhoto"));
+                Assert.Contains("== PatientFormActivity", device.Send("row rvPhotoPicker 1"));
+            });
             string kept = Directory.GetFiles(Path.Combine(device.DataDir, "Photos")).Single();
             Assert.Contains("ivwAvatar  ImageView  [image=" + kept + "]", timeline);
         }
@@ -127,12 +107,14 @@ namespace Selvolia.Tests.App
         {
             using var device = new DeviceProcess(server.Url);
             OpenTimeline(device);
-            using (var db = new SQLiteConnection(Path.Combine(device.DataDir, "app.db3")))
-                db.Insert(new Evenement
+            Seed(device, p => new object[]
+            {
+                new Evenement
                 {
-                    EvenementId = Guid.NewGuid(), PatientId = db.Table<Patient>().Single(p => p.Nom == "Dupont").PatientId, DateCreation = DateTime.Now,
+                    EvenementId = Guid.NewGuid(), PatientId = p, DateCreation = DateTime.Now,
                     AuteurId = Guid.NewGuid(), Type = eEvenementType.Photo, Fichier = Gallery(device, "autre.jpg"), SyncStatus = eSyncStatus.Synced
-                });
+                }
+            });
             device.Send("tap btAddElement");
             device.Send("back");
             string picture = device.Send("rowtap rvTimeline 1 flTimeline");

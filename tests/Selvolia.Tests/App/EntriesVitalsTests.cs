@@ -1,40 +1,21 @@
 using System;
-using System.IO;
 using System.Linq;
 using Selvolia.Data.Entity;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
-using SQLite;
 using Xunit;
+using static Selvolia.Tests.App.Steps;
 
 namespace Selvolia.Tests.App
 {
     /// <summary>Vital signs, their charts and care acts, from a new patient's timeline.</summary>
     [Collection(AppCollection.Name)]
-    public class EntriesVitalsTests : IClassFixture<ServerProcess>
+    public class EntriesVitalsTests : AppTests
     {
         private static readonly Guid temperatureId = new Guid("00000000-0000-0000-0001-000000000001");
         private static readonly Guid tensionId = new Guid("00000000-0000-0000-0001-000000000003");
-        private readonly ServerProcess server;
 
-        public EntriesVitalsTests(ServerProcess _server)
+        public EntriesVitalsTests(ServerProcess _server) : base(_server)
         {
-            server = _server;
-        }
-
-        /// <summary>Signs up, creates the patient "Dupont" and ends on its timeline, tutorials answered.</summary>
-        private static string OpenTimeline(DeviceProcess _device)
-        {
-            StartTests.SignUp(_device, "login-" + Guid.NewGuid().ToString("N"));
-            _device.Send("dialog Plus tard");
-            string screen = _device.Send("tap btPatients");
-            while (screen.Contains("DIALOG "))
-                screen = _device.Send("dialog OK");
-            _device.Send("tap btPatientForm");
-            _device.Send("type edtLastname Dupont");
-            screen = _device.Send("menu Sauvegarder patient");
-            while (screen.Contains("DIALOG "))
-                screen = _device.Send("dialog OK");
-            return screen;
         }
 
         private static string OpenConstantes(DeviceProcess _device)
@@ -108,14 +89,9 @@ namespace Selvolia.Tests.App
             using var device = new DeviceProcess(server.Url);
             OpenTimeline(device);
             DateTime first = DateTime.Today.AddDays(-60).AddHours(8).AddMinutes(15), second = DateTime.Today.AddDays(-20).AddHours(18);
-            using (var db = new SQLiteConnection(Path.Combine(device.DataDir, "app.db3")))
-            {
-                Guid patientId = db.Table<Patient>().First(p => p.Nom == "Dupont").PatientId;
-                foreach (var (date, constanteId, value) in new[] { (first, temperatureId, "36,8"), (second, temperatureId, "37,2"), (DateTime.Today.AddDays(-10).AddHours(9), tensionId, "130/85") })
-                    db.Insert(new Evenement { EvenementId = Guid.NewGuid(), PatientId = patientId, DateCreation = date, Type = eEvenementType.Constante, ConstanteId = constanteId, Valeur = value, SyncStatus = eSyncStatus.None });
-            }
-            device.Send("back");
-            Assert.Contains("menu  Voir les graphiques", device.Send("rowtap rvPatients 0 flPatient"));
+            Seed(device, p => new[] { (first, temperatureId, "36,8"), (second, temperatureId, "37,2"), (DateTime.Today.AddDays(-10).AddHours(9), tensionId, "130/85") }
+                .Select(r => (object)new Evenement { EvenementId = Guid.NewGuid(), PatientId = p, DateCreation = r.Item1, Type = eEvenementType.Constante, ConstanteId = r.Item2, Valeur = r.Item3, SyncStatus = eSyncStatus.None }).ToArray());
+            Assert.Contains("menu  Voir les graphiques", Reopen(device));
 
             string chart = device.Send("menu Voir les graphiques");
             Assert.Contains("== ConstanteChartActivity: Température", chart);

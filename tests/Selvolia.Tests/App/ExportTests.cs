@@ -4,6 +4,7 @@ using System.Linq;
 using Selvolia.Medical.AlbuSoins.App;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
 using Xunit;
+using static Selvolia.Tests.App.Steps;
 
 namespace Selvolia.Tests.App
 {
@@ -12,43 +13,24 @@ namespace Selvolia.Tests.App
     /// app's DatabaseManager into the device's data folder, as TimelineTests does.
     /// </summary>
     [Collection(AppCollection.Name)]
-    public class ExportTests : IClassFixture<ServerProcess>
+    public class ExportTests : AppTests
     {
         private static readonly DateTime Today = DateTime.Today;
-        private readonly ServerProcess server;
 
-        public ExportTests(ServerProcess _server)
+        public ExportTests(ServerProcess _server) : base(_server)
         {
-            server = _server;
         }
 
         /// <summary>Signs up, gives the nurse DURAND Marie with _notes (date, text) and opens her timeline.</summary>
         private static string OpenTimeline(DeviceProcess _device, params (DateTime Date, string Text)[] _notes)
         {
-            StartTests.SignUp(_device, "login-" + Guid.NewGuid().ToString("N"));
-            _device.Send("dialog Plus tard");
-            string home = Environment.GetEnvironmentVariable("HOME");
-            try
+            OpenPatients(_device, null, db =>
             {
-                Environment.SetEnvironmentVariable("HOME", _device.DataDir);
-                using var db = new DatabaseManager();
                 Guid patientId = Guid.NewGuid(), userId = SettingsHelper.UserId;
                 db.Insert(new Patient { PatientId = patientId, Nom = "Durand", Prenom = "Marie", Ville = "Lyon" });
                 db.InsertAll(_notes.Select(n => new Evenement { EvenementId = Guid.NewGuid(), PatientId = patientId, AuteurId = userId, DateCreation = n.Date, Type = eEvenementType.Note, Texte = n.Text }));
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("HOME", home);
-            }
-            Answer(_device, _device.Send("tap btPatients"));
+            });
             return Answer(_device, _device.Send("rowtap rvPatients 1 flPatient"));
-        }
-
-        private static string Answer(DeviceProcess _device, string _screen)
-        {
-            while (_screen.Contains("DIALOG "))
-                _screen = _device.Send("dialog OK");
-            return _screen;
         }
 
         [Fact]

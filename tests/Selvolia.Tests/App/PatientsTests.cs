@@ -1,49 +1,29 @@
 using System;
-using System.IO;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
-using SQLite;
 using Xunit;
+using static Selvolia.Tests.App.Steps;
 
 namespace Selvolia.Tests.App
 {
     /// <summary>The patients list, the patient form and the practices, from home's Patients button.</summary>
     [Collection(AppCollection.Name)]
-    public class PatientsTests : IClassFixture<ServerProcess>
+    public class PatientsTests : AppTests
     {
-        private readonly ServerProcess server;
-
-        public PatientsTests(ServerProcess _server)
+        public PatientsTests(ServerProcess _server) : base(_server)
         {
-            server = _server;
-        }
-
-        /// <summary>Signs up a fresh nurse and opens the patients list, answering its tutorials.</summary>
-        private static string OpenPatients(DeviceProcess _device)
-        {
-            StartTests.SignUp(_device, "login-" + Guid.NewGuid().ToString("N"));
-            _device.Send("dialog Plus tard");
-            return Dismiss(_device, _device.Send("tap btPatients"));
-        }
-
-        /// <summary>Closes the tutorials shown on that screen.</summary>
-        private static string Dismiss(DeviceProcess _device, string _screen)
-        {
-            while (_screen.Contains("DIALOG "))
-                _screen = _device.Send("dialog OK");
-            return _screen;
         }
 
         private static string CreatePatient(DeviceProcess _device, string _lastname)
         {
             Assert.Contains("== PatientFormActivity: Nouveau patient", _device.Send("tap btPatientForm"));
             _device.Send("type edtLastname " + _lastname);
-            Assert.Contains("== TimelineActivity", Dismiss(_device, _device.Send("menu Sauvegarder patient")));
-            return Dismiss(_device, _device.Send("back"));
+            Assert.Contains("== TimelineActivity", Answer(_device, _device.Send("menu Sauvegarder patient")));
+            return Answer(_device, _device.Send("back"));
         }
 
         private static void Seed(DeviceProcess _device, object _row)
         {
-            using var db = new SQLiteConnection(Path.Combine(_device.DataDir, "app.db3"));
+            using var db = Db(_device);
             db.Insert(_row);
         }
 
@@ -51,7 +31,7 @@ namespace Selvolia.Tests.App
         public void Tutorials_show_once_and_the_list_opens_on_all_patients_when_none_was_seen_lately()
         {
             using var device = new DeviceProcess(server.Url);
-            StartTests.SignUp(device, "login-" + Guid.NewGuid().ToString("N"));
+            StartTests.SignUp(device, NewLogin());
             device.Send("dialog Plus tard");
             Assert.Contains("DIALOG Nouveau patient", device.Send("tap btPatients"));
             Assert.Contains("DIALOG Rechercher", device.Send("dialog OK"));
@@ -83,7 +63,7 @@ namespace Selvolia.Tests.App
         public void The_recent_tab_lists_the_patients_seen_these_days_under_their_day()
         {
             using var device = new DeviceProcess(server.Url);
-            StartTests.SignUp(device, "login-" + Guid.NewGuid().ToString("N"));
+            StartTests.SignUp(device, NewLogin());
             device.Send("dialog Plus tard");
             DateTime seen = DateTime.Today.AddHours(9).AddMinutes(5);
             Seed(device, new Evenement { EvenementId = Guid.NewGuid(), PatientId = new Guid("00000000-0000-0000-0000-000000000001"), DateCreation = seen });
@@ -105,8 +85,8 @@ namespace Selvolia.Tests.App
             device.Send("type edtFirstname jean-marc");
             device.Send("type edtBirthdate 12/05/1950");
             Assert.Contains("edtCellPhone  SpacedEditText  \"06 12 34 56 78\"", device.Send("type edtCellPhone 0612345678"));
-            Assert.Contains("tvwName  AppCompatTextView  \"DUPONT Jean-Marc\"", Dismiss(device, device.Send("menu Sauvegarder patient")));
-            Assert.Contains("rvPatients[0]: \"DUPONT Jean-Marc\"", Dismiss(device, device.Send("back")));
+            Assert.Contains("tvwName  AppCompatTextView  \"DUPONT Jean-Marc\"", Answer(device, device.Send("menu Sauvegarder patient")));
+            Assert.Contains("rvPatients[0]: \"DUPONT Jean-Marc\"", Answer(device, device.Send("back")));
 
             device.Send("menu Rechercher");
             string found = device.Send("search jéan");
@@ -127,7 +107,7 @@ namespace Selvolia.Tests.App
             Assert.Contains("== PatientFormActivity: Modifier le patient", form);
             Assert.Contains("edtLastname  AppCompatEditText  \"Martin\"", form);
             device.Send("type edtFirstname paul");
-            Assert.Contains("rvPatients[1]: \"MARTIN Paul\"", Dismiss(device, device.Send("menu Sauvegarder patient")));
+            Assert.Contains("rvPatients[1]: \"MARTIN Paul\"", Answer(device, device.Send("menu Sauvegarder patient")));
 
             Assert.Contains("Voulez-vous vraiment supprimer ce patient ?", device.Send("rowtap rvPatients 1 patientDeleteButton"));
             Assert.Contains("MARTIN Paul", device.Send("dialog Annuler"));
@@ -201,8 +181,8 @@ namespace Selvolia.Tests.App
             device.Send("rowtap rvCabinets 1 flSharePatient");
             device.Send("rowtap rvCabinets 0 flSharePatient");
             Assert.Contains("edtCabinets  AppEditText  \"Cabinet des Lilas\"", device.Send("menu OK"));
-            Dismiss(device, device.Send("menu Sauvegarder patient"));
-            Dismiss(device, device.Send("back"));
+            Answer(device, device.Send("menu Sauvegarder patient"));
+            Answer(device, device.Send("back"));
             Assert.Contains("edtCabinets  AppEditText  \"Cabinet des Lilas\"", device.Send("rowtap rvPatients 1 patientEditButton"));
         }
     }

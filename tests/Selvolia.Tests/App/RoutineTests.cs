@@ -1,50 +1,19 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Selvolia.Data.Entity;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
-using SQLite;
 using Xunit;
+using static Selvolia.Tests.App.Steps;
 
 namespace Selvolia.Tests.App
 {
     /// <summary>Routines: timeline entries selected, named and saved, then dispensed step by step.</summary>
     [Collection(AppCollection.Name)]
-    public class RoutineTests : IClassFixture<ServerProcess>
+    public class RoutineTests : AppTests
     {
-        private readonly ServerProcess server;
-
-        public RoutineTests(ServerProcess _server)
+        public RoutineTests(ServerProcess _server) : base(_server)
         {
-            server = _server;
-        }
-
-        /// <summary>Signs up and creates the patient "Dupont", ending on its timeline.</summary>
-        private static string OpenTimeline(DeviceProcess _device)
-        {
-            StartTests.SignUp(_device, "login-" + Guid.NewGuid().ToString("N"));
-            _device.Send("dialog Plus tard");
-            Dismiss(_device, _device.Send("tap btPatients"));
-            _device.Send("tap btPatientForm");
-            _device.Send("type edtLastname Dupont");
-            return Dismiss(_device, _device.Send("menu Sauvegarder patient"));
-        }
-
-        private static string Dismiss(DeviceProcess _device, string _screen)
-        {
-            while (_screen.Contains("DIALOG "))
-                _screen = _device.Send("dialog OK");
-            return _screen;
-        }
-
-        /// <summary>Writes the rows into the device's database, then opens the timeline again.</summary>
-        private static string Seed(DeviceProcess _device, Func<Guid, object[]> _rows)
-        {
-            using (var db = new SQLiteConnection(Path.Combine(_device.DataDir, "app.db3")))
-                db.InsertAll(_rows(db.Table<Patient>().First(p => p.Nom == "Dupont").PatientId));
-            _device.Send("back");
-            return _device.Send("rowtap rvPatients 0 flPatient");
         }
 
         private static Evenement Event(Guid _patientId, eEvenementType _type, string _text, int _minutes, Guid? _traitementId = null) => new Evenement
@@ -55,7 +24,7 @@ namespace Selvolia.Tests.App
 
         private static Sequence[] Routines(DeviceProcess _device)
         {
-            using var db = new SQLiteConnection(Path.Combine(_device.DataDir, "app.db3"));
+            using var db = Db(_device);
             return db.Table<Sequence>().ToArray();
         }
 
@@ -112,6 +81,7 @@ namespace Selvolia.Tests.App
             device.Send("dialog OK");
 
             Seed(device, p => Enumerable.Range(0, 21).Select(i => (object)Event(p, eEvenementType.Note, "Note " + i, i)).ToArray());
+            Reopen(device);
             device.Send("menu Créer une routine");
             for (int i = 1; i <= 20; i++)
                 device.Send("rowtap rvTimeline " + i + " flTimeline");
@@ -142,6 +112,7 @@ namespace Selvolia.Tests.App
                 Event(p, eEvenementType.Note, "Tout va bien", 0), Event(p, eEvenementType.Soin, "Pansement", 1),
                 Event(p, eEvenementType.Traitement, null, 2, doliprane)
             });
+            Reopen(device);
             device.Send("menu Créer une routine");
             for (int i = 1; i <= 3; i++)
                 device.Send("rowtap rvTimeline " + i + " flTimeline");

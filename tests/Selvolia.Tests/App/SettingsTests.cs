@@ -1,30 +1,25 @@
 using System;
 using System.IO;
-using System.Threading;
 using Android.App;
 using Selvolia.Medical.AlbuSoins.App;
 using Selvolia.Medical.AlbuSoins.App.Droid;
-using Xamarin.InAppBilling;
 using Xunit;
 
 namespace Selvolia.Tests.App
 {
     /// <summary>Home's settings: the network-version offer and the error logs.</summary>
     [Collection(AppCollection.Name)]
-    public class SettingsTests : IClassFixture<ServerProcess>
+    public class SettingsTests : AppTests
     {
-        private readonly ServerProcess server;
-
-        public SettingsTests(ServerProcess _server)
+        public SettingsTests(ServerProcess _server) : base(_server)
         {
-            server = _server;
         }
 
         [Fact]
         public void The_offer_starts_a_purchase_the_store_answers_unpaid()
         {
             using var device = new DeviceProcess(server.Url);
-            StartTests.SignUp(device, "login-" + Guid.NewGuid().ToString("N"));
+            StartTests.SignUp(device, Steps.NewLogin());
             Assert.Contains("== NetworkVersionActivity", device.Send("dialog Découvrir"));
             Assert.Contains("== NetworkVersionActivity", device.Send("tap btTryNetworkVersion"));
             Assert.Contains("flHomeInfos", device.Send("back"));
@@ -40,26 +35,11 @@ namespace Selvolia.Tests.App
         [Fact]
         public void A_paid_purchase_gives_the_network_version()
         {
-            string home = Environment.GetEnvironmentVariable("HOME"), data = Path.Combine(Path.GetTempPath(), "device-" + Guid.NewGuid().ToString("N"));
-            SynchronizationContext context = SynchronizationContext.Current;
-            try
-            {
-                Environment.SetEnvironmentVariable("HOME", data);
-                InAppBillingHandler.TestSetPaid(true);
-                AndroidHost.Start(typeof(Selvolia.Medical.AlbuSoins.App.Droid.AlbuDoc.ASApplication).Assembly, data);
-                Factory.Singleton.Navigator.StartView(eViewKind.NetworkVersion);
-                ((NetworkVersionActivity)AndroidHost.Current).btTryNetworkVersion.PerformClick();
-                AndroidHost.WaitIdle(TimeSpan.FromSeconds(10));
-                Assert.True(SettingsHelper.HasNetworkVersion);
-            }
-            finally
-            {
-                InAppBillingHandler.TestSetPaid(false);
-                Factory.Singleton?.DatabaseManager.Dispose();
-                Environment.SetEnvironmentVariable("HOME", home);
-                SynchronizationContext.SetSynchronizationContext(context);
-                Directory.Delete(data, true);
-            }
+            using var phone = new Phone(server.Url, true, null, false);
+            Factory.Singleton.Navigator.StartView(eViewKind.NetworkVersion);
+            ((NetworkVersionActivity)AndroidHost.Current).btTryNetworkVersion.PerformClick();
+            AndroidHost.WaitIdle(TimeSpan.FromSeconds(10));
+            Assert.True(SettingsHelper.HasNetworkVersion);
         }
 
         [Fact]
@@ -77,7 +57,7 @@ namespace Selvolia.Tests.App
                     Assert.Contains("Le serveur est injoignable.", down.Send("tap btConnection"));
                 }
                 using var device = new DeviceProcess(server.Url, null, data);
-                device.Send("type edtLogin login-" + Guid.NewGuid().ToString("N"));
+                device.Send("type edtLogin " + Steps.NewLogin());
                 device.Send("type edtPassword secret");
                 // A refusal is the server's answer, not an error: not kept.
                 Assert.Contains("Identifiant ou mot de passe incorrect.", device.Send("tap btConnection"));

@@ -10,29 +10,23 @@ using Selvolia.Medical.AlbuSoins.App;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
 using Selvolia.Medical.AlbuSoinsV2.Synchro.Core.Synchro;
 using Xunit;
-using Phone = Selvolia.Tests.App.SyncTests.Phone;
 
 namespace Selvolia.Tests.App
 {
     /// <summary>Patients shared through the server (a QR code scanned by a colleague) and imported on another device (paid only).</summary>
     [Collection(AppCollection.Name)]
-    public class ShareTests : IClassFixture<ServerProcess>
+    public class ShareTests : AppTests
     {
-        private readonly ServerProcess server;
-
-        public ShareTests(ServerProcess _server)
+        public ShareTests(ServerProcess _server) : base(_server)
         {
-            server = _server;
         }
 
         private static DatabaseManager Db => Factory.Singleton.DatabaseManager;
 
-        private static string Login() => "login-" + Guid.NewGuid().ToString("N");
-
         /// <summary>Creates a patient (its card pushed on leaving its timeline) and goes back home.</summary>
         private static Patient OwnPatient(Phone _phone, string _lastname)
         {
-            SyncTests.NewPatient(_phone, _lastname);
+            _phone.NewPatient(_lastname);
             _phone.Send("back");
             _phone.Send("back");
             return Db.Table<Patient>().First(p => p.Nom == _lastname);
@@ -45,11 +39,11 @@ namespace Selvolia.Tests.App
             Evenement note;
             using (var alice = new Phone(server.Url, true))
             {
-                SyncTests.SignUp(alice, Login());
+                alice.SignUp(Steps.NewLogin());
                 Patient dupont = OwnPatient(alice, "Dupont");
                 OwnPatient(alice, "Martin");
                 // A change still waiting is sent before the share.
-                Db.Insert(note = SyncTests.Note(dupont.PatientId, "Pansement refait"));
+                Db.Insert(note = Phone.Note(dupont.PatientId, "Pansement refait"));
                 alice.Send("tap btShare");
                 alice.Send("menu Rechercher");
                 alice.Send("search Dup");
@@ -67,7 +61,7 @@ namespace Selvolia.Tests.App
             }
 
             using var bob = new Phone(server.Url, true);
-            SyncTests.SignUp(bob, Login());
+            bob.SignUp(Steps.NewLogin());
             bob.Send("tap btSettings");
             bob.Send("dialog 2");
             bob.Send("row rvDataSource 0");
@@ -90,15 +84,15 @@ namespace Selvolia.Tests.App
         [Fact]
         public void The_accounts_patients_this_device_lacks_are_imported_with_their_events()
         {
-            string login = Login();
+            string login = Steps.NewLogin();
             Evenement note;
             using (var first = new Phone(server.Url, true))
             {
-                SyncTests.SignUp(first, login);
-                SyncTests.NewPatient(first, "Dupont");
+                first.SignUp(login);
+                first.NewPatient("Dupont");
                 // Added under the timeline, as the add screens do: leaving it pushes the note.
                 first.Send("tap btSeePatient");
-                Db.Insert(note = SyncTests.Note(Db.Table<Patient>().First(p => p.Nom == "Dupont").PatientId, "Pansement refait"));
+                Db.Insert(note = Phone.Note(Db.Table<Patient>().First(p => p.Nom == "Dupont").PatientId, "Pansement refait"));
                 first.Send("back");
                 first.Send("back");
                 first.Until(() => Db.Find<Evenement>(note.EvenementId).SyncStatus == eSyncStatus.Synced);
@@ -127,14 +121,14 @@ namespace Selvolia.Tests.App
             Guid patientId;
             using (var alice = new Phone(server.Url, true))
             {
-                SyncTests.SignUp(alice, Login());
-                SyncTests.NewPatient(alice, "Dupont");
+                alice.SignUp(Steps.NewLogin());
+                alice.NewPatient("Dupont");
                 patientId = Db.Table<Patient>().First(p => p.Nom == "Dupont").PatientId;
                 alice.Send("back");
             }
 
             using var eve = new Phone(server.Url, true);
-            SyncTests.SignUp(eve, Login());
+            eve.SignUp(Steps.NewLogin());
             var pulled = new TaskCompletionSource<TimelinePullResult>();
             SynchronizerManager.New().TimelinePull(patientId, pulled.SetResult, null);
             Assert.True(pulled.Task.Wait(TimeSpan.FromSeconds(30)) && pulled.Task.Result.IsSuccess);
@@ -150,7 +144,7 @@ namespace Selvolia.Tests.App
         public void Without_the_network_version_sharing_and_receiving_offer_it()
         {
             using var device = new DeviceProcess(server.Url);
-            StartTests.SignUp(device, Login());
+            StartTests.SignUp(device, Steps.NewLogin());
             device.Send("dialog Plus tard");
             Assert.Contains("Cette fonctionnalité fait partie de la version réseau.", device.Send("tap btShare"));
             device.Send("dialog Plus tard");

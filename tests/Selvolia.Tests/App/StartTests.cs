@@ -1,17 +1,15 @@
 using System;
 using Xunit;
+using static Selvolia.Tests.App.Steps;
 
 namespace Selvolia.Tests.App
 {
     /// <summary>From the launcher to home: the disclaimer, log-in, sign-up and an albudoc link.</summary>
     [Collection(AppCollection.Name)]
-    public class StartTests : IClassFixture<ServerProcess>
+    public class StartTests : AppTests
     {
-        private readonly ServerProcess server;
-
-        public StartTests(ServerProcess _server)
+        public StartTests(ServerProcess _server) : base(_server)
         {
-            server = _server;
         }
 
         /// <summary>Signs up with a fresh login on its own device, which ends on home.</summary>
@@ -27,7 +25,7 @@ namespace Selvolia.Tests.App
         [Fact]
         public void Log_in_is_refused_with_a_wrong_password_then_reaches_home()
         {
-            string login = "login-" + Guid.NewGuid().ToString("N");
+            string login = NewLogin();
             using (var first = new DeviceProcess(server.Url))
                 Assert.Contains("== HomeActivity", SignUp(first, login));
 
@@ -48,7 +46,7 @@ namespace Selvolia.Tests.App
         [Fact]
         public void Sign_up_creates_the_account_and_a_second_sign_up_with_it_is_refused()
         {
-            string login = "login-" + Guid.NewGuid().ToString("N");
+            string login = NewLogin();
             using (var device = new DeviceProcess(server.Url))
                 Assert.Contains("== HomeActivity", SignUp(device, login));
 
@@ -70,7 +68,7 @@ namespace Selvolia.Tests.App
         [Fact]
         public void An_albudoc_link_is_kept_for_home_and_opens_the_patient()
         {
-            string login = "login-" + Guid.NewGuid().ToString("N");
+            string login = NewLogin();
             // The sample patient, which every device holds.
             Guid patientId = new Guid("00000000-0000-0000-0000-000000000001");
             using var device = new DeviceProcess(server.Url);
@@ -92,20 +90,15 @@ namespace Selvolia.Tests.App
         public void Home_shows_the_patient_near_the_device()
         {
             using var device = new DeviceProcess(server.Url);
-            SignUp(device, "login-" + Guid.NewGuid().ToString("N"));
+            SignUp(device, NewLogin());
             Assert.DoesNotContain("flHomePatient", device.Send("dialog Plus tard"));
             device.Send("location 45.76 4.83 12 rue de la République; 69002; Lyon");
-            void Tutorials(string _screen)
-            {
-                while (_screen.Contains("DIALOG "))
-                    _screen = device.Send("dialog OK");
-            }
-            Tutorials(device.Send("tap btPatients"));
+            Answer(device, device.Send("tap btPatients"));
             device.Send("tap btPatientForm");
             device.Send("type edtLastname Durand");
             device.Send("tap btLocateMe");
-            Tutorials(device.Send("menu Sauvegarder patient"));
-            Tutorials(device.Send("back"));
+            Answer(device, device.Send("menu Sauvegarder patient"));
+            Answer(device, device.Send("back"));
             device.Send("location 45.761 4.831");
             string home = device.Send("back");
             Assert.Contains("ivPatientAvatar  ImageView  [image=ic_patient]\ntvPatientName  AppCompatTextView  \"DURAND\"", home);
@@ -119,7 +112,7 @@ namespace Selvolia.Tests.App
         public void A_link_without_a_patient_cannot_be_opened()
         {
             using var device = new DeviceProcess(server.Url);
-            string login = "login-" + Guid.NewGuid().ToString("N");
+            string login = NewLogin();
             SignUp(device, login);
             device.Send("dialog Plus tard");
             device.Send("back");

@@ -3,77 +3,46 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
-using System.Threading;
 using System.Threading.Tasks;
-using Android.App;
 using Selvolia.Data.Entity;
 using Selvolia.Medical.AlbuSoins.App;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
 using Selvolia.Medical.AlbuSoinsV2.Synchro.Core.Synchro;
 using Selvolia.Mobile.Common.Core;
-using Xamarin.InAppBilling;
 using Xunit;
+using static Selvolia.Tests.App.Steps;
 
 namespace Selvolia.Tests.App
 {
     /// <summary>A patient's timeline synced with the server: pulled on opening, pushed on leaving (paid only).</summary>
     [Collection(AppCollection.Name)]
-    public class SyncTests : IClassFixture<ServerProcess>
+    public class SyncTests : AppTests
     {
-        private readonly ServerProcess server;
-
-        public SyncTests(ServerProcess _server)
+        public SyncTests(ServerProcess _server) : base(_server)
         {
-            server = _server;
         }
 
         private static DatabaseManager Db => Factory.Singleton.DatabaseManager;
-
-        internal static void SignUp(Phone _phone, string _login)
-        {
-            _phone.Send("dialog J'accepte");
-            _phone.Send("type edtLogin " + _login);
-            _phone.Send("type edtPassword secret");
-            _phone.Send("tap btSubscription");
-            _phone.Send("row rvDataSource 0");
-        }
-
-        /// <summary>Creates a patient from the patients list, which opens its timeline.</summary>
-        internal static string NewPatient(Phone _phone, string _lastname)
-        {
-            _phone.Send("tap btPatients");
-            // With the network version the button offers import too.
-            if (_phone.Send("tap btPatientForm").Contains("fabCreate"))
-                _phone.Send("tap fabCreate");
-            _phone.Send("type edtLastname " + _lastname);
-            return _phone.Send("menu Sauvegarder patient");
-        }
 
         /// <summary>A note added while the timeline is under another screen, as the add screens do.</summary>
         private static Evenement AddNote(Phone _phone, string _text)
         {
             _phone.Send("tap btSeePatient");
-            Evenement note = Note(Db.Table<Patient>().First(p => p.Nom != "Exemple").PatientId, _text);
+            Evenement note = Phone.Note(Db.Table<Patient>().First(p => p.Nom != "Exemple").PatientId, _text);
             Db.Insert(note);
             _phone.Send("back");
             return note;
         }
 
-        internal static Evenement Note(Guid _patientId, string _text) => new Evenement
-        {
-            EvenementId = Guid.NewGuid(), PatientId = _patientId, DateCreation = DateTime.Now, AuteurId = SettingsHelper.UserId, Type = eEvenementType.Note, Texte = _text
-        };
-
         [Fact]
         public void A_note_added_on_one_device_is_pulled_by_another_opening_the_timeline()
         {
-            string login = "login-" + Guid.NewGuid().ToString("N");
+            string login = NewLogin();
             Evenement note;
             using (var first = new Phone(server.Url, true))
             {
-                SignUp(first, login);
-                NewPatient(first, "Dupont");
+                first.SignUp(login);
+                first.NewPatient("Dupont");
                 note = AddNote(first, "Pansement refait");
                 Assert.Contains("\"Pansement refait\"", first.Screen);
                 first.Send("back");
@@ -101,9 +70,9 @@ namespace Selvolia.Tests.App
             try
             {
                 using var phone = new Phone(server.Url, false);
-                SignUp(phone, "login-" + Guid.NewGuid().ToString("N"));
+                phone.SignUp(NewLogin());
                 SettingsStore.Set("ServerUrl", "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
-                NewPatient(phone, "Dupont");
+                phone.NewPatient("Dupont");
                 Evenement note = AddNote(phone, "Pansement refait");
                 phone.Send("back");
                 Assert.False(listener.AcceptTcpClientAsync().Wait(1000));
@@ -140,7 +109,7 @@ namespace Selvolia.Tests.App
                 using (var first = new Phone(server.Url, false, firstData))
                 {
                     Db.Insert(patient);
-                    Db.InsertAll(Enumerable.Range(0, 150).Select(i => Note(patient.PatientId, "Note " + i)));
+                    Db.InsertAll(Enumerable.Range(0, 150).Select(i => Phone.Note(patient.PatientId, "Note " + i)));
                     Push(patient.PatientId);
                     Assert.Empty(Db.LoadObjectsToPush<Evenement>());
                 }
@@ -180,84 +149,6 @@ namespace Selvolia.Tests.App
             finally
             {
                 Directory.Delete(firstData, true);
-            }
-        }
-
-        /// <summary>
-        /// A device run in this process, the only place the store can be made paid, with the device shell's own
-        /// commands; one at a time, each with its own data folder.
-        /// </summary>
-        internal sealed class Phone : IDisposable
-        {
-            private static readonly MethodInfo run = typeof(Device.Program).GetMethod("Run", BindingFlags.NonPublic | BindingFlags.Static);
-            private static readonly MethodInfo print = typeof(Device.Program).GetMethod("Print", BindingFlags.NonPublic | BindingFlags.Static);
-            private readonly string home = Environment.GetEnvironmentVariable("HOME");
-            private readonly SynchronizationContext context = SynchronizationContext.Current;
-            private readonly string data;
-            private readonly bool ownsData;
-
-            /// <summary>A data folder given is kept on Dispose; one made here is deleted.</summary>
-            public Phone(string _serverUrl, bool _paid, string _data = null)
-            {
-                data = _data ?? Path.Combine(Path.GetTempPath(), "device-" + Guid.NewGuid().ToString("N"));
-                ownsData = _data == null;
-                Environment.SetEnvironmentVariable("HOME", data);
-                Directory.CreateDirectory(data);
-                SettingsStore.Set("ServerUrl", _serverUrl);
-                InAppBillingHandler.TestSetPaid(_paid, InAppManager.NetworkVersionProductId);
-                AndroidHost.Start(typeof(Selvolia.Medical.AlbuSoins.App.Droid.AlbuDoc.ASApplication).Assembly, data);
-                Send("screen");
-            }
-
-            public string Screen { get; private set; }
-
-            /// <summary>Runs the command, then closes the tutorials and offers it opened; gives the screen.</summary>
-            public string Send(string _command)
-            {
-                Run(_command);
-                while (Screen.Contains("DIALOG ") && (Screen.Contains("[OK]\n") || Screen.Contains("[Plus tard]\n")))
-                    Run("dialog " + (Screen.Contains("[OK]\n") ? "OK" : "Plus tard"));
-                return Screen;
-            }
-
-            private void Run(string _command)
-            {
-                run.Invoke(null, new object[] { _command });
-                AndroidHost.WaitIdle(TimeSpan.FromSeconds(30));
-                TextWriter console = Console.Out;
-                var screen = new StringWriter();
-                Console.SetOut(screen);
-                try
-                {
-                    print.Invoke(null, null);
-                }
-                finally
-                {
-                    Console.SetOut(console);
-                }
-                Screen = screen.ToString();
-            }
-
-            /// <summary>Pumps the UI until the condition holds: syncs run in the background.</summary>
-            public void Until(Func<bool> _condition)
-            {
-                DateTime end = DateTime.UtcNow.AddSeconds(30);
-                while (!_condition())
-                {
-                    Assert.True(DateTime.UtcNow < end, "Timed out; last screen:\n" + Screen);
-                    AndroidHost.WaitIdle(TimeSpan.FromMilliseconds(100));
-                    Thread.Sleep(50);
-                }
-            }
-
-            public void Dispose()
-            {
-                InAppBillingHandler.TestSetPaid(false);
-                Db.Dispose();
-                Environment.SetEnvironmentVariable("HOME", home);
-                SynchronizationContext.SetSynchronizationContext(context);
-                if (ownsData)
-                    Directory.Delete(data, true);
             }
         }
     }

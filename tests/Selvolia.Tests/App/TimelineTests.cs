@@ -1,15 +1,14 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using Android.App;
 using Selvolia.Data.Entity;
 using Selvolia.Medical.AlbuSoins.App;
 using Selvolia.Medical.AlbuSoins.App.Droid;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
 using Selvolia.Mobile.Common.Core;
-using Xamarin.InAppBilling;
 using Xunit;
+using static Selvolia.Tests.App.Steps;
 
 namespace Selvolia.Tests.App
 {
@@ -18,30 +17,12 @@ namespace Selvolia.Tests.App
     /// DatabaseManager into the device's data folder, then goes on in the device shell.
     /// </summary>
     [Collection(AppCollection.Name)]
-    public class TimelineTests : IClassFixture<ServerProcess>
+    public class TimelineTests : AppTests
     {
         private static readonly DateTime Today = DateTime.Today;
-        private readonly ServerProcess server;
 
-        public TimelineTests(ServerProcess _server)
+        public TimelineTests(ServerProcess _server) : base(_server)
         {
-            server = _server;
-        }
-
-        /// <summary>Runs _action with HOME on the device's folder: the app's DatabaseManager and settings are the device's.</summary>
-        private static void OnDevice(string _dataDir, Action<DatabaseManager> _action)
-        {
-            string home = Environment.GetEnvironmentVariable("HOME");
-            try
-            {
-                Environment.SetEnvironmentVariable("HOME", _dataDir);
-                using var db = new DatabaseManager();
-                _action(db);
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("HOME", home);
-            }
         }
 
         private static Evenement Note(Guid _patientId, Guid _auteurId, DateTime _date, string _text, eSyncStatus _status = eSyncStatus.None) =>
@@ -62,27 +43,17 @@ namespace Selvolia.Tests.App
             _db.Insert(Note(_patientId, colleague, Today.AddHours(-16), "Patiente fatiguée."));
         }
 
-        private static string AnswerTutorials(DeviceProcess _device, string _screen)
-        {
-            while (_screen.Contains("DIALOG "))
-                _screen = _device.Send("dialog OK");
-            return _screen;
-        }
-
         /// <summary>Signs up nurse LOGIN, gives her DURAND Marie and opens Marie's timeline from the recent patients.</summary>
         private static string OpenTimeline(DeviceProcess _device, string _login = null)
         {
-            StartTests.SignUp(_device, _login ?? "login-" + Guid.NewGuid().ToString("N"));
-            _device.Send("dialog Plus tard");
-            OnDevice(_device.DataDir, db => AddPatient(db, Guid.NewGuid(), SettingsHelper.UserId));
-            AnswerTutorials(_device, _device.Send("tap btPatients"));
-            return AnswerTutorials(_device, _device.Send("rowtap rvPatients 1 flPatient"));
+            OpenPatients(_device, _login, db => AddPatient(db, Guid.NewGuid(), SettingsHelper.UserId));
+            return Answer(_device, _device.Send("rowtap rvPatients 1 flPatient"));
         }
 
         [Fact]
         public void The_timeline_shows_the_patient_and_the_entries_by_day()
         {
-            string login = "login-" + Guid.NewGuid().ToString("N");
+            string login = NewLogin();
             using var device = new DeviceProcess(server.Url);
             string screen = OpenTimeline(device, login);
             Assert.Contains("tvwName  AppCompatTextView  \"DURAND Marie\"", screen);
@@ -157,8 +128,7 @@ namespace Selvolia.Tests.App
         [Fact]
         public void With_the_network_version_a_date_is_changed_in_the_picker()
         {
-            string home = Environment.GetEnvironmentVariable("HOME"), data = Path.Combine(Path.GetTempPath(), "device-" + Guid.NewGuid().ToString("N"));
-            SynchronizationContext context = SynchronizationContext.Current;
+            string data = Path.Combine(Path.GetTempPath(), "device-" + Guid.NewGuid().ToString("N"));
             Guid user = Guid.NewGuid(), patient = Guid.NewGuid();
             Evenement fresh = Note(patient, user, Today.AddHours(8), "Nouvelle"), sent = Note(patient, user, Today.AddHours(9), "Envoyée", eSyncStatus.Synced);
             try
@@ -171,11 +141,8 @@ namespace Selvolia.Tests.App
                     db.Insert(new SuiviPlaie { EvenementId = sent.EvenementId, Localisation = "Talon" });
                     SettingsHelper.UserId = user;
                     SettingsHelper.DisclaimerAccepted = SettingsHelper.SequencesPromShowed = SettingsHelper.TutoTimelineAdd = SettingsHelper.TutoTimelinePatient = true;
-                    SettingsStore.Set("ServerUrl", server.Url);
                 });
-                Environment.SetEnvironmentVariable("HOME", data);
-                InAppBillingHandler.TestSetPaid(true, InAppManager.NetworkVersionProductId);
-                AndroidHost.Start(typeof(Selvolia.Medical.AlbuSoins.App.Droid.AlbuDoc.ASApplication).Assembly, data);
+                using var phone = new Phone(server.Url, true, data);
                 Factory.Singleton.Navigator.StartView(eViewKind.Home);
                 SettingsHelper.DeepLinkPatientId = patient;
                 Factory.Singleton.Navigator.StartView(eViewKind.Timeline);
@@ -218,10 +185,6 @@ namespace Selvolia.Tests.App
             }
             finally
             {
-                InAppBillingHandler.TestSetPaid(false);
-                Factory.Singleton?.DatabaseManager.Dispose();
-                Environment.SetEnvironmentVariable("HOME", home);
-                SynchronizationContext.SetSynchronizationContext(context);
                 Directory.Delete(data, true);
             }
         }
@@ -258,9 +221,7 @@ namespace Selvolia.Tests.App
         public void Tutorials_show_once_the_sample_is_read_only_and_a_saved_patient_opens_on_its_timeline()
         {
             using var device = new DeviceProcess(server.Url);
-            StartTests.SignUp(device, "login-" + Guid.NewGuid().ToString("N"));
-            device.Send("dialog Plus tard");
-            AnswerTutorials(device, device.Send("tap btPatients"));
+            OpenPatients(device);
             Assert.Contains("DIALOG Fiche du patient", device.Send("rowtap rvPatients 0 flPatient"));
             string sample = device.Send("dialog OK");
             Assert.Contains("tvwName  AppCompatTextView  \"EXEMPLE Patient\"", sample);
@@ -275,14 +236,13 @@ namespace Selvolia.Tests.App
             Assert.Contains("tvwName  AppCompatTextView  \"PETIT\"", saved);
             Assert.Contains("DIALOG Ajouter un élément", saved);
             Assert.DoesNotContain("DIALOG", device.Send("dialog OK"));
-            device.Send("back");
-            Assert.DoesNotContain("DIALOG", device.Send("rowtap rvPatients 0 flPatient"));
+            Assert.DoesNotContain("DIALOG", Reopen(device));
         }
 
         [Fact]
         public void A_patient_link_opens_the_patient_s_timeline()
         {
-            string login = "login-" + Guid.NewGuid().ToString("N"), data = Path.Combine(Path.GetTempPath(), "device-" + Guid.NewGuid().ToString("N"));
+            string login = NewLogin(), data = Path.Combine(Path.GetTempPath(), "device-" + Guid.NewGuid().ToString("N"));
             Guid patientId = Guid.NewGuid();
             try
             {

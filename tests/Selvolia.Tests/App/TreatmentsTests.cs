@@ -1,32 +1,25 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Net.Http.Json;
-using System.Reflection;
 using System.Text.Json;
-using System.Threading;
-using Android.App;
 using Selvolia.Data.Entity;
 using Selvolia.Medical.AlbuSoins.App;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
 using Selvolia.Mobile.Common.Core;
-using SQLite;
-using Xamarin.InAppBilling;
 using Xunit;
+using static Selvolia.Tests.App.Steps;
 
 namespace Selvolia.Tests.App
 {
     /// <summary>A patient's treatments, reached from the timeline's add button: give, see, delete, create, edit.</summary>
     [Collection(AppCollection.Name)]
-    public class TreatmentsTests : IClassFixture<ServerProcess>
+    public class TreatmentsTests : AppTests
     {
         private static readonly int MondayThursday = TreatmentDays.Flag(DayOfWeek.Monday) | TreatmentDays.Flag(DayOfWeek.Thursday);
-        private readonly ServerProcess server;
 
-        public TreatmentsTests(ServerProcess _server)
+        public TreatmentsTests(ServerProcess _server) : base(_server)
         {
-            server = _server;
         }
 
         private static string AnswerTutorials(Func<string, string> _send, string _screen)
@@ -44,7 +37,7 @@ namespace Selvolia.Tests.App
             _send("type edtPassword secret");
             _send("tap btSubscription");
             AnswerTutorials(_send, _send("row rvDataSource 0"));
-            using (var db = new SQLiteConnection(Path.Combine(_dataDir, "app.db3")))
+            using (var db = Db(_dataDir))
             {
                 db.Insert(new Patient { PatientId = _patientId, Nom = "Dupont" });
                 foreach (Traitement t in _traitements)
@@ -62,7 +55,7 @@ namespace Selvolia.Tests.App
 
         private static T Find<T>(DeviceProcess _device, Func<T, bool> _where) where T : new()
         {
-            using var db = new SQLiteConnection(Path.Combine(_device.DataDir, "app.db3"));
+            using var db = Db(_device);
             return db.Table<T>().ToList().FirstOrDefault(_where);
         }
 
@@ -95,8 +88,7 @@ namespace Selvolia.Tests.App
             Assert.Null(Find<Traitement>(device, t => t.Nom == "Doliprane"));
             device.Send("back");
             device.Send("back");
-            device.Send("back");
-            Assert.Matches("rvTimeline\\[1\\]: \"Kardegic\"  \"[^\"]*\"  \"Traitement arrêté\"", device.Send("rowtap rvPatients 0 flPatient"));
+            Assert.Matches("rvTimeline\\[1\\]: \"Kardegic\"  \"[^\"]*\"  \"Traitement arrêté\"", Reopen(device));
         }
 
         [Fact]
@@ -174,49 +166,19 @@ namespace Selvolia.Tests.App
         [Fact]
         public void With_the_network_version_pulling_down_brings_the_treatments_saved_on_another_device()
         {
-            string home = Environment.GetEnvironmentVariable("HOME"), data = Path.Combine(Path.GetTempPath(), "device-" + Guid.NewGuid().ToString("N"));
-            SynchronizationContext context = SynchronizationContext.Current;
-            MethodInfo run = typeof(Device.Program).GetMethod("Run", BindingFlags.NonPublic | BindingFlags.Static);
-            MethodInfo print = typeof(Device.Program).GetMethod("Print", BindingFlags.NonPublic | BindingFlags.Static);
-            string Send(string _command)
-            {
-                run.Invoke(null, new object[] { _command });
-                AndroidHost.WaitIdle(TimeSpan.FromSeconds(30));
-                TextWriter console = Console.Out;
-                var screen = new StringWriter();
-                Console.SetOut(screen);
-                print.Invoke(null, null);
-                Console.SetOut(console);
-                return screen.ToString();
-            }
-            try
-            {
-                Environment.SetEnvironmentVariable("HOME", data);
-                Directory.CreateDirectory(data);
-                SettingsStore.Set("ServerUrl", server.Url);
-                InAppBillingHandler.TestSetPaid(true, InAppManager.NetworkVersionProductId);
-                AndroidHost.Start(typeof(Selvolia.Medical.AlbuSoins.App.Droid.AlbuDoc.ASApplication).Assembly, data);
-                Guid patientId = Guid.NewGuid();
-                Assert.Contains("[0 rows]", OpenTreatments(Send, data, patientId));
+            using var phone = new Phone(server.Url, true);
+            Guid patientId = Guid.NewGuid();
+            Assert.Contains("[0 rows]", OpenTreatments(phone.Send, phone.Data, patientId));
 
-                var other = new { UserId = SettingsHelper.UserId, DeviceId = Guid.NewGuid(), PatientId = patientId };
-                var kardegic = new Traitement { TraitementId = Guid.NewGuid(), PatientId = patientId, Nom = "Kardegic", SyncStatus = eSyncStatus.PushNeeded };
-                using (var http = new HttpClient())
-                    http.Send(new HttpRequestMessage(HttpMethod.Post, server.Url + "/Traitement/Push")
-                    {
-                        Content = JsonContent.Create(new { _context = other, _items = new[] { kardegic } }, options: new JsonSerializerOptions())
-                    }).EnsureSuccessStatusCode();
-                Assert.Contains("rvTreatments[0]: \"Kardegic\"", Send("refresh swipeContainer"));
-                Assert.DoesNotContain("refreshing", Send("screen"));
-            }
-            finally
-            {
-                InAppBillingHandler.TestSetPaid(false);
-                Factory.Singleton?.DatabaseManager.Dispose();
-                Environment.SetEnvironmentVariable("HOME", home);
-                SynchronizationContext.SetSynchronizationContext(context);
-                Directory.Delete(data, true);
-            }
+            var other = new { UserId = SettingsHelper.UserId, DeviceId = Guid.NewGuid(), PatientId = patientId };
+            var kardegic = new Traitement { TraitementId = Guid.NewGuid(), PatientId = patientId, Nom = "Kardegic", SyncStatus = eSyncStatus.PushNeeded };
+            using (var http = new HttpClient())
+                http.Send(new HttpRequestMessage(HttpMethod.Post, server.Url + "/Traitement/Push")
+                {
+                    Content = JsonContent.Create(new { _context = other, _items = new[] { kardegic } }, options: new JsonSerializerOptions())
+                }).EnsureSuccessStatusCode();
+            Assert.Contains("rvTreatments[0]: \"Kardegic\"", phone.Send("refresh swipeContainer"));
+            Assert.DoesNotContain("refreshing", phone.Send("screen"));
         }
     }
 }

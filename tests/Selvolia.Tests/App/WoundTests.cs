@@ -1,42 +1,26 @@
 using System;
-using System.IO;
 using Selvolia.Data.Entity;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
-using SQLite;
 using Xunit;
+using static Selvolia.Tests.App.Steps;
 
 namespace Selvolia.Tests.App
 {
     /// <summary>The wound follow-up and its pickers (location, state, stage, cleaning, bandage), from the timeline's add button.</summary>
     [Collection(AppCollection.Name)]
-    public class WoundTests : IClassFixture<ServerProcess>
+    public class WoundTests : AppTests
     {
-        private readonly ServerProcess server;
-
-        public WoundTests(ServerProcess _server)
+        public WoundTests(ServerProcess _server) : base(_server)
         {
-            server = _server;
         }
 
         /// <summary>Signs up, creates patient DURAND, opens its timeline from the list and starts a wound follow-up.</summary>
         private static string OpenWound(DeviceProcess _device)
         {
-            StartTests.SignUp(_device, "login-" + Guid.NewGuid().ToString("N"));
-            _device.Send("dialog Plus tard");
-            Tutorials(_device, _device.Send("tap btPatients"));
-            _device.Send("tap btPatientForm");
-            _device.Send("type edtLastname Durand");
-            Tutorials(_device, _device.Send("menu Sauvegarder patient"));
-            _device.Send("back");
-            _device.Send("rowtap rvPatients 0 flPatient");
+            OpenTimeline(_device, "Durand");
+            Reopen(_device);
             _device.Send("tap btAddElement");
             return _device.Send("row rvElements 6");
-        }
-
-        private static void Tutorials(DeviceProcess _device, string _screen)
-        {
-            while (_screen.Contains("DIALOG "))
-                _screen = _device.Send("dialog OK");
         }
 
         [Fact]
@@ -56,7 +40,7 @@ namespace Selvolia.Tests.App
             string timeline = device.Send("menu Enregistrer");
             Assert.Contains("rvTimeline[1]: \"Suivi de plaie\"", timeline);
             Assert.Contains("\"Localisation : Thorax\\nStade : Stade 2 (phlyctène)\"", timeline);
-            using (var db = new SQLiteConnection(Path.Combine(device.DataDir, "app.db3")))
+            using (var db = Db(device))
             {
                 Evenement evenement = db.Table<Evenement>().Where(e => e.Type == eEvenementType.SuiviPlaies).First();
                 Assert.Equal(eSyncStatus.None, evenement.SyncStatus);

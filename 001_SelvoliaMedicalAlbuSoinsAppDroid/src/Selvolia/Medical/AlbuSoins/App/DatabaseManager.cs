@@ -30,5 +30,15 @@ namespace Selvolia.Medical.AlbuSoins.App
                 Insert(new Patient { PatientId = GlobalConsts.PatientSampleId, Nom = "Exemple", Prenom = "Patient", SyncStatus = eSyncStatus.Synced });
             }
         }
+
+        /// <summary>Updates a changed row; one the server has is to be sent again, one it never had (None) still is whole.</summary>
+        public int UpdateChanged(IEntitySync _item)
+        {
+            if (_item.SyncStatus == eSyncStatus.Synced)
+            {
+                _item.SyncStatus = eSyncStatus.PushNeeded;
+            }
+            return Update(_item);
+        }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Input;
 using ReactiveUI;
-using Selvolia.Data.Entity;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
 using Selvolia.Mobile.Common.Core;
 
@@ -146,12 +145,7 @@ namespace Selvolia.Medical.AlbuSoins.App
             }
             else
             {
-                // One the server has is to be sent again; one it never had (None) still is whole.
-                if (traitement.SyncStatus == eSyncStatus.Synced)
-                {
-                    traitement.SyncStatus = eSyncStatus.PushNeeded;
-                }
-                Factory.DatabaseManager.Update(traitement);
+                Factory.DatabaseManager.UpdateChanged(traitement);
             }
             Factory.Navigator.CloseView(this);
         }

@@ -8,7 +8,6 @@ using Android.Content;
 using Android.Locations;
 using I18NPortable;
 using ReactiveUI;
-using Selvolia.Data.Entity;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
 using Selvolia.Mobile.Common.Core;
 
@@ -209,12 +208,7 @@ namespace Selvolia.Medical.AlbuSoins.App
             }
             else
             {
-                // A patient the server has is to be sent again; one it never had (None) still is whole.
-                if (patient.SyncStatus == eSyncStatus.Synced)
-                {
-                    patient.SyncStatus = eSyncStatus.PushNeeded;
-                }
-                Factory.DatabaseManager.Update(patient);
+                Factory.DatabaseManager.UpdateChanged(patient);
             }
             SavedPatientId = patient.PatientId;
             if (IsNewPatient)

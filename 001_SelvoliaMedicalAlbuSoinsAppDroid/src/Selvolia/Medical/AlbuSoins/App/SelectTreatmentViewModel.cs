@@ -173,11 +173,7 @@ namespace Selvolia.Medical.AlbuSoins.App
             if (db.ExecuteScalar<int>("SELECT COUNT(*) FROM Evenement WHERE TraitementId = ?", _traitement.TraitementId) > 0)
             {
                 _traitement.Archive = true;
-                if (_traitement.SyncStatus == eSyncStatus.Synced)
-                {
-                    _traitement.SyncStatus = eSyncStatus.PushNeeded;
-                }
-                db.Update(_traitement);
+                db.UpdateChanged(_traitement);
             }
             else if (_traitement.SyncStatus == eSyncStatus.None)
             {

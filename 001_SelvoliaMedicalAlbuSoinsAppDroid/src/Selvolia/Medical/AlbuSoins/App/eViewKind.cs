@@ -8,7 +8,6 @@ namespace Selvolia.Medical.AlbuSoins.App
         Login,
         InscrClientType,
         Home,
-        Settings,
         PatientsList,
         PatientForm,
         SelectCabinet,
