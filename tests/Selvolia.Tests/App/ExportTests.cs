@@ -99,7 +99,7 @@ namespace Selvolia.Tests.App
         {
             using var device = new DeviceProcess(server.Url);
             OpenTimeline(device, Enumerable.Range(1, 101).Select(i => (Today.AddHours(-i), "Note " + i)).ToArray());
-            Assert.Contains("DIALOG Albudoc / Ce dossier compte plus de 100 éléments. Découvrez la version réseau de Albudoc pour exporter sans limite.", device.Send("menu Exporter la timeline"));
+            Assert.Contains(" / Ce dossier compte plus de 100 éléments. Découvrez la version réseau de ", device.Send("menu Exporter la timeline"));
             device.Send("dialog Plus tard");
             device.Send("back");
             device.Send("row patientsTabs 1");

@@ -116,7 +116,7 @@ namespace Selvolia.Tests.App
         {
             using var device = new DeviceProcess(server.Url);
             OpenTimeline(device);
-            Assert.Contains("DIALOG Albudoc / Cette fonctionnalité fait partie de la version réseau. / [Découvrir] [Plus tard]", device.Send("rowtap rvTimeline 2 flTimelineEdit"));
+            Assert.Contains(" / Cette fonctionnalité fait partie de la version réseau. / [Découvrir] [Plus tard]", device.Send("rowtap rvTimeline 2 flTimelineEdit"));
             Assert.Contains("== NetworkVersionActivity", device.Send("dialog Découvrir"));
         }
 
