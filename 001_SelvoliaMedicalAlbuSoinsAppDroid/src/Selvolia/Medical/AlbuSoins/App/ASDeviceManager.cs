@@ -1,4 +1,7 @@
 using System;
+using Android.App;
+using Android.Content;
+using Android.Locations;
 using Selvolia.Mobile.Common.Core;
 
 namespace Selvolia.Medical.AlbuSoins.App
@@ -22,6 +25,15 @@ namespace Selvolia.Medical.AlbuSoins.App
             {
                 Factory.Singleton.Navigator.StartView(eViewKind.Timeline);
             }
+        }
+
+        /// <summary>
+        /// The device's last known position (satellites, else network); null when unknown.
+        /// </summary>
+        public static Location GetLastKnownLocation()
+        {
+            var locationManager = (LocationManager)Application.Context.GetSystemService(Context.LocationService);
+            return locationManager.GetLastKnownLocation(LocationManager.GpsProvider) ?? locationManager.GetLastKnownLocation(LocationManager.NetworkProvider);
         }
 
         private static Guid? GetPatientId(string _uri)

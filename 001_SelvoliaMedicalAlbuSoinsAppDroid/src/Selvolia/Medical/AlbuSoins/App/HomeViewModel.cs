@@ -128,8 +128,7 @@ namespace Selvolia.Medical.AlbuSoins.App
         /// </summary>
         private void FindNearPatient()
         {
-            var locationManager = (LocationManager)Application.Context.GetSystemService(Context.LocationService);
-            Location location = locationManager.GetLastKnownLocation(LocationManager.GpsProvider) ?? locationManager.GetLastKnownLocation(LocationManager.NetworkProvider);
+            Location location = ASDeviceManager.GetLastKnownLocation();
             Patient near = location == null ? null : Factory.DatabaseManager.Table<Patient>().Where(p => p.Latitude != null && p.Longitude != null && p.SyncStatus != eSyncStatus.Deleted).ToList()
                 .Select(p => new { Patient = p, Distance = Distance(location, p.Latitude.Value, p.Longitude.Value) }).Where(d => d.Distance <= NearDistance)
                 .OrderBy(d => d.Distance).FirstOrDefault()?.Patient;

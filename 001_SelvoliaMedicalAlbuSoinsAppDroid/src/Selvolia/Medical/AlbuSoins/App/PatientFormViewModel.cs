@@ -153,8 +153,7 @@ namespace Selvolia.Medical.AlbuSoins.App
         /// </summary>
         private async void LocateMe()
         {
-            var locationManager = (LocationManager)Application.Context.GetSystemService(Context.LocationService);
-            Location location = locationManager.GetLastKnownLocation(LocationManager.GpsProvider) ?? locationManager.GetLastKnownLocation(LocationManager.NetworkProvider);
+            Location location = ASDeviceManager.GetLastKnownLocation();
             if (location == null)
             {
                 Factory.UIHelper.ShowError("Votre position est inconnue : activez la localisation de l'appareil.");
