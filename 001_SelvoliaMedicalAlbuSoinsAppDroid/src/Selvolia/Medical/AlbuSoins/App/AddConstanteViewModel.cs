@@ -114,16 +114,10 @@ namespace Selvolia.Medical.AlbuSoins.App
                 ASUiHelper.ShowErrorDialog(IsTensionArterielle ? "Saisissez les pressions systolique et diastolique." : "Saisissez une valeur numérique.");
                 return;
             }
-            Factory.DatabaseManager.Insert(new Evenement
+            Factory.DatabaseManager.Insert(new Evenement(patientId, eEvenementType.Constante)
             {
-                EvenementId = Guid.NewGuid(),
-                PatientId = patientId,
-                DateCreation = DateTime.Now,
-                AuteurId = SettingsHelper.UserId,
-                Type = eEvenementType.Constante,
                 ConstanteId = constante.ConstanteId,
-                Valeur = string.Join("/", numbers.Select(ConstanteChartViewModel.GetFormattedValue)),
-                SyncStatus = eSyncStatus.None
+                Valeur = string.Join("/", numbers.Select(ConstanteChartViewModel.GetFormattedValue))
             });
             Factory.Navigator.CloseView(this);
         }

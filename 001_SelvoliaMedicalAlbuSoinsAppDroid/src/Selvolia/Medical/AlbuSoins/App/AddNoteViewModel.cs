@@ -47,11 +47,7 @@ namespace Selvolia.Medical.AlbuSoins.App
                 Factory.UIHelper.ShowError("Saisissez le texte de la note.");
                 return;
             }
-            Factory.DatabaseManager.Insert(new Evenement
-            {
-                EvenementId = Guid.NewGuid(), PatientId = PatientId, DateCreation = DateTime.Now, AuteurId = SettingsHelper.UserId,
-                Type = eEvenementType.Note, Texte = Note.Trim(), SyncStatus = eSyncStatus.None
-            });
+            Factory.DatabaseManager.Insert(new Evenement(PatientId, eEvenementType.Note) { Texte = Note.Trim() });
             Factory.Navigator.CloseView(this);
         }
     }

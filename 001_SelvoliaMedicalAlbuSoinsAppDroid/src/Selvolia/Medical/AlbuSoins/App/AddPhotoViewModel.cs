@@ -71,11 +71,7 @@ namespace Selvolia.Medical.AlbuSoins.App
             bool isNew = evenement == null;
             if (isNew)
             {
-                evenement = new Evenement
-                {
-                    EvenementId = Guid.NewGuid(), PatientId = PatientId, DateCreation = DateTime.Now, AuteurId = SettingsHelper.UserId,
-                    Type = eEvenementType.Photo, SyncStatus = eSyncStatus.None
-                };
+                evenement = new Evenement(PatientId, eEvenementType.Photo);
             }
             else if (evenement.SyncStatus == eSyncStatus.Synced)
             {

@@ -153,15 +153,9 @@ namespace Selvolia.Medical.AlbuSoins.App
                 Factory.UIHelper.ShowError("Renseignez au moins un élément du suivi de plaie.");
                 return;
             }
-            var evenement = new Evenement
+            var evenement = new Evenement(PatientId, eEvenementType.SuiviPlaies)
             {
-                EvenementId = Guid.NewGuid(),
-                PatientId = PatientId,
-                DateCreation = DateTime.Now,
-                AuteurId = SettingsHelper.UserId,
-                Type = eEvenementType.SuiviPlaies,
-                Texte = string.Join("\n", filled.Select(p => $"{p.Title} : {p.Value}")),
-                SyncStatus = eSyncStatus.None
+                Texte = string.Join("\n", filled.Select(p => $"{p.Title} : {p.Value}"))
             };
             Plaie.EvenementId = evenement.EvenementId;
             Factory.DatabaseManager.RunInTransaction(() =>

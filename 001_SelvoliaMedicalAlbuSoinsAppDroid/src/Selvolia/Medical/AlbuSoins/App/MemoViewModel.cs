@@ -126,10 +126,9 @@ namespace Selvolia.Medical.AlbuSoins.App
                 Factory.UIHelper.ShowError("Enregistrez d'abord le mémo.");
                 return;
             }
-            Factory.DatabaseManager.Insert(new Evenement
+            Factory.DatabaseManager.Insert(new Evenement(PatientId, eEvenementType.Memo)
             {
-                EvenementId = memoId, PatientId = PatientId, DateCreation = DateTime.Now, AuteurId = SettingsHelper.UserId,
-                Type = eEvenementType.Memo, Fichier = RecordPath, Description = Description?.Trim(), SyncStatus = eSyncStatus.None
+                EvenementId = memoId, Fichier = RecordPath, Description = Description?.Trim()
             });
             saved = true;
             Factory.Navigator.CloseView(this);

@@ -32,16 +32,7 @@ namespace Selvolia.Medical.AlbuSoins.App
 
         protected override void OnTypeSelected(TypeSoin _type)
         {
-            Factory.DatabaseManager.Insert(new Evenement
-            {
-                EvenementId = Guid.NewGuid(),
-                PatientId = PatientId,
-                DateCreation = DateTime.Now,
-                AuteurId = SettingsHelper.UserId,
-                Type = eEvenementType.Soin,
-                Texte = _type.Nom,
-                SyncStatus = eSyncStatus.None
-            });
+            Factory.DatabaseManager.Insert(new Evenement(PatientId, eEvenementType.Soin) { Texte = _type.Nom });
             Factory.Navigator.CloseView(this);
         }
 

@@ -133,15 +133,10 @@ namespace Selvolia.Medical.AlbuSoins.App
         public void OnProvideBtClicked()
         {
             DateTime now = DateTime.Now;
-            Factory.DatabaseManager.InsertAll(Items.Where(i => i.Selected).Select(i => new Evenement
+            Factory.DatabaseManager.InsertAll(Items.Where(i => i.Selected).Select(i => new Evenement(PatientId, eEvenementType.Traitement)
             {
-                EvenementId = Guid.NewGuid(),
-                PatientId = PatientId,
                 DateCreation = now,
-                AuteurId = SettingsHelper.UserId,
-                Type = eEvenementType.Traitement,
-                TraitementId = i.Traitement.TraitementId,
-                SyncStatus = eSyncStatus.None
+                TraitementId = i.Traitement.TraitementId
             }).ToList());
             Factory.Navigator.CloseView(this);
         }

@@ -11,6 +11,23 @@ namespace Selvolia.Medical.AlbuSoinsV2.Objects
     [Table("Evenement")]
     public class Evenement : IEntitySync
     {
+        public Evenement()
+        {
+        }
+
+        /// <summary>
+        /// A new entry of that type for the patient, by the signed-in author, now, not yet sent.
+        /// </summary>
+        public Evenement(Guid _patientId, eEvenementType _type)
+        {
+            EvenementId = Guid.NewGuid();
+            PatientId = _patientId;
+            DateCreation = DateTime.Now;
+            AuteurId = SettingsHelper.UserId;
+            Type = _type;
+            SyncStatus = eSyncStatus.None;
+        }
+
         [PrimaryKey]
         public Guid EvenementId { get; set; }
         [Indexed]
