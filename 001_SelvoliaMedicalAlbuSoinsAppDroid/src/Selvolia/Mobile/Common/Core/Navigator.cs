@@ -54,13 +54,13 @@ namespace Selvolia.Mobile.Common.Core
 
         /// <summary>
         /// A screen leaves: its view model is destroyed and, with a result, kept for the screen
-        /// below it.
+        /// below it; a result already waiting there is not wiped by a screen that leaves without one.
         /// </summary>
         public void ViewFinished(object _viewModel, bool _withResult)
         {
             (_viewModel as IViewModel)?.OnDestroyed();
             object below = ViewModelBelow(_viewModel);
-            if (below != null)
+            if (below != null && (_withResult || !returns.ContainsKey(below)))
             {
                 returns[below] = _withResult ? _viewModel : null;
             }
