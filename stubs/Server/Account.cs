@@ -1,4 +1,4 @@
-// Stands in for the app's server: an account of its sign-in, kept in the server's own data.
+// Stands in for the app's server: an account of its sign-in and its practices, kept in the server's own data.
 using System;
 using System.Security.Cryptography;
 using SQLite;
@@ -28,5 +28,16 @@ namespace Server
         public bool HasPassword(string _password) => CryptographicOperations.FixedTimeEquals(Hash, HashOf(_password, Salt));
 
         private static byte[] HashOf(string _password, byte[] _salt) => Rfc2898DeriveBytes.Pbkdf2(_password, _salt, 100000, HashAlgorithmName.SHA256, 32);
+    }
+
+    /// <summary>A practice of an account, as the app's Cabinet; given to the account in the server's data.</summary>
+    public class Cabinet
+    {
+        [PrimaryKey]
+        public Guid CabinetId { get; set; }
+
+        [Indexed]
+        public Guid UserId { get; set; }
+        public string Nom { get; set; }
     }
 }

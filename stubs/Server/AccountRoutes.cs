@@ -1,5 +1,6 @@
 // Stands in for the app's server: the account routes (sign-in, subscription, forgotten password).
 using System;
+using System.Linq;
 using Microsoft.AspNetCore.Builder;
 using SQLite;
 
@@ -10,12 +11,13 @@ namespace Server
         public static void Map(WebApplication _app, SQLiteConnection _db)
         {
             _db.CreateTable<Account>();
+            _db.CreateTable<Cabinet>();
             _app.MapPost("Account/Login", (Credentials _body) =>
             {
                 Account account = Find(_db, _body.Login);
                 return account == null || !account.HasPassword(_body.Password)
                     ? Answer.Refuse(401, "Identifiant ou mot de passe incorrect.")
-                    : Answer.Ok(Session(account));
+                    : Answer.Ok(Session(_db, account));
             });
             _app.MapPost("Account/Subscribe", (Credentials _body) =>
             {
@@ -24,7 +26,7 @@ namespace Server
                 var account = new Account { UserId = Guid.NewGuid(), Login = _body.Login, LoginType = _body.ClientType };
                 account.SetPassword(_body.Password);
                 _db.Insert(account);
-                return Answer.Ok(Session(account));
+                return Answer.Ok(Session(_db, account));
             });
             _app.MapPost("Account/ForgottenPassword", (Credentials _body) =>
             {
@@ -37,7 +39,11 @@ namespace Server
 
         private static Account Find(SQLiteConnection _db, string _login) => _db.Table<Account>().FirstOrDefault(a => a.Login == _login);
 
-        private static object Session(Account _account) => new { _account.UserId, _account.LoginType, _account.Login };
+        /// <summary>The signed-in account, with its practices.</summary>
+        private static object Session(SQLiteConnection _db, Account _account)
+        {
+            return new { _account.UserId, _account.LoginType, _account.Login, Cabinets = _db.Table<Cabinet>().Where(c => c.UserId == _account.UserId).ToList() };
+        }
 
         public class Credentials
         {

@@ -7,6 +7,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using SQLite;
 using Xunit;
 
 namespace Selvolia.Tests.App
@@ -98,6 +99,13 @@ namespace Selvolia.Tests.App
 
         /// <summary>http://127.0.0.1:PORT</summary>
         public string Url { get; }
+
+        /// <summary>Gives the account of _login a practice in the server's data file, as the README does with sqlite3.</summary>
+        public void GivePractice(string _login, string _name)
+        {
+            using var db = new SQLiteConnection(dataFile);
+            db.Execute("INSERT INTO Cabinet (CabinetId, UserId, Nom) SELECT ?, UserId, ? FROM Account WHERE Login = ?", Guid.NewGuid(), _name, _login);
+        }
 
         private static int FreePort()
         {

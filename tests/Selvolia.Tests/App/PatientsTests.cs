@@ -60,7 +60,7 @@ namespace Selvolia.Tests.App
         }
 
         [Fact]
-        public void The_recent_tab_lists_the_patients_seen_these_days_under_their_day()
+        public void The_recent_tab_lists_the_patients_seen_these_days_under_their_day_and_a_new_patient_shows_on_all()
         {
             using var device = new DeviceProcess(server.Url);
             StartTests.SignUp(device, NewLogin());
@@ -73,6 +73,12 @@ namespace Selvolia.Tests.App
             Assert.Contains("patientsPager  ViewPager  [page=0]", screen);
             Assert.Contains("rvPatients[0]: \"Aujourd'hui\"", screen);
             Assert.Contains("rvPatients[1]: \"EXEMPLE Patient\"  \"09h05\"", screen);
+
+            // A patient just created is shown on the all-patients tab.
+            Answer(device, screen);
+            string all = CreatePatient(device, "Zola");
+            Assert.Contains("patientsPager  ViewPager  [page=1]", all);
+            Assert.Contains("\"ZOLA\"", all);
         }
 
         [Fact]
@@ -84,6 +90,9 @@ namespace Selvolia.Tests.App
             device.Send("type edtLastname dupont");
             device.Send("type edtFirstname jean-marc");
             device.Send("type edtBirthdate 12/05/1950");
+            Assert.Contains("edtDate  AppEditText  \"12/05/1950\"", device.Send("tap ivBirthdate"));
+            device.Send("type edtDate 20/06/1952");
+            Assert.Contains("edtBirthdate  AppEditText  \"20/06/1952\"", device.Send("menu Valider"));
             Assert.Contains("edtCellPhone  SpacedEditText  \"06 12 34 56 78\"", device.Send("type edtCellPhone 0612345678"));
             Assert.Contains("tvwName  AppCompatTextView  \"DUPONT Jean-Marc\"", Answer(device, device.Send("menu Sauvegarder patient")));
             Assert.Contains("rvPatients[0]: \"DUPONT Jean-Marc\"", Answer(device, device.Send("back")));
@@ -165,15 +174,21 @@ namespace Selvolia.Tests.App
         }
 
         [Fact]
-        public void Practices_picked_for_a_patient_are_kept_with_it()
+        public void Practices_the_server_gives_the_account_are_picked_for_a_patient_and_kept_with_it()
         {
-            using var device = new DeviceProcess(server.Url);
-            OpenPatients(device);
-            device.Send("tap btPatientForm");
-            Assert.DoesNotContain("llCabinetsContainer", device.Send("back"));
-            Seed(device, new Cabinet { CabinetId = Guid.NewGuid(), Nom = "Cabinet des Lilas" });
-            Seed(device, new Cabinet { CabinetId = Guid.NewGuid(), Nom = "Cabinet Bellecour" });
+            string login = NewLogin();
+            using (var first = new DeviceProcess(server.Url))
+            {
+                OpenPatients(first, login);
+                Assert.DoesNotContain("llCabinetsContainer", first.Send("tap btPatientForm"));
+            }
+            server.GivePractice(login, "Cabinet des Lilas");
+            server.GivePractice(login, "Cabinet Bellecour");
 
+            using var device = new DeviceProcess(server.Url);
+            LogIn(device, login);
+            device.Send("dialog Plus tard");
+            Answer(device, device.Send("tap btPatients"));
             device.Send("tap btPatientForm");
             device.Send("type edtLastname Petit");
             Assert.Contains("rvCabinets[1]: \"Cabinet des Lilas\"", device.Send("tap ivSelectionCabinet"));

@@ -38,6 +38,15 @@ namespace Selvolia.Tests.App
             return _screen;
         }
 
+        /// <summary>Logs in with _login on a device that shows the disclaimer; gives the screen after it.</summary>
+        public static string LogIn(DeviceProcess _device, string _login)
+        {
+            _device.Send("dialog J'accepte");
+            _device.Send("type edtLogin " + _login);
+            _device.Send("type edtPassword secret");
+            return _device.Send("tap btConnection");
+        }
+
         /// <summary>Signs up a fresh nurse (or _login), declines the offer, runs _seed on the device and opens the patients list, tutorials answered.</summary>
         public static string OpenPatients(DeviceProcess _device, string _login = null, Action<DatabaseManager> _seed = null)
         {

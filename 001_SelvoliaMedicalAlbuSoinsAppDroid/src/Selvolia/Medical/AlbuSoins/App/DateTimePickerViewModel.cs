@@ -21,6 +21,8 @@ namespace Selvolia.Medical.AlbuSoins.App
             AddInitiator<TimelineViewModel>(vm => SetDateTime(Factory.DatabaseManager.Find<Evenement>(vm.SelectedEventId.Value).DateCreation));
             // The export's custom period: the bound being picked.
             AddInitiator<ExportTimelineDateViewModel>(vm => SetDateTime(vm.PickerDateTime));
+            // The patient form's birth date, when it holds one.
+            AddInitiator<PatientFormViewModel>(vm => SetDateTime(DateTime.TryParseExact(vm.Birthdate?.Trim(), DatePattern, CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime birthdate) ? birthdate : DateTime.Now));
         }
 
         public override string ScreenTitle => "Date et heure";

@@ -135,6 +135,9 @@ namespace Selvolia.Medical.AlbuSoins.App
             SettingsHelper.UserId = _account.UserId;
             // The user is the author of what they add: their row names them in the timelines.
             Factory.DatabaseManager.InsertOrReplace(new Auteur { AuteurId = _account.UserId, FullName = _account.Login, SyncStatus = eSyncStatus.Synced });
+            // The account's practices, as the server keeps them.
+            Factory.DatabaseManager.DeleteAll<Cabinet>();
+            Factory.DatabaseManager.InsertAll(_account.Cabinets);
             SettingsHelper.LoginType = _account.LoginType;
             SettingsHelper.RememberUser = RememberUser;
             SettingsHelper.RememberedLogin = RememberUser ? _account.Login : null;

@@ -146,6 +146,10 @@ namespace Selvolia.Medical.AlbuSoins.App
                 patient.Photo = picker.SelectedPhotoPath;
                 this.RaisePropertyChanged(nameof(PhotoPath));
             }
+            else if (_vm is DateTimePickerViewModel datePicker)
+            {
+                Birthdate = datePicker.CurrentDateTime.ToString(BirthdateFormat, CultureInfo.InvariantCulture);
+            }
         }
 
         /// <summary>

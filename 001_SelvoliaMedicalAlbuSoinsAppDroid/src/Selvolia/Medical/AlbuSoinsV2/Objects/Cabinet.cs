@@ -4,7 +4,7 @@ using SQLite;
 namespace Selvolia.Medical.AlbuSoinsV2.Objects
 {
     /// <summary>
-    /// A practice of the user (filled by the synchronisation with the server); a patient is followed by some.
+    /// A practice of the user (the server's, fetched when the user signs in); a patient is followed by some.
     /// </summary>
     [Table("Cabinet")]
     public class Cabinet
