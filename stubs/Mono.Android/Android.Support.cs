@@ -504,7 +504,8 @@ namespace Android.Support.V7.Widget
             public virtual int GetItemViewType(int _position) => 0;
             public virtual long GetItemId(int _position) => -1;
 
-            public void NotifyDataSetChanged() => owners.ToList().ForEach(r => r.Bind());
+            /// <summary>As on the phone, the rows are rebound with the next layout pass, after the work that asked it.</summary>
+            public void NotifyDataSetChanged() => owners.ToList().ForEach(r => AndroidHost.Post(r.Bind, 0));
         }
 
         public abstract class ViewHolder : Java.Lang.Object

@@ -86,6 +86,7 @@ namespace Selvolia.Tests.App
             string unpinned = device.Send("rowtap rvTimeline 1 flTimelinePin");
             Assert.Contains("rvTimeline[0]: \"Aujourd'hui\"", unpinned);
             Assert.Contains("[5 rows]", unpinned);
+            Assert.Contains("DIALOG Suppression", device.Send("rowtap rvTimeline 1 flTimelineDelete"));
         }
 
         [Fact]
