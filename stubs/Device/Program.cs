@@ -184,7 +184,7 @@ namespace Device
 
         private static void Tap(View _view)
         {
-            if (!Usable(_view).PerformClick())
+            if (!AndroidHost.Tap(Usable(_view)))
                 throw new InvalidOperationException((AndroidHost.IdName(_view.Id) ?? "the row") + " does not answer a tap");
         }
 

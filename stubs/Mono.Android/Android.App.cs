@@ -379,6 +379,15 @@ namespace Android.App
         /// <summary>The name of a resource id, e.g. a view id's "btConnection" (null if unknown).</summary>
         public static string IdName(int _id) => Resources.NameOf(_id)?[1];
 
+        /// <summary>A finger's tap: as on the phone, a view that doesn't take taps hands it to the nearest ancestor that does.</summary>
+        public static bool Tap(View _view)
+        {
+            View target = _view;
+            while (target != null && !target.Clickable)
+                target = target.Parent as View;
+            return target != null && target.Enabled && target.PerformClick();
+        }
+
         public static void Post(Action _work, long _delayMillis)
         {
             lock (sync)

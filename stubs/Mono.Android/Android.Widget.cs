@@ -80,8 +80,16 @@ namespace Android.Widget
 
     public class Button : TextView
     {
-        public Button(Context _context) : base(_context) { }
-        public Button(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
+        /// <summary>A button takes taps, unless its layout says android:clickable="false".</summary>
+        public Button(Context _context) : base(_context)
+        {
+            Clickable = true;
+        }
+
+        public Button(Context _context, IAttributeSet _attrs) : base(_context, _attrs)
+        {
+            Clickable = _attrs?.GetAttributeValue(AndroidNs, "clickable") != "false";
+        }
     }
 
     /// <summary>A click toggles Checked (raising CheckedChange) before the Click handlers run.</summary>

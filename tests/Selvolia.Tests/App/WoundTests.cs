@@ -96,6 +96,9 @@ namespace Selvolia.Tests.App
             device.Send("row rvState 2");
             device.Send("row rvState 9");
             Assert.Contains("rvSuiviPlaies[3]: \"Nécrose, saignant, bords rouges\"", device.Send("menu OK"));
+            device.Send("row rvSuiviPlaies 3");
+            device.Send("rowtap rvState 11 swState");
+            Assert.Contains("rvSuiviPlaies[3]: \"Nécrose, bords rouges\"", device.Send("menu OK"));
         }
 
         [Fact]
