@@ -1,6 +1,7 @@
 // Stands in for Xamarin.Android's Mono.Android (Android.App) and holds the host (AndroidHost); there is no Android here.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -304,6 +305,8 @@ namespace Android.App
             uiThread = Environment.CurrentManagedThreadId;
             operations = 0;
             SynchronizationContext.SetSynchronizationContext(new UiContext());
+            // The app runs in the phone's locale, French, whatever the machine's.
+            CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = CultureInfo.GetCultureInfo("fr-FR");
             AppAssembly = _appAssembly;
             DataDir = _dataDir;
             Directory.CreateDirectory(_dataDir);

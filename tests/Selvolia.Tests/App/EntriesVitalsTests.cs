@@ -99,6 +99,7 @@ namespace Selvolia.Tests.App
             Assert.Contains($"lcConstante \"Température\": {first:dd/MM} 36,8, {second:dd/MM} 37,2", chart);
             Assert.Matches("lcConstante  LineChart  \\[zoom=1\\.[3-5]", chart);
             string touched = device.Send("touch lcConstante 0");
+            Assert.Contains("tvValue  TextView  \"36,8\"", touched);
             Assert.Contains("tvTime  TextView  \"08:15\"", touched);
             Assert.Contains($"tvDate  TextView  \"{first:dd/MM/yyyy}\"", touched);
 
