@@ -15,7 +15,7 @@ namespace Server
             _app.MapPost("Account/Login", (Credentials _body) =>
             {
                 Account account = Find(_db, _body.Login);
-                return account == null || !account.HasPassword(_body.Password)
+                return account == null || _body.Password == null || !account.HasPassword(_body.Password)
                     ? Answer.Refuse(401, "Identifiant ou mot de passe incorrect.")
                     : Answer.Ok(Session(_db, account));
             });

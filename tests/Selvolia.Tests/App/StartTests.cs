@@ -33,6 +33,9 @@ namespace Selvolia.Tests.App
             Assert.Contains("DIALOG Avertissement", device.Screen);
             device.Send("dialog J'accepte");
             device.Send("type edtLogin " + login);
+            // An empty password is answered as a wrong one.
+            Assert.Contains("Identifiant ou mot de passe incorrect.", device.Send("tap btConnection"));
+            device.Send("dialog OK");
             device.Send("type edtPassword faux");
             string refused = device.Send("tap btConnection");
             Assert.Contains("Identifiant ou mot de passe incorrect.", refused);
