@@ -123,6 +123,16 @@ namespace Selvolia.Tests.App
             device.Send("type edtLogin " + login);
             device.Send("type edtPassword secret");
             Assert.Contains("Ce lien ne peut pas être ouvert.", device.Send("tap btConnection"));
+
+            // Nor a link to a patient this device doesn't hold: home stays.
+            device.Send("back");
+            device.Send("link albudoc:/patient/" + Guid.NewGuid());
+            device.Send("type edtLogin " + login);
+            device.Send("type edtPassword secret");
+            string home = device.Send("tap btConnection");
+            Assert.Contains("Ce lien ne peut pas être ouvert.", home);
+            Assert.Contains("== HomeActivity", home);
+            Assert.DoesNotContain("DIALOG", home);
         }
     }
 }

@@ -2,19 +2,20 @@ using System;
 using Android.App;
 using Android.Content;
 using Android.Locations;
+using Selvolia.Medical.AlbuSoinsV2.Objects;
 using Selvolia.Mobile.Common.Core;
 
 namespace Selvolia.Medical.AlbuSoins.App
 {
     /// <summary>
-    /// The app's links: albudoc:/patient/{patientId} opens that patient's timeline.
+    /// The app's links: albudoc:/patient/{patientId} opens that patient's timeline, when this device holds it.
     /// </summary>
     public class ASDeviceManager : DeviceManager
     {
         public override void HandleDeepLinking(string _uri, bool _navigate)
         {
             Guid? patientId = GetPatientId(_uri);
-            if (patientId == null)
+            if (patientId == null || Factory.Singleton.DatabaseManager.Find<Patient>(patientId.Value) == null)
             {
                 Factory.Singleton.UIHelper.ShowInfoNotModal("Ce lien ne peut pas être ouvert.");
                 return;

@@ -108,14 +108,17 @@ namespace Selvolia.Medical.AlbuSoins.App
 
         private async void Connect()
         {
+            LoginResult account;
             try
             {
-                SignedIn((await Factory.RemoteManager.AlbuSoins.GetItem<LoginResult>("Account/Login", new { Login, Password })).Data);
+                account = (await Factory.RemoteManager.AlbuSoins.GetItem<LoginResult>("Account/Login", new { Login, Password })).Data;
             }
             catch (Exception ex)
             {
                 ASUiHelper.ShowRemoteError(ex);
+                return;
             }
+            SignedIn(account);
         }
 
         private async void AskNewPassword()
