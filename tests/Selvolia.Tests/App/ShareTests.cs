@@ -61,7 +61,14 @@ namespace Selvolia.Tests.App
             }
 
             using var bob = new Phone(server.Url, true);
-            bob.SignUp(Steps.NewLogin());
+            string bobLogin = Steps.NewLogin();
+            bob.SignUp(bobLogin);
+            // The link sent opens the shared patients, as scanning it does.
+            bob.Send("link " + link);
+            bob.Send("type edtLogin " + bobLogin);
+            bob.Send("type edtPassword secret");
+            Assert.Contains("rvPatient[0]: \"DUPONT\"", bob.Send("tap btConnection"));
+            bob.Send("back");
             bob.Send("tap btSettings");
             bob.Send("dialog 2");
             bob.Send("row rvDataSource 0");
@@ -144,12 +151,19 @@ namespace Selvolia.Tests.App
         public void Without_the_network_version_sharing_and_receiving_offer_it()
         {
             using var device = new DeviceProcess(server.Url);
-            StartTests.SignUp(device, Steps.NewLogin());
+            string login = Steps.NewLogin();
+            StartTests.SignUp(device, login);
             device.Send("dialog Plus tard");
             Assert.Contains("Cette fonctionnalité fait partie de la version réseau.", device.Send("tap btShare"));
             device.Send("dialog Plus tard");
             device.Send("tap btSettings");
             Assert.Contains("Cette fonctionnalité fait partie de la version réseau.", device.Send("dialog 2"));
+            device.Send("dialog Plus tard");
+            device.Send("back");
+            device.Send("link " + DisplayQRCodeViewModel.ShareLinkPrefix + Guid.NewGuid().ToString("N"));
+            device.Send("type edtLogin " + login);
+            device.Send("type edtPassword secret");
+            Assert.Contains("Cette fonctionnalité fait partie de la version réseau.", device.Send("tap btConnection"));
         }
     }
 }

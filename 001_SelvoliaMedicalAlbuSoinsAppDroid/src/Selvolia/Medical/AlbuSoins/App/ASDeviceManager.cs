@@ -8,12 +8,22 @@ using Selvolia.Mobile.Common.Core;
 namespace Selvolia.Medical.AlbuSoins.App
 {
     /// <summary>
-    /// The app's links: albudoc:/patient/{patientId} opens that patient's timeline, when this device holds it.
+    /// The app's links: albudoc:/patient/{patientId} opens that patient's timeline, when this device holds it;
+    /// albudoc:/share/{shareId} receives that share, as scanning its QR code does.
     /// </summary>
     public class ASDeviceManager : DeviceManager
     {
         public override void HandleDeepLinking(string _uri, bool _navigate)
         {
+            // A share's link is received as its scanned QR code is, with the network version.
+            if (DisplayQRCodeViewModel.GetShareId(_uri) != null)
+            {
+                if (Factory.Singleton.InAppManager.ShowAlbuSoinsReseauPopupIfNeeded())
+                {
+                    new QRCodeScannerViewModel().OnScanned(_uri);
+                }
+                return;
+            }
             Guid? patientId = GetPatientId(_uri);
             if (patientId == null || Factory.Singleton.DatabaseManager.Find<Patient>(patientId.Value) == null)
             {
