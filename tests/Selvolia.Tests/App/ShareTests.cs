@@ -48,8 +48,11 @@ namespace Selvolia.Tests.App
                 alice.Send("menu Rechercher");
                 alice.Send("search Dup");
                 Assert.Contains("rvPatient  RecyclerView  [1 rows]", alice.Send("menu Tout sélectionner"));
+                Assert.Contains("vEmptySearchPlaceHolder", alice.Send("search Zzz"));
                 // The selection outlives the search: only Dupont is shared.
-                Assert.Contains("rvPatient  RecyclerView  [2 rows]", alice.Send("search "));
+                string all = alice.Send("search ");
+                Assert.Contains("rvPatient  RecyclerView  [2 rows]", all);
+                Assert.DoesNotContain("vEmptySearchPlaceHolder", all);
                 string qr = alice.Send("tap fab");
                 Assert.Contains("ivwQRCodeImage", qr);
                 Assert.Contains("<svg", File.ReadAllText(Path.Combine(Environment.GetEnvironmentVariable("HOME"), "qrcode.svg")));
@@ -79,13 +82,16 @@ namespace Selvolia.Tests.App
             string shared = bob.Send("scan " + link);
             Assert.Contains("DUPONT", shared);
             Assert.DoesNotContain("MARTIN", shared);
+            Assert.DoesNotContain("pbLoading", shared);
             bob.Send("rowtap rvPatient 0 flSharePatient");
             bob.Send("tap fab");
             Assert.Equal("1 patient ajouté.", AndroidHost.Toasts.Last());
             Assert.Contains("ReceivePatientIllustrationActivity", bob.Screen);
             Assert.Equal("Pansement refait", Db.Find<Evenement>(note.EvenementId).Texte);
             bob.Send("back");
-            Assert.Contains("rvPatient  RecyclerView  [0 rows]", bob.Send("row rvDataSource 1"));
+            string none = bob.Send("row rvDataSource 1");
+            Assert.Contains("rvPatient  RecyclerView  [0 rows]", none);
+            Assert.Contains("\"Aucun nouveau patient ne vous a été partagé.\"", none);
         }
 
         [Fact]
@@ -112,14 +118,19 @@ namespace Selvolia.Tests.App
             second.Send("tap btConnection");
             second.Send("tap btPatients");
             second.Send("tap btPatientForm");
-            Assert.Contains("rvPatient[0]: \"DUPONT\"", second.Send("tap fabImport"));
+            string import = second.Send("tap fabImport");
+            Assert.Contains("rvPatient[0]: \"DUPONT\"", import);
+            Assert.DoesNotContain("pbLoading", import);
+            Assert.DoesNotContain("vEmptyPlaceHolder", import);
             second.Send("rowtap rvPatient 0 flSharePatient");
             second.Send("tap fab");
             Assert.Equal("1 patient ajouté.", AndroidHost.Toasts.Last());
             Assert.Contains("PatientsListActivity", second.Screen);
             Assert.Equal("Pansement refait", Db.Find<Evenement>(note.EvenementId).Texte);
             second.Send("tap btPatientForm");
-            Assert.Contains("rvPatient  RecyclerView  [0 rows]", second.Send("tap fabImport"));
+            string empty = second.Send("tap fabImport");
+            Assert.Contains("rvPatient  RecyclerView  [0 rows]", empty);
+            Assert.Contains("\"Vous n'avez aucun patient à importer.\"", empty);
         }
 
         [Fact]

@@ -30,6 +30,12 @@ namespace Selvolia.Medical.AlbuSoins.App
 
         protected Guid[] SelectedPatientIds => patients.Where(p => selected.Contains(p.PatientId)).Select(p => p.PatientId).ToArray();
 
+        /// <summary>
+        /// A search found no patient.
+        /// </summary>
+        [OWPropertyBinding(UIComponentName = "vEmptySearchPlaceHolder", PropertyNameLogic = ePropertyNameLogic.Visible)]
+        public bool ShowEmptySearchPlaceHolder { get { return Patients.Count == 0 && !string.IsNullOrWhiteSpace(searchString); } }
+
         public string CheckAllText => Patients.Count > 0 && Patients.All(i => i.Selected) ? "Tout désélectionner" : "Tout sélectionner";
 
         public string SearchString
@@ -94,6 +100,7 @@ namespace Selvolia.Medical.AlbuSoins.App
         protected virtual void OnShown(string _search)
         {
             this.RaisePropertyChanged(nameof(CheckAllText));
+            this.RaisePropertyChanged(nameof(ShowEmptySearchPlaceHolder));
         }
 
         private void Toggle(CheckablePatientListItem _item)

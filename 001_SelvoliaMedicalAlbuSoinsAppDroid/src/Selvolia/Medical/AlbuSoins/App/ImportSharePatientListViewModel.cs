@@ -13,6 +13,8 @@ namespace Selvolia.Medical.AlbuSoins.App
 
         protected override string Route => "Share/Received";
 
+        protected override string NoPatientText { get { return "Aucun nouveau patient ne vous a été partagé."; } }
+
         [CommandBinding(UIComponentName = "fab")]
         public ICommand AcceptCommand => BuildCommand(ImportPatients);
     }
