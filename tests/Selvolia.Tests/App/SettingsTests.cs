@@ -26,6 +26,17 @@ namespace Selvolia.Tests.App
             device.Send("tap btSettings");
             Assert.Contains("== NetworkVersionActivity", device.Send("dialog Version réseau"));
             Assert.DoesNotContain("HasNetworkVersion", File.ReadAllText(Path.Combine(device.DataDir, "settings.json")));
+
+            // The offer pops once: the next log-in shows the routines news, the one after nothing; the panel stays.
+            device.Send("back");
+            device.Send("back");
+            string next = device.Send("tap btConnection");
+            Assert.Contains(" / Nouveau : les routines.", next);
+            device.Send("dialog OK");
+            device.Send("back");
+            string third = device.Send("tap btConnection");
+            Assert.DoesNotContain("DIALOG", third);
+            Assert.Contains("flHomeInfos", third);
         }
 
         /// <summary>

@@ -98,14 +98,15 @@ namespace Selvolia.Medical.AlbuSoins.App
         public ICommand InfosCommand => BuildCommand(() => Factory.Navigator.StartView(eViewKind.NetworkVersion));
 
         /// <summary>
-        /// Without the network version, offers it; true when the offer was shown.
+        /// Without the network version, offers it, once; true when the offer was shown.
         /// </summary>
         public bool ShowAlbuSoinsReseauPromIfNeeded()
         {
-            if (SettingsHelper.HasNetworkVersion)
+            if (SettingsHelper.HasNetworkVersion || SettingsHelper.AlbuSoinsReseauPromShowed)
             {
                 return false;
             }
+            SettingsHelper.AlbuSoinsReseauPromShowed = true;
             Factory.InAppManager.ShowAlbuSoinsReseauPopup("Passez à la version réseau : synchronisez vos dossiers et partagez-les avec les autres intervenants de vos patients.");
             return true;
         }

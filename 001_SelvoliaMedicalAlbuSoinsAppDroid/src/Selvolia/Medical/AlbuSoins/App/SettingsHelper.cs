@@ -45,6 +45,8 @@ namespace Selvolia.Medical.AlbuSoins.App
 
         public static bool SequencesPromShowed { get => SettingsStore.Get<bool>(nameof(SequencesPromShowed)); set => SettingsStore.Set(nameof(SequencesPromShowed), value); }
 
+        public static bool AlbuSoinsReseauPromShowed { get => SettingsStore.Get<bool>(nameof(AlbuSoinsReseauPromShowed)); set => SettingsStore.Set(nameof(AlbuSoinsReseauPromShowed), value); }
+
         public static bool ExportPromShowed { get => SettingsStore.Get<bool>(nameof(ExportPromShowed)); set => SettingsStore.Set(nameof(ExportPromShowed), value); }
 
         /// <summary>
