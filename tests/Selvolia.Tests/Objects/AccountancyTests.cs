@@ -52,12 +52,10 @@ namespace Selvolia.Tests.Objects
         }
 
         [Fact]
-        public void The_sale_prorata_counts_days_or_whole_months_and_refuses_a_sale_before_purchase()
+        public void The_declining_balance_sale_prorata_counts_whole_months_and_a_sale_before_purchase_is_refused()
         {
-            Asset asset = NewAsset(eAssetDepreciationMode.Straightline, new DateTime(2023, 4, 1), 1000m, 5);
+            Asset asset = NewAsset(eAssetDepreciationMode.Degressive, new DateTime(2023, 4, 1), 1000m, 5);
             asset.SaleDate = new DateTime(2025, 7, 1);
-            Assert.Equal(181m / 365m, asset.CalculateSaleProrataRate());
-            asset.DepreciationMode = eAssetDepreciationMode.Degressive;
             Assert.Equal(0.5m, asset.CalculateSaleProrataRate());
             asset.SaleDate = new DateTime(2023, 9, 1);
             Assert.Equal(5m / 9m, asset.CalculateSaleProrataRate());

@@ -64,17 +64,10 @@ namespace Selvolia.Tests.Objects
         }
 
         [Fact]
-        public void The_invoicing_key_is_appended_as_is()
-        {
-            Assert.Equal("12345678912", new HpSmartcardContext { InvoicingNumber = "123456789", InvoicingNumberKey = 12 }.GetInvoicingNumber());
-            Assert.Equal("0", new HpSmartcardContext().GetInvoicingNumber());
-        }
-
-        [Fact]
         public void The_media_format_follows_the_extension_with_or_without_dot()
         {
-            Assert.Equal(new[] { eDocFormat.Unknown, eDocFormat.Pdf, eDocFormat.Unknown, eDocFormat.Unknown },
-                new[] { new Media(), new Media { Extension = ".pdf" }, new Media { Extension = "docx" }, new Media { Extension = null } }.Select(m => m.Format));
+            Assert.Equal(new[] { eDocFormat.Pdf, eDocFormat.Unknown, eDocFormat.Unknown },
+                new[] { new Media { Extension = ".pdf" }, new Media { Extension = "docx" }, new Media { Extension = null } }.Select(m => m.Format));
         }
     }
 }

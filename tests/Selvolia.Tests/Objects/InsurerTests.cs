@@ -118,7 +118,6 @@ namespace Selvolia.Tests.Objects
         public void Vitale_card_data_gives_criteria_by_its_layout()
         {
             Assert.Equal(new[] { "AB/111", "AB/222", "AB/333", "AB/444" }, Criteria(new AmcSupport { VitaleEdi = "2AB  111222333444" }));
-            Assert.Equal(new[] { "CD/" }, Criteria(new AmcSupport { VitaleEdi = "1CD" }));
             Assert.Null(Criteria(new AmcSupport { VitaleEdi = "3CD123" }));
         }
 

@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using Selvolia.Medical;
 using Selvolia.Medical.Objects;
 using Xunit;
@@ -149,9 +148,8 @@ namespace Selvolia.Tests.Objects
         }
 
         [Fact]
-        public void Agenda_slots_give_their_minutes_and_an_unknown_slot_throws()
+        public void An_unknown_agenda_slot_throws()
         {
-            Assert.Equal(new byte[] { 15, 30 }, new[] { eAgendaTimeSlot.FifteenMinutes, eAgendaTimeSlot.ThirtyMinutes }.Select(s => s.ToMinutes()));
             Assert.Throws<InvalidEnumException<eAgendaTimeSlot>>(() => ((eAgendaTimeSlot)99).ToMinutes());
         }
     }

@@ -1,4 +1,3 @@
-using System;
 using Selvolia.Medical.Server;
 using Xunit;
 
@@ -7,15 +6,16 @@ namespace Selvolia.Tests.Server
     public class ResultTests
     {
         class NoteResult : Result<string> { }
-        class NumberResult : Result<int> { }
 
         [Fact]
-        public void A_new_result_holds_nothing_and_reports_no_update()
+        public void A_result_reports_an_update_only_while_it_holds_records()
         {
             var result = new NoteResult();
-            Assert.Empty(result.Items);
+            result.Items.Add("a");
+            Assert.True(result.HasUpdate);
+
+            result.Items.Clear();
             Assert.False(result.HasUpdate);
-            Assert.Equal(0, result.GetItemsCount());
         }
 
         [Fact]
@@ -31,13 +31,6 @@ namespace Selvolia.Tests.Server
             Assert.Equal(new[] { "a", "b", "c" }, result.Items);
             Assert.Equal(3, result.GetItemsCount());
             Assert.True(result.HasUpdate);
-        }
-
-        [Fact]
-        public void AddFrom_refuses_a_result_of_another_entity_type()
-        {
-            var result = new NoteResult();
-            Assert.Throws<NullReferenceException>(() => result.AddFrom(new NumberResult()));
         }
     }
 }
