@@ -12,10 +12,14 @@ namespace Selvolia.Medical.Objects.Example
     /// <summary>Reaches the protected three-way merge, as sync does.</summary>
     class SyncedTreatment : Treatment
     {
+        #region Methods
+
         public void MergeOf(Treatment _historical, Treatment _updated, Treatment _edited)
         {
             Merge(_historical, _updated, _edited);
         }
+
+        #endregion
     }
 
     /// <summary>The server's sync result for treatments.</summary>
@@ -23,8 +27,11 @@ namespace Selvolia.Medical.Objects.Example
     {
     }
 
+    /// <summary>Runs the library's jobs once each and prints one line per job.</summary>
     static class Program
     {
+        #region Methods
+
         static void Main()
         {
             // The library's texts are French ("3 AMI 2,5", day names).
@@ -117,5 +124,7 @@ namespace Selvolia.Medical.Objects.Example
             result.AddFrom(other);
             Console.WriteLine(", after AddFrom items={0} count={1} has update={2}", result.Items.Count, result.GetItemsCount(), result.HasUpdate);
         }
+
+        #endregion
     }
 }

@@ -3,8 +3,11 @@ using System.Reflection;
 
 namespace Selvolia
 {
+    /// <summary>Reads a property or field value through its MemberInfo, for MedicalObject.AddSerialisation.</summary>
     public static class ReflectionExtensions
     {
+        #region Methods
+
         /// <summary>The value of a property or field on _target.</summary>
         public static object GetValue(this MemberInfo _member, object _target)
         {
@@ -15,5 +18,7 @@ namespace Selvolia
                 default: throw new NotSupportedException(string.Format("{0} n'est ni une propriété ni un champ", _member.Name));
             }
         }
+
+        #endregion
     }
 }

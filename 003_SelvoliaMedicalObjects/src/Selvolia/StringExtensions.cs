@@ -3,8 +3,11 @@ using System.Globalization;
 
 namespace Selvolia
 {
+    /// <summary>Text helpers (trimming, proper case, safe substring, avatar hash, zero padding) that the medical objects use.</summary>
     public static class StringExtensions
     {
+        #region Methods
+
         /// <summary>The trimmed text, or null when it is null or blank.</summary>
         public static string NullOrTrim(this string _text)
         {
@@ -61,5 +64,7 @@ namespace Selvolia
             string text = _value.ToString(CultureInfo.InvariantCulture).PadLeft(_width, '0');
             return _truncate && text.Length > _width ? text.Substring(text.Length - _width) : text;
         }
+
+        #endregion
     }
 }

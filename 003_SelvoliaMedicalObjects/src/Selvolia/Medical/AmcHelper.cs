@@ -7,8 +7,14 @@ namespace Selvolia.Medical
     /// <summary>Normalises the AMC codes, mutnums, convention types and secondary end points before they are compared.</summary>
     public static class AmcHelper
     {
+        #region Fields
+
         private const int MutnumLength = 8;
         private const int SecondaryEndPointLength = 9;
+
+        #endregion
+
+        #region Methods
 
         /// <summary>Trimmed and upper-cased; null when blank, or when made only of zeros unless _onlyZeroAllowed.</summary>
         public static string FormatAmcCode(string _amcCode, bool _onlyZeroAllowed = false)
@@ -84,5 +90,7 @@ namespace Selvolia.Medical
                 return null;
             return code;
         }
+
+        #endregion
     }
 }

@@ -20,9 +20,14 @@ namespace Selvolia.Medical
         WritingLine, Zone
     }
 
+    /// <summary>Where a Media stands: created, synchronised or deleted.</summary>
     public enum eMediaState { Created, Synchronized, Deleted }
+    /// <summary>What a Media is for: document, photo or signature.</summary>
     public enum eMediaPurpose { Document, Photo, Signature }
+    /// <summary>The file format of a Media, which eDocFormatHelper reads from its extension.</summary>
     public enum eDocFormat { Unknown, Pdf, Jpeg, Png, Tiff, Text }
+    /// <summary>The scope of a Parameter: application, structure, practitioner or user.</summary>
     public enum eParameterType { Application, Structure, Hp, User }
+    /// <summary>The SMTP security mode (none, SSL, STARTTLS) of a BalSv.</summary>
     public enum eSmtpMode { None, Ssl, StartTls }
 }

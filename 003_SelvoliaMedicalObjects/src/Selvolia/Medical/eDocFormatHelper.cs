@@ -1,7 +1,10 @@
 namespace Selvolia.Medical
 {
+    /// <summary>Reads a file's eDocFormat from its extension, for Media.Format.</summary>
     public static class eDocFormatHelper
     {
+        #region Methods
+
         /// <summary>The format of a file from its extension, with or without the dot and in any case ("JPG" gives Jpeg).</summary>
         public static eDocFormat FromExtension(string _extension)
         {
@@ -17,5 +20,7 @@ namespace Selvolia.Medical
                 default: return eDocFormat.Unknown;
             }
         }
+
+        #endregion
     }
 }

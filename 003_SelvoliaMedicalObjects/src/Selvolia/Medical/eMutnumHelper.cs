@@ -2,8 +2,11 @@ using System.Linq;
 
 namespace Selvolia.Medical
 {
+    /// <summary>Completes a seven-digit mutnum with its check digit, for Amc.GetAmcs.</summary>
     public static class eMutnumHelper
     {
+        #region Methods
+
         /// <summary>
         /// A mutnum is seven digits and a Luhn check digit ("7550001" + "7"). A seven-digit mutnum
         /// gets its check digit appended; any other value is returned unchanged.
@@ -21,5 +24,7 @@ namespace Selvolia.Medical
             }
             return _mutnum + (10 - sum % 10) % 10;
         }
+
+        #endregion
     }
 }

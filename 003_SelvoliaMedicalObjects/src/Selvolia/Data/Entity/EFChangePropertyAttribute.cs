@@ -9,11 +9,19 @@ namespace Selvolia.Data.Entity
     [AttributeUsage(AttributeTargets.Property)]
     public sealed class EFChangePropertyAttribute : Attribute
     {
+        #region Constructors
+
         public EFChangePropertyAttribute(bool _isChangeProperty)
         {
             IsChangeProperty = _isChangeProperty;
         }
 
+        #endregion
+
+        #region Properties
+
         public bool IsChangeProperty { get; private set; }
+
+        #endregion
     }
 }

@@ -8,6 +8,8 @@ namespace Selvolia.Data.Entity
     /// </summary>
     public class NavigationProperty
     {
+        #region Constructors
+
         /// <summary>For a non-nullable foreign key: a null key is written as Guid.Empty.</summary>
         public NavigationProperty(Action<IStructuredEntity> SetNavigationEntity, Func<IStructuredEntity> GetNavigationEntity, Action<Guid> SetForeignKey)
             : this(GetNavigationEntity, SetNavigationEntity, (Guid? _id) => SetForeignKey(_id ?? Guid.Empty))
@@ -22,10 +24,16 @@ namespace Selvolia.Data.Entity
             this.SetForeignKey = _s;
         }
 
+        #endregion
+
+        #region Properties
+
         public Action<IStructuredEntity> SetNavigationEntity { get; private set; }
 
         public Func<IStructuredEntity> GetNavigationEntity { get; private set; }
 
         public Action<Guid?> SetForeignKey { get; private set; }
+
+        #endregion
     }
 }

@@ -12,11 +12,17 @@ namespace Selvolia.Data.Entity
     /// </summary>
     public abstract class StructuredEntity<T> : IStructuredEntity where T : StructuredEntity<T>
     {
+        #region Fields
+
         private static readonly PropertyInfo[] changeProperties = typeof(T).GetRuntimeProperties()
             .Where(p => p.GetCustomAttribute<EFChangePropertyAttribute>()?.IsChangeProperty == true)
             .ToArray();
 
         private readonly Dictionary<string, Func<object>> serialisations = new Dictionary<string, Func<object>>();
+
+        #endregion
+
+        #region Properties
 
         public abstract Guid Id { get; set; }
 
@@ -26,11 +32,19 @@ namespace Selvolia.Data.Entity
 
         public abstract DateTime TimeStamp { get; set; }
 
+        #endregion
+
+        #region Navigation
+
         /// <summary>The child collections (a null collection is allowed).</summary>
         protected abstract IEnumerable<IEnumerable<IStructuredEntity>> NavigationCollections { get; }
 
         /// <summary>The single-valued navigations with their foreign keys.</summary>
         protected abstract IEnumerable<NavigationProperty> NavigationProperties { get; }
+
+        #endregion
+
+        #region Methods
 
         /// <summary>
         /// Copies _rhs into this entity and returns whether anything changed. The identity and
@@ -148,5 +162,7 @@ namespace Selvolia.Data.Entity
         {
             return _date.AddMilliseconds(-_date.Millisecond);
         }
+
+        #endregion
     }
 }

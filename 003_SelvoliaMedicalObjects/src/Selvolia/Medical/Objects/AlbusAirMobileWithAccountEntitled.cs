@@ -5,13 +5,23 @@ namespace Selvolia.Medical.Objects
     /// <summary>An accounting entity with an account label, which this base copies, merges and compares.</summary>
     public abstract class AlbusAirMobileWithAccountEntitled<T> : AlbusAirMobileObject<T> where T : AlbusAirMobileWithAccountEntitled<T>
     {
+        #region Constructors
+
         protected AlbusAirMobileWithAccountEntitled()
         {
             AccountEntitled = "";
         }
 
+        #endregion
+
+        #region Properties
+
         [DisplayFormat(ConvertEmptyStringToNull = false)]
         public string AccountEntitled { get; set; }
+
+        #endregion
+
+        #region Methods
 
         protected override bool InitWith(T _rhs, bool _includeNavigationProperties, bool _includeMedicalProperties, bool _includeTimeStampChanges)
         {
@@ -37,5 +47,7 @@ namespace Selvolia.Medical.Objects
         {
             return base.IsSame(_rhs, _includeMedicalProperties) && AccountEntitled == _rhs.AccountEntitled;
         }
+
+        #endregion
     }
 }

@@ -13,6 +13,8 @@ namespace Selvolia.Medical.Objects
     [Table("SvSession")]
     public class SvSession : StructuredEntity<SvSession>
     {
+        #region Constructors
+
         public SvSession()
         {
             SvMessageIns = new HashSet<SvMessageIn>();
@@ -24,6 +26,10 @@ namespace Selvolia.Medical.Objects
         {
             InitWith(_rhs, false, true, false);
         }
+
+        #endregion
+
+        #region Properties
 
         [Ignore]
         public override Guid Id { get { return SvSessionId; } set { SvSessionId = value; } }
@@ -45,6 +51,10 @@ namespace Selvolia.Medical.Objects
 
         public DateTime SvSessionDt { get; set; }
 
+        #endregion
+
+        #region Navigation properties
+
         /// <summary>The incoming messages of this session (SvMessageIn.SvSessionId).</summary>
         [Ignore]
         public ICollection<SvMessageIn> SvMessageIns { get; private set; }
@@ -52,6 +62,10 @@ namespace Selvolia.Medical.Objects
         /// <summary>The outgoing messages whose last session this is (SvMessageOut.LastSvSessionId).</summary>
         [Ignore]
         public ICollection<SvMessageOut> SvMessageOuts { get; private set; }
+
+        #endregion
+
+        #region Methods
 
         protected override bool InitWith(SvSession _rhs, bool _includeNavigationProperties, bool _includeMedicalProperties, bool _includeTimeStampChanges)
         {
@@ -64,6 +78,10 @@ namespace Selvolia.Medical.Objects
             return changed;
         }
 
+        #endregion
+
+        #region Navigation
+
         protected override IEnumerable<IEnumerable<IStructuredEntity>> NavigationCollections
         {
             get { return new IEnumerable<IStructuredEntity>[] { SvMessageIns, SvMessageOuts }; }
@@ -73,5 +91,7 @@ namespace Selvolia.Medical.Objects
         {
             get { return new NavigationProperty[0]; }
         }
+
+        #endregion
     }
 }

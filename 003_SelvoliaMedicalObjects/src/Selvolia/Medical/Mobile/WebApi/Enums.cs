@@ -1,4 +1,5 @@
 namespace Selvolia.Medical.Mobile.WebApi
 {
+    /// <summary>Whether the care of an RdvTreatmentCare was done, not done or partly done.</summary>
     public enum eRtcDoneState { NotDone, Done, PartiallyDone }
 }
