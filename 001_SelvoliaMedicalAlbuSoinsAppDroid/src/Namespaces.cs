@@ -20,3 +20,4 @@ namespace Selvolia.Tools.Text.Core { }
 namespace Selvolia.Mobile.Common.Droid.Fragment { }
 namespace Selvolia.Mobile.Common.Droid.UI.FastScroll { }
 namespace Selvolia.Medical.Object.Data { }
+namespace Android.Views.Animations { }

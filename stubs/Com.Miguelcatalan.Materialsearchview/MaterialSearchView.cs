@@ -14,8 +14,6 @@ namespace Com.Miguelcatalan.Materialsearchview
     {
         private IOnQueryTextListener listener;
 
-        public MaterialSearchView(Context _context) : this(_context, null) { }
-
         public MaterialSearchView(Context _context, IAttributeSet _attrs) : base(_context, _attrs)
         {
             Visibility = ViewStates.Gone;

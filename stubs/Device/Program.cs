@@ -169,11 +169,11 @@ namespace Device
             }
         }
 
-        /// <summary>What the finger reaches: the open dialog's view, else the current activity's window.</summary>
+        /// <summary>What the finger reaches: the current activity's window, unless a dialog is open.</summary>
         private static View Root()
         {
             if (AndroidHost.Dialog != null)
-                return (AndroidHost.Dialog as AlertDialog)?.View ?? throw new InvalidOperationException("a dialog is open");
+                throw new InvalidOperationException("a dialog is open");
             return AndroidHost.Current?.Window.DecorView ?? throw new InvalidOperationException("no activity is shown");
         }
 
@@ -216,7 +216,7 @@ namespace Device
             IMenuItem item = Enumerable.Range(0, menu?.Size() ?? 0).Select(i => menu.GetItem(i))
                 .FirstOrDefault(i => i.IsVisible && (string.Equals(i.Title, _arg, StringComparison.OrdinalIgnoreCase) || AndroidHost.IdName(i.ItemId) == _arg));
             int id = item?.ItemId ?? (_arg == AndroidHost.IdName(Android.Resource.Id.Home) ? Android.Resource.Id.Home : 0);
-            if (id == 0 || item?.IsEnabled == false)
+            if (id == 0)
                 throw new InvalidOperationException("no menu item " + _arg);
             AndroidHost.SelectMenuItem(id);
         }
@@ -258,7 +258,7 @@ namespace Device
                 {
                     IMenuItem item = menu.GetItem(i);
                     if (item.IsVisible)
-                        Console.WriteLine("menu  " + Flat(string.IsNullOrEmpty(item.Title) ? AndroidHost.IdName(item.ItemId) : item.Title) + (item.IsEnabled ? "" : "  [disabled]"));
+                        Console.WriteLine("menu  " + Flat(string.IsNullOrEmpty(item.Title) ? AndroidHost.IdName(item.ItemId) : item.Title));
                 }
             }
             for (; toastsSeen < AndroidHost.Toasts.Count; toastsSeen++)
@@ -278,8 +278,6 @@ namespace Device
             Console.WriteLine("DIALOG " + Flat(dialog.Title) + " / " + Flat(alert?.Message) + " / " + buttons);
             for (int i = 0; i < (alert?.Items?.Length ?? 0); i++)
                 Console.WriteLine("  item[" + i + "]: " + Flat(alert.Items[i]));
-            if (alert?.View != null)
-                PrintViews(alert.View);
         }
 
         /// <summary>Each shown view with an id: "id  Type  "text"  [flags]"; a list's rows as "  LIST[n]: texts".</summary>

@@ -33,7 +33,6 @@ namespace MikePhil.Charting.Formatter
     public interface IAxisValueFormatter
     {
         string GetFormattedValue(float _value, AxisBase _axis);
-        int DecimalDigits { get; }
     }
 }
 
@@ -228,7 +227,6 @@ namespace MikePhil.Charting.Charts
 {
     public class LineChart : ViewGroup
     {
-        public LineChart(Context _context) : base(_context) { }
         public LineChart(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
 
         public XAxis XAxis { get; } = new XAxis();

@@ -94,7 +94,6 @@ namespace Android.App
         public bool IsFinishing { get; internal set; }
         public bool IsDestroyed { get; internal set; }
         public string Title { get; set; }
-        public Application Application => Application.Context as Application;
         public Window Window => window ?? (window = new Window(this));
         public LayoutInflater LayoutInflater => inflater ?? (inflater = new LayoutInflater(this));
 
@@ -105,19 +104,11 @@ namespace Android.App
             LayoutInflater.Inflate(_layoutResId, root, true);
         }
 
-        public void SetContentView(View _view)
-        {
-            var root = (ViewGroup)Window.DecorView;
-            root.RemoveAllViews();
-            root.AddView(_view, new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent));
-        }
-
         public View FindViewById(int _id) => Window.DecorView.FindViewById(_id);
         public T FindViewById<T>(int _id) where T : View => (T)FindViewById(_id);
 
         public override void StartActivity(Intent _intent) => AndroidHost.Launch(_intent, this, -1);
         public void StartActivityForResult(Intent _intent, int _requestCode) => AndroidHost.Launch(_intent, this, _requestCode);
-        public void StartActivityForResult(Type _activityType, int _requestCode) => StartActivityForResult(new Intent(this, _activityType), _requestCode);
 
 
         public void SetResult(Result _resultCode, Intent _data)
@@ -201,10 +192,8 @@ namespace Android.App
 
         public string Message { get; private set; }
         public string[] Items { get; private set; }
-        public View View { get; private set; }
 
         public void SetMessage(string _message) => Message = _message;
-        public void SetView(View _view) => View = _view;
         public void SetButton(int _whichButton, string _text, EventHandler<DialogClickEventArgs> _handler) => buttons[_whichButton] = (_text, _handler);
         public string GetButtonText(DialogButtonType _which) => buttons.TryGetValue((int)_which, out var b) ? b.Text : null;
 
@@ -242,7 +231,6 @@ namespace Android.App
 
             public Builder SetTitle(string _title) => Step(d => d.SetTitle(_title));
             public Builder SetMessage(string _message) => Step(d => d.SetMessage(_message));
-            public Builder SetView(View _view) => Step(d => d.SetView(_view));
             public Builder SetCancelable(bool _cancelable) => Step(d => d.SetCancelable(_cancelable));
             public Builder SetPositiveButton(string _text, EventHandler<DialogClickEventArgs> _handler) => Step(d => d.SetButton((int)DialogButtonType.Positive, _text, _handler));
             public Builder SetNegativeButton(string _text, EventHandler<DialogClickEventArgs> _handler) => Step(d => d.SetButton((int)DialogButtonType.Negative, _text, _handler));
@@ -279,8 +267,6 @@ namespace Android.App
         private static int uiThread = Environment.CurrentManagedThreadId;
 
         public static string DataDir { get; private set; } = Path.Combine(Path.GetTempPath(), "androidhost");
-        public static Assembly AppAssembly { get; private set; }
-        public static IReadOnlyList<Activity> Activities => stack.ToList();
         public static Activity Current => stack.LastOrDefault();
         public static Dialog Dialog => dialogs.LastOrDefault();
         public static List<string> Toasts { get; } = new List<string>();
@@ -307,7 +293,6 @@ namespace Android.App
             SynchronizationContext.SetSynchronizationContext(new UiContext());
             // The app runs in the phone's locale, French, whatever the machine's.
             CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = CultureInfo.GetCultureInfo("fr-FR");
-            AppAssembly = _appAssembly;
             DataDir = _dataDir;
             Directory.CreateDirectory(_dataDir);
             LoadReferences(_appAssembly, new HashSet<string>());
@@ -350,12 +335,12 @@ namespace Android.App
             Current?.OnBackPressed();
         }
 
-        /// <summary>Picks a visible, enabled item of the current menu (or the Home/up button).</summary>
+        /// <summary>Picks a visible item of the current menu (or the Home/up button).</summary>
         public static bool SelectMenuItem(int _itemId)
         {
             Activity a = Current;
             IMenuItem item = a?.menu?.FindItem(_itemId) ?? (_itemId == Android.Resource.Id.Home && a != null ? new Android.Views.MenuItem(0, _itemId, 0, "") : null);
-            if (item == null || !item.IsVisible || !item.IsEnabled)
+            if (item == null || !item.IsVisible)
                 return false;
             return ((Android.Views.MenuItem)item).Invoke() || a.OnOptionsItemSelected(item);
         }

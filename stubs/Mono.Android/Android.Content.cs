@@ -22,9 +22,7 @@ namespace Android.Content
 
         public virtual void SetTheme(int _resid) => ThemeResId = _resid;
         public Java.Lang.Object GetSystemService(string _name) => _name == LocationService ? Android.Locations.LocationManager.Instance : null;
-        public string GetString(int _resId) => Resources.GetString(_resId);
         public virtual void StartActivity(Intent _intent) => AndroidHost.Launch(_intent, null, -1);
-        public void StartActivity(Type _type) => StartActivity(new Intent(this, _type));
     }
 
     public class Intent : Java.Lang.Object

@@ -133,8 +133,6 @@ namespace Android.Graphics.Drawables
             else
                 IsRunning = true;
         }
-
-        public void Stop() => IsRunning = false;
     }
 }
 
@@ -279,7 +277,6 @@ namespace Android.Text
         public List<(Java.Lang.Object What, int Start, int End)> Spans { get; } = new List<(Java.Lang.Object, int, int)>();
 
         public void SetSpan(Java.Lang.Object _what, int _start, int _end, SpanTypes _flags) => Spans.Add((_what, _start, _end));
-        public int Length() => text.Length;
         public override string ToString() => text;
     }
 

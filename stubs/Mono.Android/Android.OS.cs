@@ -41,7 +41,6 @@ namespace Android.OS
     {
         private readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
-        public bool ContainsKey(string _key) => values.ContainsKey(_key);
         public object Get(string _key) => values.TryGetValue(_key, out object v) ? v : null;
         public void PutString(string _key, string _value) => values[_key] = _value;
         public void PutInt(string _key, int _value) => values[_key] = _value;
@@ -89,12 +88,6 @@ namespace Android.OS
         {
         }
 
-        public bool Post(Action _action)
-        {
-            AndroidHost.Post(_action, 0);
-            return true;
-        }
-
         public bool PostDelayed(Action _action, long _delayMillis)
         {
             AndroidHost.Post(_action, _delayMillis);
@@ -138,9 +131,6 @@ namespace Android.Util
     /// <summary>The attributes a layout XML element carried, by namespace URI and local name.</summary>
     public interface IAttributeSet
     {
-        int AttributeCount { get; }
-        string GetAttributeName(int _index);
-        string GetAttributeValue(int _index);
         string GetAttributeValue(string _namespace, string _name);
     }
 

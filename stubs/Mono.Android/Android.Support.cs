@@ -21,7 +21,6 @@ namespace Android.Support.V4.App
     {
         public FragmentActivity Activity { get; internal set; }
         public Context Context => Activity;
-        public Resources Resources => Activity.Resources;
         public View View { get; internal set; }
         public FragmentManager FragmentManager { get; internal set; }
         public bool IsAdded { get; internal set; }
@@ -137,9 +136,6 @@ namespace Android.Support.V4.App
             manager = _manager;
         }
 
-        public FragmentTransaction Add(int _containerViewId, Fragment _fragment, string _tag = null) => Op(() => manager.Add(_fragment, _containerViewId, _tag));
-        public FragmentTransaction Remove(Fragment _fragment) => Op(() => manager.Remove(_fragment));
-
         public FragmentTransaction Replace(int _containerViewId, Fragment _fragment, string _tag = null) => Op(() =>
         {
             foreach (Fragment f in manager.Fragments.Where(f => f.Id == _containerViewId))
@@ -189,12 +185,9 @@ namespace Android.Support.V4.View
 
     public abstract class PagerAdapter : Java.Lang.Object
     {
-        internal ViewPager pager;
-
         public abstract int Count { get; }
         public virtual ICharSequence GetPageTitleFormatted(int _position) => null;
         public virtual Java.Lang.Object InstantiateItem(ViewGroup _container, int _position) => throw new NotSupportedException("Required method InstantiateItem was not overridden");
-        public void NotifyDataSetChanged() => pager?.Populate();
     }
 
     /// <summary>Instantiates every page of its adapter; the current item is the page shown.</summary>
@@ -203,7 +196,6 @@ namespace Android.Support.V4.View
         private PagerAdapter adapter;
         private int instantiated;
 
-        public ViewPager(Context _context) : base(_context) { }
         public ViewPager(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
 
         public event EventHandler<PageSelectedEventArgs> PageSelected;
@@ -215,16 +207,11 @@ namespace Android.Support.V4.View
             get => adapter;
             set
             {
-                if (adapter != null)
-                    adapter.pager = null;
                 adapter = value;
                 instantiated = 0;
                 CurrentItem = 0;
                 if (value != null)
-                {
-                    value.pager = this;
                     Populate();
-                }
             }
         }
 
@@ -271,7 +258,6 @@ namespace Android.Support.V4.Content
     public static class ContextCompat
     {
         public static int GetColor(Context _context, int _id) => _context.Resources.GetColor(_id);
-        public static Drawable GetDrawable(Context _context, int _id) => _context.Resources.GetDrawable(_id);
 
         /// <summary>The device grants every permission.</summary>
         public static Android.Content.PM.Permission CheckSelfPermission(Context _context, string _permission) => Android.Content.PM.Permission.Granted;
@@ -290,7 +276,6 @@ namespace Android.Support.V4.Widget
 {
     public class SwipeRefreshLayout : ViewGroup
     {
-        public SwipeRefreshLayout(Context _context) : base(_context) { }
         public SwipeRefreshLayout(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
 
         public event EventHandler Refresh;
@@ -373,38 +358,31 @@ namespace Android.Support.V7.Widget
 {
     public class AppCompatTextView : TextView
     {
-        public AppCompatTextView(Context _context) : base(_context) { }
         public AppCompatTextView(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
     }
 
     public class AppCompatEditText : EditText
     {
-        public AppCompatEditText(Context _context) : base(_context) { }
         public AppCompatEditText(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
     }
 
     public class AppCompatImageView : ImageView
     {
-        public AppCompatImageView(Context _context) : base(_context) { }
         public AppCompatImageView(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
     }
 
     public class AppCompatCheckBox : CheckBox
     {
-        public AppCompatCheckBox(Context _context) : base(_context) { }
         public AppCompatCheckBox(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
     }
 
     public class SwitchCompat : CompoundButton
     {
-        public SwitchCompat(Context _context) : base(_context) { }
         public SwitchCompat(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
     }
 
     public class Toolbar : ViewGroup
     {
-        public Toolbar(Context _context) : base(_context) { }
-
         public Toolbar(Context _context, IAttributeSet _attrs) : base(_context, _attrs)
         {
             if (_attrs?.GetAttributeValue("http://schemas.android.com/apk/res-auto", "title") is string t)
@@ -445,7 +423,6 @@ namespace Android.Support.V7.Widget
         private Adapter adapter;
         private LayoutManager layout;
 
-        public RecyclerView(Context _context) : base(_context) { }
         public RecyclerView(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
 
         /// <summary>The first row shown (nothing scrolls here; the position is kept).</summary>
@@ -527,7 +504,6 @@ namespace Android.Support.Design.Widget
 {
     public class FloatingActionButton : ImageButton
     {
-        public FloatingActionButton(Context _context) : base(_context) { }
         public FloatingActionButton(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
 
         public void SetVisibility(ViewStates _visibility) => Visibility = _visibility;
@@ -535,7 +511,6 @@ namespace Android.Support.Design.Widget
 
     public class AppBarLayout : LinearLayout
     {
-        public AppBarLayout(Context _context) : base(_context) { }
         public AppBarLayout(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
 
         public override ViewGroup.LayoutParams GenerateLayoutParams(IAttributeSet _attrs) => new LayoutParams(_attrs);
@@ -544,8 +519,6 @@ namespace Android.Support.Design.Widget
         public new class LayoutParams : ViewGroup.LayoutParams
         {
             private static readonly string[] names = { "scroll", "exitUntilCollapsed", "enterAlways", "enterAlwaysCollapsed", "snap" };
-
-            public LayoutParams(int _width, int _height) : base(_width, _height) { }
 
             public LayoutParams(IAttributeSet _attrs) : base(_attrs)
             {
@@ -570,8 +543,6 @@ namespace Android.Support.Design.Widget
         private IOnTabSelectedListener listener;
         private Tab selected;
         private Android.Support.V4.View.ViewPager pager;
-
-        public TabLayout(Context _context) : this(_context, null) { }
 
         public TabLayout(Context _context, IAttributeSet _attrs) : base(_context, _attrs)
         {
@@ -660,7 +631,6 @@ namespace Android.Support.Design.Widget
             }
 
             public int Position { get; internal set; } = -1;
-            public string Text => view.Text;
 
             public Tab SetText(string _text)
             {
@@ -672,49 +642,30 @@ namespace Android.Support.Design.Widget
         }
     }
 
-    /// <summary>Shown snackbars are held by the host; PerformAction is the user tapping its action.</summary>
+    /// <summary>Shown snackbars are held by the host, which shows their text and action.</summary>
     public sealed class Snackbar : Java.Lang.Object
     {
         public const int LengthIndefinite = -2;
         public const int LengthLong = 0;
-        private readonly Android.Views.View anchor;
-        private Action<Android.Views.View> action;
-
-        private Snackbar(Android.Views.View _view, string _text, int _duration)
+        private Snackbar(string _text)
         {
-            anchor = _view;
             Text = _text;
-            Duration = _duration;
         }
 
         public string Text { get; }
         public string ActionText { get; private set; }
-        public int Duration { get; }
-        public bool IsShown { get; private set; }
 
-        public static Snackbar Make(Android.Views.View _view, string _text, int _duration) => new Snackbar(_view, _text, _duration);
+        public static Snackbar Make(Android.Views.View _view, string _text, int _duration) => new Snackbar(_text);
 
         public Snackbar SetAction(string _text, Action<Android.Views.View> _clickHandler)
         {
             ActionText = _text;
-            action = _clickHandler;
             return this;
         }
 
         public void Show()
         {
-            IsShown = true;
             AndroidHost.Show(this);
-        }
-
-        public void Dismiss() => IsShown = false;
-
-        public void PerformAction()
-        {
-            if (action == null)
-                throw new InvalidOperationException("The snackbar has no action.");
-            action(anchor);
-            Dismiss();
         }
     }
 }

@@ -130,18 +130,6 @@ namespace Android.Views
             PaddingBottom = _bottom;
         }
 
-        public bool Post(Action _action)
-        {
-            AndroidHost.Post(_action, 0);
-            return true;
-        }
-
-        public bool PostDelayed(Action _action, long _delayMillis)
-        {
-            AndroidHost.Post(_action, _delayMillis);
-            return true;
-        }
-
         /// <summary>Nothing is drawn here, so a redraw request has nothing to do.</summary>
         public virtual void Invalidate()
         {
@@ -222,8 +210,6 @@ namespace Android.Views
                 Width = _width;
                 Height = _height;
             }
-
-            public LayoutParams(LayoutParams _source) : this(_source.Width, _source.Height) { }
 
             public LayoutParams(IAttributeSet _attrs) : this(Size(_attrs?.GetAttributeValue(AndroidNs, "layout_width")), Size(_attrs?.GetAttributeValue(AndroidNs, "layout_height"))) { }
 
@@ -370,9 +356,6 @@ namespace Android.Views
                 attributes = _element.Attributes().Where(a => !a.IsNamespaceDeclaration).ToArray();
             }
 
-            public int AttributeCount => attributes.Length;
-            public string GetAttributeName(int _index) => attributes[_index].Name.LocalName;
-            public string GetAttributeValue(int _index) => attributes[_index].Value;
             public string GetAttributeValue(string _namespace, string _name) => attributes.FirstOrDefault(a => a.Name.LocalName == _name && a.Name.NamespaceName == (_namespace ?? ""))?.Value;
         }
     }
@@ -397,14 +380,12 @@ namespace Android.Views
         int Order { get; }
         string Title { get; }
         bool IsVisible { get; }
-        bool IsEnabled { get; }
         /// <summary>The drawable resource id of the icon (0 for none).</summary>
         int IconId { get; }
         ShowAsAction ShowAsAction { get; }
         IMenuItem SetTitle(string _title);
         IMenuItem SetIcon(int _iconRes);
         IMenuItem SetVisible(bool _visible);
-        IMenuItem SetEnabled(bool _enabled);
         IMenuItem SetShowAsActionFlags(ShowAsAction _actionEnum);
         IMenuItem SetOnMenuItemClickListener(IMenuItemOnMenuItemClickListener _listener);
     }
@@ -412,20 +393,15 @@ namespace Android.Views
     public interface IMenu
     {
         IMenuItem Add(int _groupId, int _itemId, int _order, string _title);
-        IMenuItem Add(string _title);
         IMenuItem FindItem(int _id);
         IMenuItem GetItem(int _index);
         int Size();
         void SetGroupVisible(int _group, bool _visible);
-        void RemoveItem(int _id);
-        void Clear();
     }
 
     internal sealed class Menu : Java.Lang.Object, IMenu
     {
         private readonly List<MenuItem> items = new List<MenuItem>();
-
-        public IMenuItem Add(string _title) => Add(0, 0, 0, _title);
 
         /// <summary>Items are kept sorted by order, in insertion order within one order.</summary>
         public IMenuItem Add(int _groupId, int _itemId, int _order, string _title)
@@ -438,8 +414,6 @@ namespace Android.Views
         public IMenuItem FindItem(int _id) => items.FirstOrDefault(i => i.ItemId == _id);
         public IMenuItem GetItem(int _index) => items[_index];
         public int Size() => items.Count;
-        public void RemoveItem(int _id) => items.RemoveAll(i => i.ItemId == _id);
-        public void Clear() => items.Clear();
 
         public void SetGroupVisible(int _group, bool _visible)
         {
@@ -465,14 +439,12 @@ namespace Android.Views
         public int Order { get; }
         public string Title { get; private set; }
         public bool IsVisible { get; private set; } = true;
-        public bool IsEnabled { get; private set; } = true;
         public int IconId { get; private set; }
         public ShowAsAction ShowAsAction { get; private set; }
 
         public IMenuItem SetTitle(string _title) { Title = _title; return this; }
         public IMenuItem SetIcon(int _iconRes) { IconId = _iconRes; return this; }
         public IMenuItem SetVisible(bool _visible) { IsVisible = _visible; return this; }
-        public IMenuItem SetEnabled(bool _enabled) { IsEnabled = _enabled; return this; }
         public IMenuItem SetShowAsActionFlags(ShowAsAction _actionEnum) { ShowAsAction = _actionEnum; return this; }
         public IMenuItem SetOnMenuItemClickListener(IMenuItemOnMenuItemClickListener _listener) { listener = _listener; return this; }
 
@@ -573,13 +545,5 @@ namespace Android.Views
         public Color StatusBarColor { get; private set; }
 
         public void SetStatusBarColor(Color _color) => StatusBarColor = _color;
-    }
-}
-
-namespace Android.Views.Animations
-{
-    public interface IInterpolator
-    {
-        float GetInterpolation(float _input);
     }
 }

@@ -65,7 +65,6 @@ namespace Android.Widget
 
     public class EditText : TextView
     {
-        public EditText(Context _context) : base(_context) { }
         public EditText(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
 
         public int SelectionStart { get; private set; }
@@ -81,11 +80,6 @@ namespace Android.Widget
     public class Button : TextView
     {
         /// <summary>A button takes taps, unless its layout says android:clickable="false".</summary>
-        public Button(Context _context) : base(_context)
-        {
-            Clickable = true;
-        }
-
         public Button(Context _context, IAttributeSet _attrs) : base(_context, _attrs)
         {
             Clickable = _attrs?.GetAttributeValue(AndroidNs, "clickable") != "false";
@@ -96,8 +90,6 @@ namespace Android.Widget
     public class CompoundButton : Button
     {
         private bool isChecked;
-
-        public CompoundButton(Context _context) : base(_context) { }
 
         public CompoundButton(Context _context, IAttributeSet _attrs) : base(_context, _attrs)
         {
@@ -141,21 +133,12 @@ namespace Android.Widget
 
     public class CheckBox : CompoundButton
     {
-        public CheckBox(Context _context) : base(_context) { }
         public CheckBox(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
-    }
-
-    public class Switch : CompoundButton
-    {
-        public Switch(Context _context) : base(_context) { }
-        public Switch(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
     }
 
     /// <summary>Shows a drawable; ImageName is what it shows (resource name or file path).</summary>
     public class ImageView : View
     {
-        public ImageView(Context _context) : base(_context) { }
-
         public ImageView(Context _context, IAttributeSet _attrs) : base(_context, _attrs)
         {
             if (_attrs?.GetAttributeValue(AndroidNs, "src") is string src)
@@ -186,13 +169,11 @@ namespace Android.Widget
 
     public class ImageButton : ImageView
     {
-        public ImageButton(Context _context) : base(_context) { }
         public ImageButton(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
     }
 
     public class ProgressBar : View
     {
-        public ProgressBar(Context _context) : base(_context) { }
         public ProgressBar(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
     }
 
@@ -210,13 +191,11 @@ namespace Android.Widget
 
     public class ScrollView : FrameLayout
     {
-        public ScrollView(Context _context) : base(_context) { }
         public ScrollView(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
     }
 
     public class HorizontalScrollView : FrameLayout
     {
-        public HorizontalScrollView(Context _context) : base(_context) { }
         public HorizontalScrollView(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
     }
 
@@ -241,8 +220,6 @@ namespace Android.Widget
             private static readonly string[] attributes = { "layout_toLeftOf", "layout_toRightOf", "layout_above", "layout_below" };
             private readonly int[] rules = new int[attributes.Length];
 
-            public LayoutParams(int _width, int _height) : base(_width, _height) { }
-
             public LayoutParams(IAttributeSet _attrs) : base(_attrs)
             {
                 for (int i = 0; i < attributes.Length; i++)
@@ -250,7 +227,6 @@ namespace Android.Widget
             }
 
             public void AddRule(LayoutRules _verb, int _anchor) => rules[(int)_verb] = _anchor;
-            public int[] GetRules() => (int[])rules.Clone();
         }
     }
 
@@ -272,7 +248,6 @@ namespace Android.Widget
         public ToastLength Duration { get; }
 
         public static Toast MakeText(Context _context, string _text, ToastLength _duration) => new Toast(_text, _duration);
-        public static Toast MakeText(Context _context, int _resId, ToastLength _duration) => new Toast(_context.GetString(_resId), _duration);
 
         public void Show() => AndroidHost.Show(this);
     }

@@ -11,10 +11,6 @@ namespace Java.Lang
         {
         }
 
-        public Object(IntPtr _handle, JniHandleOwnership _transfer)
-        {
-        }
-
         public static implicit operator Object(string _value) => _value == null ? null : new String(_value);
 
         public static explicit operator string(Object _value) => _value?.ToString();
@@ -22,7 +18,6 @@ namespace Java.Lang
 
     public interface ICharSequence
     {
-        int Length();
     }
 
     public sealed class String : Object, ICharSequence
@@ -33,8 +28,6 @@ namespace Java.Lang
         {
             value = _value ?? "";
         }
-
-        public int Length() => value.Length;
 
         public override string ToString() => value;
 
