@@ -77,6 +77,19 @@ namespace Selvolia.Tests.App
                 phone.Send("back");
                 Assert.False(listener.AcceptTcpClientAsync().Wait(1000));
                 Assert.Equal(eSyncStatus.None, Db.Find<Evenement>(note.EvenementId).SyncStatus);
+
+                // A routine saved is sent, and nothing else of the timeline.
+                SettingsStore.Set("ServerUrl", server.Url);
+                phone.Send("rowtap rvPatients 0 flPatient");
+                phone.Send("menu Créer une routine");
+                phone.Send("rowtap rvTimeline 1 flTimeline");
+                phone.Send("menu Suivant");
+                phone.Send("type edtConstanteName Toilette");
+                phone.Send("tap flSave");
+                phone.Send("back");
+                phone.Until(() => Db.Table<Sequence>().Single().SyncStatus == eSyncStatus.Synced);
+                Assert.Equal(eSyncStatus.None, Db.Find<Evenement>(note.EvenementId).SyncStatus);
+                Assert.Equal(eSyncStatus.None, Db.Find<Patient>(note.PatientId).SyncStatus);
             }
             finally
             {
@@ -106,7 +119,7 @@ namespace Selvolia.Tests.App
             var patient = new Patient { PatientId = Guid.NewGuid(), Nom = "Dupont" };
             try
             {
-                using (var first = new Phone(server.Url, false, firstData))
+                using (var first = new Phone(server.Url, true, firstData))
                 {
                     Db.Insert(patient);
                     Db.InsertAll(Enumerable.Range(0, 150).Select(i => Phone.Note(patient.PatientId, "Note " + i)));
@@ -114,7 +127,7 @@ namespace Selvolia.Tests.App
                     Assert.Empty(Db.LoadObjectsToPush<Evenement>());
                 }
 
-                using (var second = new Phone(server.Url, false))
+                using (var second = new Phone(server.Url, true))
                 {
                     TimelinePullResult pulled = Pull(patient.PatientId, null);
                     Assert.Equal(150, pulled.Items.Count(i => i.Value == eSyncAction.Added));

@@ -927,7 +927,7 @@ namespace Selvolia.Medical.AlbuSoins.App
 
             // Pushes when there are local timeline changes or routines still to send. Task.Run
             // keeps the push from blocking teardown.
-            bool has_sequences_to_send = Factory.DatabaseManager.LoadObjectsToPush<Sequence>().Count() > 0;
+            bool has_sequences_to_send = Factory.DatabaseManager.LoadObjectsToPush<Sequence>().Count(s => s.PatientId == PatientId) > 0;
             if (NeedToSyncTimeline || has_sequences_to_send)
             {
                 Task.Run(() =>

@@ -44,7 +44,7 @@ namespace Selvolia.Medical.AlbuSoinsV2.Synchro.Core.Synchro
         }
 
         /// <summary>
-        /// Pushes the local changes and returns when done.
+        /// Pushes the local changes and returns when done; without the network version, only the routines.
         /// </summary>
         public void TimelinePush(Guid _patientId, Action<SyncResult> _onDone)
         {
@@ -52,7 +52,8 @@ namespace Selvolia.Medical.AlbuSoinsV2.Synchro.Core.Synchro
             {
                 var context = NewContext(_patientId, null);
                 context.Push = true;
-                foreach (Func<WithPatientSyncContext, Task> synchronize in Synchronizers(new Dictionary<Evenement, eSyncAction>()))
+                foreach (Func<WithPatientSyncContext, Task> synchronize in SettingsHelper.HasNetworkVersion ? Synchronizers(new Dictionary<Evenement, eSyncAction>())
+                    : new Func<WithPatientSyncContext, Task>[] { new PatientEntitySynchronizer<Sequence>(nameof(Sequence.PatientId)).Synchronize })
                 {
                     await synchronize(context);
                 }
