@@ -23,7 +23,7 @@ namespace Selvolia.Tests.App
 
         private static DatabaseManager Db => Factory.Singleton.DatabaseManager;
 
-        /// <summary>Creates a patient (its card pushed on leaving its timeline) and goes back home.</summary>
+        /// <summary>Creates a patient (its card pushed on saving the form) and goes back home.</summary>
         private static Patient OwnPatient(Phone _phone, string _lastname)
         {
             _phone.NewPatient(_lastname);
@@ -102,6 +102,10 @@ namespace Selvolia.Tests.App
             using (var first = new Phone(server.Url, true))
             {
                 first.SignUp(login);
+                // A patient with no entries reaches the server too.
+                first.NewPatient("Martin");
+                first.Send("back");
+                first.Send("back");
                 first.NewPatient("Dupont");
                 // Added under the timeline, as the add screens do: leaving it pushes the note.
                 first.Send("tap btSeePatient");
@@ -109,6 +113,7 @@ namespace Selvolia.Tests.App
                 first.Send("back");
                 first.Send("back");
                 first.Until(() => Db.Find<Evenement>(note.EvenementId).SyncStatus == eSyncStatus.Synced);
+                first.Until(() => Db.Table<Patient>().First(p => p.Nom == "Martin").SyncStatus == eSyncStatus.Synced);
             }
 
             using var second = new Phone(server.Url, true);
@@ -120,11 +125,13 @@ namespace Selvolia.Tests.App
             second.Send("tap btPatientForm");
             string import = second.Send("tap fabImport");
             Assert.Contains("rvPatient[0]: \"DUPONT\"", import);
+            Assert.Contains("rvPatient[1]: \"MARTIN\"", import);
             Assert.DoesNotContain("pbLoading", import);
             Assert.DoesNotContain("vEmptyPlaceHolder", import);
             second.Send("rowtap rvPatient 0 flSharePatient");
+            second.Send("rowtap rvPatient 1 flSharePatient");
             second.Send("tap fab");
-            Assert.Equal("1 patient ajouté.", AndroidHost.Toasts.Last());
+            Assert.Equal("2 patients ajoutés.", AndroidHost.Toasts.Last());
             Assert.Contains("PatientsListActivity", second.Screen);
             Assert.Equal("Pansement refait", Db.Find<Evenement>(note.EvenementId).Texte);
             second.Send("tap btPatientForm");

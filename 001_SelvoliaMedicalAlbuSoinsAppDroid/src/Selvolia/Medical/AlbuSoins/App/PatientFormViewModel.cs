@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Input;
 using Android.App;
 using Android.Content;
@@ -9,6 +10,7 @@ using Android.Locations;
 using I18NPortable;
 using ReactiveUI;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
+using Selvolia.Medical.AlbuSoinsV2.Synchro.Core.Synchro;
 using Selvolia.Mobile.Common.Core;
 
 namespace Selvolia.Medical.AlbuSoins.App
@@ -214,6 +216,17 @@ namespace Selvolia.Medical.AlbuSoins.App
                 Factory.DatabaseManager.UpdateChanged(patient);
             }
             SavedPatientId = patient.PatientId;
+            // With the network version the card is pushed at once, as the timeline pushes an entry's change.
+            if (SettingsHelper.HasNetworkVersion)
+            {
+                Task.Run(() => SynchronizerManager.New().TimelinePush(SavedPatientId, pushResult =>
+                {
+                    if (!string.IsNullOrEmpty(pushResult.Message))
+                    {
+                        Factory.LogManager.AddError(pushResult.Message, patientId: SavedPatientId);
+                    }
+                }));
+            }
             if (IsNewPatient)
             {
                 Factory.Navigator.StartView(eViewKind.Timeline);
