@@ -8,7 +8,7 @@ namespace Selvolia.Medical.AlbuSoins.App
     {
         /// <summary>
         /// The photo copied into the app's data folder (Photos/{id}.ext), where it stays once saved;
-        /// a photo already there is kept as it is.
+        /// a photo already there is kept as it is, and one it replaces with another extension is removed.
         /// </summary>
         public static string Keep(string _source, Guid _id)
         {
@@ -18,6 +18,13 @@ namespace Selvolia.Medical.AlbuSoins.App
             {
                 Directory.CreateDirectory(folder);
                 File.Copy(_source, target, true);
+                foreach (string replaced in Directory.GetFiles(folder, _id + ".*"))
+                {
+                    if (replaced != target)
+                    {
+                        File.Delete(replaced);
+                    }
+                }
             }
             return target;
         }
