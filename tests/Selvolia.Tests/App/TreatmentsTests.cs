@@ -149,6 +149,11 @@ namespace Selvolia.Tests.App
             device.Send("rowtap rvTreatments 0 flTreatment");
             device.Send("menu Dispenser");
             Assert.Contains("tvTreatmentName  AppCompatTextView  \"Doliprane\"", device.Send("rowtap rvTimeline 1 flTimeline"));
+            device.Send("menu Modifier");
+            device.Send("type etDosage 1 g");
+            device.Send("menu Enregistrer");
+            Assert.Contains("rvTimeline[1]: \"Doliprane\"  \"" + DateTime.Now.ToString("HH:mm"), device.Send("back"));
+            Assert.Contains("\"1 g\"", device.Screen);
         }
 
         [Fact]

@@ -47,6 +47,14 @@ namespace Selvolia.Medical.AlbuSoins.App
         }
 
         /// <summary>
+        /// The edited photo goes on down to the timeline.
+        /// </summary>
+        public override void OnResult(object _vm)
+        {
+            Factory.Navigator.HandResultDown(this, _vm);
+        }
+
+        /// <summary>
         /// Back from editing it.
         /// </summary>
         internal override void OnReload()

@@ -57,6 +57,14 @@ namespace Selvolia.Medical.AlbuSoins.App
         }
 
         /// <summary>
+        /// The edited treatment goes on down to the screen below (the timeline redraws its entries).
+        /// </summary>
+        public override void OnResult(object _vm)
+        {
+            Factory.Navigator.HandResultDown(this, _vm);
+        }
+
+        /// <summary>
         /// Back from the form, the treatment may have changed.
         /// </summary>
         internal override void OnReload()

@@ -1008,6 +1008,14 @@ namespace Selvolia.Medical.AlbuSoins.App
                 sequenceSuccessMessage = "routineSaved".Translate(sequenceResultVm.TypeName);
                 NeedToSyncTimeline = true;
             }
+            else if (_vm is AddPhotoViewModel || _vm is NewTreatmentViewModel)
+            {
+                // The entry opened was edited on a screen above it: it is redrawn, with the other
+                // entries of its treatment.
+                Evenement edited = Factory.DatabaseManager.Find<Evenement>(SelectedEventId.Value);
+                ManageTimelineItems(null, edited.TraitementId == null ? new List<Evenement> { edited } : Factory.DatabaseManager.GetEvenements(PatientId, e => e.TraitementId == edited.TraitementId), null);
+                NeedToSyncTimeline = true;
+            }
         }
 
         #endregion

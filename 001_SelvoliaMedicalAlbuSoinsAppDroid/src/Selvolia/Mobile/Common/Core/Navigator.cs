@@ -67,6 +67,19 @@ namespace Selvolia.Mobile.Common.Core
         }
 
         /// <summary>
+        /// A screen hands a result it got on to the screen below it, which gets it once in front again,
+        /// even when this screen then leaves without a result.
+        /// </summary>
+        public void HandResultDown(object _viewModel, object _result)
+        {
+            object below = ViewModelBelow(_viewModel);
+            if (below != null)
+            {
+                returns[below] = _result;
+            }
+        }
+
+        /// <summary>
         /// A screen is in front again: after a screen above it finished, it gets that one's result
         /// and reloads.
         /// </summary>
