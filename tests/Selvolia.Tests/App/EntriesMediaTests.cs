@@ -64,7 +64,12 @@ namespace Selvolia.Tests.App
 
             Assert.Contains("edtTag  AppCompatEditText  \"plaie, talon\"", device.Send("menu Modifier"));
             device.Send("type edtDescription Talon droit");
+            Gallery(device, "pied.png");
+            device.Send("tap ivwPhoto");
+            device.Send("row rvPhotoPicker 1");
             Assert.Contains("\"Talon droit\\nMots-clés : plaie, talon\"", device.Send("menu Sauvegarder photo"));
+            Assert.Contains("\"Talon droit\"", device.Send("back"));
+            Assert.Equal("pied.png", File.ReadAllText(Directory.GetFiles(Path.Combine(device.DataDir, "Photos")).Single()));
         }
 
         [Fact]
