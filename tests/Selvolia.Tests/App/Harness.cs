@@ -127,17 +127,17 @@ namespace Selvolia.Tests.App
     /// The device shell running the app against a server. Send(command) returns the screen printed after it (the
     /// lines before the ">" prompt); a data folder it made itself is deleted on Dispose.
     /// </summary>
-    public sealed class DeviceProcess : ChildProcess
+    public sealed class DeviceProcess : ChildProcess, IShell
     {
         private readonly bool ownsData;
 
-        public DeviceProcess(string _serverUrl, string _link = null, string _dataDir = null)
-            : this(_dataDir ?? Path.Combine(Path.GetTempPath(), "device-" + Guid.NewGuid().ToString("N")), _dataDir == null, _serverUrl, _link)
+        public DeviceProcess(string _serverUrl, string _dataDir = null)
+            : this(_dataDir ?? Path.Combine(Path.GetTempPath(), "device-" + Guid.NewGuid().ToString("N")), _dataDir == null, _serverUrl)
         {
         }
 
-        private DeviceProcess(string _dataDir, bool _ownsData, string _serverUrl, string _link)
-            : base("Device.dll", _link == null ? new[] { "--data", _dataDir, "--server", _serverUrl } : new[] { "--data", _dataDir, "--server", _serverUrl, "--link", _link })
+        private DeviceProcess(string _dataDir, bool _ownsData, string _serverUrl)
+            : base("Device.dll", new[] { "--data", _dataDir, "--server", _serverUrl })
         {
             DataDir = _dataDir;
             ownsData = _ownsData;

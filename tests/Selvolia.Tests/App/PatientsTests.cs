@@ -31,7 +31,7 @@ namespace Selvolia.Tests.App
         public void Tutorials_show_once_and_the_list_opens_on_all_patients_when_none_was_seen_lately()
         {
             using var device = new DeviceProcess(server.Url);
-            StartTests.SignUp(device, NewLogin());
+            SignUp(device, NewLogin());
             device.Send("dialog Plus tard");
             Assert.Contains("DIALOG Nouveau patient", device.Send("tap btPatients"));
             Assert.Contains("DIALOG Rechercher", device.Send("dialog OK"));
@@ -63,7 +63,7 @@ namespace Selvolia.Tests.App
         public void The_recent_tab_lists_the_patients_seen_these_days_under_their_day_and_a_new_patient_shows_on_all()
         {
             using var device = new DeviceProcess(server.Url);
-            StartTests.SignUp(device, NewLogin());
+            SignUp(device, NewLogin());
             device.Send("dialog Plus tard");
             DateTime seen = DateTime.Today.AddHours(9).AddMinutes(5);
             Seed(device, new Evenement { EvenementId = Guid.NewGuid(), PatientId = new Guid("00000000-0000-0000-0000-000000000001"), DateCreation = seen });

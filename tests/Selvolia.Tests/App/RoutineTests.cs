@@ -134,8 +134,6 @@ namespace Selvolia.Tests.App
             device.Send("type edtConstanteName Note seule");
             device.Send("tap flSaveDispense");
             string left = device.Send("back");
-            if (left.Contains("DIALOG "))
-                left = device.Send("dialog Quitter");
             Assert.Contains("toast  \"La routine « Note seule » a été enregistrée.\"", left);
             Assert.Contains("[7 rows]", left);
             Assert.Equal(2, Routines(device).Length);

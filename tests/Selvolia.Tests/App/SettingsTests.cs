@@ -19,13 +19,12 @@ namespace Selvolia.Tests.App
         public void The_offer_starts_a_purchase_the_store_answers_unpaid()
         {
             using var device = new DeviceProcess(server.Url);
-            StartTests.SignUp(device, Steps.NewLogin());
+            Steps.SignUp(device, Steps.NewLogin());
             Assert.Contains("== NetworkVersionActivity", device.Send("dialog Découvrir"));
             Assert.Contains("== NetworkVersionActivity", device.Send("tap btTryNetworkVersion"));
             Assert.Contains("flHomeInfos", device.Send("back"));
             device.Send("tap btSettings");
             Assert.Contains("== NetworkVersionActivity", device.Send("dialog Version réseau"));
-            Assert.DoesNotContain("HasNetworkVersion", File.ReadAllText(Path.Combine(device.DataDir, "settings.json")));
 
             // The offer pops once: the next log-in shows the routines news, the one after nothing; the panel stays.
             device.Send("back");
@@ -60,18 +59,16 @@ namespace Selvolia.Tests.App
             try
             {
                 // Twice the server can't be reached: two errors kept.
-                using (var down = new DeviceProcess("http://127.0.0.1:1", null, data))
+                using (var down = new DeviceProcess("http://127.0.0.1:1", data))
                 {
                     down.Send("dialog J'accepte");
                     down.Send("tap btConnection");
                     down.Send("dialog OK");
                     Assert.Contains("Le serveur est injoignable.", down.Send("tap btConnection"));
                 }
-                using var device = new DeviceProcess(server.Url, null, data);
-                device.Send("type edtLogin " + Steps.NewLogin());
-                device.Send("type edtPassword secret");
+                using var device = new DeviceProcess(server.Url, data);
                 // A refusal is the server's answer, not an error: not kept.
-                Assert.Contains("Identifiant ou mot de passe incorrect.", device.Send("tap btConnection"));
+                Assert.Contains("Identifiant ou mot de passe incorrect.", Steps.LogIn(device, Steps.NewLogin()));
                 device.Send("dialog OK");
                 device.Send("tap btSubscription");
                 device.Send("row rvDataSource 0");

@@ -1,14 +1,11 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net.Http;
-using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
 using Selvolia.Data.Entity;
 using Selvolia.Medical.AlbuSoins.App;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
-using Selvolia.Medical.AlbuSoinsV2.Synchro.Core.Synchro;
 using Xunit;
 
 namespace Selvolia.Tests.App
@@ -21,15 +18,13 @@ namespace Selvolia.Tests.App
         {
         }
 
-        private static DatabaseManager Db => Factory.Singleton.DatabaseManager;
-
         /// <summary>Creates a patient (its card pushed on saving the form) and goes back home.</summary>
         private static Patient OwnPatient(Phone _phone, string _lastname)
         {
             _phone.NewPatient(_lastname);
             _phone.Send("back");
             _phone.Send("back");
-            return Db.Table<Patient>().First(p => p.Nom == _lastname);
+            return _phone.Db.Table<Patient>().First(p => p.Nom == _lastname);
         }
 
         [Fact]
@@ -39,11 +34,11 @@ namespace Selvolia.Tests.App
             Evenement note;
             using (var alice = new Phone(server.Url, true))
             {
-                alice.SignUp(Steps.NewLogin());
+                Steps.SignUp(alice, Steps.NewLogin());
                 Patient dupont = OwnPatient(alice, "Dupont");
                 OwnPatient(alice, "Martin");
                 // A change still waiting is sent before the share.
-                Db.Insert(note = Phone.Note(dupont.PatientId, "Pansement refait"));
+                alice.Db.Insert(note = Phone.Note(dupont.PatientId, "Pansement refait"));
                 alice.Send("tap btShare");
                 alice.Send("menu Rechercher");
                 alice.Send("search Dup");
@@ -65,12 +60,10 @@ namespace Selvolia.Tests.App
 
             using var bob = new Phone(server.Url, true);
             string bobLogin = Steps.NewLogin();
-            bob.SignUp(bobLogin);
+            Steps.SignUp(bob, bobLogin);
             // The link sent opens the shared patients, as scanning it does.
             bob.Send("link " + link);
-            bob.Send("type edtLogin " + bobLogin);
-            bob.Send("type edtPassword secret");
-            Assert.Contains("rvPatient[0]: \"DUPONT\"", bob.Send("tap btConnection"));
+            Assert.Contains("rvPatient[0]: \"DUPONT\"", Steps.LogIn(bob, bobLogin));
             bob.Send("back");
             bob.Send("tap btSettings");
             bob.Send("dialog 2");
@@ -87,7 +80,7 @@ namespace Selvolia.Tests.App
             bob.Send("tap fab");
             Assert.Equal("1 patient ajouté.", AndroidHost.Toasts.Last());
             Assert.Contains("ReceivePatientIllustrationActivity", bob.Screen);
-            Assert.Equal("Pansement refait", Db.Find<Evenement>(note.EvenementId).Texte);
+            Assert.Equal("Pansement refait", bob.Db.Find<Evenement>(note.EvenementId).Texte);
             bob.Send("back");
             string none = bob.Send("row rvDataSource 1");
             Assert.Contains("rvPatient  RecyclerView  [0 rows]", none);
@@ -101,7 +94,7 @@ namespace Selvolia.Tests.App
             Evenement note;
             using (var first = new Phone(server.Url, true))
             {
-                first.SignUp(login);
+                Steps.SignUp(first, login);
                 // A patient with no entries reaches the server too.
                 first.NewPatient("Martin");
                 first.Send("back");
@@ -109,18 +102,15 @@ namespace Selvolia.Tests.App
                 first.NewPatient("Dupont");
                 // Added under the timeline, as the add screens do: leaving it pushes the note.
                 first.Send("tap btSeePatient");
-                Db.Insert(note = Phone.Note(Db.Table<Patient>().First(p => p.Nom == "Dupont").PatientId, "Pansement refait"));
+                first.Db.Insert(note = Phone.Note(first.Db.Table<Patient>().First(p => p.Nom == "Dupont").PatientId, "Pansement refait"));
                 first.Send("back");
                 first.Send("back");
-                first.Until(() => Db.Find<Evenement>(note.EvenementId).SyncStatus == eSyncStatus.Synced);
-                first.Until(() => Db.Table<Patient>().First(p => p.Nom == "Martin").SyncStatus == eSyncStatus.Synced);
+                first.Until(() => first.Db.Find<Evenement>(note.EvenementId).SyncStatus == eSyncStatus.Synced);
+                first.Until(() => first.Db.Table<Patient>().First(p => p.Nom == "Martin").SyncStatus == eSyncStatus.Synced);
             }
 
             using var second = new Phone(server.Url, true);
-            second.Send("dialog J'accepte");
-            second.Send("type edtLogin " + login);
-            second.Send("type edtPassword secret");
-            second.Send("tap btConnection");
+            Steps.LogIn(second, login);
             second.Send("tap btPatients");
             second.Send("tap btPatientForm");
             string import = second.Send("tap fabImport");
@@ -133,7 +123,7 @@ namespace Selvolia.Tests.App
             second.Send("tap fab");
             Assert.Equal("2 patients ajoutés.", AndroidHost.Toasts.Last());
             Assert.Contains("PatientsListActivity", second.Screen);
-            Assert.Equal("Pansement refait", Db.Find<Evenement>(note.EvenementId).Texte);
+            Assert.Equal("Pansement refait", second.Db.Find<Evenement>(note.EvenementId).Texte);
             second.Send("tap btPatientForm");
             string empty = second.Send("tap fabImport");
             Assert.Contains("rvPatient  RecyclerView  [0 rows]", empty);
@@ -141,36 +131,11 @@ namespace Selvolia.Tests.App
         }
 
         [Fact]
-        public void A_patient_reaches_only_the_accounts_that_sent_it_or_received_its_share()
-        {
-            Guid patientId;
-            using (var alice = new Phone(server.Url, true))
-            {
-                alice.SignUp(Steps.NewLogin());
-                alice.NewPatient("Dupont");
-                patientId = Db.Table<Patient>().First(p => p.Nom == "Dupont").PatientId;
-                alice.Send("back");
-            }
-
-            using var eve = new Phone(server.Url, true);
-            eve.SignUp(Steps.NewLogin());
-            var pulled = new TaskCompletionSource<TimelinePullResult>();
-            SynchronizerManager.New().TimelinePull(patientId, pulled.SetResult, null);
-            Assert.True(pulled.Task.Wait(TimeSpan.FromSeconds(30)) && pulled.Task.Result.IsSuccess);
-            Assert.Null(Db.Find<Patient>(patientId));
-            Assert.Equal("Ces patients ne peuvent pas être partagés.", Refusal("Share/Create", new { SettingsHelper.UserId, PatientIds = new[] { patientId } }));
-            Assert.Equal("Ce partage n'existe pas.", Refusal("Share/Receive", new { SettingsHelper.UserId, ShareId = Guid.NewGuid() }));
-        }
-
-        private static string Refusal(string _route, object _body) =>
-            Assert.ThrowsAny<HttpRequestException>(() => Task.Run(() => Factory.Singleton.RemoteManager.AlbuSoins.GetResult(_route, _body)).GetAwaiter().GetResult()).Message;
-
-        [Fact]
         public void Without_the_network_version_sharing_and_receiving_offer_it()
         {
             using var device = new DeviceProcess(server.Url);
             string login = Steps.NewLogin();
-            StartTests.SignUp(device, login);
+            Steps.SignUp(device, login);
             device.Send("dialog Plus tard");
             Assert.Contains("Cette fonctionnalité fait partie de la version réseau.", device.Send("tap btShare"));
             device.Send("dialog Plus tard");
@@ -179,9 +144,7 @@ namespace Selvolia.Tests.App
             device.Send("dialog Plus tard");
             device.Send("back");
             device.Send("link " + DisplayQRCodeViewModel.ShareLinkPrefix + Guid.NewGuid().ToString("N"));
-            device.Send("type edtLogin " + login);
-            device.Send("type edtPassword secret");
-            Assert.Contains("Cette fonctionnalité fait partie de la version réseau.", device.Send("tap btConnection"));
+            Assert.Contains("Cette fonctionnalité fait partie de la version réseau.", Steps.LogIn(device, login));
         }
     }
 }

@@ -12,16 +12,6 @@ namespace Selvolia.Tests.App
         {
         }
 
-        /// <summary>Signs up with a fresh login on its own device, which ends on home.</summary>
-        internal static string SignUp(DeviceProcess _device, string _login)
-        {
-            _device.Send("dialog J'accepte");
-            _device.Send("type edtLogin " + _login);
-            _device.Send("type edtPassword secret");
-            Assert.Contains("== InscrClientTypeActivity", _device.Send("tap btSubscription"));
-            return _device.Send("row rvDataSource 0");
-        }
-
         [Fact]
         public void Log_in_is_refused_with_a_wrong_password_then_reaches_home()
         {
@@ -81,9 +71,7 @@ namespace Selvolia.Tests.App
 
             string screen = device.Send("link albudoc:/patient/" + patientId);
             Assert.Contains("== LoginActivity:", screen);
-            device.Send("type edtLogin " + login);
-            device.Send("type edtPassword secret");
-            string timeline = device.Send("tap btConnection");
+            string timeline = LogIn(device, login);
             Assert.Contains("== TimelineActivity", timeline);
             Assert.Contains("tvwName  AppCompatTextView  \"EXEMPLE Patient\"", timeline);
         }
@@ -120,16 +108,12 @@ namespace Selvolia.Tests.App
             device.Send("dialog Plus tard");
             device.Send("back");
             device.Send("link albudoc:/autre");
-            device.Send("type edtLogin " + login);
-            device.Send("type edtPassword secret");
-            Assert.Contains("Ce lien ne peut pas être ouvert.", device.Send("tap btConnection"));
+            Assert.Contains("Ce lien ne peut pas être ouvert.", LogIn(device, login));
 
             // Nor a link to a patient this device doesn't hold: home stays.
             device.Send("back");
             device.Send("link albudoc:/patient/" + Guid.NewGuid());
-            device.Send("type edtLogin " + login);
-            device.Send("type edtPassword secret");
-            string home = device.Send("tap btConnection");
+            string home = LogIn(device, login);
             Assert.Contains("Ce lien ne peut pas être ouvert.", home);
             Assert.Contains("== HomeActivity", home);
             Assert.DoesNotContain("DIALOG", home);

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using Android.App;
-using Selvolia.Data.Entity;
 using Selvolia.Medical.AlbuSoins.App;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
 using Selvolia.Mobile.Common.Core;
@@ -25,32 +24,55 @@ namespace Selvolia.Tests.App
         }
     }
 
+    /// <summary>What app tests drive: the device shell's commands, each giving the screen printed after it.</summary>
+    public interface IShell
+    {
+        /// <summary>The last screen printed.</summary>
+        string Screen { get; }
+
+        string Send(string _command);
+    }
+
     /// <summary>The steps app tests share on the device shell and on its data folder.</summary>
     internal static class Steps
     {
-        public static string NewLogin() => "login-" + Guid.NewGuid().ToString("N");
+        public static string NewLogin()
+        {
+            return "login-" + Guid.NewGuid().ToString("N");
+        }
 
         /// <summary>Answers OK to the tutorials shown on _screen and gives the screen after them.</summary>
-        public static string Answer(DeviceProcess _device, string _screen)
+        public static string Answer(IShell _shell, string _screen)
         {
             while (_screen.Contains("DIALOG "))
-                _screen = _device.Send("dialog OK");
+                _screen = _shell.Send("dialog OK");
             return _screen;
         }
 
-        /// <summary>Logs in with _login on a device that shows the disclaimer; gives the screen after it.</summary>
-        public static string LogIn(DeviceProcess _device, string _login)
+        /// <summary>Signs up with _login (password "secret") as a nurse, which ends on home.</summary>
+        public static string SignUp(IShell _shell, string _login)
         {
-            _device.Send("dialog J'accepte");
-            _device.Send("type edtLogin " + _login);
-            _device.Send("type edtPassword secret");
-            return _device.Send("tap btConnection");
+            _shell.Send("dialog J'accepte");
+            _shell.Send("type edtLogin " + _login);
+            _shell.Send("type edtPassword secret");
+            Assert.Contains("== InscrClientTypeActivity", _shell.Send("tap btSubscription"));
+            return _shell.Send("row rvDataSource 0");
+        }
+
+        /// <summary>Logs in with _login and password "secret", the disclaimer accepted when shown; gives the screen after it.</summary>
+        public static string LogIn(IShell _shell, string _login)
+        {
+            if (_shell.Screen.Contains("DIALOG Avertissement"))
+                _shell.Send("dialog J'accepte");
+            _shell.Send("type edtLogin " + _login);
+            _shell.Send("type edtPassword secret");
+            return _shell.Send("tap btConnection");
         }
 
         /// <summary>Signs up a fresh nurse (or _login), declines the offer, runs _seed on the device and opens the patients list, tutorials answered.</summary>
         public static string OpenPatients(DeviceProcess _device, string _login = null, Action<DatabaseManager> _seed = null)
         {
-            StartTests.SignUp(_device, _login ?? NewLogin());
+            SignUp(_device, _login ?? NewLogin());
             _device.Send("dialog Plus tard");
             if (_seed != null)
                 OnDevice(_device.DataDir, _seed);
@@ -107,7 +129,7 @@ namespace Selvolia.Tests.App
     /// A device run in this process, the only place the store can be made paid, with the device shell's own
     /// commands; one at a time, each with its own data folder.
     /// </summary>
-    public sealed class Phone : IDisposable
+    public sealed class Phone : IShell, IDisposable
     {
         private static readonly MethodInfo run = typeof(Device.Program).GetMethod("Run", BindingFlags.NonPublic | BindingFlags.Static);
         private static readonly MethodInfo print = typeof(Device.Program).GetMethod("Print", BindingFlags.NonPublic | BindingFlags.Static);
@@ -128,15 +150,6 @@ namespace Selvolia.Tests.App
             Send("screen");
         }
 
-        public void SignUp(string _login)
-        {
-            Send("dialog J'accepte");
-            Send("type edtLogin " + _login);
-            Send("type edtPassword secret");
-            Send("tap btSubscription");
-            Send("row rvDataSource 0");
-        }
-
         /// <summary>Creates a patient from the patients list, which opens its timeline.</summary>
         public string NewPatient(string _lastname)
         {
@@ -154,6 +167,15 @@ namespace Selvolia.Tests.App
         };
 
         public string Data { get; }
+
+        /// <summary>The app's database on this phone.</summary>
+        public DatabaseManager Db
+        {
+            get
+            {
+                return Factory.Singleton.DatabaseManager;
+            }
+        }
 
         public string Screen { get; private set; }
 

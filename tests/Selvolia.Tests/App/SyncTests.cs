@@ -5,7 +5,6 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
 using Selvolia.Data.Entity;
-using Selvolia.Medical.AlbuSoins.App;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
 using Selvolia.Medical.AlbuSoinsV2.Synchro.Core.Synchro;
 using Selvolia.Mobile.Common.Core;
@@ -22,14 +21,12 @@ namespace Selvolia.Tests.App
         {
         }
 
-        private static DatabaseManager Db => Factory.Singleton.DatabaseManager;
-
         /// <summary>A note added while the timeline is under another screen, as the add screens do.</summary>
         private static Evenement AddNote(Phone _phone, string _text)
         {
             _phone.Send("tap btSeePatient");
-            Evenement note = Phone.Note(Db.Table<Patient>().First(p => p.Nom != "Exemple").PatientId, _text);
-            Db.Insert(note);
+            Evenement note = Phone.Note(_phone.Db.Table<Patient>().First(p => p.Nom != "Exemple").PatientId, _text);
+            _phone.Db.Insert(note);
             _phone.Send("back");
             return note;
         }
@@ -41,25 +38,22 @@ namespace Selvolia.Tests.App
             Evenement note;
             using (var first = new Phone(server.Url, true))
             {
-                first.SignUp(login);
+                SignUp(first, login);
                 first.NewPatient("Dupont");
                 note = AddNote(first, "Pansement refait");
                 Assert.Contains("\"Pansement refait\"", first.Screen);
                 first.Send("back");
-                first.Until(() => Db.Find<Evenement>(note.EvenementId).SyncStatus == eSyncStatus.Synced);
+                first.Until(() => first.Db.Find<Evenement>(note.EvenementId).SyncStatus == eSyncStatus.Synced);
             }
 
             using var second = new Phone(server.Url, true);
-            second.Send("dialog J'accepte");
-            second.Send("type edtLogin " + login);
-            second.Send("type edtPassword secret");
-            second.Send("tap btConnection");
+            LogIn(second, login);
             // The patient reached this device as sharing does: the timeline pull brings its entries.
-            Db.Insert(new Patient { PatientId = note.PatientId, Nom = "Dupont", SyncStatus = eSyncStatus.Synced });
+            second.Db.Insert(new Patient { PatientId = note.PatientId, Nom = "Dupont", SyncStatus = eSyncStatus.Synced });
             second.Send("tap btPatients");
             second.Send("rowtap rvPatients 0 flPatient");
             second.Until(() => second.Send("screen").Contains("\"Pansement refait\""));
-            Assert.NotNull(Db.Find<Patient>(note.PatientId).LastSyncDateData);
+            Assert.NotNull(second.Db.Find<Patient>(note.PatientId).LastSyncDateData);
         }
 
         [Fact]
@@ -70,13 +64,13 @@ namespace Selvolia.Tests.App
             try
             {
                 using var phone = new Phone(server.Url, false);
-                phone.SignUp(NewLogin());
+                SignUp(phone, NewLogin());
                 SettingsStore.Set("ServerUrl", "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
                 phone.NewPatient("Dupont");
                 Evenement note = AddNote(phone, "Pansement refait");
                 phone.Send("back");
                 Assert.False(listener.AcceptTcpClientAsync().Wait(1000));
-                Assert.Equal(eSyncStatus.None, Db.Find<Evenement>(note.EvenementId).SyncStatus);
+                Assert.Equal(eSyncStatus.None, phone.Db.Find<Evenement>(note.EvenementId).SyncStatus);
 
                 // A routine saved is sent, and nothing else of the timeline.
                 SettingsStore.Set("ServerUrl", server.Url);
@@ -87,9 +81,9 @@ namespace Selvolia.Tests.App
                 phone.Send("type edtConstanteName Toilette");
                 phone.Send("tap flSave");
                 phone.Send("back");
-                phone.Until(() => Db.Table<Sequence>().Single().SyncStatus == eSyncStatus.Synced);
-                Assert.Equal(eSyncStatus.None, Db.Find<Evenement>(note.EvenementId).SyncStatus);
-                Assert.Equal(eSyncStatus.None, Db.Find<Patient>(note.PatientId).SyncStatus);
+                phone.Until(() => phone.Db.Table<Sequence>().Single().SyncStatus == eSyncStatus.Synced);
+                Assert.Equal(eSyncStatus.None, phone.Db.Find<Evenement>(note.EvenementId).SyncStatus);
+                Assert.Equal(eSyncStatus.None, phone.Db.Find<Patient>(note.PatientId).SyncStatus);
             }
             finally
             {
@@ -121,26 +115,26 @@ namespace Selvolia.Tests.App
             {
                 using (var first = new Phone(server.Url, true, firstData))
                 {
-                    Db.Insert(patient);
-                    Db.InsertAll(Enumerable.Range(0, 150).Select(i => Phone.Note(patient.PatientId, "Note " + i)));
+                    first.Db.Insert(patient);
+                    first.Db.InsertAll(Enumerable.Range(0, 150).Select(i => Phone.Note(patient.PatientId, "Note " + i)));
                     Push(patient.PatientId);
-                    Assert.Empty(Db.LoadObjectsToPush<Evenement>());
+                    Assert.Empty(first.Db.LoadObjectsToPush<Evenement>());
                 }
 
                 using (var second = new Phone(server.Url, true))
                 {
                     TimelinePullResult pulled = Pull(patient.PatientId, null);
                     Assert.Equal(150, pulled.Items.Count(i => i.Value == eSyncAction.Added));
-                    Assert.Equal(eSyncStatus.Synced, Db.Find<Patient>(patient.PatientId).SyncStatus);
+                    Assert.Equal(eSyncStatus.Synced, second.Db.Find<Patient>(patient.PatientId).SyncStatus);
                     Assert.False(Pull(patient.PatientId, null).HasData);
 
-                    Evenement[] changed = Db.Table<Evenement>().Take(2).ToArray();
+                    Evenement[] changed = second.Db.Table<Evenement>().Take(2).ToArray();
                     changed[0].Texte = "Note corrigée";
                     changed[0].SyncStatus = eSyncStatus.PushNeeded;
                     changed[1].SyncStatus = eSyncStatus.Deleted;
-                    Db.UpdateAll(changed);
+                    second.Db.UpdateAll(changed);
                     Push(patient.PatientId);
-                    Assert.Equal(149, Db.Table<Evenement>().Count());
+                    Assert.Equal(149, second.Db.Table<Evenement>().Count());
                 }
 
                 using (var first = new Phone(server.Url, false, firstData))
@@ -148,15 +142,15 @@ namespace Selvolia.Tests.App
                     TimelinePullResult pulled = Pull(patient.PatientId, null);
                     Assert.Equal(new[] { eSyncAction.Updated, eSyncAction.Deleted }, pulled.Items.Values);
                     Assert.Equal("Note corrigée", pulled.Items.Keys.First().Texte);
-                    Assert.Equal(149, Db.Table<Evenement>().Count());
-                    DateTime? lastSync = Db.Find<Patient>(patient.PatientId).LastSyncDateData;
+                    Assert.Equal(149, first.Db.Table<Evenement>().Count());
+                    DateTime? lastSync = first.Db.Find<Patient>(patient.PatientId).LastSyncDateData;
                     Assert.NotNull(lastSync);
 
                     SettingsStore.Set("ServerUrl", "http://127.0.0.1:1");
                     TimelinePullResult failed = Pull(patient.PatientId, lastSync);
                     Assert.False(failed.IsSuccess);
                     Assert.Contains("HttpRequestException", failed.Message);
-                    Assert.Equal(lastSync, Db.Find<Patient>(patient.PatientId).LastSyncDateData);
+                    Assert.Equal(lastSync, first.Db.Find<Patient>(patient.PatientId).LastSyncDateData);
                 }
             }
             finally

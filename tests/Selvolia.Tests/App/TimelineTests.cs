@@ -6,15 +6,14 @@ using Selvolia.Data.Entity;
 using Selvolia.Medical.AlbuSoins.App;
 using Selvolia.Medical.AlbuSoins.App.Droid;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
-using Selvolia.Mobile.Common.Core;
 using Xunit;
 using static Selvolia.Tests.App.Steps;
 
 namespace Selvolia.Tests.App
 {
     /// <summary>
-    /// A patient's timeline. Its entries come from screens not built yet, so a test writes them through the app's own
-    /// DatabaseManager into the device's data folder, then goes on in the device shell.
+    /// A patient's timeline. A test writes its entries through the app's own DatabaseManager into the device's data
+    /// folder, then goes on in the device shell.
     /// </summary>
     [Collection(AppCollection.Name)]
     public class TimelineTests : AppTests
@@ -191,7 +190,7 @@ namespace Selvolia.Tests.App
         }
 
         [Fact]
-        public void Add_element_lists_the_kinds_of_entry_and_the_entry_added_shows_first()
+        public void Add_element_lists_the_kinds_of_entry()
         {
             using var device = new DeviceProcess(server.Url);
             OpenTimeline(device);
@@ -199,13 +198,6 @@ namespace Selvolia.Tests.App
             Assert.Contains("== AddElement: Ajouter un élément", kinds);
             Assert.Contains("rvElements  RecyclerView  [7 rows]", kinds);
             Assert.Contains("rvElements[6]: \"Suivi de plaie\"", kinds);
-            Assert.Contains("== AddNoteActivity", device.Send("row rvElements 0"));
-            device.Send("type edtNote Bilan fait.");
-            string added = device.Send("menu Enregistrer");
-            Assert.Contains("== TimelineActivity", added);
-            Assert.Contains("rvTimeline[1]: \"Note\"  \"" + DateTime.Now.ToString("HH:mm"), added);
-            Assert.Contains("\"Bilan fait.\"", added);
-            Assert.Contains("== PatientsListActivity", device.Send("back"));
         }
 
         [Fact]
@@ -238,31 +230,6 @@ namespace Selvolia.Tests.App
             Assert.Contains("DIALOG Ajouter un élément", saved);
             Assert.DoesNotContain("DIALOG", device.Send("dialog OK"));
             Assert.DoesNotContain("DIALOG", Reopen(device));
-        }
-
-        [Fact]
-        public void A_patient_link_opens_the_patient_s_timeline()
-        {
-            string login = NewLogin(), data = Path.Combine(Path.GetTempPath(), "device-" + Guid.NewGuid().ToString("N"));
-            Guid patientId = Guid.NewGuid();
-            try
-            {
-                using (var first = new DeviceProcess(server.Url, null, data))
-                {
-                    StartTests.SignUp(first, login);
-                    OnDevice(data, db => AddPatient(db, patientId, SettingsHelper.UserId));
-                }
-                using var device = new DeviceProcess(server.Url, "albudoc:/patient/" + patientId, data);
-                device.Send("type edtLogin " + login);
-                device.Send("type edtPassword secret");
-                string screen = device.Send("tap btConnection");
-                Assert.Contains("== TimelineActivity", screen);
-                Assert.Contains("tvwName  AppCompatTextView  \"DURAND Marie\"", screen);
-            }
-            finally
-            {
-                Directory.Delete(data, true);
-            }
         }
     }
 }

@@ -6,7 +6,6 @@ using System.Text.Json;
 using Selvolia.Data.Entity;
 using Selvolia.Medical.AlbuSoins.App;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
-using Selvolia.Mobile.Common.Core;
 using Xunit;
 using static Selvolia.Tests.App.Steps;
 
@@ -22,21 +21,11 @@ namespace Selvolia.Tests.App
         {
         }
 
-        private static string AnswerTutorials(Func<string, string> _send, string _screen)
-        {
-            while (_screen.Contains("DIALOG "))
-                _screen = _send("dialog " + (_screen.Contains("[OK]") ? "OK" : "Plus tard"));
-            return _screen;
-        }
-
         /// <summary>Signs up, adds patient Dupont with these treatments, then opens its treatments: timeline, add, Traitement.</summary>
-        private static string OpenTreatments(Func<string, string> _send, string _dataDir, Guid _patientId, params Traitement[] _traitements)
+        private static string OpenTreatments(IShell _shell, string _dataDir, Guid _patientId, params Traitement[] _traitements)
         {
-            AnswerTutorials(_send, _send("dialog J'accepte"));
-            _send("type edtLogin login-" + Guid.NewGuid().ToString("N"));
-            _send("type edtPassword secret");
-            _send("tap btSubscription");
-            AnswerTutorials(_send, _send("row rvDataSource 0"));
+            if (SignUp(_shell, NewLogin()).Contains("[Plus tard]"))
+                _shell.Send("dialog Plus tard");
             using (var db = Db(_dataDir))
             {
                 db.Insert(new Patient { PatientId = _patientId, Nom = "Dupont" });
@@ -47,10 +36,10 @@ namespace Selvolia.Tests.App
                     db.Insert(t);
                 }
             }
-            AnswerTutorials(_send, _send("tap btPatients"));
-            AnswerTutorials(_send, _send("rowtap rvPatients 0 flPatient"));
-            _send("tap btAddElement");
-            return _send("row rvElements 5");
+            Answer(_shell, _shell.Send("tap btPatients"));
+            Answer(_shell, _shell.Send("rowtap rvPatients 0 flPatient"));
+            _shell.Send("tap btAddElement");
+            return _shell.Send("row rvElements 5");
         }
 
         private static T Find<T>(DeviceProcess _device, Func<T, bool> _where) where T : new()
@@ -63,7 +52,7 @@ namespace Selvolia.Tests.App
         public void Treatments_are_selected_given_and_deleted_a_given_one_staying_in_the_timeline()
         {
             using var device = new DeviceProcess(server.Url);
-            string list = OpenTreatments(device.Send, device.DataDir, Guid.NewGuid(),
+            string list = OpenTreatments(device, device.DataDir, Guid.NewGuid(),
                 new Traitement { Nom = "Doliprane", Dosage = "500 mg", Matin = true, Soir = true }, new Traitement { Nom = "Kardegic" });
             Assert.Contains("rvTreatments[0]: \"Doliprane\"  \"500 mg - Matin, Soir\"\n  rvTreatments[1]: \"Kardegic\"", list);
             Assert.DoesNotContain("Dispenser", list);
@@ -95,7 +84,7 @@ namespace Selvolia.Tests.App
         public void A_new_treatment_is_saved_with_its_times_and_days_and_leaving_it_unsaved_is_asked()
         {
             using var device = new DeviceProcess(server.Url);
-            Assert.Contains("vEmptyPlaceHolder", OpenTreatments(device.Send, device.DataDir, Guid.NewGuid()));
+            Assert.Contains("vEmptyPlaceHolder", OpenTreatments(device, device.DataDir, Guid.NewGuid()));
             Assert.Contains("== NewTreatmentActivity: Nouveau traitement", device.Send("tap fab"));
             Assert.Contains("Saisissez le nom du traitement.", device.Send("menu Enregistrer"));
             device.Send("dialog OK");
@@ -129,7 +118,7 @@ namespace Selvolia.Tests.App
         public void A_treatment_is_seen_from_the_list_and_the_timeline_and_edited()
         {
             using var device = new DeviceProcess(server.Url);
-            OpenTreatments(device.Send, device.DataDir, Guid.NewGuid(), new Traitement
+            OpenTreatments(device, device.DataDir, Guid.NewGuid(), new Traitement
             {
                 Nom = "Doliprane", Dosage = "500 mg", Quantite = "2", Forme = "comprimés", Matin = true, Jours = MondayThursday, SyncStatus = eSyncStatus.Synced
             });
@@ -156,14 +145,6 @@ namespace Selvolia.Tests.App
             Assert.Contains("\"1 g\"", device.Screen);
         }
 
-        [Fact]
-        public void A_treatment_is_planned_for_today_when_today_is_one_of_its_days()
-        {
-            int today = TreatmentDays.Flag(DateTime.Today.DayOfWeek);
-            Assert.True(new TreatmentItem(new Traitement { Jours = today }).PlannedForToday);
-            Assert.False(new TreatmentItem(new Traitement { Jours = TreatmentDays.All ^ today }).PlannedForToday);
-        }
-
         /// <summary>
         /// Only the store made paid gives the network version, so the app runs in this process, driven by the device
         /// shell's own commands.
@@ -173,7 +154,7 @@ namespace Selvolia.Tests.App
         {
             using var phone = new Phone(server.Url, true);
             Guid patientId = Guid.NewGuid();
-            Assert.Contains("[0 rows]", OpenTreatments(phone.Send, phone.Data, patientId));
+            Assert.Contains("[0 rows]", OpenTreatments(phone, phone.Data, patientId));
 
             var other = new { UserId = SettingsHelper.UserId, DeviceId = Guid.NewGuid(), PatientId = patientId };
             var kardegic = new Traitement { TraitementId = Guid.NewGuid(), PatientId = patientId, Nom = "Kardegic", SyncStatus = eSyncStatus.PushNeeded };

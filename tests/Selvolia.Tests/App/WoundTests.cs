@@ -1,4 +1,3 @@
-using System;
 using Selvolia.Data.Entity;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
 using Xunit;
