@@ -6,6 +6,9 @@ namespace Com.Crashlytics.Android
         /// <summary>The user id crash reports are tagged with.</summary>
         public static string UserIdentifier { get; private set; }
 
-        public static void SetUserIdentifier(string _identifier) => UserIdentifier = _identifier;
+        public static void SetUserIdentifier(string _identifier)
+        {
+            UserIdentifier = _identifier;
+        }
     }
 }

@@ -22,10 +22,16 @@ namespace Com.Miguelcatalan.Materialsearchview
         public bool IsSearchOpen { get; private set; }
         public string Query { get; private set; } = "";
 
-        public void SetOnQueryTextListener(IOnQueryTextListener _listener) => listener = _listener;
+        public void SetOnQueryTextListener(IOnQueryTextListener _listener)
+        {
+            listener = _listener;
+        }
 
         /// <summary>Picking the item opens the search.</summary>
-        public void SetMenuItem(IMenuItem _menuItem) => _menuItem.SetOnMenuItemClickListener(new OpenOnClick(this));
+        public void SetMenuItem(IMenuItem _menuItem)
+        {
+            _menuItem.SetOnMenuItemClickListener(new OpenOnClick(this));
+        }
 
         public void SetMenuItem(IMenuItem _menuItem, IOnQueryTextListener _listener)
         {

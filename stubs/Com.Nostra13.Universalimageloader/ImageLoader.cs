@@ -24,7 +24,10 @@ namespace Com.Nostra13.Universalimageloader.Core
                 return this;
             }
 
-            public DisplayImageOptions Build() => new DisplayImageOptions(this);
+            public DisplayImageOptions Build()
+            {
+                return new DisplayImageOptions(this);
+            }
         }
     }
 

@@ -177,10 +177,16 @@ namespace Device
             return AndroidHost.Current?.Window.DecorView ?? throw new InvalidOperationException("no activity is shown");
         }
 
-        private static View Find(View _root, string _name) => Shown(_root).FirstOrDefault(v => AndroidHost.IdName(v.Id) == _name)
-            ?? throw new InvalidOperationException("no " + _name + " on the screen");
+        private static View Find(View _root, string _name)
+        {
+            return Shown(_root).FirstOrDefault(v => AndroidHost.IdName(v.Id) == _name)
+                ?? throw new InvalidOperationException("no " + _name + " on the screen");
+        }
 
-        private static View Usable(View _view) => _view.Enabled ? _view : throw new InvalidOperationException(AndroidHost.IdName(_view.Id) + " is disabled");
+        private static View Usable(View _view)
+        {
+            return _view.Enabled ? _view : throw new InvalidOperationException(AndroidHost.IdName(_view.Id) + " is disabled");
+        }
 
         private static void Tap(View _view)
         {
@@ -195,8 +201,11 @@ namespace Device
         }
 
         /// <summary>The rows of a list (a RecyclerView's item views, a TabLayout's tabs); null for other views.</summary>
-        private static List<View> Rows(View _view) => _view is RecyclerView r ? Children(r).ToList()
-            : _view is TabLayout t ? Children(t.GetChildAt(0)).ToList() : null;
+        private static List<View> Rows(View _view)
+        {
+            return _view is RecyclerView r ? Children(r).ToList()
+                : _view is TabLayout t ? Children(t.GetChildAt(0)).ToList() : null;
+        }
 
         /// <summary>A ViewPager shows only its current page.</summary>
         private static IEnumerable<View> Children(View _view)
@@ -207,8 +216,11 @@ namespace Device
         }
 
         /// <summary>The view and its descendants that are on screen (visible up to the root).</summary>
-        private static IEnumerable<View> Shown(View _view) => _view.Visibility != ViewStates.Visible ? Enumerable.Empty<View>()
-            : new[] { _view }.Concat(Children(_view).SelectMany(Shown));
+        private static IEnumerable<View> Shown(View _view)
+        {
+            return _view.Visibility != ViewStates.Visible ? Enumerable.Empty<View>()
+                : new[] { _view }.Concat(Children(_view).SelectMany(Shown));
+        }
 
         private static void SelectMenu(string _arg)
         {
@@ -361,8 +373,14 @@ namespace Device
             return (text + " " + state).Trim();
         }
 
-        private static string Quote(string _text) => "\"" + Flat(_text) + "\"";
+        private static string Quote(string _text)
+        {
+            return "\"" + Flat(_text) + "\"";
+        }
 
-        private static string Flat(string _text) => (_text ?? "").Replace("\r", "").Replace("\n", "\\n");
+        private static string Flat(string _text)
+        {
+            return (_text ?? "").Replace("\r", "").Replace("\n", "\\n");
+        }
     }
 }

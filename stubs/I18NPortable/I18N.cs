@@ -60,6 +60,9 @@ namespace I18NPortable
     public static class I18NExtensions
     {
         /// <summary>The key's text in the app's locale file; a missing key shows as the key itself.</summary>
-        public static string Translate(this string _key, params object[] _args) => I18N.Current.Translate(_key, _args);
+        public static string Translate(this string _key, params object[] _args)
+        {
+            return I18N.Current.Translate(_key, _args);
+        }
     }
 }

@@ -77,8 +77,14 @@ namespace MikePhil.Charting.Data
             y = _y;
         }
 
-        public float GetX() => x;
-        public float GetY() => y;
+        public float GetX()
+        {
+            return x;
+        }
+        public float GetY()
+        {
+            return y;
+        }
     }
 
     public class LineDataSet : Java.Lang.Object, ILineDataSet
@@ -92,7 +98,13 @@ namespace MikePhil.Charting.Data
         }
 
         public string Label { get; }
-        public int EntryCount => values.Count;
+        public int EntryCount
+        {
+            get
+            {
+                return values.Count;
+            }
+        }
         public int Color { get; set; }
         public int CircleColor { get; private set; }
         public float LineWidth { get; set; } = 1f;
@@ -104,10 +116,22 @@ namespace MikePhil.Charting.Data
         public float ValueTextSize { get; set; } = 17f;
         public IValueFormatter ValueFormatter { get; set; }
 
-        public Entry GetEntryForIndex(int _index) => values[_index];
-        public void SetCircleColor(int _color) => CircleColor = _color;
-        public void SetDrawCircleHole(bool _enabled) => DrawCircleHole = _enabled;
-        public void SetDrawValues(bool _enabled) => DrawValues = _enabled;
+        public Entry GetEntryForIndex(int _index)
+        {
+            return values[_index];
+        }
+        public void SetCircleColor(int _color)
+        {
+            CircleColor = _color;
+        }
+        public void SetDrawCircleHole(bool _enabled)
+        {
+            DrawCircleHole = _enabled;
+        }
+        public void SetDrawValues(bool _enabled)
+        {
+            DrawValues = _enabled;
+        }
     }
 
     public class LineData : Java.Lang.Object
@@ -118,7 +142,13 @@ namespace MikePhil.Charting.Data
         }
 
         public IList<ILineDataSet> DataSets { get; }
-        public int DataSetCount => DataSets.Count;
+        public int DataSetCount
+        {
+            get
+            {
+                return DataSets.Count;
+            }
+        }
     }
 }
 
@@ -142,10 +172,22 @@ namespace MikePhil.Charting.Components
         public float? AxisMinimum { get; private set; }
         public float? AxisMaximum { get; private set; }
 
-        public void SetDrawGridLines(bool _enabled) => DrawGridLines = _enabled;
-        public void SetDrawAxisLine(bool _enabled) => DrawAxisLine = _enabled;
-        public void SetAxisMinValue(float _min) => AxisMinimum = _min;
-        public void SetAxisMaxValue(float _max) => AxisMaximum = _max;
+        public void SetDrawGridLines(bool _enabled)
+        {
+            DrawGridLines = _enabled;
+        }
+        public void SetDrawAxisLine(bool _enabled)
+        {
+            DrawAxisLine = _enabled;
+        }
+        public void SetAxisMinValue(float _min)
+        {
+            AxisMinimum = _min;
+        }
+        public void SetAxisMaxValue(float _max)
+        {
+            AxisMaximum = _max;
+        }
 
         public void SetLabelCount(int _count, bool _force)
         {
@@ -187,7 +229,10 @@ namespace MikePhil.Charting.Components
         public AxisDependency Dependency { get; }
         public YAxisLabelPosition LabelPosition { get; private set; }
 
-        public void SetPosition(YAxisLabelPosition _position) => LabelPosition = _position;
+        public void SetPosition(YAxisLabelPosition _position)
+        {
+            LabelPosition = _position;
+        }
     }
 
     public class Legend : ComponentBase
@@ -255,15 +300,42 @@ namespace MikePhil.Charting.Charts
         public float CenterX { get; private set; }
         public float CenterY { get; private set; }
 
-        public void SetDescription(string _description) => Description = _description;
-        public void SetTouchEnabled(bool _enabled) => TouchEnabled = _enabled;
-        public void SetScaleEnabled(bool _enabled) => ScaleXEnabled = ScaleYEnabled = _enabled;
-        public void SetDrawBorders(bool _enabled) => DrawBorders = _enabled;
-        public void SetBorderWidth(float _width) => BorderWidth = _width;
-        public void SetDrawGridBackground(bool _enabled) => DrawGridBackground = _enabled;
-        public void SetDrawMarkerViews(bool _enabled) => DrawMarkerViews = _enabled;
-        public void HighlightValues(MikePhil.Charting.Highlight.Highlight[] _highs) => Highlighted = _highs;
-        public void SetVisibleXRangeMinimum(float _minXRange) => VisibleXRangeMinimum = _minXRange;
+        public void SetDescription(string _description)
+        {
+            Description = _description;
+        }
+        public void SetTouchEnabled(bool _enabled)
+        {
+            TouchEnabled = _enabled;
+        }
+        public void SetScaleEnabled(bool _enabled)
+        {
+            ScaleXEnabled = ScaleYEnabled = _enabled;
+        }
+        public void SetDrawBorders(bool _enabled)
+        {
+            DrawBorders = _enabled;
+        }
+        public void SetBorderWidth(float _width)
+        {
+            BorderWidth = _width;
+        }
+        public void SetDrawGridBackground(bool _enabled)
+        {
+            DrawGridBackground = _enabled;
+        }
+        public void SetDrawMarkerViews(bool _enabled)
+        {
+            DrawMarkerViews = _enabled;
+        }
+        public void HighlightValues(MikePhil.Charting.Highlight.Highlight[] _highs)
+        {
+            Highlighted = _highs;
+        }
+        public void SetVisibleXRangeMinimum(float _minXRange)
+        {
+            VisibleXRangeMinimum = _minXRange;
+        }
 
         /// <summary>A finger's tap on that value of that line: highlights it and shows the marker on it; false when taps highlight nothing.</summary>
         public bool TapValue(int _dataSetIndex, int _index)

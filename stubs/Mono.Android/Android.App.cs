@@ -94,8 +94,20 @@ namespace Android.App
         public bool IsFinishing { get; internal set; }
         public bool IsDestroyed { get; internal set; }
         public string Title { get; set; }
-        public Window Window => window ?? (window = new Window(this));
-        public LayoutInflater LayoutInflater => inflater ?? (inflater = new LayoutInflater(this));
+        public Window Window
+        {
+            get
+            {
+                return window ?? (window = new Window(this));
+            }
+        }
+        public LayoutInflater LayoutInflater
+        {
+            get
+            {
+                return inflater ?? (inflater = new LayoutInflater(this));
+            }
+        }
 
         public void SetContentView(int _layoutResId)
         {
@@ -104,11 +116,23 @@ namespace Android.App
             LayoutInflater.Inflate(_layoutResId, root, true);
         }
 
-        public View FindViewById(int _id) => Window.DecorView.FindViewById(_id);
-        public T FindViewById<T>(int _id) where T : View => (T)FindViewById(_id);
+        public View FindViewById(int _id)
+        {
+            return Window.DecorView.FindViewById(_id);
+        }
+        public T FindViewById<T>(int _id) where T : View
+        {
+            return (T)FindViewById(_id);
+        }
 
-        public override void StartActivity(Intent _intent) => AndroidHost.Launch(_intent, this, -1);
-        public void StartActivityForResult(Intent _intent, int _requestCode) => AndroidHost.Launch(_intent, this, _requestCode);
+        public override void StartActivity(Intent _intent)
+        {
+            AndroidHost.Launch(_intent, this, -1);
+        }
+        public void StartActivityForResult(Intent _intent, int _requestCode)
+        {
+            AndroidHost.Launch(_intent, this, _requestCode);
+        }
 
 
         public void SetResult(Result _resultCode, Intent _data)
@@ -117,8 +141,14 @@ namespace Android.App
             resultData = _data;
         }
 
-        public virtual void Finish() => AndroidHost.Finish(this);
-        public void RunOnUiThread(Action _action) => AndroidHost.RunOnUiThread(_action);
+        public virtual void Finish()
+        {
+            AndroidHost.Finish(this);
+        }
+        public void RunOnUiThread(Action _action)
+        {
+            AndroidHost.RunOnUiThread(_action);
+        }
 
         protected internal virtual void OnCreate(Bundle _savedInstanceState) { }
         protected internal virtual void OnStart() { }
@@ -130,14 +160,32 @@ namespace Android.App
         protected internal virtual void OnActivityResult(int _requestCode, Result _resultCode, Intent _data) { }
         public virtual void OnAttachedToWindow() { }
         public virtual void OnConfigurationChanged(Configuration _newConfig) { }
-        public virtual bool OnCreateOptionsMenu(IMenu _menu) => true;
-        public virtual bool OnOptionsItemSelected(IMenuItem _item) => false;
-        public virtual void OnBackPressed() => Finish();
+        public virtual bool OnCreateOptionsMenu(IMenu _menu)
+        {
+            return true;
+        }
+        public virtual bool OnOptionsItemSelected(IMenuItem _item)
+        {
+            return false;
+        }
+        public virtual void OnBackPressed()
+        {
+            Finish();
+        }
         public virtual void OnRequestPermissionsResult(int _requestCode, string[] _permissions, Permission[] _grantResults) { }
 
-        internal virtual void PerformResume() => OnResume();
-        internal virtual void PerformPause() => OnPause();
-        internal virtual void PerformDestroy() => OnDestroy();
+        internal virtual void PerformResume()
+        {
+            OnResume();
+        }
+        internal virtual void PerformPause()
+        {
+            OnPause();
+        }
+        internal virtual void PerformDestroy()
+        {
+            OnDestroy();
+        }
     }
 
     public class Dialog : Java.Lang.Object
@@ -155,8 +203,14 @@ namespace Android.App
         public event EventHandler CancelEvent;
         public event EventHandler DismissEvent;
 
-        public void SetTitle(string _title) => Title = _title;
-        public void SetCancelable(bool _flag) => Cancelable = _flag;
+        public void SetTitle(string _title)
+        {
+            Title = _title;
+        }
+        public void SetCancelable(bool _flag)
+        {
+            Cancelable = _flag;
+        }
 
         public virtual void Show()
         {
@@ -193,9 +247,18 @@ namespace Android.App
         public string Message { get; private set; }
         public string[] Items { get; private set; }
 
-        public void SetMessage(string _message) => Message = _message;
-        public void SetButton(int _whichButton, string _text, EventHandler<DialogClickEventArgs> _handler) => buttons[_whichButton] = (_text, _handler);
-        public string GetButtonText(DialogButtonType _which) => buttons.TryGetValue((int)_which, out var b) ? b.Text : null;
+        public void SetMessage(string _message)
+        {
+            Message = _message;
+        }
+        public void SetButton(int _whichButton, string _text, EventHandler<DialogClickEventArgs> _handler)
+        {
+            buttons[_whichButton] = (_text, _handler);
+        }
+        public string GetButtonText(DialogButtonType _which)
+        {
+            return buttons.TryGetValue((int)_which, out var b) ? b.Text : null;
+        }
 
         public void Click(DialogButtonType _which)
         {
@@ -229,12 +292,30 @@ namespace Android.App
                 return this;
             }
 
-            public Builder SetTitle(string _title) => Step(d => d.SetTitle(_title));
-            public Builder SetMessage(string _message) => Step(d => d.SetMessage(_message));
-            public Builder SetCancelable(bool _cancelable) => Step(d => d.SetCancelable(_cancelable));
-            public Builder SetPositiveButton(string _text, EventHandler<DialogClickEventArgs> _handler) => Step(d => d.SetButton((int)DialogButtonType.Positive, _text, _handler));
-            public Builder SetNegativeButton(string _text, EventHandler<DialogClickEventArgs> _handler) => Step(d => d.SetButton((int)DialogButtonType.Negative, _text, _handler));
-            public Builder SetItems(string[] _items, EventHandler<DialogClickEventArgs> _handler) => Step(d => { d.Items = _items; d.itemsHandler = _handler; });
+            public Builder SetTitle(string _title)
+            {
+                return Step(d => d.SetTitle(_title));
+            }
+            public Builder SetMessage(string _message)
+            {
+                return Step(d => d.SetMessage(_message));
+            }
+            public Builder SetCancelable(bool _cancelable)
+            {
+                return Step(d => d.SetCancelable(_cancelable));
+            }
+            public Builder SetPositiveButton(string _text, EventHandler<DialogClickEventArgs> _handler)
+            {
+                return Step(d => d.SetButton((int)DialogButtonType.Positive, _text, _handler));
+            }
+            public Builder SetNegativeButton(string _text, EventHandler<DialogClickEventArgs> _handler)
+            {
+                return Step(d => d.SetButton((int)DialogButtonType.Negative, _text, _handler));
+            }
+            public Builder SetItems(string[] _items, EventHandler<DialogClickEventArgs> _handler)
+            {
+                return Step(d => { d.Items = _items; d.itemsHandler = _handler; });
+            }
 
             public AlertDialog Create()
             {
@@ -267,15 +348,33 @@ namespace Android.App
         private static int uiThread = Environment.CurrentManagedThreadId;
 
         public static string DataDir { get; private set; } = Path.Combine(Path.GetTempPath(), "androidhost");
-        public static Activity Current => stack.LastOrDefault();
-        public static Dialog Dialog => dialogs.LastOrDefault();
+        public static Activity Current
+        {
+            get
+            {
+                return stack.LastOrDefault();
+            }
+        }
+        public static Dialog Dialog
+        {
+            get
+            {
+                return dialogs.LastOrDefault();
+            }
+        }
         public static List<string> Toasts { get; } = new List<string>();
         public static List<Snackbar> Snackbars { get; } = new List<Snackbar>();
         /// <summary>Intents no activity of the app answers (they would go to another app).</summary>
         public static List<Intent> OutsideIntents { get; } = new List<Intent>();
 
         /// <summary>The current activity's options menu (null when it shows none).</summary>
-        public static IMenu Menu => Current?.menu;
+        public static IMenu Menu
+        {
+            get
+            {
+                return Current?.menu;
+            }
+        }
 
         public static void Start(Assembly _appAssembly, string _dataDir)
         {
@@ -353,19 +452,37 @@ namespace Android.App
         }
 
         /// <summary>The files the speaker is playing.</summary>
-        public static IEnumerable<string> Sounds => Android.Media.MediaPlayer.playing.Select(p => p.DataSource).ToList();
+        public static IEnumerable<string> Sounds
+        {
+            get
+            {
+                return Android.Media.MediaPlayer.playing.Select(p => p.DataSource).ToList();
+            }
+        }
 
         /// <summary>The picture the camera takes from now on (null: none, taking one is cancelled).</summary>
-        public static void SetCameraPicture(string _file) => Android.Provider.MediaStore.picture = _file;
+        public static void SetCameraPicture(string _file)
+        {
+            Android.Provider.MediaStore.picture = _file;
+        }
 
         /// <summary>The sound the microphone hears from now on (null: no microphone).</summary>
-        public static void SetMicrophoneSound(string _file) => Android.Media.MediaRecorder.sound = _file;
+        public static void SetMicrophoneSound(string _file)
+        {
+            Android.Media.MediaRecorder.sound = _file;
+        }
 
         /// <summary>Holds a code with that text before the open scanner.</summary>
-        public static void Scan(string _text) => Android.Hardware.CodeScanner.Scan(_text);
+        public static void Scan(string _text)
+        {
+            Android.Hardware.CodeScanner.Scan(_text);
+        }
 
         /// <summary>The name of a resource id, e.g. a view id's "btConnection" (null if unknown).</summary>
-        public static string IdName(int _id) => Resources.NameOf(_id)?[1];
+        public static string IdName(int _id)
+        {
+            return Resources.NameOf(_id)?[1];
+        }
 
         /// <summary>A finger's tap: as on the phone, a view that doesn't take taps hands it to the nearest ancestor that does.</summary>
         public static bool Tap(View _view)
@@ -436,21 +553,50 @@ namespace Android.App
         /// </summary>
         private sealed class UiContext : SynchronizationContext
         {
-            public override void Post(SendOrPostCallback _d, object _state) => AndroidHost.Post(() => _d(_state), 0);
-            public override void Send(SendOrPostCallback _d, object _state) => _d(_state);
-            public override void OperationStarted() => Interlocked.Increment(ref operations);
-            public override void OperationCompleted() => Interlocked.Decrement(ref operations);
-            public override SynchronizationContext CreateCopy() => this;
+            public override void Post(SendOrPostCallback _d, object _state)
+            {
+                AndroidHost.Post(() => _d(_state), 0);
+            }
+            public override void Send(SendOrPostCallback _d, object _state)
+            {
+                _d(_state);
+            }
+            public override void OperationStarted()
+            {
+                Interlocked.Increment(ref operations);
+            }
+            public override void OperationCompleted()
+            {
+                Interlocked.Decrement(ref operations);
+            }
+            public override SynchronizationContext CreateCopy()
+            {
+                return this;
+            }
         }
 
         /// <summary>The device grants every permission asked.</summary>
-        internal static void RequestPermissions(Activity _activity, string[] _permissions, int _requestCode) =>
+        internal static void RequestPermissions(Activity _activity, string[] _permissions, int _requestCode)
+        {
             Post(() => _activity.OnRequestPermissionsResult(_requestCode, _permissions, _permissions.Select(p => Permission.Granted).ToArray()), 0);
+        }
 
-        internal static void Show(Dialog _dialog) => dialogs.Add(_dialog);
-        internal static void Hide(Dialog _dialog) => dialogs.Remove(_dialog);
-        internal static void Show(Toast _toast) => Toasts.Add(_toast.Text);
-        internal static void Show(Snackbar _snackbar) => Snackbars.Add(_snackbar);
+        internal static void Show(Dialog _dialog)
+        {
+            dialogs.Add(_dialog);
+        }
+        internal static void Hide(Dialog _dialog)
+        {
+            dialogs.Remove(_dialog);
+        }
+        internal static void Show(Toast _toast)
+        {
+            Toasts.Add(_toast.Text);
+        }
+        internal static void Show(Snackbar _snackbar)
+        {
+            Snackbars.Add(_snackbar);
+        }
 
         internal static Activity Launch(Intent _intent, Activity _caller, int _requestCode)
         {
@@ -559,12 +705,18 @@ namespace Android.App
         }
 
         /// <summary>The app activity whose intent filter takes the intent's action and data scheme.</summary>
-        private static Type Resolve(Intent _intent) => AppTypes().FirstOrDefault(t => typeof(Activity).IsAssignableFrom(t) && t.GetCustomAttributes<IntentFilterAttribute>().Any(f =>
-            (f.Actions == null || f.Actions.Contains(_intent.Action)) && string.Equals(f.DataScheme, _intent.Data?.Scheme, StringComparison.OrdinalIgnoreCase)));
+        private static Type Resolve(Intent _intent)
+        {
+            return AppTypes().FirstOrDefault(t => typeof(Activity).IsAssignableFrom(t) && t.GetCustomAttributes<IntentFilterAttribute>().Any(f =>
+                (f.Actions == null || f.Actions.Contains(_intent.Action)) && string.Equals(f.DataScheme, _intent.Data?.Scheme, StringComparison.OrdinalIgnoreCase)));
+        }
 
-        private static IEnumerable<Type> AppTypes() => AppDomain.CurrentDomain.GetAssemblies()
-            .Where(a => !a.IsDynamic && a != typeof(AndroidHost).Assembly && a.GetReferencedAssemblies().Any(r => r.Name == "Mono.Android"))
-            .SelectMany(a => a.GetTypes()).Where(t => !t.IsAbstract);
+        private static IEnumerable<Type> AppTypes()
+        {
+            return AppDomain.CurrentDomain.GetAssemblies()
+                .Where(a => !a.IsDynamic && a != typeof(AndroidHost).Assembly && a.GetReferencedAssemblies().Any(r => r.Name == "Mono.Android"))
+                .SelectMany(a => a.GetTypes()).Where(t => !t.IsAbstract);
+        }
 
         private static void LoadReferences(Assembly _assembly, HashSet<string> _seen)
         {

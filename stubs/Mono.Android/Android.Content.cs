@@ -15,14 +15,29 @@ namespace Android.Content
 {
     public abstract class Context : Java.Lang.Object
     {
-        public virtual Android.Content.Res.Resources Resources => Android.Content.Res.Resources.Instance;
+        public virtual Android.Content.Res.Resources Resources
+        {
+            get
+            {
+                return Android.Content.Res.Resources.Instance;
+            }
+        }
         public int ThemeResId { get; private set; }
 
         public const string LocationService = "location";
 
-        public virtual void SetTheme(int _resid) => ThemeResId = _resid;
-        public Java.Lang.Object GetSystemService(string _name) => _name == LocationService ? Android.Locations.LocationManager.Instance : null;
-        public virtual void StartActivity(Intent _intent) => AndroidHost.Launch(_intent, null, -1);
+        public virtual void SetTheme(int _resid)
+        {
+            ThemeResId = _resid;
+        }
+        public Java.Lang.Object GetSystemService(string _name)
+        {
+            return _name == LocationService ? Android.Locations.LocationManager.Instance : null;
+        }
+        public virtual void StartActivity(Intent _intent)
+        {
+            AndroidHost.Launch(_intent, null, -1);
+        }
     }
 
     public class Intent : Java.Lang.Object
@@ -73,9 +88,18 @@ namespace Android.Content
         public Intent PutExtra(string _name, int _value) { Put().PutInt(_name, _value); return this; }
         public Intent PutExtra(string _name, IParcelable _value) { Put().PutParcelable(_name, _value); return this; }
 
-        public string GetStringExtra(string _name) => Extras?.GetString(_name);
-        public int GetIntExtra(string _name, int _default) => Extras == null ? _default : Extras.GetInt(_name, _default);
-        public IParcelable GetParcelableExtra(string _name) => Extras?.GetParcelable(_name);
+        public string GetStringExtra(string _name)
+        {
+            return Extras?.GetString(_name);
+        }
+        public int GetIntExtra(string _name, int _default)
+        {
+            return Extras == null ? _default : Extras.GetInt(_name, _default);
+        }
+        public IParcelable GetParcelableExtra(string _name)
+        {
+            return Extras?.GetParcelable(_name);
+        }
     }
 
     public enum DialogButtonType
@@ -192,9 +216,15 @@ namespace Android.Content.Res
             }
         }
 
-        internal static int IdOf(string _kind, string _name) => Load() && ids.TryGetValue(_kind, out var map) && map.TryGetValue(_name, out int id) ? id : 0;
+        internal static int IdOf(string _kind, string _name)
+        {
+            return Load() && ids.TryGetValue(_kind, out var map) && map.TryGetValue(_name, out int id) ? id : 0;
+        }
 
-        internal static string[] NameOf(int _id) => Load() && names.TryGetValue(_id, out string[] n) ? n : null;
+        internal static string[] NameOf(int _id)
+        {
+            return Load() && names.TryGetValue(_id, out string[] n) ? n : null;
+        }
 
         internal static XDocument Layout(int _id)
         {
@@ -236,11 +266,23 @@ namespace Android.Content.Res
             return v.Replace("\\n", "\n").Replace("\\'", "'").Replace("\\\"", "\"").Replace("\\@", "@");
         }
 
-        internal static int ColorValue(string _value) => _value.StartsWith("@color/") ? Instance.GetColor(RefId(_value)) : Color.ParseColor(_value.Trim()).ToArgb();
+        internal static int ColorValue(string _value)
+        {
+            return _value.StartsWith("@color/") ? Instance.GetColor(RefId(_value)) : Color.ParseColor(_value.Trim()).ToArgb();
+        }
 
-        public string GetString(int _id) => Text(Value("string", _id));
-        public int GetColor(int _id) => ColorValue(Value("color", _id));
-        public int GetIdentifier(string _name, string _defType, string _defPackage) => IdOf(_defType, _name);
+        public string GetString(int _id)
+        {
+            return Text(Value("string", _id));
+        }
+        public int GetColor(int _id)
+        {
+            return ColorValue(Value("color", _id));
+        }
+        public int GetIdentifier(string _name, string _defType, string _defPackage)
+        {
+            return IdOf(_defType, _name);
+        }
 
         /// <summary>A drawable (or mipmap) keeps its resource name; a color resource gives a ColorDrawable.</summary>
         public Drawable GetDrawable(int _id)

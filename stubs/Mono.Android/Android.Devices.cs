@@ -43,7 +43,10 @@ namespace Android.OS
         public const string DirectoryPictures = "Pictures";
 
         /// <summary>The shared folder of that type: a folder of the device's data folder.</summary>
-        public static Java.IO.File GetExternalStoragePublicDirectory(string _type) => new Java.IO.File(Path.Combine(AndroidHost.DataDir, _type));
+        public static Java.IO.File GetExternalStoragePublicDirectory(string _type)
+        {
+            return new Java.IO.File(Path.Combine(AndroidHost.DataDir, _type));
+        }
     }
 }
 
@@ -73,11 +76,17 @@ namespace Android.Media
         public void SetAudioSource(AudioSource _source) { }
         public void SetOutputFormat(OutputFormat _format) { }
         public void SetAudioEncoder(AudioEncoder _encoder) { }
-        public void SetOutputFile(string _path) => output = _path;
+        public void SetOutputFile(string _path)
+        {
+            output = _path;
+        }
         public void Prepare() { }
 
         /// <summary>Fails without a microphone, as Android's start does.</summary>
-        public void Start() => heard = sound ?? throw new InvalidOperationException("start failed: no microphone");
+        public void Start()
+        {
+            heard = sound ?? throw new InvalidOperationException("start failed: no microphone");
+        }
 
         public void Stop()
         {
@@ -104,7 +113,10 @@ namespace Android.Hardware
 
         public bool Torch { get; set; }
 
-        public static CodeScanner Open(Action<string> _onCode) => open = new CodeScanner(_onCode);
+        public static CodeScanner Open(Action<string> _onCode)
+        {
+            return open = new CodeScanner(_onCode);
+        }
 
         public void Release()
         {
@@ -112,6 +124,9 @@ namespace Android.Hardware
                 open = null;
         }
 
-        internal static void Scan(string _text) => (open ?? throw new InvalidOperationException("no scanner is open")).onCode(_text);
+        internal static void Scan(string _text)
+        {
+            (open ?? throw new InvalidOperationException("no scanner is open")).onCode(_text);
+        }
     }
 }

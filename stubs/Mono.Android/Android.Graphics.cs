@@ -21,10 +21,25 @@ namespace Android.Graphics
             argb = _argb;
         }
 
-        public static Color Black => new Color(unchecked((int)0xFF000000));
-        public static Color White => new Color(-1);
+        public static Color Black
+        {
+            get
+            {
+                return new Color(unchecked((int)0xFF000000));
+            }
+        }
+        public static Color White
+        {
+            get
+            {
+                return new Color(-1);
+            }
+        }
 
-        public int ToArgb() => argb;
+        public int ToArgb()
+        {
+            return argb;
+        }
 
         /// <summary>Parses #RGB, #ARGB, #RRGGBB or #AARRGGBB (as color resources allow).</summary>
         public static Color ParseColor(string _colorString)
@@ -39,7 +54,10 @@ namespace Android.Graphics
             return new Color(unchecked((int)uint.Parse(h, NumberStyles.HexNumber)));
         }
 
-        public override string ToString() => "#" + argb.ToString("X8");
+        public override string ToString()
+        {
+            return "#" + argb.ToString("X8");
+        }
     }
 
     public enum TypefaceStyle
@@ -68,7 +86,10 @@ namespace Android.Graphics
 
     public static class BitmapFactory
     {
-        public static Bitmap DecodeFile(string _pathName) => System.IO.File.Exists(_pathName) ? new Bitmap(_pathName) : null;
+        public static Bitmap DecodeFile(string _pathName)
+        {
+            return System.IO.File.Exists(_pathName) ? new Bitmap(_pathName) : null;
+        }
     }
 }
 
@@ -88,7 +109,13 @@ namespace Android.Graphics.Drawables
             name = _name;
         }
 
-        public virtual string Name => name;
+        public virtual string Name
+        {
+            get
+            {
+                return name;
+            }
+        }
     }
 
     public class ColorDrawable : Drawable
@@ -99,7 +126,13 @@ namespace Android.Graphics.Drawables
         }
 
         public Color Color { get; set; }
-        public override string Name => Color.ToString();
+        public override string Name
+        {
+            get
+            {
+                return Color.ToString();
+            }
+        }
     }
 
     public class BitmapDrawable : Drawable
@@ -110,7 +143,13 @@ namespace Android.Graphics.Drawables
         }
 
         public Bitmap Bitmap { get; }
-        public override string Name => Bitmap?.Path;
+        public override string Name
+        {
+            get
+            {
+                return Bitmap?.Path;
+            }
+        }
     }
 
     /// <summary>Frame animation: Start jumps to the last frame of a one-shot animation.</summary>
@@ -121,10 +160,25 @@ namespace Android.Graphics.Drawables
 
         public bool OneShot { get; set; }
         public bool IsRunning { get; private set; }
-        public Drawable Current => frames.Count == 0 ? null : frames[current];
-        public override string Name => Current?.Name;
+        public Drawable Current
+        {
+            get
+            {
+                return frames.Count == 0 ? null : frames[current];
+            }
+        }
+        public override string Name
+        {
+            get
+            {
+                return Current?.Name;
+            }
+        }
 
-        public void AddFrame(Drawable _frame, int _duration) => frames.Add(_frame);
+        public void AddFrame(Drawable _frame, int _duration)
+        {
+            frames.Add(_frame);
+        }
 
         public void Start()
         {
@@ -213,8 +267,10 @@ namespace Android.Animation
         private ITypeEvaluator evaluator;
         private object[] values;
 
-        public static ObjectAnimator OfObject(object _target, string _propertyName, ITypeEvaluator _evaluator, params object[] _values) =>
-            new ObjectAnimator { target = _target, propertyName = _propertyName, evaluator = _evaluator, values = _values };
+        public static ObjectAnimator OfObject(object _target, string _propertyName, ITypeEvaluator _evaluator, params object[] _values)
+        {
+            return new ObjectAnimator { target = _target, propertyName = _propertyName, evaluator = _evaluator, values = _values };
+        }
 
         public new ObjectAnimator SetDuration(long _duration)
         {
@@ -276,8 +332,14 @@ namespace Android.Text
 
         public List<(Java.Lang.Object What, int Start, int End)> Spans { get; } = new List<(Java.Lang.Object, int, int)>();
 
-        public void SetSpan(Java.Lang.Object _what, int _start, int _end, SpanTypes _flags) => Spans.Add((_what, _start, _end));
-        public override string ToString() => text;
+        public void SetSpan(Java.Lang.Object _what, int _start, int _end, SpanTypes _flags)
+        {
+            Spans.Add((_what, _start, _end));
+        }
+        public override string ToString()
+        {
+            return text;
+        }
     }
 
     public class SpannedString : SpannableString
@@ -296,7 +358,10 @@ namespace Android.Text
 
     public static class Html
     {
-        public static ISpanned FromHtml(string _source) => FromHtml(_source, FromHtmlOptions.ModeLegacy);
+        public static ISpanned FromHtml(string _source)
+        {
+            return FromHtml(_source, FromHtmlOptions.ModeLegacy);
+        }
 
         /// <summary>Keeps the text: whitespace collapses, &lt;br&gt; and paragraph ends become line breaks, tags go.</summary>
         public static ISpanned FromHtml(string _source, FromHtmlOptions _flags)

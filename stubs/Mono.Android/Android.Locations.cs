@@ -35,7 +35,10 @@ namespace Android.Locations
         internal static Location position;
         internal static Address address;
 
-        public Location GetLastKnownLocation(string _provider) => position == null ? null : new Location(_provider) { Latitude = position.Latitude, Longitude = position.Longitude };
+        public Location GetLastKnownLocation(string _provider)
+        {
+            return position == null ? null : new Location(_provider) { Latitude = position.Latitude, Longitude = position.Longitude };
+        }
     }
 
     /// <summary>The address found at the device's position is the one it was given with it; elsewhere, none.</summary>
@@ -52,6 +55,9 @@ namespace Android.Locations
                 ? new List<Address> { LocationManager.address } : new List<Address>();
         }
 
-        public Task<IList<Address>> GetFromLocationAsync(double _latitude, double _longitude, int _maxResults) => Task.Run(() => GetFromLocation(_latitude, _longitude, _maxResults));
+        public Task<IList<Address>> GetFromLocationAsync(double _latitude, double _longitude, int _maxResults)
+        {
+            return Task.Run(() => GetFromLocation(_latitude, _longitude, _maxResults));
+        }
     }
 }

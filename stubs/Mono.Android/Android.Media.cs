@@ -13,7 +13,10 @@ namespace Android.Media
         /// <summary>Raised when the sound has played to its end.</summary>
         public event EventHandler Completion;
 
-        public void SetDataSource(string _path) => DataSource = _path;
+        public void SetDataSource(string _path)
+        {
+            DataSource = _path;
+        }
         public void Prepare() { }
         /// <summary>What the speaker plays now (AndroidHost.Sounds).</summary>
         internal static readonly List<MediaPlayer> playing = new List<MediaPlayer>();
@@ -30,6 +33,9 @@ namespace Android.Media
             playing.Remove(this);
         }
 
-        public void Release() => Stop();
+        public void Release()
+        {
+            Stop();
+        }
     }
 }

@@ -41,14 +41,35 @@ namespace Android.OS
     {
         private readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
-        public object Get(string _key) => values.TryGetValue(_key, out object v) ? v : null;
-        public void PutString(string _key, string _value) => values[_key] = _value;
-        public void PutInt(string _key, int _value) => values[_key] = _value;
-        public void PutParcelable(string _key, IParcelable _value) => values[_key] = _value;
+        public object Get(string _key)
+        {
+            return values.TryGetValue(_key, out object v) ? v : null;
+        }
+        public void PutString(string _key, string _value)
+        {
+            values[_key] = _value;
+        }
+        public void PutInt(string _key, int _value)
+        {
+            values[_key] = _value;
+        }
+        public void PutParcelable(string _key, IParcelable _value)
+        {
+            values[_key] = _value;
+        }
 
-        public string GetString(string _key) => Get(_key) as string;
-        public int GetInt(string _key, int _default = 0) => Get(_key) is int v ? v : _default;
-        public IParcelable GetParcelable(string _key) => Get(_key) as IParcelable;
+        public string GetString(string _key)
+        {
+            return Get(_key) as string;
+        }
+        public int GetInt(string _key, int _default = 0)
+        {
+            return Get(_key) is int v ? v : _default;
+        }
+        public IParcelable GetParcelable(string _key)
+        {
+            return Get(_key) as IParcelable;
+        }
     }
 
     /// <summary>What an Intent or a Bundle can carry as an object.</summary>
@@ -68,7 +89,13 @@ namespace Android.OS
         public static class VERSION
         {
             /// <summary>The stand-in device runs Android 9.</summary>
-            public static BuildVersionCodes SdkInt => BuildVersionCodes.P;
+            public static BuildVersionCodes SdkInt
+            {
+                get
+                {
+                    return BuildVersionCodes.P;
+                }
+            }
         }
     }
 
@@ -107,11 +134,23 @@ namespace Android.Net
             text = _text;
         }
 
-        public static Uri Parse(string _uriString) => new Uri(_uriString);
-        public static Uri FromFile(Java.IO.File _file) => new Uri("file://" + _file.AbsolutePath);
+        public static Uri Parse(string _uriString)
+        {
+            return new Uri(_uriString);
+        }
+        public static Uri FromFile(Java.IO.File _file)
+        {
+            return new Uri("file://" + _file.AbsolutePath);
+        }
 
         /// <summary>The path, decoded (a file: uri's file path).</summary>
-        public string Path => System.Uri.UnescapeDataString(new System.Uri(text).AbsolutePath);
+        public string Path
+        {
+            get
+            {
+                return System.Uri.UnescapeDataString(new System.Uri(text).AbsolutePath);
+            }
+        }
 
         public string Scheme
         {
@@ -122,7 +161,10 @@ namespace Android.Net
             }
         }
 
-        public override string ToString() => text;
+        public override string ToString()
+        {
+            return text;
+        }
     }
 }
 
@@ -147,6 +189,9 @@ namespace Android.Util
 
     public static class TypedValue
     {
-        public static float ApplyDimension(ComplexUnitType _unit, float _value, DisplayMetrics _metrics) => _unit == ComplexUnitType.Px ? _value : _value * _metrics.Density;
+        public static float ApplyDimension(ComplexUnitType _unit, float _value, DisplayMetrics _metrics)
+        {
+            return _unit == ComplexUnitType.Px ? _value : _value * _metrics.Density;
+        }
     }
 }

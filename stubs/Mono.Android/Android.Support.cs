@@ -20,7 +20,13 @@ namespace Android.Support.V4.App
     public class Fragment : Java.Lang.Object
     {
         public FragmentActivity Activity { get; internal set; }
-        public Context Context => Activity;
+        public Context Context
+        {
+            get
+            {
+                return Activity;
+            }
+        }
         public View View { get; internal set; }
         public FragmentManager FragmentManager { get; internal set; }
         public bool IsAdded { get; internal set; }
@@ -29,7 +35,10 @@ namespace Android.Support.V4.App
 
         public virtual void OnAttach(Context _context) { }
         public virtual void OnCreate(Bundle _savedInstanceState) { }
-        public virtual View OnCreateView(LayoutInflater _inflater, ViewGroup _container, Bundle _savedInstanceState) => null;
+        public virtual View OnCreateView(LayoutInflater _inflater, ViewGroup _container, Bundle _savedInstanceState)
+        {
+            return null;
+        }
         public virtual void OnViewCreated(View _view, Bundle _savedInstanceState) { }
         public virtual void OnActivityCreated(Bundle _savedInstanceState) { }
         public virtual void OnResume() { }
@@ -40,14 +49,23 @@ namespace Android.Support.V4.App
 
     public static class ActivityCompat
     {
-        public static void RequestPermissions(Activity _activity, string[] _permissions, int _requestCode) => AndroidHost.RequestPermissions(_activity, _permissions, _requestCode);
+        public static void RequestPermissions(Activity _activity, string[] _permissions, int _requestCode)
+        {
+            AndroidHost.RequestPermissions(_activity, _permissions, _requestCode);
+        }
     }
 
     public class FragmentActivity : Activity
     {
         private FragmentManager fragments;
 
-        public FragmentManager SupportFragmentManager => fragments ?? (fragments = new FragmentManager(this));
+        public FragmentManager SupportFragmentManager
+        {
+            get
+            {
+                return fragments ?? (fragments = new FragmentManager(this));
+            }
+        }
 
         internal override void PerformResume()
         {
@@ -78,10 +96,22 @@ namespace Android.Support.V4.App
             activity = _activity;
         }
 
-        public IList<Fragment> Fragments => fragments.ToList();
-        public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
+        public IList<Fragment> Fragments
+        {
+            get
+            {
+                return fragments.ToList();
+            }
+        }
+        public FragmentTransaction BeginTransaction()
+        {
+            return new FragmentTransaction(this);
+        }
 
-        internal void Each(Action<Fragment> _action) => fragments.ToList().ForEach(_action);
+        internal void Each(Action<Fragment> _action)
+        {
+            fragments.ToList().ForEach(_action);
+        }
 
         internal void Add(Fragment _fragment, int _containerId, string _tag)
         {
@@ -136,12 +166,15 @@ namespace Android.Support.V4.App
             manager = _manager;
         }
 
-        public FragmentTransaction Replace(int _containerViewId, Fragment _fragment, string _tag = null) => Op(() =>
+        public FragmentTransaction Replace(int _containerViewId, Fragment _fragment, string _tag = null)
         {
-            foreach (Fragment f in manager.Fragments.Where(f => f.Id == _containerViewId))
-                manager.Remove(f);
-            manager.Add(_fragment, _containerViewId, _tag);
-        });
+            return Op(() =>
+            {
+                foreach (Fragment f in manager.Fragments.Where(f => f.Id == _containerViewId))
+                    manager.Remove(f);
+                manager.Add(_fragment, _containerViewId, _tag);
+            });
+        }
 
         private FragmentTransaction Op(Action _operation)
         {
@@ -186,8 +219,14 @@ namespace Android.Support.V4.View
     public abstract class PagerAdapter : Java.Lang.Object
     {
         public abstract int Count { get; }
-        public virtual ICharSequence GetPageTitleFormatted(int _position) => null;
-        public virtual Java.Lang.Object InstantiateItem(ViewGroup _container, int _position) => throw new NotSupportedException("Required method InstantiateItem was not overridden");
+        public virtual ICharSequence GetPageTitleFormatted(int _position)
+        {
+            return null;
+        }
+        public virtual Java.Lang.Object InstantiateItem(ViewGroup _container, int _position)
+        {
+            throw new NotSupportedException("Required method InstantiateItem was not overridden");
+        }
     }
 
     /// <summary>Instantiates every page of its adapter; the current item is the page shown.</summary>
@@ -204,7 +243,10 @@ namespace Android.Support.V4.View
 
         public PagerAdapter Adapter
         {
-            get => adapter;
+            get
+            {
+                return adapter;
+            }
             set
             {
                 adapter = value;
@@ -215,7 +257,10 @@ namespace Android.Support.V4.View
             }
         }
 
-        public void SetCurrentItem(int _item) => SetCurrentItem(_item, true);
+        public void SetCurrentItem(int _item)
+        {
+            SetCurrentItem(_item, true);
+        }
 
         public void SetCurrentItem(int _item, bool _smoothScroll)
         {
@@ -249,7 +294,10 @@ namespace Android.Support.V4.View
 
     public static class ViewCompat
     {
-        public static void SetElevation(View _view, float _elevation) => _view.Elevation = _elevation;
+        public static void SetElevation(View _view, float _elevation)
+        {
+            _view.Elevation = _elevation;
+        }
     }
 }
 
@@ -257,10 +305,16 @@ namespace Android.Support.V4.Content
 {
     public static class ContextCompat
     {
-        public static int GetColor(Context _context, int _id) => _context.Resources.GetColor(_id);
+        public static int GetColor(Context _context, int _id)
+        {
+            return _context.Resources.GetColor(_id);
+        }
 
         /// <summary>The device grants every permission.</summary>
-        public static Android.Content.PM.Permission CheckSelfPermission(Context _context, string _permission) => Android.Content.PM.Permission.Granted;
+        public static Android.Content.PM.Permission CheckSelfPermission(Context _context, string _permission)
+        {
+            return Android.Content.PM.Permission.Granted;
+        }
     }
 }
 
@@ -268,7 +322,10 @@ namespace Android.Support.V4.Content.Res
 {
     public static class ResourcesCompat
     {
-        public static Drawable GetDrawable(Resources _res, int _id, Resources.Theme _theme) => _res.GetDrawable(_id);
+        public static Drawable GetDrawable(Resources _res, int _id, Resources.Theme _theme)
+        {
+            return _res.GetDrawable(_id);
+        }
     }
 }
 
@@ -283,7 +340,10 @@ namespace Android.Support.V4.Widget
         public bool Refreshing { get; set; }
         public int[] ColorSchemeResources { get; private set; }
 
-        public void SetColorSchemeResources(params int[] _colorResIds) => ColorSchemeResources = _colorResIds;
+        public void SetColorSchemeResources(params int[] _colorResIds)
+        {
+            ColorSchemeResources = _colorResIds;
+        }
 
         /// <summary>The user's pull-down gesture: starts refreshing and raises Refresh.</summary>
         public void PerformRefresh()
@@ -318,7 +378,10 @@ namespace Android.Support.V7.App
 
         public string Title
         {
-            get => toolbar != null ? toolbar.Title : title;
+            get
+            {
+                return toolbar != null ? toolbar.Title : title;
+            }
             set
             {
                 if (toolbar != null)
@@ -332,8 +395,14 @@ namespace Android.Support.V7.App
         public int HomeAsUpIndicator { get; private set; }
         public bool DisplayHomeAsUpEnabled { get; private set; }
 
-        public void SetHomeAsUpIndicator(int _resId) => HomeAsUpIndicator = _resId;
-        public void SetDisplayHomeAsUpEnabled(bool _showHomeAsUp) => DisplayHomeAsUpEnabled = _showHomeAsUp;
+        public void SetHomeAsUpIndicator(int _resId)
+        {
+            HomeAsUpIndicator = _resId;
+        }
+        public void SetDisplayHomeAsUpEnabled(bool _showHomeAsUp)
+        {
+            DisplayHomeAsUpEnabled = _showHomeAsUp;
+        }
     }
 
     public class AppCompatDelegate : Java.Lang.Object
@@ -346,11 +415,17 @@ namespace Android.Support.V7.App
             SupportActionBar = new ActionBar(null, _activity.Title);
         }
 
-        public static AppCompatDelegate Create(Activity _activity, IAppCompatCallback _callback) => new AppCompatDelegate(_activity);
+        public static AppCompatDelegate Create(Activity _activity, IAppCompatCallback _callback)
+        {
+            return new AppCompatDelegate(_activity);
+        }
 
         public ActionBar SupportActionBar { get; private set; }
 
-        public void SetSupportActionBar(Toolbar _toolbar) => SupportActionBar = new ActionBar(_toolbar, SupportActionBar?.Title ?? activity.Title);
+        public void SetSupportActionBar(Toolbar _toolbar)
+        {
+            SupportActionBar = new ActionBar(_toolbar, SupportActionBar?.Title ?? activity.Title);
+        }
     }
 }
 
@@ -392,7 +467,10 @@ namespace Android.Support.V7.Widget
         public string Title { get; set; }
         public int TitleMarginStart { get; private set; }
 
-        public void SetTitleMarginStart(int _margin) => TitleMarginStart = _margin;
+        public void SetTitleMarginStart(int _margin)
+        {
+            TitleMarginStart = _margin;
+        }
     }
 
     public class LinearLayoutManager : RecyclerView.LayoutManager
@@ -428,9 +506,18 @@ namespace Android.Support.V7.Widget
         /// <summary>The first row shown (nothing scrolls here; the position is kept).</summary>
         public int ScrollPosition { get; private set; }
 
-        public void ScrollToPosition(int _position) => ScrollPosition = _position;
-        public void SetLayoutManager(LayoutManager _layout) => layout = _layout;
-        public LayoutManager GetLayoutManager() => layout;
+        public void ScrollToPosition(int _position)
+        {
+            ScrollPosition = _position;
+        }
+        public void SetLayoutManager(LayoutManager _layout)
+        {
+            layout = _layout;
+        }
+        public LayoutManager GetLayoutManager()
+        {
+            return layout;
+        }
 
         public void SetAdapter(Adapter _adapter)
         {
@@ -478,11 +565,20 @@ namespace Android.Support.V7.Widget
             public abstract int ItemCount { get; }
             public abstract ViewHolder OnCreateViewHolder(ViewGroup _parent, int _viewType);
             public abstract void OnBindViewHolder(ViewHolder _holder, int _position);
-            public virtual int GetItemViewType(int _position) => 0;
-            public virtual long GetItemId(int _position) => -1;
+            public virtual int GetItemViewType(int _position)
+            {
+                return 0;
+            }
+            public virtual long GetItemId(int _position)
+            {
+                return -1;
+            }
 
             /// <summary>As on the phone, the rows are rebound with the next layout pass, after the work that asked it.</summary>
-            public void NotifyDataSetChanged() => owners.ToList().ForEach(r => AndroidHost.Post(r.Bind, 0));
+            public void NotifyDataSetChanged()
+            {
+                owners.ToList().ForEach(r => AndroidHost.Post(r.Bind, 0));
+            }
         }
 
         public abstract class ViewHolder : Java.Lang.Object
@@ -506,14 +602,20 @@ namespace Android.Support.Design.Widget
     {
         public FloatingActionButton(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
 
-        public void SetVisibility(ViewStates _visibility) => Visibility = _visibility;
+        public void SetVisibility(ViewStates _visibility)
+        {
+            Visibility = _visibility;
+        }
     }
 
     public class AppBarLayout : LinearLayout
     {
         public AppBarLayout(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
 
-        public override ViewGroup.LayoutParams GenerateLayoutParams(IAttributeSet _attrs) => new LayoutParams(_attrs);
+        public override ViewGroup.LayoutParams GenerateLayoutParams(IAttributeSet _attrs)
+        {
+            return new LayoutParams(_attrs);
+        }
 
         /// <summary>Scroll flags come from app:layout_scrollFlags (e.g. "scroll|enterAlways").</summary>
         public new class LayoutParams : ViewGroup.LayoutParams
@@ -550,9 +652,21 @@ namespace Android.Support.Design.Widget
             AddView(strip);
         }
 
-        public int SelectedTabPosition => selected?.Position ?? -1;
-        public Tab GetTabAt(int _index) => _index >= 0 && _index < tabs.Count ? tabs[_index] : null;
-        public Tab NewTab() => new Tab(this);
+        public int SelectedTabPosition
+        {
+            get
+            {
+                return selected?.Position ?? -1;
+            }
+        }
+        public Tab GetTabAt(int _index)
+        {
+            return _index >= 0 && _index < tabs.Count ? tabs[_index] : null;
+        }
+        public Tab NewTab()
+        {
+            return new Tab(this);
+        }
 
         public void AddTab(Tab _tab)
         {
@@ -570,7 +684,10 @@ namespace Android.Support.Design.Widget
             selected = null;
         }
 
-        public void SetOnTabSelectedListener(IOnTabSelectedListener _listener) => listener = _listener;
+        public void SetOnTabSelectedListener(IOnTabSelectedListener _listener)
+        {
+            listener = _listener;
+        }
 
         public void SetupWithViewPager(Android.Support.V4.View.ViewPager _viewPager)
         {
@@ -638,7 +755,10 @@ namespace Android.Support.Design.Widget
                 return this;
             }
 
-            public void Select() => parent.SelectTab(this);
+            public void Select()
+            {
+                parent.SelectTab(this);
+            }
         }
     }
 
@@ -655,7 +775,10 @@ namespace Android.Support.Design.Widget
         public string Text { get; }
         public string ActionText { get; private set; }
 
-        public static Snackbar Make(Android.Views.View _view, string _text, int _duration) => new Snackbar(_text);
+        public static Snackbar Make(Android.Views.View _view, string _text, int _duration)
+        {
+            return new Snackbar(_text);
+        }
 
         public Snackbar SetAction(string _text, Action<Android.Views.View> _clickHandler)
         {

@@ -62,7 +62,13 @@ namespace Android.Views
         }
 
         public Context Context { get; }
-        public Android.Content.Res.Resources Resources => Context.Resources;
+        public Android.Content.Res.Resources Resources
+        {
+            get
+            {
+                return Context.Resources;
+            }
+        }
         public int Id { get; set; } = NoId;
         public virtual ViewStates Visibility { get; set; }
         public virtual bool Enabled { get; set; } = true;
@@ -82,8 +88,20 @@ namespace Android.Views
         public int PaddingRight { get; private set; }
         public int PaddingBottom { get; private set; }
         /// <summary>Nothing is measured here: a view is as big as its layout params say in pixels, else 0.</summary>
-        public int Width => LayoutParameters != null && LayoutParameters.Width > 0 ? LayoutParameters.Width : 0;
-        public int Height => LayoutParameters != null && LayoutParameters.Height > 0 ? LayoutParameters.Height : 0;
+        public int Width
+        {
+            get
+            {
+                return LayoutParameters != null && LayoutParameters.Width > 0 ? LayoutParameters.Width : 0;
+            }
+        }
+        public int Height
+        {
+            get
+            {
+                return LayoutParameters != null && LayoutParameters.Height > 0 ? LayoutParameters.Height : 0;
+            }
+        }
 
         public event EventHandler Click
         {
@@ -114,13 +132,31 @@ namespace Android.Views
             return e.Handled;
         }
 
-        public View FindViewById(int _id) => FindViewTraversal(_id);
-        public T FindViewById<T>(int _id) where T : View => (T)FindViewById(_id);
-        internal virtual View FindViewTraversal(int _id) => _id != NoId && Id == _id ? this : null;
+        public View FindViewById(int _id)
+        {
+            return FindViewTraversal(_id);
+        }
+        public T FindViewById<T>(int _id) where T : View
+        {
+            return (T)FindViewById(_id);
+        }
+        internal virtual View FindViewTraversal(int _id)
+        {
+            return _id != NoId && Id == _id ? this : null;
+        }
 
-        public ViewPropertyAnimator Animate() => animator ?? (animator = new ViewPropertyAnimator(this));
-        public void SetBackgroundColor(Color _color) => Background = new ColorDrawable(_color);
-        public void SetBackgroundResource(int _resid) => Background = _resid == 0 ? null : Context.Resources.GetDrawable(_resid);
+        public ViewPropertyAnimator Animate()
+        {
+            return animator ?? (animator = new ViewPropertyAnimator(this));
+        }
+        public void SetBackgroundColor(Color _color)
+        {
+            Background = new ColorDrawable(_color);
+        }
+        public void SetBackgroundResource(int _resid)
+        {
+            Background = _resid == 0 ? null : Context.Resources.GetDrawable(_resid);
+        }
 
         public virtual void SetPadding(int _left, int _top, int _right, int _bottom)
         {
@@ -140,7 +176,10 @@ namespace Android.Views
         {
         }
 
-        internal void FinishInflate() => OnFinishInflate();
+        internal void FinishInflate()
+        {
+            OnFinishInflate();
+        }
 
         public class LongClickEventArgs : EventArgs
         {
@@ -160,12 +199,30 @@ namespace Android.Views
         public ViewGroup(Context _context) : base(_context) { }
         public ViewGroup(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
 
-        public int ChildCount => children.Count;
-        public View GetChildAt(int _index) => _index >= 0 && _index < children.Count ? children[_index] : null;
+        public int ChildCount
+        {
+            get
+            {
+                return children.Count;
+            }
+        }
+        public View GetChildAt(int _index)
+        {
+            return _index >= 0 && _index < children.Count ? children[_index] : null;
+        }
 
-        public void AddView(View _child) => AddView(_child, -1);
-        public void AddView(View _child, int _index) => AddView(_child, _index, _child.LayoutParameters ?? GenerateDefaultLayoutParams());
-        public void AddView(View _child, LayoutParams _params) => AddView(_child, -1, _params);
+        public void AddView(View _child)
+        {
+            AddView(_child, -1);
+        }
+        public void AddView(View _child, int _index)
+        {
+            AddView(_child, _index, _child.LayoutParameters ?? GenerateDefaultLayoutParams());
+        }
+        public void AddView(View _child, LayoutParams _params)
+        {
+            AddView(_child, -1, _params);
+        }
 
         public virtual void AddView(View _child, int _index, LayoutParams _params)
         {
@@ -189,8 +246,14 @@ namespace Android.Views
             children.Clear();
         }
 
-        public virtual LayoutParams GenerateLayoutParams(IAttributeSet _attrs) => new LayoutParams(_attrs);
-        protected virtual LayoutParams GenerateDefaultLayoutParams() => new LayoutParams(LayoutParams.WrapContent, LayoutParams.WrapContent);
+        public virtual LayoutParams GenerateLayoutParams(IAttributeSet _attrs)
+        {
+            return new LayoutParams(_attrs);
+        }
+        protected virtual LayoutParams GenerateDefaultLayoutParams()
+        {
+            return new LayoutParams(LayoutParams.WrapContent, LayoutParams.WrapContent);
+        }
 
         internal override View FindViewTraversal(int _id)
         {
@@ -247,11 +310,17 @@ namespace Android.Views
             Context = _context;
         }
 
-        public static LayoutInflater From(Context _context) => new LayoutInflater(_context);
+        public static LayoutInflater From(Context _context)
+        {
+            return new LayoutInflater(_context);
+        }
 
         public Context Context { get; }
 
-        public View Inflate(int _resource, ViewGroup _root) => Inflate(_resource, _root, _root != null);
+        public View Inflate(int _resource, ViewGroup _root)
+        {
+            return Inflate(_resource, _root, _root != null);
+        }
 
         public View Inflate(int _resource, ViewGroup _root, bool _attachToRoot)
         {
@@ -356,7 +425,10 @@ namespace Android.Views
                 attributes = _element.Attributes().Where(a => !a.IsNamespaceDeclaration).ToArray();
             }
 
-            public string GetAttributeValue(string _namespace, string _name) => attributes.FirstOrDefault(a => a.Name.LocalName == _name && a.Name.NamespaceName == (_namespace ?? ""))?.Value;
+            public string GetAttributeValue(string _namespace, string _name)
+            {
+                return attributes.FirstOrDefault(a => a.Name.LocalName == _name && a.Name.NamespaceName == (_namespace ?? ""))?.Value;
+            }
         }
     }
 
@@ -411,9 +483,18 @@ namespace Android.Views
             return item;
         }
 
-        public IMenuItem FindItem(int _id) => items.FirstOrDefault(i => i.ItemId == _id);
-        public IMenuItem GetItem(int _index) => items[_index];
-        public int Size() => items.Count;
+        public IMenuItem FindItem(int _id)
+        {
+            return items.FirstOrDefault(i => i.ItemId == _id);
+        }
+        public IMenuItem GetItem(int _index)
+        {
+            return items[_index];
+        }
+        public int Size()
+        {
+            return items.Count;
+        }
 
         public void SetGroupVisible(int _group, bool _visible)
         {
@@ -449,7 +530,10 @@ namespace Android.Views
         public IMenuItem SetOnMenuItemClickListener(IMenuItemOnMenuItemClickListener _listener) { listener = _listener; return this; }
 
         /// <summary>True when the item's own click listener consumed the click.</summary>
-        internal bool Invoke() => listener != null && listener.OnMenuItemClick(this);
+        internal bool Invoke()
+        {
+            return listener != null && listener.OnMenuItemClick(this);
+        }
     }
 
     /// <summary>
@@ -477,10 +561,22 @@ namespace Android.Views
             return this;
         }
 
-        public ViewPropertyAnimator Alpha(float _value) => Change(v => v.Alpha = _value);
-        public ViewPropertyAnimator ScaleX(float _value) => Change(v => v.ScaleX = _value);
-        public ViewPropertyAnimator TranslationY(float _value) => Change(v => v.TranslationY = _value);
-        public ViewPropertyAnimator Rotation(float _value) => Change(v => v.Rotation = _value);
+        public ViewPropertyAnimator Alpha(float _value)
+        {
+            return Change(v => v.Alpha = _value);
+        }
+        public ViewPropertyAnimator ScaleX(float _value)
+        {
+            return Change(v => v.ScaleX = _value);
+        }
+        public ViewPropertyAnimator TranslationY(float _value)
+        {
+            return Change(v => v.TranslationY = _value);
+        }
+        public ViewPropertyAnimator Rotation(float _value)
+        {
+            return Change(v => v.Rotation = _value);
+        }
 
         public ViewPropertyAnimator WithStartAction(IRunnable _runnable)
         {
@@ -526,7 +622,10 @@ namespace Android.Views
 
     public static class ViewAnimationUtils
     {
-        public static Animator CreateCircularReveal(View _view, int _centerX, int _centerY, float _startRadius, float _endRadius) => new RevealAnimator();
+        public static Animator CreateCircularReveal(View _view, int _centerX, int _centerY, float _startRadius, float _endRadius)
+        {
+            return new RevealAnimator();
+        }
 
         private sealed class RevealAnimator : Animator
         {
@@ -544,6 +643,9 @@ namespace Android.Views
         public View DecorView { get; }
         public Color StatusBarColor { get; private set; }
 
-        public void SetStatusBarColor(Color _color) => StatusBarColor = _color;
+        public void SetStatusBarColor(Color _color)
+        {
+            StatusBarColor = _color;
+        }
     }
 }

@@ -31,14 +31,23 @@ namespace Android.Widget
 
         public string Text
         {
-            get => text.ToString();
-            set => TextFormatted = new Java.Lang.String(value);
+            get
+            {
+                return text.ToString();
+            }
+            set
+            {
+                TextFormatted = new Java.Lang.String(value);
+            }
         }
 
         /// <summary>Every set raises TextChanged then AfterTextChanged, as a TextWatcher sees it.</summary>
         public ICharSequence TextFormatted
         {
-            get => text;
+            get
+            {
+                return text;
+            }
             set
             {
                 string before = text.ToString();
@@ -54,7 +63,10 @@ namespace Android.Widget
         public Typeface Typeface { get; private set; }
         public TypefaceStyle TypefaceStyle { get; private set; }
 
-        public void SetTextColor(Color _color) => CurrentTextColor = _color.ToArgb();
+        public void SetTextColor(Color _color)
+        {
+            CurrentTextColor = _color.ToArgb();
+        }
 
         public void SetTypeface(Typeface _tf, TypefaceStyle _style)
         {
@@ -101,7 +113,10 @@ namespace Android.Widget
 
         public bool Checked
         {
-            get => isChecked;
+            get
+            {
+                return isChecked;
+            }
             set
             {
                 if (isChecked == value)
@@ -111,7 +126,10 @@ namespace Android.Widget
             }
         }
 
-        public void Toggle() => Checked = !Checked;
+        public void Toggle()
+        {
+            Checked = !Checked;
+        }
 
         public override bool PerformClick()
         {
@@ -146,7 +164,13 @@ namespace Android.Widget
         }
 
         public Drawable Drawable { get; private set; }
-        public string ImageName => Drawable?.Name;
+        public string ImageName
+        {
+            get
+            {
+                return Drawable?.Name;
+            }
+        }
         public int ImageAlpha { get; private set; } = 255;
 
         /// <summary>An unknown id shows nothing, as Android logs and shows nothing.</summary>
@@ -162,9 +186,18 @@ namespace Android.Widget
             }
         }
 
-        public virtual void SetImageDrawable(Drawable _drawable) => Drawable = _drawable;
-        public virtual void SetImageBitmap(Bitmap _bitmap) => Drawable = _bitmap == null ? null : new BitmapDrawable(Resources, _bitmap);
-        public void SetAlpha(int _alpha) => ImageAlpha = _alpha;
+        public virtual void SetImageDrawable(Drawable _drawable)
+        {
+            Drawable = _drawable;
+        }
+        public virtual void SetImageBitmap(Bitmap _bitmap)
+        {
+            Drawable = _bitmap == null ? null : new BitmapDrawable(Resources, _bitmap);
+        }
+        public void SetAlpha(int _alpha)
+        {
+            ImageAlpha = _alpha;
+        }
     }
 
     public class ImageButton : ImageView
@@ -212,7 +245,10 @@ namespace Android.Widget
         public RelativeLayout(Context _context) : base(_context) { }
         public RelativeLayout(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
 
-        public override ViewGroup.LayoutParams GenerateLayoutParams(IAttributeSet _attrs) => new LayoutParams(_attrs);
+        public override ViewGroup.LayoutParams GenerateLayoutParams(IAttributeSet _attrs)
+        {
+            return new LayoutParams(_attrs);
+        }
 
         /// <summary>Keeps the relative rules (verb -> anchor view id, 0 = none).</summary>
         public new class LayoutParams : ViewGroup.LayoutParams
@@ -226,7 +262,10 @@ namespace Android.Widget
                     rules[i] = Resources.RefId(_attrs?.GetAttributeValue(View.AndroidNs, attributes[i]));
             }
 
-            public void AddRule(LayoutRules _verb, int _anchor) => rules[(int)_verb] = _anchor;
+            public void AddRule(LayoutRules _verb, int _anchor)
+            {
+                rules[(int)_verb] = _anchor;
+            }
         }
     }
 
@@ -247,8 +286,14 @@ namespace Android.Widget
         public string Text { get; }
         public ToastLength Duration { get; }
 
-        public static Toast MakeText(Context _context, string _text, ToastLength _duration) => new Toast(_text, _duration);
+        public static Toast MakeText(Context _context, string _text, ToastLength _duration)
+        {
+            return new Toast(_text, _duration);
+        }
 
-        public void Show() => AndroidHost.Show(this);
+        public void Show()
+        {
+            AndroidHost.Show(this);
+        }
     }
 }

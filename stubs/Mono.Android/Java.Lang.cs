@@ -11,9 +11,15 @@ namespace Java.Lang
         {
         }
 
-        public static implicit operator Object(string _value) => _value == null ? null : new String(_value);
+        public static implicit operator Object(string _value)
+        {
+            return _value == null ? null : new String(_value);
+        }
 
-        public static explicit operator string(Object _value) => _value?.ToString();
+        public static explicit operator string(Object _value)
+        {
+            return _value?.ToString();
+        }
     }
 
     public interface ICharSequence
@@ -29,11 +35,20 @@ namespace Java.Lang
             value = _value ?? "";
         }
 
-        public override string ToString() => value;
+        public override string ToString()
+        {
+            return value;
+        }
 
-        public override bool Equals(object _other) => _other is String s && s.value == value;
+        public override bool Equals(object _other)
+        {
+            return _other is String s && s.value == value;
+        }
 
-        public override int GetHashCode() => value.GetHashCode();
+        public override int GetHashCode()
+        {
+            return value.GetHashCode();
+        }
     }
 
     public interface IRunnable
@@ -50,7 +65,10 @@ namespace Java.Lang
             action = _action;
         }
 
-        public virtual void Run() => action?.Invoke();
+        public virtual void Run()
+        {
+            action?.Invoke();
+        }
     }
 }
 
@@ -65,8 +83,17 @@ namespace Java.IO
 
         public string Path { get; }
 
-        public string AbsolutePath => System.IO.Path.GetFullPath(Path);
+        public string AbsolutePath
+        {
+            get
+            {
+                return System.IO.Path.GetFullPath(Path);
+            }
+        }
 
-        public override string ToString() => Path;
+        public override string ToString()
+        {
+            return Path;
+        }
     }
 }

@@ -25,9 +25,15 @@ namespace Server
             Hash = HashOf(_password, Salt);
         }
 
-        public bool HasPassword(string _password) => CryptographicOperations.FixedTimeEquals(Hash, HashOf(_password, Salt));
+        public bool HasPassword(string _password)
+        {
+            return CryptographicOperations.FixedTimeEquals(Hash, HashOf(_password, Salt));
+        }
 
-        private static byte[] HashOf(string _password, byte[] _salt) => Rfc2898DeriveBytes.Pbkdf2(_password, _salt, 100000, HashAlgorithmName.SHA256, 32);
+        private static byte[] HashOf(string _password, byte[] _salt)
+        {
+            return Rfc2898DeriveBytes.Pbkdf2(_password, _salt, 100000, HashAlgorithmName.SHA256, 32);
+        }
     }
 
     /// <summary>A practice of an account, as the app's Cabinet; given to the account in the server's data.</summary>

@@ -37,7 +37,10 @@ namespace Server
             });
         }
 
-        private static Account Find(SQLiteConnection _db, string _login) => _db.Table<Account>().FirstOrDefault(a => a.Login == _login);
+        private static Account Find(SQLiteConnection _db, string _login)
+        {
+            return _db.Table<Account>().FirstOrDefault(a => a.Login == _login);
+        }
 
         /// <summary>The signed-in account, with its practices.</summary>
         private static object Session(SQLiteConnection _db, Account _account)

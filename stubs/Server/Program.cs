@@ -36,8 +36,14 @@ namespace Server
     /// <summary>What every route answers: { "Data": ..., "Message": ... }; a refusal carries a 4xx status.</summary>
     public static class Answer
     {
-        public static IResult Ok(object _data, string _message = null) => Results.Json(new { Data = _data, Message = _message });
+        public static IResult Ok(object _data, string _message = null)
+        {
+            return Results.Json(new { Data = _data, Message = _message });
+        }
 
-        public static IResult Refuse(int _status, string _message) => Results.Json(new { Data = (object)null, Message = _message }, statusCode: _status);
+        public static IResult Refuse(int _status, string _message)
+        {
+            return Results.Json(new { Data = (object)null, Message = _message }, statusCode: _status);
+        }
     }
 }

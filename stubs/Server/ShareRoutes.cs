@@ -39,13 +39,17 @@ namespace Server
         public const string ReadRule = "(EXISTS (SELECT 1 FROM SyncRow o WHERE o.PatientId = {0} AND o.UserId = {1}) OR EXISTS (SELECT 1 FROM SharedPatient p "
             + "JOIN ShareReceipt s ON s.ShareId = p.ShareId WHERE p.PatientId = {0} AND s.UserId = {1}))";
 
-        private static bool MayRead(SQLiteConnection _db, Guid _userId, Guid _patientId) =>
-            _db.ExecuteScalar<int>("SELECT " + string.Format(ReadRule, "?", "?"), _patientId, _userId, _patientId, _userId) == 1;
+        private static bool MayRead(SQLiteConnection _db, Guid _userId, Guid _patientId)
+        {
+            return _db.ExecuteScalar<int>("SELECT " + string.Format(ReadRule, "?", "?"), _patientId, _userId, _patientId, _userId) == 1;
+        }
 
         /// <summary>The last card pushed of the patients the query names, those not deleted.</summary>
-        private static List<JsonElement> Patients(SQLiteConnection _db, string _patientIds, object _arg) =>
-            _db.Query<SyncRoutes.SyncRow>("SELECT * FROM SyncRow WHERE Entity = 'Patient' AND Deleted = 0 AND PatientId IN (" + _patientIds + ")", _arg)
-                .Select(r => JsonDocument.Parse(r.Json).RootElement).ToList();
+        private static List<JsonElement> Patients(SQLiteConnection _db, string _patientIds, object _arg)
+        {
+            return _db.Query<SyncRoutes.SyncRow>("SELECT * FROM SyncRow WHERE Entity = 'Patient' AND Deleted = 0 AND PatientId IN (" + _patientIds + ")", _arg)
+                    .Select(r => JsonDocument.Parse(r.Json).RootElement).ToList();
+        }
 
         public class ShareBody
         {

@@ -101,12 +101,16 @@ namespace Xamarin.InAppBilling
             }
         }
 
-        internal static Purchase NewPurchase(string _productId, string _type, string _payload) =>
-            new Purchase { OrderId = Guid.NewGuid().ToString(), ProductId = _productId, Type = _type, PurchaseTime = DateTime.UtcNow, DeveloperPayload = _payload };
+        internal static Purchase NewPurchase(string _productId, string _type, string _payload)
+        {
+            return new Purchase { OrderId = Guid.NewGuid().ToString(), ProductId = _productId, Type = _type, PurchaseTime = DateTime.UtcNow, DeveloperPayload = _payload };
+        }
 
         /// <summary>The store knows the asked products by id; it has no titles or prices to give.</summary>
-        public Task<IList<Product>> QueryInventoryAsync(IList<string> _skuList, string _itemType) =>
-            Task.FromResult<IList<Product>>(_skuList.Select(s => new Product { ProductId = s, Type = _itemType }).ToList());
+        public Task<IList<Product>> QueryInventoryAsync(IList<string> _skuList, string _itemType)
+        {
+            return Task.FromResult<IList<Product>>(_skuList.Select(s => new Product { ProductId = s, Type = _itemType }).ToList());
+        }
 
         public IList<Purchase> GetPurchases(string _itemType)
         {
@@ -114,7 +118,10 @@ namespace Xamarin.InAppBilling
                 return owned.Where(p => p.Type == _itemType).ToList();
         }
 
-        public void BuyProduct(Product _product) => BuyProduct(_product.ProductId, _product.Type, "");
+        public void BuyProduct(Product _product)
+        {
+            BuyProduct(_product.ProductId, _product.Type, "");
+        }
 
         public void BuyProduct(string _sku, string _itemType, string _payload)
         {

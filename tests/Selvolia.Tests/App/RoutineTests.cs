@@ -16,11 +16,14 @@ namespace Selvolia.Tests.App
         {
         }
 
-        private static Evenement Event(Guid _patientId, eEvenementType _type, string _text, int _minutes, Guid? _traitementId = null) => new Evenement
+        private static Evenement Event(Guid _patientId, eEvenementType _type, string _text, int _minutes, Guid? _traitementId = null)
         {
-            EvenementId = Guid.NewGuid(), PatientId = _patientId, Type = _type, Texte = _text, TraitementId = _traitementId,
-            DateCreation = DateTime.Today.AddMinutes(_minutes)
-        };
+            return new Evenement
+            {
+                EvenementId = Guid.NewGuid(), PatientId = _patientId, Type = _type, Texte = _text, TraitementId = _traitementId,
+                DateCreation = DateTime.Today.AddMinutes(_minutes)
+            };
+        }
 
         private static Sequence[] Routines(DeviceProcess _device)
         {

@@ -104,9 +104,15 @@ namespace Selvolia.Tests.App
         }
 
         /// <summary>The device's database, opened directly.</summary>
-        public static SQLiteConnection Db(DeviceProcess _device) => Db(_device.DataDir);
+        public static SQLiteConnection Db(DeviceProcess _device)
+        {
+            return Db(_device.DataDir);
+        }
 
-        public static SQLiteConnection Db(string _dataDir) => new SQLiteConnection(Path.Combine(_dataDir, "app.db3"));
+        public static SQLiteConnection Db(string _dataDir)
+        {
+            return new SQLiteConnection(Path.Combine(_dataDir, "app.db3"));
+        }
 
         /// <summary>Runs _action with HOME on the device's folder: the app's DatabaseManager and settings are the device's.</summary>
         public static void OnDevice(string _dataDir, Action<DatabaseManager> _action)
@@ -161,10 +167,13 @@ namespace Selvolia.Tests.App
             return Send("menu Sauvegarder patient");
         }
 
-        public static Evenement Note(Guid _patientId, string _text) => new Evenement
+        public static Evenement Note(Guid _patientId, string _text)
         {
-            EvenementId = Guid.NewGuid(), PatientId = _patientId, DateCreation = DateTime.Now, AuteurId = SettingsHelper.UserId, Type = eEvenementType.Note, Texte = _text
-        };
+            return new Evenement
+            {
+                EvenementId = Guid.NewGuid(), PatientId = _patientId, DateCreation = DateTime.Now, AuteurId = SettingsHelper.UserId, Type = eEvenementType.Note, Texte = _text
+            };
+        }
 
         public string Data { get; }
 

@@ -24,8 +24,10 @@ namespace Selvolia.Tests.App
         {
         }
 
-        private static Evenement Note(Guid _patientId, Guid _auteurId, DateTime _date, string _text, eSyncStatus _status = eSyncStatus.None) =>
-            new Evenement { EvenementId = Guid.NewGuid(), PatientId = _patientId, AuteurId = _auteurId, DateCreation = _date, Type = eEvenementType.Note, Texte = _text, SyncStatus = _status };
+        private static Evenement Note(Guid _patientId, Guid _auteurId, DateTime _date, string _text, eSyncStatus _status = eSyncStatus.None)
+        {
+            return new Evenement { EvenementId = Guid.NewGuid(), PatientId = _patientId, AuteurId = _auteurId, DateCreation = _date, Type = eEvenementType.Note, Texte = _text, SyncStatus = _status };
+        }
 
         /// <summary>
         /// Patient DURAND Marie (born 02/03/1940, Lyon) with the nurse's note at 8:30 and temperature at 9:15 today, and

@@ -36,47 +36,119 @@ namespace Selvolia.Medical.AlbuSoins.App
             });
         }
 
-        public override string ScreenTitle => constante?.Nom;
+        public override string ScreenTitle
+        {
+            get
+            {
+                return constante?.Nom;
+            }
+        }
 
         /// <summary>
         /// A step of a routine; only routines hand it over.
         /// </summary>
         public bool ModeSequence { get; set; }
 
-        public bool IsTensionArterielle => constante?.ConstanteId == DatabaseManager.TensionArterielleId;
+        public bool IsTensionArterielle
+        {
+            get
+            {
+                return constante?.ConstanteId == DatabaseManager.TensionArterielleId;
+            }
+        }
 
         [OWPropertyBinding(UIComponentName = "edtSingleValue", PropertyNameLogic = ePropertyNameLogic.Visible)]
-        public bool ShowSingleValue => !IsTensionArterielle;
+        public bool ShowSingleValue
+        {
+            get
+            {
+                return !IsTensionArterielle;
+            }
+        }
 
         [OWPropertyBinding(UIComponentName = "edtMultipleValues1", PropertyNameLogic = ePropertyNameLogic.Visible)]
         [OWPropertyBinding(UIComponentName = "edtMultipleValues2", PropertyNameLogic = ePropertyNameLogic.Visible)]
-        public bool ShowMultipleValues => IsTensionArterielle;
+        public bool ShowMultipleValues
+        {
+            get
+            {
+                return IsTensionArterielle;
+            }
+        }
 
         [TWPropertyBinding(UIComponentName = "edtSingleValue")]
-        public string Value { get => value; set => this.RaiseAndSetIfChanged(ref this.value, value); }
+        public string Value
+        {
+            get
+            {
+                return value;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref this.value, value);
+            }
+        }
 
         /// <summary>
         /// The systolic pressure.
         /// </summary>
         [TWPropertyBinding(UIComponentName = "edtMultipleValues1")]
-        public string Value1 { get => value1; set => this.RaiseAndSetIfChanged(ref value1, value); }
+        public string Value1
+        {
+            get
+            {
+                return value1;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref value1, value);
+            }
+        }
 
         /// <summary>
         /// The diastolic pressure.
         /// </summary>
         [TWPropertyBinding(UIComponentName = "edtMultipleValues2")]
-        public string Value2 { get => value2; set => this.RaiseAndSetIfChanged(ref value2, value); }
+        public string Value2
+        {
+            get
+            {
+                return value2;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref value2, value);
+            }
+        }
 
         [ImageBinding(UIComponentName = "ivwIcon", Type = eImageSourceType.ValueDetermined, Way = eBindingWay.OneWay)]
-        public string IconPath => constante?.Icone;
+        public string IconPath
+        {
+            get
+            {
+                return constante?.Icone;
+            }
+        }
 
         [OWPropertyBinding(UIComponentName = "tvwPreviousValueTitle", PropertyNameLogic = ePropertyNameLogic.Visible)]
         [OWPropertyBinding(UIComponentName = "tvwPreviousValue", PropertyNameLogic = ePropertyNameLogic.Visible)]
         [OWPropertyBinding(UIComponentName = "tvwPreviousValueDate", PropertyNameLogic = ePropertyNameLogic.Visible)]
-        public bool HasPreviousValue => PreviousValue != null;
+        public bool HasPreviousValue
+        {
+            get
+            {
+                return PreviousValue != null;
+            }
+        }
 
         [OWPropertyBinding(UIComponentName = "tvwPreviousValueTitle")]
-        public string PreviousValueTitle => "Dernière valeur";
+        public string PreviousValueTitle
+        {
+            get
+            {
+                return "Dernière valeur";
+            }
+        }
 
         [OWPropertyBinding(UIComponentName = "tvwPreviousValue")]
         public string PreviousValue { get; private set; }

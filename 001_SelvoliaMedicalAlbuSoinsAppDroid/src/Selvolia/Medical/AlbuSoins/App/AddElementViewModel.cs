@@ -27,7 +27,13 @@ namespace Selvolia.Medical.AlbuSoins.App
             AddInitiator<TimelineViewModel>(vm => PatientId = vm.PatientId);
         }
 
-        public override string ScreenTitle => "Ajouter un élément";
+        public override string ScreenTitle
+        {
+            get
+            {
+                return "Ajouter un élément";
+            }
+        }
 
         /// <summary>
         /// The patient whose timeline gets the entry.

@@ -9,9 +9,21 @@ namespace Selvolia.Medical.AlbuSoins.App
     /// </summary>
     public class AddNewConstanteViewModel : AddNewTypeViewModel
     {
-        public override string ScreenTitle => "Nouvelle constante";
+        public override string ScreenTitle
+        {
+            get
+            {
+                return "Nouvelle constante";
+            }
+        }
 
-        protected override string[] Icons => new[] { "ic_timeline_constante" };
+        protected override string[] Icons
+        {
+            get
+            {
+                return new[] { "ic_timeline_constante" };
+            }
+        }
 
         protected override void Insert(string _name, string _icon)
         {

@@ -32,7 +32,13 @@ namespace Selvolia.Medical.AlbuSoins.App
             });
         }
 
-        public override string ScreenTitle => "Nouvelle routine";
+        public override string ScreenTitle
+        {
+            get
+            {
+                return "Nouvelle routine";
+            }
+        }
 
         public Guid PatientId { get; private set; }
 
@@ -42,35 +48,81 @@ namespace Selvolia.Medical.AlbuSoins.App
         public List<Evenement> Evenements { get; private set; } = new List<Evenement>();
 
         [TWPropertyBinding(UIComponentName = "edtConstanteName")]
-        public string TypeName { get => typeName; set => this.RaiseAndSetIfChanged(ref typeName, value); }
+        public string TypeName
+        {
+            get
+            {
+                return typeName;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref typeName, value);
+            }
+        }
 
         [OWPropertyBinding(UIComponentName = "tvwRecap")]
-        public string Recap => $"{Evenements.Count} élément{(Evenements.Count > 1 ? "s" : "")} : voir le détail";
+        public string Recap
+        {
+            get
+            {
+                return $"{Evenements.Count} élément{(Evenements.Count > 1 ? "s" : "")} : voir le détail";
+            }
+        }
 
         [CommandBinding(UIComponentName = "tvwRecap")]
-        public ICommand RecapCommand => BuildCommand(() => Factory.Navigator.StartView(eViewKind.SequenceRecap));
+        public ICommand RecapCommand
+        {
+            get
+            {
+                return BuildCommand(() => Factory.Navigator.StartView(eViewKind.SequenceRecap));
+            }
+        }
 
         [CommandBinding(UIComponentName = "flSave")]
-        public ICommand SaveCommand => BuildCommand(SaveNewType);
+        public ICommand SaveCommand
+        {
+            get
+            {
+                return BuildCommand(SaveNewType);
+            }
+        }
 
         [CommandBinding(UIComponentName = "flSaveDispense")]
-        public ICommand SaveDispenseCommand => BuildCommand(() =>
+        public ICommand SaveDispenseCommand
         {
-            if (Save())
+            get
             {
-                Dispense();
+                return BuildCommand(() =>
+                {
+                    if (Save())
+                    {
+                        Dispense();
+                    }
+                });
             }
-        });
+        }
 
         /// <summary>
         /// The entries of the step being dispensed.
         /// </summary>
-        public List<Evenement> CurrentStep => steps[step];
+        public List<Evenement> CurrentStep
+        {
+            get
+            {
+                return steps[step];
+            }
+        }
 
         /// <summary>
         /// The step's button: "next", the last one's "save".
         /// </summary>
-        public string StepButtonText => (step == steps.Count - 1 ? "save" : "next").Translate();
+        public string StepButtonText
+        {
+            get
+            {
+                return (step == steps.Count - 1 ? "save" : "next").Translate();
+            }
+        }
 
         public void SaveNewType()
         {

@@ -8,9 +8,21 @@ namespace Selvolia.Medical.AlbuSoins.App
     /// </summary>
     public class AddNewSoinViewModel : AddNewTypeViewModel
     {
-        public override string ScreenTitle => "Nouveau soin";
+        public override string ScreenTitle
+        {
+            get
+            {
+                return "Nouveau soin";
+            }
+        }
 
-        protected override string[] Icons => new[] { "ic_timeline_soin" };
+        protected override string[] Icons
+        {
+            get
+            {
+                return new[] { "ic_timeline_soin" };
+            }
+        }
 
         protected override void Insert(string _name, string _icon)
         {

@@ -11,7 +11,17 @@ namespace Selvolia.Medical.AlbuSoins.App
         private string typeName;
 
         [TWPropertyBinding(UIComponentName = "edtConstanteName")]
-        public string TypeName { get => typeName; set => this.RaiseAndSetIfChanged(ref typeName, value); }
+        public string TypeName
+        {
+            get
+            {
+                return typeName;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref typeName, value);
+            }
+        }
 
         /// <summary>
         /// The icons a new kind may take.

@@ -33,12 +33,31 @@ namespace Selvolia.Medical.AlbuSoins.App
         /// </summary>
         public bool ModeSequence { get; private set; }
 
-        public override string ScreenTitle => "Note";
+        public override string ScreenTitle
+        {
+            get
+            {
+                return "Note";
+            }
+        }
 
         [TWPropertyBinding(UIComponentName = "edtNote")]
-        public string Note { get => note; set => this.RaiseAndSetIfChanged(ref note, value); }
+        public string Note
+        {
+            get
+            {
+                return note;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref note, value);
+            }
+        }
 
-        public string GetRightBarButtonText() => ModeSequence ? stepButtonText : "save".Translate();
+        public string GetRightBarButtonText()
+        {
+            return ModeSequence ? stepButtonText : "save".Translate();
+        }
 
         public void SaveNote()
         {

@@ -24,22 +24,64 @@ namespace Selvolia.Medical.AlbuSoins.App
 
         public Guid PatientId { get; private set; }
 
-        public override string ScreenTitle => evenement == null ? "Nouvelle photo" : "Modifier la photo";
+        public override string ScreenTitle
+        {
+            get
+            {
+                return evenement == null ? "Nouvelle photo" : "Modifier la photo";
+            }
+        }
 
         /// <summary>
         /// The photo chosen; before one is, the photo icon to touch.
         /// </summary>
         [ImageBinding(UIComponentName = "ivwPhoto", Type = eImageSourceType.ValueDetermined, Way = eBindingWay.OneWay, Target = "TimelinePhotoSize")]
-        public string PhotoPath { get => photoPath ?? "ic_timeline_photo"; private set => this.RaiseAndSetIfChanged(ref photoPath, value); }
+        public string PhotoPath
+        {
+            get
+            {
+                return photoPath ?? "ic_timeline_photo";
+            }
+            private set
+            {
+                this.RaiseAndSetIfChanged(ref photoPath, value);
+            }
+        }
 
         [CommandBinding(UIComponentName = "ivwPhoto")]
-        public ICommand PickPhotoCommand => BuildCommand(() => Factory.Navigator.StartView(eViewKind.PhotoPicker));
+        public ICommand PickPhotoCommand
+        {
+            get
+            {
+                return BuildCommand(() => Factory.Navigator.StartView(eViewKind.PhotoPicker));
+            }
+        }
 
         [TWPropertyBinding(UIComponentName = "edtDescription")]
-        public string Description { get => description; set => this.RaiseAndSetIfChanged(ref description, value); }
+        public string Description
+        {
+            get
+            {
+                return description;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref description, value);
+            }
+        }
 
         [TWPropertyBinding(UIComponentName = "edtTag")]
-        public string Tags { get => tags; set => this.RaiseAndSetIfChanged(ref tags, value); }
+        public string Tags
+        {
+            get
+            {
+                return tags;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref tags, value);
+            }
+        }
 
         private void Load(Guid _eventId)
         {

@@ -37,7 +37,13 @@ namespace Selvolia.Medical.AlbuSoins.App
             });
         }
 
-        public override string ScreenTitle => "Suivi de plaie";
+        public override string ScreenTitle
+        {
+            get
+            {
+                return "Suivi de plaie";
+            }
+        }
 
         public Guid PatientId { get; private set; }
 

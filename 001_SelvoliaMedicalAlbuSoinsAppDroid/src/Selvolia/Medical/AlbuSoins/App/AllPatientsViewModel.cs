@@ -11,7 +11,13 @@ namespace Selvolia.Medical.AlbuSoins.App
     /// </summary>
     public class AllPatientsViewModel : PatientsFragmentViewModel
     {
-        protected override string EmptyListText => "Aucun patient. Touchez le bouton + pour en créer un.";
+        protected override string EmptyListText
+        {
+            get
+            {
+                return "Aucun patient. Touchez le bouton + pour en créer un.";
+            }
+        }
 
         protected override List<PatientListItem> LoadItems(List<Patient> _patients)
         {

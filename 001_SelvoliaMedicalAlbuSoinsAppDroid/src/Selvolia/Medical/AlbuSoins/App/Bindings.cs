@@ -16,21 +16,81 @@ namespace Selvolia.Medical.AlbuSoins.App
     public class TimelineBinding : ReactiveObject
     {
         private bool showBtSequence = true, showBtAdd = true, showBtShare = true;
-        public bool ShowBtSequence { get => showBtSequence; set => this.RaiseAndSetIfChanged(ref showBtSequence, value); }
-        public bool ShowBtAdd { get => showBtAdd; set => this.RaiseAndSetIfChanged(ref showBtAdd, value); }
-        public bool ShowBtShare { get => showBtShare; set => this.RaiseAndSetIfChanged(ref showBtShare, value); }
+        public bool ShowBtSequence
+        {
+            get
+            {
+                return showBtSequence;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref showBtSequence, value);
+            }
+        }
+        public bool ShowBtAdd
+        {
+            get
+            {
+                return showBtAdd;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref showBtAdd, value);
+            }
+        }
+        public bool ShowBtShare
+        {
+            get
+            {
+                return showBtShare;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref showBtShare, value);
+            }
+        }
     }
 
     public class PatientsListBinding : ReactiveObject
     {
         private bool showTabs = true, showBtAdd = true;
-        public bool ShowTabs { get => showTabs; set => this.RaiseAndSetIfChanged(ref showTabs, value); }
-        public bool ShowBtAdd { get => showBtAdd; set => this.RaiseAndSetIfChanged(ref showBtAdd, value); }
+        public bool ShowTabs
+        {
+            get
+            {
+                return showTabs;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref showTabs, value);
+            }
+        }
+        public bool ShowBtAdd
+        {
+            get
+            {
+                return showBtAdd;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref showBtAdd, value);
+            }
+        }
     }
 
     public class SeePatientBinding : ReactiveObject
     {
         private bool showBtEdit = true;
-        public bool ShowBtEdit { get => showBtEdit; set => this.RaiseAndSetIfChanged(ref showBtEdit, value); }
+        public bool ShowBtEdit
+        {
+            get
+            {
+                return showBtEdit;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref showBtEdit, value);
+            }
+        }
     }
 }

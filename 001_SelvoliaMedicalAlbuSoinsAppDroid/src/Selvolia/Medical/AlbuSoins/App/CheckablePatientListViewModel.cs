@@ -28,7 +28,13 @@ namespace Selvolia.Medical.AlbuSoins.App
         [ListBinding(UIComponentName = "rvPatient")]
         public AppReactiveList<CheckablePatientListItem> Patients { get; }
 
-        protected Guid[] SelectedPatientIds => patients.Where(p => selected.Contains(p.PatientId)).Select(p => p.PatientId).ToArray();
+        protected Guid[] SelectedPatientIds
+        {
+            get
+            {
+                return patients.Where(p => selected.Contains(p.PatientId)).Select(p => p.PatientId).ToArray();
+            }
+        }
 
         /// <summary>
         /// A search found no patient.
@@ -36,11 +42,20 @@ namespace Selvolia.Medical.AlbuSoins.App
         [OWPropertyBinding(UIComponentName = "vEmptySearchPlaceHolder", PropertyNameLogic = ePropertyNameLogic.Visible)]
         public bool ShowEmptySearchPlaceHolder { get { return Patients.Count == 0 && !string.IsNullOrWhiteSpace(searchString); } }
 
-        public string CheckAllText => Patients.Count > 0 && Patients.All(i => i.Selected) ? "Tout désélectionner" : "Tout sélectionner";
+        public string CheckAllText
+        {
+            get
+            {
+                return Patients.Count > 0 && Patients.All(i => i.Selected) ? "Tout désélectionner" : "Tout sélectionner";
+            }
+        }
 
         public string SearchString
         {
-            get => searchString;
+            get
+            {
+                return searchString;
+            }
             set
             {
                 searchString = value;

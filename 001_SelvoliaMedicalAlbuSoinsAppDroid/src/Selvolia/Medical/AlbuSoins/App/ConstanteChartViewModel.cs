@@ -24,7 +24,13 @@ namespace Selvolia.Medical.AlbuSoins.App
             AddInitiator<TimelineViewModel>(vm => Init(vm.PatientId, vm.SelectedEventId));
         }
 
-        public override string ScreenTitle => selected?.Nom;
+        public override string ScreenTitle
+        {
+            get
+            {
+                return selected?.Nom;
+            }
+        }
 
         [ListBinding(UIComponentName = "rvCharts")]
         public AppReactiveList<SelectChartItem> Charts { get; private set; }

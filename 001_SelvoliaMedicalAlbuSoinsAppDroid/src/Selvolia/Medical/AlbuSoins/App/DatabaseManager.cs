@@ -11,7 +11,13 @@ namespace Selvolia.Medical.AlbuSoins.App
     /// </summary>
     public partial class DatabaseManager : SQLiteConnection
     {
-        public static string FilePath => Path.Combine(AppStorage.DataFolder, "app.db3");
+        public static string FilePath
+        {
+            get
+            {
+                return Path.Combine(AppStorage.DataFolder, "app.db3");
+            }
+        }
 
         public DatabaseManager() : base(FilePath, SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.Create | SQLiteOpenFlags.FullMutex)
         {

@@ -25,15 +25,41 @@ namespace Selvolia.Medical.AlbuSoins.App
             AddInitiator<PatientFormViewModel>(vm => SetDateTime(DateTime.TryParseExact(vm.Birthdate?.Trim(), DatePattern, CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime birthdate) ? birthdate : DateTime.Now));
         }
 
-        public override string ScreenTitle => "Date et heure";
+        public override string ScreenTitle
+        {
+            get
+            {
+                return "Date et heure";
+            }
+        }
 
         public DateTime CurrentDateTime { get; private set; }
 
         [TWPropertyBinding(UIComponentName = "edtDate")]
-        public string Date { get => date; set => this.RaiseAndSetIfChanged(ref date, value); }
+        public string Date
+        {
+            get
+            {
+                return date;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref date, value);
+            }
+        }
 
         [TWPropertyBinding(UIComponentName = "edtTime")]
-        public string Time { get => time; set => this.RaiseAndSetIfChanged(ref time, value); }
+        public string Time
+        {
+            get
+            {
+                return time;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref time, value);
+            }
+        }
 
         private void SetDateTime(DateTime _dateTime)
         {

@@ -14,24 +14,66 @@ namespace Selvolia.Medical.AlbuSoins.App
 
         public ErrorLog Log { get; private set; }
 
-        public override string ScreenTitle => "Erreur";
+        public override string ScreenTitle
+        {
+            get
+            {
+                return "Erreur";
+            }
+        }
 
         [OWPropertyBinding(UIComponentName = "tvwLogDate")]
-        public string Date => "Date : " + Log.ErrorDt.ToString(DateFormat.ErrorLogSticky + " " + DateFormat.ErrorLogShort);
+        public string Date
+        {
+            get
+            {
+                return "Date : " + Log.ErrorDt.ToString(DateFormat.ErrorLogSticky + " " + DateFormat.ErrorLogShort);
+            }
+        }
 
         [OWPropertyBinding(UIComponentName = "tvwLogDevice")]
-        public string Device => "Appareil : " + Log.Device;
+        public string Device
+        {
+            get
+            {
+                return "Appareil : " + Log.Device;
+            }
+        }
 
         [OWPropertyBinding(UIComponentName = "tvwLogId")]
-        public string Id => "N° " + Log.Id;
+        public string Id
+        {
+            get
+            {
+                return "N° " + Log.Id;
+            }
+        }
 
         [OWPropertyBinding(UIComponentName = "tvwLogPatient")]
-        public string Patient => "Patient : " + (Log.PatientId?.ToString() ?? "aucun");
+        public string Patient
+        {
+            get
+            {
+                return "Patient : " + (Log.PatientId?.ToString() ?? "aucun");
+            }
+        }
 
         [OWPropertyBinding(UIComponentName = "tvwLogMessage")]
-        public string Message => Log.ErrorMsg;
+        public string Message
+        {
+            get
+            {
+                return Log.ErrorMsg;
+            }
+        }
 
         [OWPropertyBinding(UIComponentName = "tvwLogStackTrace")]
-        public string StackTrace => Log.StackTrace;
+        public string StackTrace
+        {
+            get
+            {
+                return Log.StackTrace;
+            }
+        }
     }
 }

@@ -24,7 +24,13 @@ namespace Selvolia.Medical.AlbuSoins.App
             Load();
         }
 
-        public override string ScreenTitle => "Journal des erreurs";
+        public override string ScreenTitle
+        {
+            get
+            {
+                return "Journal des erreurs";
+            }
+        }
 
         [ListBinding(UIComponentName = "rvErrorLogs")]
         public AppReactiveList<DisplayLogsItem> Logs { get; }
@@ -35,18 +41,40 @@ namespace Selvolia.Medical.AlbuSoins.App
         public ErrorLog SelectedLog { get; private set; }
 
         [OWPropertyBinding(UIComponentName = "pbLoading", PropertyNameLogic = ePropertyNameLogic.Visible)]
-        public bool Loading { get => loading; private set => this.RaiseAndSetIfChanged(ref loading, value); }
+        public bool Loading
+        {
+            get
+            {
+                return loading;
+            }
+            private set
+            {
+                this.RaiseAndSetIfChanged(ref loading, value);
+            }
+        }
 
         [OWPropertyBinding(UIComponentName = "vEmptyPlaceHolder", PropertyNameLogic = ePropertyNameLogic.Visible)]
-        public bool ShowEmptyPlaceHolder => !Loading && Logs.Count == 0;
+        public bool ShowEmptyPlaceHolder
+        {
+            get
+            {
+                return !Loading && Logs.Count == 0;
+            }
+        }
 
         [CommandBinding(UIComponentName = "btDeleteAll")]
-        public ICommand DeleteAllCommand => BuildCommand(() => Factory.UIHelper.ShowConfirmDeleteDialog("toutes les erreurs", () =>
+        public ICommand DeleteAllCommand
         {
-            Factory.DatabaseManager.DeleteAll<ErrorLog>();
-            Logs.Clear();
-            this.RaisePropertyChanged(nameof(ShowEmptyPlaceHolder));
-        }, null, null));
+            get
+            {
+                return BuildCommand(() => Factory.UIHelper.ShowConfirmDeleteDialog("toutes les erreurs", () =>
+                {
+                    Factory.DatabaseManager.DeleteAll<ErrorLog>();
+                    Logs.Clear();
+                    this.RaisePropertyChanged(nameof(ShowEmptyPlaceHolder));
+                }, null, null));
+            }
+        }
 
         public void OnDeleteItem(DisplayLogsItem _item)
         {

@@ -26,11 +26,37 @@ namespace Selvolia.Medical.AlbuSoins.App
 
         public bool FromTimeline { get; private set; }
 
-        public override string ScreenTitle => "Photo";
+        public override string ScreenTitle
+        {
+            get
+            {
+                return "Photo";
+            }
+        }
 
-        public string PicturePath { get => picturePath; private set => this.RaiseAndSetIfChanged(ref picturePath, value); }
+        public string PicturePath
+        {
+            get
+            {
+                return picturePath;
+            }
+            private set
+            {
+                this.RaiseAndSetIfChanged(ref picturePath, value);
+            }
+        }
 
-        public string PictureComments { get => pictureComments; private set => this.RaiseAndSetIfChanged(ref pictureComments, value); }
+        public string PictureComments
+        {
+            get
+            {
+                return pictureComments;
+            }
+            private set
+            {
+                this.RaiseAndSetIfChanged(ref pictureComments, value);
+            }
+        }
 
         /// <summary>
         /// Edits the photo; null (no edit button) for someone else's.

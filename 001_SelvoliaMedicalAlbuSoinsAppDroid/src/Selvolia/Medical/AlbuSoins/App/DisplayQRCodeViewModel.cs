@@ -24,7 +24,13 @@ namespace Selvolia.Medical.AlbuSoins.App
             });
         }
 
-        public override string ScreenTitle => "QR code du partage";
+        public override string ScreenTitle
+        {
+            get
+            {
+                return "QR code du partage";
+            }
+        }
 
         private string ShareLink { get; set; }
 
@@ -32,10 +38,22 @@ namespace Selvolia.Medical.AlbuSoins.App
         public string QRCodeImagePath { get; private set; }
 
         [CommandBinding(UIComponentName = "btSendToDoc")]
-        public ICommand SendToDocCommand => BuildCommand(() => Send("Docteur, voici le dossier de nos patients communs."));
+        public ICommand SendToDocCommand
+        {
+            get
+            {
+                return BuildCommand(() => Send("Docteur, voici le dossier de nos patients communs."));
+            }
+        }
 
         [CommandBinding(UIComponentName = "btSendToNurse")]
-        public ICommand SendToNurseCommand => BuildCommand(() => Send("Voici le dossier de nos patients communs."));
+        public ICommand SendToNurseCommand
+        {
+            get
+            {
+                return BuildCommand(() => Send("Voici le dossier de nos patients communs."));
+            }
+        }
 
         /// <summary>
         /// Sends the share's link through another app.

@@ -27,9 +27,25 @@ namespace Selvolia.Medical.AlbuSoins.App
             AddInitiator<ExportTimelineInfoViewModel>(vm => Patient = Factory.DatabaseManager.Find<Patient>(vm.PatientId));
         }
 
-        public override string ScreenTitle => "exportTimeline".Translate();
+        public override string ScreenTitle
+        {
+            get
+            {
+                return "exportTimeline".Translate();
+            }
+        }
 
-        public Patient Patient { get => patient; private set => this.RaiseAndSetIfChanged(ref patient, value); }
+        public Patient Patient
+        {
+            get
+            {
+                return patient;
+            }
+            private set
+            {
+                this.RaiseAndSetIfChanged(ref patient, value);
+            }
+        }
 
         public DateTime PeriodStart { get; private set; }
 
@@ -38,41 +54,125 @@ namespace Selvolia.Medical.AlbuSoins.App
         /// <summary>
         /// The date the picker opens on: the bound being picked, else now.
         /// </summary>
-        public DateTime PickerDateTime => (pickingStart ? customStart : customEnd) ?? DateTime.Now;
+        public DateTime PickerDateTime
+        {
+            get
+            {
+                return (pickingStart ? customStart : customEnd) ?? DateTime.Now;
+            }
+        }
 
         [CommandBinding(UIComponentName = "flDateStart")]
-        public ICommand SinceStartCommand => sinceStartCommand ?? (sinceStartCommand = BuildCommand(() => ExportPeriod(DateTime.MinValue, DateTime.Now)));
+        public ICommand SinceStartCommand
+        {
+            get
+            {
+                return sinceStartCommand ?? (sinceStartCommand = BuildCommand(() => ExportPeriod(DateTime.MinValue, DateTime.Now)));
+            }
+        }
 
         /// <summary>
         /// Since the start when the patient was never exported.
         /// </summary>
         [CommandBinding(UIComponentName = "flDateSinceExport")]
-        public ICommand SinceExportCommand => sinceExportCommand ?? (sinceExportCommand = BuildCommand(() => ExportPeriod(SettingsHelper.GetLastExportDate(Patient.PatientId) ?? DateTime.MinValue, DateTime.Now)));
+        public ICommand SinceExportCommand
+        {
+            get
+            {
+                return sinceExportCommand ?? (sinceExportCommand = BuildCommand(() => ExportPeriod(SettingsHelper.GetLastExportDate(Patient.PatientId) ?? DateTime.MinValue, DateTime.Now)));
+            }
+        }
 
         [CommandBinding(UIComponentName = "flDateWeek")]
-        public ICommand WeekCommand => weekCommand ?? (weekCommand = BuildCommand(() => ExportPeriod(DateTime.Now.AddDays(-7), DateTime.Now)));
+        public ICommand WeekCommand
+        {
+            get
+            {
+                return weekCommand ?? (weekCommand = BuildCommand(() => ExportPeriod(DateTime.Now.AddDays(-7), DateTime.Now)));
+            }
+        }
 
         [CommandBinding(UIComponentName = "flDateMonth")]
-        public ICommand MonthCommand => monthCommand ?? (monthCommand = BuildCommand(() => ExportPeriod(DateTime.Now.AddMonths(-1), DateTime.Now)));
+        public ICommand MonthCommand
+        {
+            get
+            {
+                return monthCommand ?? (monthCommand = BuildCommand(() => ExportPeriod(DateTime.Now.AddMonths(-1), DateTime.Now)));
+            }
+        }
 
         [CommandBinding(UIComponentName = "flDateYear")]
-        public ICommand YearCommand => yearCommand ?? (yearCommand = BuildCommand(() => ExportPeriod(DateTime.Now.AddYears(-1), DateTime.Now)));
+        public ICommand YearCommand
+        {
+            get
+            {
+                return yearCommand ?? (yearCommand = BuildCommand(() => ExportPeriod(DateTime.Now.AddYears(-1), DateTime.Now)));
+            }
+        }
 
         [CommandBinding(UIComponentName = "flDateCustom")]
-        public ICommand CustomCommand => customCommand ?? (customCommand = BuildCommand(() => ShowCustomDates = true));
+        public ICommand CustomCommand
+        {
+            get
+            {
+                return customCommand ?? (customCommand = BuildCommand(() => ShowCustomDates = true));
+            }
+        }
 
         [OWPropertyBinding(UIComponentName = "llCustomDates", PropertyNameLogic = ePropertyNameLogic.Visible)]
-        public bool ShowCustomDates { get => showCustomDates; private set => this.RaiseAndSetIfChanged(ref showCustomDates, value); }
+        public bool ShowCustomDates
+        {
+            get
+            {
+                return showCustomDates;
+            }
+            private set
+            {
+                this.RaiseAndSetIfChanged(ref showCustomDates, value);
+            }
+        }
 
         [OWPropertyBinding(UIComponentName = "etPeriodStart")]
-        public string PeriodStartText { get => periodStartText; private set => this.RaiseAndSetIfChanged(ref periodStartText, value); }
+        public string PeriodStartText
+        {
+            get
+            {
+                return periodStartText;
+            }
+            private set
+            {
+                this.RaiseAndSetIfChanged(ref periodStartText, value);
+            }
+        }
 
         [OWPropertyBinding(UIComponentName = "etPeriodEnd")]
-        public string PeriodEndText { get => periodEndText; private set => this.RaiseAndSetIfChanged(ref periodEndText, value); }
+        public string PeriodEndText
+        {
+            get
+            {
+                return periodEndText;
+            }
+            private set
+            {
+                this.RaiseAndSetIfChanged(ref periodEndText, value);
+            }
+        }
 
-        public ICommand PeriodStartCommandClick => periodStartCommandClick ?? (periodStartCommandClick = BuildCommand(() => PickDate(true)));
+        public ICommand PeriodStartCommandClick
+        {
+            get
+            {
+                return periodStartCommandClick ?? (periodStartCommandClick = BuildCommand(() => PickDate(true)));
+            }
+        }
 
-        public ICommand PeriodEndCommandClick => periodEndCommandClick ?? (periodEndCommandClick = BuildCommand(() => PickDate(false)));
+        public ICommand PeriodEndCommandClick
+        {
+            get
+            {
+                return periodEndCommandClick ?? (periodEndCommandClick = BuildCommand(() => PickDate(false)));
+            }
+        }
 
         private void PickDate(bool _start)
         {

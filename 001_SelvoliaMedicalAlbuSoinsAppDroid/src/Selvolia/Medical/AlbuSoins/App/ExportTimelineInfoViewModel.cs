@@ -17,22 +17,40 @@ namespace Selvolia.Medical.AlbuSoins.App
             AddInitiator<TimelineViewModel>(vm => PatientId = vm.PatientId);
         }
 
-        public override string ScreenTitle => "exportTimeline".Translate();
+        public override string ScreenTitle
+        {
+            get
+            {
+                return "exportTimeline".Translate();
+            }
+        }
 
         public Guid PatientId { get; private set; }
 
         [OWPropertyBinding(UIComponentName = "tvwExportInfo")]
-        public string Info => "exportTimelineInfo".Translate(GlobalConsts.SoftwareName);
+        public string Info
+        {
+            get
+            {
+                return "exportTimelineInfo".Translate(GlobalConsts.SoftwareName);
+            }
+        }
 
         /// <summary>
         /// Not shown again; this screen gives way to the period's.
         /// </summary>
         [CommandBinding(UIComponentName = "btContinue")]
-        public ICommand ContinueCommand => continueCommand ?? (continueCommand = BuildCommand(() =>
+        public ICommand ContinueCommand
         {
-            SettingsHelper.ExportPromShowed = true;
-            Factory.Navigator.StartView(eViewKind.ExportTimelineDate);
-            Factory.Navigator.CloseView(this);
-        }));
+            get
+            {
+                return continueCommand ?? (continueCommand = BuildCommand(() =>
+                {
+                    SettingsHelper.ExportPromShowed = true;
+                    Factory.Navigator.StartView(eViewKind.ExportTimelineDate);
+                    Factory.Navigator.CloseView(this);
+                }));
+            }
+        }
     }
 }

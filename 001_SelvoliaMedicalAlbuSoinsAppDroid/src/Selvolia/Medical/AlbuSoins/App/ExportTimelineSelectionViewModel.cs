@@ -28,7 +28,13 @@ namespace Selvolia.Medical.AlbuSoins.App
             });
         }
 
-        public override string ScreenTitle => SelectionTitle();
+        public override string ScreenTitle
+        {
+            get
+            {
+                return SelectionTitle();
+            }
+        }
 
         public Guid PatientId { get; private set; }
 
@@ -38,7 +44,13 @@ namespace Selvolia.Medical.AlbuSoins.App
         /// <summary>
         /// The entries to export, the latest first.
         /// </summary>
-        public List<TimelineItem> SelectedItems => Items.Where(i => !i.IsSection && i.Selected).ToList();
+        public List<TimelineItem> SelectedItems
+        {
+            get
+            {
+                return Items.Where(i => !i.IsSection && i.Selected).ToList();
+            }
+        }
 
         private string SelectionTitle()
         {

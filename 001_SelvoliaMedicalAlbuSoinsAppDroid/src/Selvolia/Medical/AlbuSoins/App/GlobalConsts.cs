@@ -22,6 +22,12 @@ namespace Selvolia.Medical.AlbuSoins.App
         /// <summary>
         /// The edition's name, as shown in texts.
         /// </summary>
-        public static string SoftwareName => Factory.Singleton.SoftwareMark.ToString();
+        public static string SoftwareName
+        {
+            get
+            {
+                return Factory.Singleton.SoftwareMark.ToString();
+            }
+        }
     }
 }

@@ -44,7 +44,10 @@ namespace Selvolia.Medical.AlbuSoins.App
         /// </summary>
         public Guid? NearPatientId
         {
-            get => nearPatientId;
+            get
+            {
+                return nearPatientId;
+            }
             set
             {
                 this.RaiseAndSetIfChanged(ref nearPatientId, value);
@@ -53,49 +56,117 @@ namespace Selvolia.Medical.AlbuSoins.App
         }
 
         [OWPropertyBinding(UIComponentName = "flHomePatient", PropertyNameLogic = ePropertyNameLogic.Visible)]
-        public bool ShowNearPatient => NearPatientId.HasValue;
+        public bool ShowNearPatient
+        {
+            get
+            {
+                return NearPatientId.HasValue;
+            }
+        }
 
         [OWPropertyBinding(UIComponentName = "tvPatientName")]
-        public string NearPatientName { get => nearPatientName; set => this.RaiseAndSetIfChanged(ref nearPatientName, value); }
+        public string NearPatientName
+        {
+            get
+            {
+                return nearPatientName;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref nearPatientName, value);
+            }
+        }
 
         [ImageBinding(UIComponentName = "ivAvatar", Type = eImageSourceType.ValueDetermined, Way = eBindingWay.OneWay, Target = "PatientAvatarSmall")]
-        public string NearPatientAvatar { get => nearPatientAvatar; set => this.RaiseAndSetIfChanged(ref nearPatientAvatar, value); }
+        public string NearPatientAvatar
+        {
+            get
+            {
+                return nearPatientAvatar;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref nearPatientAvatar, value);
+            }
+        }
 
         [CommandBinding(UIComponentName = "btFlHomePatient")]
-        public ICommand NearPatientCommand => BuildCommand(() => Factory.Navigator.StartView(eViewKind.Timeline));
+        public ICommand NearPatientCommand
+        {
+            get
+            {
+                return BuildCommand(() => Factory.Navigator.StartView(eViewKind.Timeline));
+            }
+        }
 
         [CommandBinding(UIComponentName = "btPatients")]
-        public ICommand PatientsCommand => BuildCommand(() => Factory.Navigator.StartView(eViewKind.PatientsList));
+        public ICommand PatientsCommand
+        {
+            get
+            {
+                return BuildCommand(() => Factory.Navigator.StartView(eViewKind.PatientsList));
+            }
+        }
 
         [CommandBinding(UIComponentName = "btSettings")]
-        public ICommand SettingsCommand => BuildCommand(() => Factory.UIHelper.ShowSelectionDialog("Paramètres", new[] { "Version réseau", "Journal des erreurs", "Recevoir des patients" }, i =>
+        public ICommand SettingsCommand
         {
-            if (i < 2 || Factory.InAppManager.ShowAlbuSoinsReseauPopupIfNeeded())
+            get
             {
-                Factory.Navigator.StartView(new[] { eViewKind.NetworkVersion, eViewKind.DisplayLogs, eViewKind.ShareReceivePatient }[i]);
+                return BuildCommand(() => Factory.UIHelper.ShowSelectionDialog("Paramètres", new[] { "Version réseau", "Journal des erreurs", "Recevoir des patients" }, i =>
+                {
+                    if (i < 2 || Factory.InAppManager.ShowAlbuSoinsReseauPopupIfNeeded())
+                    {
+                        Factory.Navigator.StartView(new[] { eViewKind.NetworkVersion, eViewKind.DisplayLogs, eViewKind.ShareReceivePatient }[i]);
+                    }
+                }));
             }
-        }));
+        }
 
         [CommandBinding(UIComponentName = "btShare")]
-        public ICommand ShareCommand => BuildCommand(() =>
+        public ICommand ShareCommand
         {
-            if (Factory.InAppManager.ShowAlbuSoinsReseauPopupIfNeeded())
+            get
             {
-                Factory.Navigator.StartView(eViewKind.SharePatient);
+                return BuildCommand(() =>
+                {
+                    if (Factory.InAppManager.ShowAlbuSoinsReseauPopupIfNeeded())
+                    {
+                        Factory.Navigator.StartView(eViewKind.SharePatient);
+                    }
+                });
             }
-        });
+        }
 
         /// <summary>
         /// The panel offering the network version, while it is not bought.
         /// </summary>
         [OWPropertyBinding(UIComponentName = "flHomeInfos", PropertyNameLogic = ePropertyNameLogic.Visible)]
-        public bool ShowInfos => !SettingsHelper.HasNetworkVersion;
+        public bool ShowInfos
+        {
+            get
+            {
+                return !SettingsHelper.HasNetworkVersion;
+            }
+        }
 
         [OWPropertyBinding(UIComponentName = "tvHomeInfos")]
-        public string Infos => "Découvrez la version réseau : partagez vos patients avec les autres intervenants.";
+        public string Infos
+        {
+            get
+            {
+                return "Découvrez la version réseau : partagez vos patients avec les autres intervenants.";
+            }
+        }
 
         [CommandBinding(UIComponentName = "btFlHomeInfos")]
-        public ICommand InfosCommand => BuildCommand(() => Factory.Navigator.StartView(eViewKind.NetworkVersion));
+        public ICommand InfosCommand
+        {
+            get
+            {
+                return BuildCommand(() => Factory.Navigator.StartView(eViewKind.NetworkVersion));
+            }
+        }
 
         /// <summary>
         /// Without the network version, offers it, once; true when the offer was shown.

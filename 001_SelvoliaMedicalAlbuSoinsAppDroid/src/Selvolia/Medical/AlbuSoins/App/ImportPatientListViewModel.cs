@@ -23,12 +23,24 @@ namespace Selvolia.Medical.AlbuSoins.App
             Load();
         }
 
-        public override string ScreenTitle => "Importer des patients";
+        public override string ScreenTitle
+        {
+            get
+            {
+                return "Importer des patients";
+            }
+        }
 
         /// <summary>
         /// The server's route giving the patients offered.
         /// </summary>
-        protected virtual string Route => "Share/AccountPatients";
+        protected virtual string Route
+        {
+            get
+            {
+                return "Share/AccountPatients";
+            }
+        }
 
         /// <summary>
         /// The message when the server offers no patient.

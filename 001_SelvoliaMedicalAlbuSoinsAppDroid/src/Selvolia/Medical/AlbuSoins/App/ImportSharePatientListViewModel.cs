@@ -9,13 +9,31 @@ namespace Selvolia.Medical.AlbuSoins.App
     /// </summary>
     public class ImportSharePatientListViewModel : ImportPatientListViewModel
     {
-        public override string ScreenTitle => "Patients partagés avec moi";
+        public override string ScreenTitle
+        {
+            get
+            {
+                return "Patients partagés avec moi";
+            }
+        }
 
-        protected override string Route => "Share/Received";
+        protected override string Route
+        {
+            get
+            {
+                return "Share/Received";
+            }
+        }
 
         protected override string NoPatientText { get { return "Aucun nouveau patient ne vous a été partagé."; } }
 
         [CommandBinding(UIComponentName = "fab")]
-        public ICommand AcceptCommand => BuildCommand(ImportPatients);
+        public ICommand AcceptCommand
+        {
+            get
+            {
+                return BuildCommand(ImportPatients);
+            }
+        }
     }
 }

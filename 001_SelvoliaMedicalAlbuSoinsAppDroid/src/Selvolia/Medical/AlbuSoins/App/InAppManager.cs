@@ -13,10 +13,10 @@ namespace Selvolia.Medical.AlbuSoins.App
         /// <summary>
         /// Offers the network version, with the feature's message when given.
         /// </summary>
-        public void ShowAlbuSoinsReseauPopup(string msg = null)
+        public void ShowAlbuSoinsReseauPopup(string _msg = null)
         {
             Factory.Singleton.UIHelper.ShowDialog(GlobalConsts.SoftwareName,
-                msg ?? "Cette fonctionnalité fait partie de la version réseau.",
+                _msg ?? "Cette fonctionnalité fait partie de la version réseau.",
                 "Découvrir", () => Factory.Singleton.Navigator.StartView(eViewKind.NetworkVersion),
                 "Plus tard");
         }

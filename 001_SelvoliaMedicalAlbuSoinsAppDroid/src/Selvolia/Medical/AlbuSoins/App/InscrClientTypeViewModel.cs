@@ -20,7 +20,13 @@ namespace Selvolia.Medical.AlbuSoins.App
             }, Subscribe);
         }
 
-        public override string ScreenTitle => "Vous êtes";
+        public override string ScreenTitle
+        {
+            get
+            {
+                return "Vous êtes";
+            }
+        }
 
         [ListBinding(UIComponentName = "rvDataSource")]
         public AppReactiveList<ClientTypeItem> ClientTypes { get; }
@@ -49,6 +55,9 @@ namespace Selvolia.Medical.AlbuSoins.App
         public eAppCompteType Type { get; }
         public string Text { get; }
 
-        public override string ToString() => Text;
+        public override string ToString()
+        {
+            return Text;
+        }
     }
 }

@@ -23,6 +23,16 @@ namespace Selvolia.Medical.AlbuSoins.App
 
         public string Password { get; private set; }
 
-        public LoginResult Account { get => account; protected set => this.RaiseAndSetIfChanged(ref account, value); }
+        public LoginResult Account
+        {
+            get
+            {
+                return account;
+            }
+            protected set
+            {
+                this.RaiseAndSetIfChanged(ref account, value);
+            }
+        }
     }
 }

@@ -15,18 +15,18 @@ namespace Selvolia.Medical.AlbuSoins.App
             database = _database;
         }
 
-        public void AddError(Exception ex, Guid? patientId = null)
+        public void AddError(Exception _ex, Guid? patientId = null)
         {
-            AddError(ex.Message, ex.ToString(), patientId);
+            AddError(_ex.Message, _ex.ToString(), patientId);
         }
 
-        public void AddError(string msg, string details = null, Guid? patientId = null)
+        public void AddError(string _msg, string _details = null, Guid? patientId = null)
         {
             database.Insert(new ErrorLog
             {
                 ErrorDt = DateTime.Now,
-                ErrorMsg = msg,
-                StackTrace = details,
+                ErrorMsg = _msg,
+                StackTrace = _details,
                 Device = $"{Environment.MachineName} ({Environment.OSVersion})",
                 PatientId = patientId
             });

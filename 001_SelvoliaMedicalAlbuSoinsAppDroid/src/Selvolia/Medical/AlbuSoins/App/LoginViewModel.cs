@@ -39,34 +39,88 @@ namespace Selvolia.Medical.AlbuSoins.App
         public string DeepLinkUri { get; set; }
 
         [TWPropertyBinding(UIComponentName = "edtLogin")]
-        public string Login { get => login; set => this.RaiseAndSetIfChanged(ref login, value); }
+        public string Login
+        {
+            get
+            {
+                return login;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref login, value);
+            }
+        }
 
         [TWPropertyBinding(UIComponentName = "edtPassword")]
-        public string Password { get => password; set => this.RaiseAndSetIfChanged(ref password, value); }
+        public string Password
+        {
+            get
+            {
+                return password;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref password, value);
+            }
+        }
 
         [TWPropertyBinding(UIComponentName = "cbRememberUser")]
-        public bool RememberUser { get => rememberUser; set => this.RaiseAndSetIfChanged(ref rememberUser, value); }
+        public bool RememberUser
+        {
+            get
+            {
+                return rememberUser;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref rememberUser, value);
+            }
+        }
 
         [CommandBinding(UIComponentName = "llRememberUser")]
-        public ICommand ToggleRememberUserCommand => BuildCommand(() => RememberUser = !RememberUser);
+        public ICommand ToggleRememberUserCommand
+        {
+            get
+            {
+                return BuildCommand(() => RememberUser = !RememberUser);
+            }
+        }
 
         [CommandBinding(UIComponentName = "btConnection")]
-        public ICommand ConnectionCommand => BuildCommand(Connect);
+        public ICommand ConnectionCommand
+        {
+            get
+            {
+                return BuildCommand(Connect);
+            }
+        }
 
         [CommandBinding(UIComponentName = "btFogottenPassword")]
-        public ICommand ForgottenPasswordCommand => BuildCommand(AskNewPassword);
+        public ICommand ForgottenPasswordCommand
+        {
+            get
+            {
+                return BuildCommand(AskNewPassword);
+            }
+        }
 
         [CommandBinding(UIComponentName = "btSubscription")]
-        public ICommand SubscriptionCommand => BuildCommand(() =>
+        public ICommand SubscriptionCommand
         {
-            // Sign-up creates the account with the login and password typed here.
-            if (string.IsNullOrWhiteSpace(Login) || string.IsNullOrEmpty(Password))
+            get
             {
-                Factory.UIHelper.ShowError("Saisissez l'identifiant et le mot de passe du compte à créer.");
-                return;
+                return BuildCommand(() =>
+                {
+                    // Sign-up creates the account with the login and password typed here.
+                    if (string.IsNullOrWhiteSpace(Login) || string.IsNullOrEmpty(Password))
+                    {
+                        Factory.UIHelper.ShowError("Saisissez l'identifiant et le mot de passe du compte à créer.");
+                        return;
+                    }
+                    Factory.Navigator.StartView(eViewKind.InscrClientType);
+                });
             }
-            Factory.Navigator.StartView(eViewKind.InscrClientType);
-        });
+        }
 
         /// <summary>
         /// On first start, asks to accept the disclaimer (remembered) before going on; "Lire les

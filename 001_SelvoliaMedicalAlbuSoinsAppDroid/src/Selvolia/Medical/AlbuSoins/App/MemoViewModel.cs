@@ -27,13 +27,28 @@ namespace Selvolia.Medical.AlbuSoins.App
 
         public Guid PatientId { get; private set; }
 
-        public override string ScreenTitle => "Mémo vocal";
+        public override string ScreenTitle
+        {
+            get
+            {
+                return "Mémo vocal";
+            }
+        }
 
-        private string RecordPath => Path.Combine(AppStorage.DataFolder, "Memos", memoId + ".m4a");
+        private string RecordPath
+        {
+            get
+            {
+                return Path.Combine(AppStorage.DataFolder, "Memos", memoId + ".m4a");
+            }
+        }
 
         private bool IsRecording
         {
-            get => isRecording;
+            get
+            {
+                return isRecording;
+            }
             set
             {
                 this.RaiseAndSetIfChanged(ref isRecording, value);
@@ -42,31 +57,52 @@ namespace Selvolia.Medical.AlbuSoins.App
         }
 
         [ImageBinding(UIComponentName = "btRecordMemo", Type = eImageSourceType.ValueDetermined, Way = eBindingWay.OneWay)]
-        public string RecordIconPath => IsRecording ? "ic_memo_stop" : "ic_memo_record";
+        public string RecordIconPath
+        {
+            get
+            {
+                return IsRecording ? "ic_memo_stop" : "ic_memo_record";
+            }
+        }
 
         [CommandBinding(UIComponentName = "btRecordMemo")]
-        public ICommand RecordCommand => BuildCommand(() =>
+        public ICommand RecordCommand
         {
-            if (IsRecording)
+            get
             {
-                StopRecording();
+                return BuildCommand(() =>
+                {
+                    if (IsRecording)
+                    {
+                        StopRecording();
+                    }
+                    else
+                    {
+                        StartRecording();
+                    }
+                });
             }
-            else
-            {
-                StartRecording();
-            }
-        });
+        }
 
         /// <summary>
         /// The record button shows until a memo is recorded, then the button to record it again.
         /// </summary>
         [OWPropertyBinding(UIComponentName = "flRecordMemo", PropertyNameLogic = ePropertyNameLogic.Visible)]
-        public bool CanRecord => !HasRecord;
+        public bool CanRecord
+        {
+            get
+            {
+                return !HasRecord;
+            }
+        }
 
         [OWPropertyBinding(UIComponentName = "buttonMemoNewRecord", PropertyNameLogic = ePropertyNameLogic.Visible)]
         public bool HasRecord
         {
-            get => hasRecord;
+            get
+            {
+                return hasRecord;
+            }
             private set
             {
                 this.RaiseAndSetIfChanged(ref hasRecord, value);
@@ -75,10 +111,26 @@ namespace Selvolia.Medical.AlbuSoins.App
         }
 
         [CommandBinding(UIComponentName = "buttonMemoNewRecord")]
-        public ICommand NewRecordCommand => BuildCommand(() => HasRecord = false);
+        public ICommand NewRecordCommand
+        {
+            get
+            {
+                return BuildCommand(() => HasRecord = false);
+            }
+        }
 
         [TWPropertyBinding(UIComponentName = "edtMemoDescription")]
-        public string Description { get => description; set => this.RaiseAndSetIfChanged(ref description, value); }
+        public string Description
+        {
+            get
+            {
+                return description;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref description, value);
+            }
+        }
 
         private void StartRecording()
         {

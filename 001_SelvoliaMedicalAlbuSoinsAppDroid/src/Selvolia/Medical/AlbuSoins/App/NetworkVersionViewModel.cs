@@ -8,9 +8,21 @@ namespace Selvolia.Medical.AlbuSoins.App
     /// </summary>
     public class NetworkVersionViewModel : ViewModel
     {
-        public override string ScreenTitle => "Version réseau";
+        public override string ScreenTitle
+        {
+            get
+            {
+                return "Version réseau";
+            }
+        }
 
         [CommandBinding(UIComponentName = "btTryNetworkVersion")]
-        public ICommand TryNetworkVersionCommand => BuildCommand(() => Factory.InAppManager.PurchaseNetworkVersion());
+        public ICommand TryNetworkVersionCommand
+        {
+            get
+            {
+                return BuildCommand(() => Factory.InAppManager.PurchaseNetworkVersion());
+            }
+        }
     }
 }

@@ -28,69 +28,263 @@ namespace Selvolia.Medical.AlbuSoins.App
             AddInitiator<SeeTreatmentViewModel>(vm => Load(vm.Traitement));
         }
 
-        public override string ScreenTitle => isNew ? "Nouveau traitement" : "Modifier le traitement";
+        public override string ScreenTitle
+        {
+            get
+            {
+                return isNew ? "Nouveau traitement" : "Modifier le traitement";
+            }
+        }
 
         [TWPropertyBinding(UIComponentName = "etName")]
-        public string Name { get => name; set => this.RaiseAndSetIfChanged(ref name, value); }
+        public string Name
+        {
+            get
+            {
+                return name;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref name, value);
+            }
+        }
 
         [TWPropertyBinding(UIComponentName = "etDosage")]
-        public string Dosage { get => dosage; set => this.RaiseAndSetIfChanged(ref dosage, value); }
+        public string Dosage
+        {
+            get
+            {
+                return dosage;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref dosage, value);
+            }
+        }
 
         [TWPropertyBinding(UIComponentName = "etQuantity")]
-        public string Quantity { get => quantity; set => this.RaiseAndSetIfChanged(ref quantity, value); }
+        public string Quantity
+        {
+            get
+            {
+                return quantity;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref quantity, value);
+            }
+        }
 
         [TWPropertyBinding(UIComponentName = "etForme")]
-        public string Forme { get => forme; set => this.RaiseAndSetIfChanged(ref forme, value); }
+        public string Forme
+        {
+            get
+            {
+                return forme;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref forme, value);
+            }
+        }
 
         [TWPropertyBinding(UIComponentName = "etNote")]
-        public string Note { get => note; set => this.RaiseAndSetIfChanged(ref note, value); }
+        public string Note
+        {
+            get
+            {
+                return note;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref note, value);
+            }
+        }
 
-        public bool Morning { get => morning; set => this.RaiseAndSetIfChanged(ref morning, value); }
+        public bool Morning
+        {
+            get
+            {
+                return morning;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref morning, value);
+            }
+        }
 
-        public bool Noon { get => noon; set => this.RaiseAndSetIfChanged(ref noon, value); }
+        public bool Noon
+        {
+            get
+            {
+                return noon;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref noon, value);
+            }
+        }
 
-        public bool Evening { get => evening; set => this.RaiseAndSetIfChanged(ref evening, value); }
+        public bool Evening
+        {
+            get
+            {
+                return evening;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref evening, value);
+            }
+        }
 
         [CommandBinding(UIComponentName = "vMorning")]
-        public ICommand MorningCommand => BuildCommand(() => Morning = !Morning);
+        public ICommand MorningCommand
+        {
+            get
+            {
+                return BuildCommand(() => Morning = !Morning);
+            }
+        }
 
         [CommandBinding(UIComponentName = "vNoon")]
-        public ICommand NoonCommand => BuildCommand(() => Noon = !Noon);
+        public ICommand NoonCommand
+        {
+            get
+            {
+                return BuildCommand(() => Noon = !Noon);
+            }
+        }
 
         [CommandBinding(UIComponentName = "vEvening")]
-        public ICommand EveningCommand => BuildCommand(() => Evening = !Evening);
+        public ICommand EveningCommand
+        {
+            get
+            {
+                return BuildCommand(() => Evening = !Evening);
+            }
+        }
 
         [CommandBinding(UIComponentName = "flMonday")]
-        public ICommand MondayCommand => BuildCommand(() => SetDays(days ^ TreatmentDays.Flag(DayOfWeek.Monday)));
+        public ICommand MondayCommand
+        {
+            get
+            {
+                return BuildCommand(() => SetDays(days ^ TreatmentDays.Flag(DayOfWeek.Monday)));
+            }
+        }
 
         [CommandBinding(UIComponentName = "flTuesday")]
-        public ICommand TuesdayCommand => BuildCommand(() => SetDays(days ^ TreatmentDays.Flag(DayOfWeek.Tuesday)));
+        public ICommand TuesdayCommand
+        {
+            get
+            {
+                return BuildCommand(() => SetDays(days ^ TreatmentDays.Flag(DayOfWeek.Tuesday)));
+            }
+        }
 
         [CommandBinding(UIComponentName = "flWednesday")]
-        public ICommand WednesdayCommand => BuildCommand(() => SetDays(days ^ TreatmentDays.Flag(DayOfWeek.Wednesday)));
+        public ICommand WednesdayCommand
+        {
+            get
+            {
+                return BuildCommand(() => SetDays(days ^ TreatmentDays.Flag(DayOfWeek.Wednesday)));
+            }
+        }
 
         [CommandBinding(UIComponentName = "flThursday")]
-        public ICommand ThursdayCommand => BuildCommand(() => SetDays(days ^ TreatmentDays.Flag(DayOfWeek.Thursday)));
+        public ICommand ThursdayCommand
+        {
+            get
+            {
+                return BuildCommand(() => SetDays(days ^ TreatmentDays.Flag(DayOfWeek.Thursday)));
+            }
+        }
 
         [CommandBinding(UIComponentName = "flFriday")]
-        public ICommand FridayCommand => BuildCommand(() => SetDays(days ^ TreatmentDays.Flag(DayOfWeek.Friday)));
+        public ICommand FridayCommand
+        {
+            get
+            {
+                return BuildCommand(() => SetDays(days ^ TreatmentDays.Flag(DayOfWeek.Friday)));
+            }
+        }
 
         [CommandBinding(UIComponentName = "flSaturday")]
-        public ICommand SaturdayCommand => BuildCommand(() => SetDays(days ^ TreatmentDays.Flag(DayOfWeek.Saturday)));
+        public ICommand SaturdayCommand
+        {
+            get
+            {
+                return BuildCommand(() => SetDays(days ^ TreatmentDays.Flag(DayOfWeek.Saturday)));
+            }
+        }
 
         [CommandBinding(UIComponentName = "flSunday")]
-        public ICommand SundayCommand => BuildCommand(() => SetDays(days ^ TreatmentDays.Flag(DayOfWeek.Sunday)));
+        public ICommand SundayCommand
+        {
+            get
+            {
+                return BuildCommand(() => SetDays(days ^ TreatmentDays.Flag(DayOfWeek.Sunday)));
+            }
+        }
 
         [CommandBinding(UIComponentName = "tvAllDays")]
-        public ICommand AllDaysCommand => BuildCommand(() => SetDays(TreatmentDays.All));
+        public ICommand AllDaysCommand
+        {
+            get
+            {
+                return BuildCommand(() => SetDays(TreatmentDays.All));
+            }
+        }
 
-        public string MondayImagePath => DayImage(DayOfWeek.Monday);
-        public string TuesdayImagePath => DayImage(DayOfWeek.Tuesday);
-        public string WednesdayImagePath => DayImage(DayOfWeek.Wednesday);
-        public string ThursdayImagePath => DayImage(DayOfWeek.Thursday);
-        public string FridayImagePath => DayImage(DayOfWeek.Friday);
-        public string SaturdayImagePath => DayImage(DayOfWeek.Saturday);
-        public string SundayImagePath => DayImage(DayOfWeek.Sunday);
+        public string MondayImagePath
+        {
+            get
+            {
+                return DayImage(DayOfWeek.Monday);
+            }
+        }
+        public string TuesdayImagePath
+        {
+            get
+            {
+                return DayImage(DayOfWeek.Tuesday);
+            }
+        }
+        public string WednesdayImagePath
+        {
+            get
+            {
+                return DayImage(DayOfWeek.Wednesday);
+            }
+        }
+        public string ThursdayImagePath
+        {
+            get
+            {
+                return DayImage(DayOfWeek.Thursday);
+            }
+        }
+        public string FridayImagePath
+        {
+            get
+            {
+                return DayImage(DayOfWeek.Friday);
+            }
+        }
+        public string SaturdayImagePath
+        {
+            get
+            {
+                return DayImage(DayOfWeek.Saturday);
+            }
+        }
+        public string SundayImagePath
+        {
+            get
+            {
+                return DayImage(DayOfWeek.Sunday);
+            }
+        }
 
         /// <summary>
         /// The day's drawable: "ic_monday", or "ic_monday_selected" when it is given that day.

@@ -38,64 +38,234 @@ namespace Selvolia.Medical.AlbuSoins.App
 
         public Guid SavedPatientId { get; private set; }
 
-        public override string ScreenTitle => IsNewPatient ? "Nouveau patient" : "editPatient".Translate();
+        public override string ScreenTitle
+        {
+            get
+            {
+                return IsNewPatient ? "Nouveau patient" : "editPatient".Translate();
+            }
+        }
 
         [TWPropertyBinding(UIComponentName = "edtLastname")]
-        public string Lastname { get => lastname; set => this.RaiseAndSetIfChanged(ref lastname, value); }
+        public string Lastname
+        {
+            get
+            {
+                return lastname;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref lastname, value);
+            }
+        }
 
         [TWPropertyBinding(UIComponentName = "edtFirstname")]
-        public string Firstname { get => firstname; set => this.RaiseAndSetIfChanged(ref firstname, value); }
+        public string Firstname
+        {
+            get
+            {
+                return firstname;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref firstname, value);
+            }
+        }
 
         /// <summary>
         /// dd/MM/yyyy.
         /// </summary>
         [TWPropertyBinding(UIComponentName = "edtBirthdate")]
-        public string Birthdate { get => birthdate; set => this.RaiseAndSetIfChanged(ref birthdate, value); }
+        public string Birthdate
+        {
+            get
+            {
+                return birthdate;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref birthdate, value);
+            }
+        }
 
         [CommandBinding(UIComponentName = "ivBirthdate")]
-        public ICommand BirthdateCommand => BuildCommand(() => Factory.Navigator.StartView(eViewKind.DateTimePicker));
+        public ICommand BirthdateCommand
+        {
+            get
+            {
+                return BuildCommand(() => Factory.Navigator.StartView(eViewKind.DateTimePicker));
+            }
+        }
 
         [TWPropertyBinding(UIComponentName = "edtSocialSecurityNumber")]
-        public string SocialSecurityNumber { get => socialSecurityNumber; set => this.RaiseAndSetIfChanged(ref socialSecurityNumber, value); }
+        public string SocialSecurityNumber
+        {
+            get
+            {
+                return socialSecurityNumber;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref socialSecurityNumber, value);
+            }
+        }
 
         [TWPropertyBinding(UIComponentName = "edtCellPhone")]
-        public string CellPhone { get => cellPhone; set => this.RaiseAndSetIfChanged(ref cellPhone, value); }
+        public string CellPhone
+        {
+            get
+            {
+                return cellPhone;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref cellPhone, value);
+            }
+        }
 
         [TWPropertyBinding(UIComponentName = "edtHomePhone")]
-        public string HomePhone { get => homePhone; set => this.RaiseAndSetIfChanged(ref homePhone, value); }
+        public string HomePhone
+        {
+            get
+            {
+                return homePhone;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref homePhone, value);
+            }
+        }
 
         [TWPropertyBinding(UIComponentName = "edtRelativePhone")]
-        public string RelativePhone { get => relativePhone; set => this.RaiseAndSetIfChanged(ref relativePhone, value); }
+        public string RelativePhone
+        {
+            get
+            {
+                return relativePhone;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref relativePhone, value);
+            }
+        }
 
         [TWPropertyBinding(UIComponentName = "edtDoctorPhone")]
-        public string DoctorPhone { get => doctorPhone; set => this.RaiseAndSetIfChanged(ref doctorPhone, value); }
+        public string DoctorPhone
+        {
+            get
+            {
+                return doctorPhone;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref doctorPhone, value);
+            }
+        }
 
         [TWPropertyBinding(UIComponentName = "edtStreet")]
-        public string Street { get => street; set => this.RaiseAndSetIfChanged(ref street, value); }
+        public string Street
+        {
+            get
+            {
+                return street;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref street, value);
+            }
+        }
 
         [TWPropertyBinding(UIComponentName = "edtComplement")]
-        public string Complement { get => complement; set => this.RaiseAndSetIfChanged(ref complement, value); }
+        public string Complement
+        {
+            get
+            {
+                return complement;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref complement, value);
+            }
+        }
 
         [TWPropertyBinding(UIComponentName = "edtZipCode")]
-        public string ZipCode { get => zipCode; set => this.RaiseAndSetIfChanged(ref zipCode, value); }
+        public string ZipCode
+        {
+            get
+            {
+                return zipCode;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref zipCode, value);
+            }
+        }
 
         [TWPropertyBinding(UIComponentName = "edtCity")]
-        public string City { get => city; set => this.RaiseAndSetIfChanged(ref city, value); }
+        public string City
+        {
+            get
+            {
+                return city;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref city, value);
+            }
+        }
 
         [TWPropertyBinding(UIComponentName = "edtAntecedents")]
-        public string Antecedents { get => antecedents; set => this.RaiseAndSetIfChanged(ref antecedents, value); }
+        public string Antecedents
+        {
+            get
+            {
+                return antecedents;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref antecedents, value);
+            }
+        }
 
         [TWPropertyBinding(UIComponentName = "edtDiseaseHistory")]
-        public string DiseaseHistory { get => diseaseHistory; set => this.RaiseAndSetIfChanged(ref diseaseHistory, value); }
+        public string DiseaseHistory
+        {
+            get
+            {
+                return diseaseHistory;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref diseaseHistory, value);
+            }
+        }
 
         [CommandBinding(UIComponentName = "btLocateMe")]
-        public ICommand LocateMeCommand => BuildCommand(LocateMe);
+        public ICommand LocateMeCommand
+        {
+            get
+            {
+                return BuildCommand(LocateMe);
+            }
+        }
 
         [ImageBinding(UIComponentName = "ivwPhoto", Type = eImageSourceType.ValueDetermined, Way = eBindingWay.OneWay, Target = "PatientAvatarBig")]
-        public string PhotoPath => patient.GetAvatar(false);
+        public string PhotoPath
+        {
+            get
+            {
+                return patient.GetAvatar(false);
+            }
+        }
 
         [CommandBinding(UIComponentName = "flPhoto")]
-        public ICommand PhotoCommand => BuildCommand(() => Factory.Navigator.StartView(eViewKind.PhotoPicker));
+        public ICommand PhotoCommand
+        {
+            get
+            {
+                return BuildCommand(() => Factory.Navigator.StartView(eViewKind.PhotoPicker));
+            }
+        }
 
         /// <summary>
         /// Practices are offered when the user has some.
@@ -104,12 +274,30 @@ namespace Selvolia.Medical.AlbuSoins.App
         public bool ShowCabinets { get; }
 
         [OWPropertyBinding(UIComponentName = "edtCabinets")]
-        public string CabinetsText => string.Join(", ", Factory.DatabaseManager.Table<Cabinet>().ToList().Where(c => cabinetIds.Contains(c.CabinetId)).Select(c => c.Nom).OrderBy(n => n));
+        public string CabinetsText
+        {
+            get
+            {
+                return string.Join(", ", Factory.DatabaseManager.Table<Cabinet>().ToList().Where(c => cabinetIds.Contains(c.CabinetId)).Select(c => c.Nom).OrderBy(n => n));
+            }
+        }
 
         [CommandBinding(UIComponentName = "ivSelectionCabinet")]
-        public ICommand CabinetsCommand => BuildCommand(() => Factory.Navigator.StartView(eViewKind.SelectCabinet));
+        public ICommand CabinetsCommand
+        {
+            get
+            {
+                return BuildCommand(() => Factory.Navigator.StartView(eViewKind.SelectCabinet));
+            }
+        }
 
-        public IReadOnlyList<Guid> CabinetIds => cabinetIds;
+        public IReadOnlyList<Guid> CabinetIds
+        {
+            get
+            {
+                return cabinetIds;
+            }
+        }
 
         private void Load(Guid? _patientId)
         {

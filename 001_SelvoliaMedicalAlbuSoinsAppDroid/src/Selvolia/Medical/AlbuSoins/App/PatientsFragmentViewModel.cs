@@ -31,15 +31,51 @@ namespace Selvolia.Medical.AlbuSoins.App
         public AppReactiveList<PatientListItem> Patients { get; }
 
         [OWPropertyBinding(UIComponentName = "vEmptyPlaceHolder", PropertyNameLogic = ePropertyNameLogic.Visible)]
-        public bool ShowEmptyPlaceHolder { get => showEmptyPlaceHolder; private set => this.RaiseAndSetIfChanged(ref showEmptyPlaceHolder, value); }
+        public bool ShowEmptyPlaceHolder
+        {
+            get
+            {
+                return showEmptyPlaceHolder;
+            }
+            private set
+            {
+                this.RaiseAndSetIfChanged(ref showEmptyPlaceHolder, value);
+            }
+        }
 
         [OWPropertyBinding(UIComponentName = "vEmptyPlaceHolder")]
-        public string EmptyText { get => emptyText; private set => this.RaiseAndSetIfChanged(ref emptyText, value); }
+        public string EmptyText
+        {
+            get
+            {
+                return emptyText;
+            }
+            private set
+            {
+                this.RaiseAndSetIfChanged(ref emptyText, value);
+            }
+        }
 
         [OWPropertyBinding(UIComponentName = "pbLoading", PropertyNameLogic = ePropertyNameLogic.Visible)]
-        public bool Loading { get => loading; private set => this.RaiseAndSetIfChanged(ref loading, value); }
+        public bool Loading
+        {
+            get
+            {
+                return loading;
+            }
+            private set
+            {
+                this.RaiseAndSetIfChanged(ref loading, value);
+            }
+        }
 
-        public bool ShowBtEdit => Factory.Bindings.SeePatient.ShowBtEdit;
+        public bool ShowBtEdit
+        {
+            get
+            {
+                return Factory.Bindings.SeePatient.ShowBtEdit;
+            }
+        }
 
         /// <summary>
         /// The placeholder's text when the tab has no patient at all.

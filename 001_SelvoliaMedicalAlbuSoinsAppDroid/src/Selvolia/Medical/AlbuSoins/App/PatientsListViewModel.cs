@@ -19,7 +19,13 @@ namespace Selvolia.Medical.AlbuSoins.App
         private bool showAllTab;
         private Action tabTutos;
 
-        public override string ScreenTitle => "Patients";
+        public override string ScreenTitle
+        {
+            get
+            {
+                return "Patients";
+            }
+        }
 
         /// <summary>
         /// The lists' content changed (the screen adapts its scrolling to the empty placeholder).
@@ -32,7 +38,13 @@ namespace Selvolia.Medical.AlbuSoins.App
 
         public int CurrentFragment { get; private set; }
 
-        public PatientsListBinding PatientsList => Factory.Bindings.PatientsList;
+        public PatientsListBinding PatientsList
+        {
+            get
+            {
+                return Factory.Bindings.PatientsList;
+            }
+        }
 
         /// <summary>
         /// The patient whose timeline opens.
@@ -46,7 +58,10 @@ namespace Selvolia.Medical.AlbuSoins.App
 
         public string SearchString
         {
-            get => searchString;
+            get
+            {
+                return searchString;
+            }
             set
             {
                 searchString = value;
@@ -54,7 +69,13 @@ namespace Selvolia.Medical.AlbuSoins.App
             }
         }
 
-        private IEnumerable<PatientsFragmentViewModel> FragmentViewModels => new[] { TabRecents, TabAllPatients }.Select(t => (PatientsFragmentViewModel)GetFragmentViewModel(t));
+        private IEnumerable<PatientsFragmentViewModel> FragmentViewModels
+        {
+            get
+            {
+                return new[] { TabRecents, TabAllPatients }.Select(t => (PatientsFragmentViewModel)GetFragmentViewModel(t));
+            }
+        }
 
         internal override void SetFragmentViewModels(IList<object> _viewModels)
         {
@@ -138,7 +159,13 @@ namespace Selvolia.Medical.AlbuSoins.App
             Factory.Navigator.StartView(eViewKind.PatientForm);
         }
 
-        private bool TutoAddPending => PatientsList.ShowBtAdd && SettingsHelper.LoginType != eAppCompteType.Aidant && !SettingsHelper.TutoPatientsAdd;
+        private bool TutoAddPending
+        {
+            get
+            {
+                return PatientsList.ShowBtAdd && SettingsHelper.LoginType != eAppCompteType.Aidant && !SettingsHelper.TutoPatientsAdd;
+            }
+        }
 
         public void ShowTutoPatientsAdd(Func<object> _addButton)
         {

@@ -10,10 +10,22 @@ namespace Selvolia.Medical.AlbuSoins.App
     {
         private bool receiving;
 
-        public override string ScreenTitle => "Scanner un QR code";
+        public override string ScreenTitle
+        {
+            get
+            {
+                return "Scanner un QR code";
+            }
+        }
 
         [OWPropertyBinding(UIComponentName = "tvScanQrCodeExplanation")]
-        public string Explanation => "Visez le QR code affiché par votre collègue sur son écran de partage.";
+        public string Explanation
+        {
+            get
+            {
+                return "Visez le QR code affiché par votre collègue sur son écran de partage.";
+            }
+        }
 
         public async void OnScanned(string _text)
         {

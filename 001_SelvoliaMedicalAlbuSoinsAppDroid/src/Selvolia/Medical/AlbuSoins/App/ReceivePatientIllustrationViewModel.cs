@@ -8,12 +8,30 @@ namespace Selvolia.Medical.AlbuSoins.App
     /// </summary>
     public class ReceivePatientIllustrationViewModel : ViewModel
     {
-        public override string ScreenTitle => "Recevoir des patients";
+        public override string ScreenTitle
+        {
+            get
+            {
+                return "Recevoir des patients";
+            }
+        }
 
         [OWPropertyBinding(UIComponentName = "tvwExplanation")]
-        public string Explanation => "Votre collègue choisit les patients à partager, puis affiche leur QR code. Scannez-le : ces patients vous sont partagés, vous choisissez ceux à ajouter.";
+        public string Explanation
+        {
+            get
+            {
+                return "Votre collègue choisit les patients à partager, puis affiche leur QR code. Scannez-le : ces patients vous sont partagés, vous choisissez ceux à ajouter.";
+            }
+        }
 
         [CommandBinding(UIComponentName = "btGo")]
-        public ICommand GoCommand => BuildCommand(() => Factory.Navigator.StartView(eViewKind.QrCodeScanner));
+        public ICommand GoCommand
+        {
+            get
+            {
+                return BuildCommand(() => Factory.Navigator.StartView(eViewKind.QrCodeScanner));
+            }
+        }
     }
 }

@@ -14,7 +14,13 @@ namespace Selvolia.Medical.AlbuSoins.App
     {
         public const int RecentDays = 7;
 
-        protected override string EmptyListText => $"Aucun patient vu ces {RecentDays} derniers jours.";
+        protected override string EmptyListText
+        {
+            get
+            {
+                return $"Aucun patient vu ces {RecentDays} derniers jours.";
+            }
+        }
 
         protected override List<PatientListItem> LoadItems(List<Patient> _patients)
         {

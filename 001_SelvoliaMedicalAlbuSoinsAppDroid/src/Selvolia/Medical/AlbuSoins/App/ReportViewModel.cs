@@ -22,7 +22,13 @@ namespace Selvolia.Medical.AlbuSoins.App
             AddInitiator<ExportTimelineSelectionViewModel>(vm => Export(vm.PatientId, vm.SelectedItems));
         }
 
-        public override string ScreenTitle => "exportTimeline".Translate();
+        public override string ScreenTitle
+        {
+            get
+            {
+                return "exportTimeline".Translate();
+            }
+        }
 
         [OWPropertyBinding(UIComponentName = "tvwReportFile")]
         public string FilePath { get; private set; }

@@ -30,12 +30,34 @@ namespace Selvolia.Medical.AlbuSoins.App
 
         public Guid PatientId { get; private set; }
 
-        public override string ScreenTitle => patient?.GetFullName();
+        public override string ScreenTitle
+        {
+            get
+            {
+                return patient?.GetFullName();
+            }
+        }
 
-        public SeePatientBinding SeePatient => Factory.Bindings.SeePatient;
+        public SeePatientBinding SeePatient
+        {
+            get
+            {
+                return Factory.Bindings.SeePatient;
+            }
+        }
 
         [ImageBinding(UIComponentName = "ivwSeePatientAvatar", Type = eImageSourceType.ValueDetermined, Way = eBindingWay.OneWay, Target = "PatientAvatarBig")]
-        public string AvatarPath { get => avatarPath; private set => this.RaiseAndSetIfChanged(ref avatarPath, value); }
+        public string AvatarPath
+        {
+            get
+            {
+                return avatarPath;
+            }
+            private set
+            {
+                this.RaiseAndSetIfChanged(ref avatarPath, value);
+            }
+        }
 
         [ListBinding(UIComponentName = "rvPatient")]
         public AppReactiveList<SeePatientItem> Items { get; }

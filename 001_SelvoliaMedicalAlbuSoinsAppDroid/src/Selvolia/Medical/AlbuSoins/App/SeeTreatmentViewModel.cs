@@ -17,39 +17,99 @@ namespace Selvolia.Medical.AlbuSoins.App
             AddInitiator<TimelineViewModel>(vm => Load(Factory.DatabaseManager.Find<Evenement>(vm.SelectedEventId.Value).TraitementId.Value));
         }
 
-        public override string ScreenTitle => "Traitement";
+        public override string ScreenTitle
+        {
+            get
+            {
+                return "Traitement";
+            }
+        }
 
         public Traitement Traitement { get; private set; }
 
         [OWPropertyBinding(UIComponentName = "tvTreatmentName")]
-        public string Name => Traitement.Nom;
+        public string Name
+        {
+            get
+            {
+                return Traitement.Nom;
+            }
+        }
 
         /// <summary>
         /// "500 mg - 2 comprimés".
         /// </summary>
         [OWPropertyBinding(UIComponentName = "tvTreatmentDosage")]
-        public string DosageText => TreatmentDays.Join(" - ", Traitement.Dosage, TreatmentDays.Join(" ", Traitement.Quantite, Traitement.Forme));
+        public string DosageText
+        {
+            get
+            {
+                return TreatmentDays.Join(" - ", Traitement.Dosage, TreatmentDays.Join(" ", Traitement.Quantite, Traitement.Forme));
+            }
+        }
 
         [OWPropertyBinding(UIComponentName = "tvTreatmentDays")]
-        public string DaysText => TreatmentDays.Format(Traitement.Jours);
+        public string DaysText
+        {
+            get
+            {
+                return TreatmentDays.Format(Traitement.Jours);
+            }
+        }
 
         [OWPropertyBinding(UIComponentName = "tvTreatmentNote")]
-        public string Note => Traitement.Note;
+        public string Note
+        {
+            get
+            {
+                return Traitement.Note;
+            }
+        }
 
         [OWPropertyBinding(UIComponentName = "flTreatmentNote", PropertyNameLogic = ePropertyNameLogic.Visible)]
-        public bool HasNote => !string.IsNullOrWhiteSpace(Traitement.Note);
+        public bool HasNote
+        {
+            get
+            {
+                return !string.IsNullOrWhiteSpace(Traitement.Note);
+            }
+        }
 
         [OWPropertyBinding(UIComponentName = "llTreatmentPeriod", PropertyNameLogic = ePropertyNameLogic.Visible)]
-        public bool HasPeriod => Traitement.Matin || Traitement.Midi || Traitement.Soir;
+        public bool HasPeriod
+        {
+            get
+            {
+                return Traitement.Matin || Traitement.Midi || Traitement.Soir;
+            }
+        }
 
         [OWPropertyBinding(UIComponentName = "vMorningSelected", PropertyNameLogic = ePropertyNameLogic.Visible)]
-        public bool Morning => Traitement.Matin;
+        public bool Morning
+        {
+            get
+            {
+                return Traitement.Matin;
+            }
+        }
 
         [OWPropertyBinding(UIComponentName = "vNoonSelected", PropertyNameLogic = ePropertyNameLogic.Visible)]
-        public bool Noon => Traitement.Midi;
+        public bool Noon
+        {
+            get
+            {
+                return Traitement.Midi;
+            }
+        }
 
         [OWPropertyBinding(UIComponentName = "vEveningSelected", PropertyNameLogic = ePropertyNameLogic.Visible)]
-        public bool Evening => Traitement.Soir;
+        public bool Evening
+        {
+            get
+            {
+                return Traitement.Soir;
+            }
+        }
 
         private void Load(Guid _traitementId)
         {

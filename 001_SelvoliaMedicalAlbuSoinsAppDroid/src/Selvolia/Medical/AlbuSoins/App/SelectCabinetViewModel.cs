@@ -26,15 +26,37 @@ namespace Selvolia.Medical.AlbuSoins.App
             });
         }
 
-        public override string ScreenTitle => "Cabinets";
+        public override string ScreenTitle
+        {
+            get
+            {
+                return "Cabinets";
+            }
+        }
 
         [ListBinding(UIComponentName = "rvCabinets")]
         public AppReactiveList<CabinetListItem> Cabinets { get; }
 
         [OWPropertyBinding(UIComponentName = "pbLoading", PropertyNameLogic = ePropertyNameLogic.Visible)]
-        public bool Loading { get => loading; private set => this.RaiseAndSetIfChanged(ref loading, value); }
+        public bool Loading
+        {
+            get
+            {
+                return loading;
+            }
+            private set
+            {
+                this.RaiseAndSetIfChanged(ref loading, value);
+            }
+        }
 
-        public IReadOnlyList<Guid> SelectedCabinetIds => selected;
+        public IReadOnlyList<Guid> SelectedCabinetIds
+        {
+            get
+            {
+                return selected;
+            }
+        }
 
         public void Validate()
         {

@@ -12,16 +12,40 @@ namespace Selvolia.Medical.AlbuSoins.App
     /// </summary>
     public class SelectConstanteTypeViewModel : SelectTypeViewModel<Constante>
     {
-        public override string ScreenTitle => "Constantes";
+        public override string ScreenTitle
+        {
+            get
+            {
+                return "Constantes";
+            }
+        }
 
         public Constante SelectedConstante { get; private set; }
 
         [ListBinding(UIComponentName = "rvConstante")]
-        public AppReactiveList<AddElementItem> Constantes => Items;
+        public AppReactiveList<AddElementItem> Constantes
+        {
+            get
+            {
+                return Items;
+            }
+        }
 
-        protected override eViewKind AddTypeView => eViewKind.AddNewConstante;
+        protected override eViewKind AddTypeView
+        {
+            get
+            {
+                return eViewKind.AddNewConstante;
+            }
+        }
 
-        protected override string DeletedWhat => "ce type de constante";
+        protected override string DeletedWhat
+        {
+            get
+            {
+                return "ce type de constante";
+            }
+        }
 
         protected override IEnumerable<Constante> GetTypes()
         {

@@ -11,14 +11,38 @@ namespace Selvolia.Medical.AlbuSoins.App
     /// </summary>
     public class SelectSoinTypeViewModel : SelectTypeViewModel<TypeSoin>
     {
-        public override string ScreenTitle => "Soins";
+        public override string ScreenTitle
+        {
+            get
+            {
+                return "Soins";
+            }
+        }
 
         [ListBinding(UIComponentName = "rvSelectSoinType")]
-        public AppReactiveList<AddElementItem> TypesSoin => Items;
+        public AppReactiveList<AddElementItem> TypesSoin
+        {
+            get
+            {
+                return Items;
+            }
+        }
 
-        protected override eViewKind AddTypeView => eViewKind.AddNewSoin;
+        protected override eViewKind AddTypeView
+        {
+            get
+            {
+                return eViewKind.AddNewSoin;
+            }
+        }
 
-        protected override string DeletedWhat => "ce type de soin";
+        protected override string DeletedWhat
+        {
+            get
+            {
+                return "ce type de soin";
+            }
+        }
 
         protected override IEnumerable<TypeSoin> GetTypes()
         {

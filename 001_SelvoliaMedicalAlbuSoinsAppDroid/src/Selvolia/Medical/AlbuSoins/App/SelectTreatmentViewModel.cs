@@ -48,7 +48,13 @@ namespace Selvolia.Medical.AlbuSoins.App
             });
         }
 
-        public override string ScreenTitle => "Traitements";
+        public override string ScreenTitle
+        {
+            get
+            {
+                return "Traitements";
+            }
+        }
 
         public Guid PatientId { get; private set; }
 
@@ -66,27 +72,76 @@ namespace Selvolia.Medical.AlbuSoins.App
         public AppReactiveList<TreatmentItem> Items { get; }
 
         [OWPropertyBinding(UIComponentName = "vEmptyPlaceHolder", PropertyNameLogic = ePropertyNameLogic.Visible)]
-        public bool ShowEmptyPlaceHolder => Items.Count == 0;
+        public bool ShowEmptyPlaceHolder
+        {
+            get
+            {
+                return Items.Count == 0;
+            }
+        }
 
-        public bool ShowProvideBt => Items.Any(i => i.Selected);
+        public bool ShowProvideBt
+        {
+            get
+            {
+                return Items.Any(i => i.Selected);
+            }
+        }
 
-        public string CheckAllText => Items.Count > 0 && Items.All(i => i.Selected) ? "Tout désélectionner" : "Tout sélectionner";
+        public string CheckAllText
+        {
+            get
+            {
+                return Items.Count > 0 && Items.All(i => i.Selected) ? "Tout désélectionner" : "Tout sélectionner";
+            }
+        }
 
         [CommandBinding(UIComponentName = "fab")]
-        public ICommand NewTreatmentCommand => BuildCommand(() => Factory.Navigator.StartView(eViewKind.NewTreatment));
+        public ICommand NewTreatmentCommand
+        {
+            get
+            {
+                return BuildCommand(() => Factory.Navigator.StartView(eViewKind.NewTreatment));
+            }
+        }
 
         /// <summary>
         /// Pulling to refresh is the network version's.
         /// </summary>
         [OWPropertyBinding(UIComponentName = "swipeContainer", PropertyNameLogic = ePropertyNameLogic.Enabled)]
-        public bool ContainerEnabled => SettingsHelper.HasNetworkVersion;
+        public bool ContainerEnabled
+        {
+            get
+            {
+                return SettingsHelper.HasNetworkVersion;
+            }
+        }
 
         [CommandBinding(UIComponentName = "swipeContainer", Type = eEventType.Refreshed)]
-        public ICommand RefreshCommand => BuildCommand(Refresh);
+        public ICommand RefreshCommand
+        {
+            get
+            {
+                return BuildCommand(Refresh);
+            }
+        }
 
-        public bool ContainerRefreshing { get => containerRefreshing; set => this.RaiseAndSetIfChanged(ref containerRefreshing, value); }
+        public bool ContainerRefreshing
+        {
+            get
+            {
+                return containerRefreshing;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref containerRefreshing, value);
+            }
+        }
 
-        public string GetRightBarButtonText() => ModeSequence ? stepButtonText : "Dispenser";
+        public string GetRightBarButtonText()
+        {
+            return ModeSequence ? stepButtonText : "Dispenser";
+        }
 
         /// <summary>
         /// The patient's treatments in force, by name; the ones selected stay so.

@@ -26,7 +26,13 @@ namespace Selvolia.Medical.AlbuSoins.App
         protected AppReactiveList<AddElementItem> Items { get; }
 
         [CommandBinding(UIComponentName = "btAddElement")]
-        public ICommand AddTypeCommand => BuildCommand(() => Factory.Navigator.StartView(AddTypeView));
+        public ICommand AddTypeCommand
+        {
+            get
+            {
+                return BuildCommand(() => Factory.Navigator.StartView(AddTypeView));
+            }
+        }
 
         protected abstract eViewKind AddTypeView { get; }
 

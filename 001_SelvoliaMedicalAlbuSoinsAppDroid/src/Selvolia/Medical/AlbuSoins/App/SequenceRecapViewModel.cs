@@ -20,7 +20,13 @@ namespace Selvolia.Medical.AlbuSoins.App
             });
         }
 
-        public override string ScreenTitle => "Récapitulatif";
+        public override string ScreenTitle
+        {
+            get
+            {
+                return "Récapitulatif";
+            }
+        }
 
         [ListBinding(UIComponentName = "rvTimeline")]
         public AppReactiveList<TimelineItem> Items { get; }

@@ -27,7 +27,13 @@ namespace Selvolia.Medical.AlbuSoins.App
             Load();
         }
 
-        public override string ScreenTitle => "Partager des patients";
+        public override string ScreenTitle
+        {
+            get
+            {
+                return "Partager des patients";
+            }
+        }
 
         /// <summary>
         /// The share made, which the QR code screen shows.
@@ -35,16 +41,52 @@ namespace Selvolia.Medical.AlbuSoins.App
         public Guid ShareId { get; private set; }
 
         [OWPropertyBinding(UIComponentName = "pbLoading", PropertyNameLogic = ePropertyNameLogic.Visible)]
-        public bool Loading { get => loading; private set => this.RaiseAndSetIfChanged(ref loading, value); }
+        public bool Loading
+        {
+            get
+            {
+                return loading;
+            }
+            private set
+            {
+                this.RaiseAndSetIfChanged(ref loading, value);
+            }
+        }
 
         [OWPropertyBinding(UIComponentName = "vEmptyPlaceHolder", PropertyNameLogic = ePropertyNameLogic.Visible)]
-        public bool ShowEmptyPlaceHolder { get => showEmptyPlaceHolder; private set => this.RaiseAndSetIfChanged(ref showEmptyPlaceHolder, value); }
+        public bool ShowEmptyPlaceHolder
+        {
+            get
+            {
+                return showEmptyPlaceHolder;
+            }
+            private set
+            {
+                this.RaiseAndSetIfChanged(ref showEmptyPlaceHolder, value);
+            }
+        }
 
         [OWPropertyBinding(UIComponentName = "vEmptyPlaceHolderMessage")]
-        public string EmptyText { get => emptyText; private set => this.RaiseAndSetIfChanged(ref emptyText, value); }
+        public string EmptyText
+        {
+            get
+            {
+                return emptyText;
+            }
+            private set
+            {
+                this.RaiseAndSetIfChanged(ref emptyText, value);
+            }
+        }
 
         [CommandBinding(UIComponentName = "fab")]
-        public ICommand ShareCommand => BuildCommand(Share);
+        public ICommand ShareCommand
+        {
+            get
+            {
+                return BuildCommand(Share);
+            }
+        }
 
         /// <summary>
         /// The user's patients, but the sample one (read-only) and those deleted.

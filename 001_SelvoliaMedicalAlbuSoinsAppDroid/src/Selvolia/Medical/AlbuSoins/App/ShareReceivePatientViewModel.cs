@@ -16,7 +16,13 @@ namespace Selvolia.Medical.AlbuSoins.App
             }, i => Factory.Navigator.StartView(i.ViewKind));
         }
 
-        public override string ScreenTitle => "Recevoir des patients";
+        public override string ScreenTitle
+        {
+            get
+            {
+                return "Recevoir des patients";
+            }
+        }
 
         [ListBinding(UIComponentName = "rvDataSource")]
         public AppReactiveList<ReceiveWayItem> Ways { get; }
@@ -33,6 +39,9 @@ namespace Selvolia.Medical.AlbuSoins.App
         public eViewKind ViewKind { get; }
         public string Text { get; }
 
-        public override string ToString() => Text;
+        public override string ToString()
+        {
+            return Text;
+        }
     }
 }

@@ -26,10 +26,30 @@ namespace Selvolia.Medical.AlbuSoins.App
         [ListBinding(UIComponentName = "rvEnums")]
         public AppReactiveList<SuiviPlaiesEnumItem> Items { get; }
 
-        public string Value { get => picked; private set => this.RaiseAndSetIfChanged(ref picked, value); }
+        public string Value
+        {
+            get
+            {
+                return picked;
+            }
+            private set
+            {
+                this.RaiseAndSetIfChanged(ref picked, value);
+            }
+        }
 
         [TWPropertyBinding(UIComponentName = "etDetail")]
-        public string Detail { get => detail; set => this.RaiseAndSetIfChanged(ref detail, value); }
+        public string Detail
+        {
+            get
+            {
+                return detail;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref detail, value);
+            }
+        }
 
         protected void Pick(string _value)
         {
@@ -58,7 +78,13 @@ namespace Selvolia.Medical.AlbuSoins.App
             AddInitiator<AddSuiviPlaiesViewModel>(vm => Pick(vm.Plaie.Stade));
         }
 
-        public override string ScreenTitle => "Stade";
+        public override string ScreenTitle
+        {
+            get
+            {
+                return "Stade";
+            }
+        }
     }
 
     public class SuiviPlaiesCleaningViewModel : SuiviPlaiesEnumViewModel
@@ -72,7 +98,13 @@ namespace Selvolia.Medical.AlbuSoins.App
             });
         }
 
-        public override string ScreenTitle => "Nettoyage";
+        public override string ScreenTitle
+        {
+            get
+            {
+                return "Nettoyage";
+            }
+        }
     }
 
     public class SuiviPlaiesBandageViewModel : SuiviPlaiesEnumViewModel
@@ -87,6 +119,12 @@ namespace Selvolia.Medical.AlbuSoins.App
             });
         }
 
-        public override string ScreenTitle => "Pansement";
+        public override string ScreenTitle
+        {
+            get
+            {
+                return "Pansement";
+            }
+        }
     }
 }

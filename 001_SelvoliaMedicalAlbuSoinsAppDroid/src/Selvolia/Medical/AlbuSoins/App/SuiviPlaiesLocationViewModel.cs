@@ -23,14 +23,23 @@ namespace Selvolia.Medical.AlbuSoins.App
             });
         }
 
-        public override string ScreenTitle => "Localisation";
+        public override string ScreenTitle
+        {
+            get
+            {
+                return "Localisation";
+            }
+        }
 
         /// <summary>
         /// The figure shows the front of the body (else its back).
         /// </summary>
         public bool ManIsFront
         {
-            get => manIsFront;
+            get
+            {
+                return manIsFront;
+            }
             set
             {
                 this.RaiseAndSetIfChanged(ref manIsFront, value);
@@ -43,44 +52,202 @@ namespace Selvolia.Medical.AlbuSoins.App
         /// The patient's side on the left of the figure: the right one when the figure faces us.
         /// </summary>
         [OWPropertyBinding(UIComponentName = "vLocationLeft")]
-        public string LeftSideText => ManIsFront ? "Droite" : "Gauche";
+        public string LeftSideText
+        {
+            get
+            {
+                return ManIsFront ? "Droite" : "Gauche";
+            }
+        }
 
         [OWPropertyBinding(UIComponentName = "vLocationRight")]
-        public string RightSideText => ManIsFront ? "Gauche" : "Droite";
+        public string RightSideText
+        {
+            get
+            {
+                return ManIsFront ? "Gauche" : "Droite";
+            }
+        }
 
         [TWPropertyBinding(UIComponentName = "etLocation")]
-        public string Location { get => location; set => this.RaiseAndSetIfChanged(ref location, value); }
+        public string Location
+        {
+            get
+            {
+                return location;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref location, value);
+            }
+        }
 
         [TWPropertyBinding(UIComponentName = "etDetail")]
-        public string Detail { get => detail; set => this.RaiseAndSetIfChanged(ref detail, value); }
+        public string Detail
+        {
+            get
+            {
+                return detail;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref detail, value);
+            }
+        }
 
         [CommandBinding(UIComponentName = "vLocationFront")]
-        public ICommand FrontCommand => BuildCommand(() => ManIsFront = true);
+        public ICommand FrontCommand
+        {
+            get
+            {
+                return BuildCommand(() => ManIsFront = true);
+            }
+        }
 
         [CommandBinding(UIComponentName = "vLocationBack")]
-        public ICommand BackCommand => BuildCommand(() => ManIsFront = false);
+        public ICommand BackCommand
+        {
+            get
+            {
+                return BuildCommand(() => ManIsFront = false);
+            }
+        }
 
         [CommandBinding(UIComponentName = "ivDelete")]
-        public ICommand DeleteCommand => BuildCommand(() => Location = null);
+        public ICommand DeleteCommand
+        {
+            get
+            {
+                return BuildCommand(() => Location = null);
+            }
+        }
 
-        [CommandBinding(UIComponentName = "vManHead")] public ICommand HeadCommand => Zone("Tête", "Nuque");
-        [CommandBinding(UIComponentName = "vManEpauleDroite")] public ICommand EpauleDroiteCommand => Zone("Épaule droite");
-        [CommandBinding(UIComponentName = "vManEpauleGauche")] public ICommand EpauleGaucheCommand => Zone("Épaule gauche");
-        [CommandBinding(UIComponentName = "vManBrasDroit")] public ICommand BrasDroitCommand => Zone("Bras droit");
-        [CommandBinding(UIComponentName = "vManBrasGauche")] public ICommand BrasGaucheCommand => Zone("Bras gauche");
-        [CommandBinding(UIComponentName = "vManAvantBrasDroit")] public ICommand AvantBrasDroitCommand => Zone("Avant-bras droit");
-        [CommandBinding(UIComponentName = "vManAvantBrasGauche")] public ICommand AvantBrasGaucheCommand => Zone("Avant-bras gauche");
-        [CommandBinding(UIComponentName = "vManMainDroite")] public ICommand MainDroiteCommand => Zone("Main droite");
-        [CommandBinding(UIComponentName = "vManMainGauche")] public ICommand MainGaucheCommand => Zone("Main gauche");
-        [CommandBinding(UIComponentName = "vManTorse")] public ICommand TorseCommand => Zone("Thorax", "Dos");
-        [CommandBinding(UIComponentName = "vManAbdomen")] public ICommand AbdomenCommand => Zone("Abdomen", "Lombes");
-        [CommandBinding(UIComponentName = "vManHanche")] public ICommand HancheCommand => Zone("Bassin", "Sacrum");
-        [CommandBinding(UIComponentName = "vManCuisseDroite")] public ICommand CuisseDroiteCommand => Zone("Cuisse droite");
-        [CommandBinding(UIComponentName = "vManCuisseGauche")] public ICommand CuisseGaucheCommand => Zone("Cuisse gauche");
-        [CommandBinding(UIComponentName = "vManJambeDroite")] public ICommand JambeDroiteCommand => Zone("Jambe droite", "Mollet droit");
-        [CommandBinding(UIComponentName = "vManJambeGauche")] public ICommand JambeGaucheCommand => Zone("Jambe gauche", "Mollet gauche");
-        [CommandBinding(UIComponentName = "vManPiedDroit")] public ICommand PiedDroitCommand => Zone("Pied droit", "Talon droit");
-        [CommandBinding(UIComponentName = "vManPiedGauche")] public ICommand PiedGaucheCommand => Zone("Pied gauche", "Talon gauche");
+        [CommandBinding(UIComponentName = "vManHead")] public ICommand HeadCommand
+        {
+            get
+            {
+                return Zone("Tête", "Nuque");
+            }
+        }
+        [CommandBinding(UIComponentName = "vManEpauleDroite")] public ICommand EpauleDroiteCommand
+        {
+            get
+            {
+                return Zone("Épaule droite");
+            }
+        }
+        [CommandBinding(UIComponentName = "vManEpauleGauche")] public ICommand EpauleGaucheCommand
+        {
+            get
+            {
+                return Zone("Épaule gauche");
+            }
+        }
+        [CommandBinding(UIComponentName = "vManBrasDroit")] public ICommand BrasDroitCommand
+        {
+            get
+            {
+                return Zone("Bras droit");
+            }
+        }
+        [CommandBinding(UIComponentName = "vManBrasGauche")] public ICommand BrasGaucheCommand
+        {
+            get
+            {
+                return Zone("Bras gauche");
+            }
+        }
+        [CommandBinding(UIComponentName = "vManAvantBrasDroit")] public ICommand AvantBrasDroitCommand
+        {
+            get
+            {
+                return Zone("Avant-bras droit");
+            }
+        }
+        [CommandBinding(UIComponentName = "vManAvantBrasGauche")] public ICommand AvantBrasGaucheCommand
+        {
+            get
+            {
+                return Zone("Avant-bras gauche");
+            }
+        }
+        [CommandBinding(UIComponentName = "vManMainDroite")] public ICommand MainDroiteCommand
+        {
+            get
+            {
+                return Zone("Main droite");
+            }
+        }
+        [CommandBinding(UIComponentName = "vManMainGauche")] public ICommand MainGaucheCommand
+        {
+            get
+            {
+                return Zone("Main gauche");
+            }
+        }
+        [CommandBinding(UIComponentName = "vManTorse")] public ICommand TorseCommand
+        {
+            get
+            {
+                return Zone("Thorax", "Dos");
+            }
+        }
+        [CommandBinding(UIComponentName = "vManAbdomen")] public ICommand AbdomenCommand
+        {
+            get
+            {
+                return Zone("Abdomen", "Lombes");
+            }
+        }
+        [CommandBinding(UIComponentName = "vManHanche")] public ICommand HancheCommand
+        {
+            get
+            {
+                return Zone("Bassin", "Sacrum");
+            }
+        }
+        [CommandBinding(UIComponentName = "vManCuisseDroite")] public ICommand CuisseDroiteCommand
+        {
+            get
+            {
+                return Zone("Cuisse droite");
+            }
+        }
+        [CommandBinding(UIComponentName = "vManCuisseGauche")] public ICommand CuisseGaucheCommand
+        {
+            get
+            {
+                return Zone("Cuisse gauche");
+            }
+        }
+        [CommandBinding(UIComponentName = "vManJambeDroite")] public ICommand JambeDroiteCommand
+        {
+            get
+            {
+                return Zone("Jambe droite", "Mollet droit");
+            }
+        }
+        [CommandBinding(UIComponentName = "vManJambeGauche")] public ICommand JambeGaucheCommand
+        {
+            get
+            {
+                return Zone("Jambe gauche", "Mollet gauche");
+            }
+        }
+        [CommandBinding(UIComponentName = "vManPiedDroit")] public ICommand PiedDroitCommand
+        {
+            get
+            {
+                return Zone("Pied droit", "Talon droit");
+            }
+        }
+        [CommandBinding(UIComponentName = "vManPiedGauche")] public ICommand PiedGaucheCommand
+        {
+            get
+            {
+                return Zone("Pied gauche", "Talon gauche");
+            }
+        }
 
         /// <summary>
         /// Tapping the zone names it as the figure shows it (_back for its back, when it differs).

@@ -49,24 +49,80 @@ namespace Selvolia.Medical.AlbuSoins.App
             });
         }
 
-        public override string ScreenTitle => "État de la plaie";
+        public override string ScreenTitle
+        {
+            get
+            {
+                return "État de la plaie";
+            }
+        }
 
         [ListBinding(UIComponentName = "rvState")]
         public AppReactiveList<SuiviPlaiesStateItem> Items { get; }
 
         [TWPropertyBinding(UIComponentName = "etDetail")]
-        public string Detail { get => detail; set => this.RaiseAndSetIfChanged(ref detail, value); }
+        public string Detail
+        {
+            get
+            {
+                return detail;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref detail, value);
+            }
+        }
 
         /// <summary>
         /// The tissues ticked, joined by ", "; null when none.
         /// </summary>
-        public string Aspect { get => aspect; private set => this.RaiseAndSetIfChanged(ref aspect, value); }
+        public string Aspect
+        {
+            get
+            {
+                return aspect;
+            }
+            private set
+            {
+                this.RaiseAndSetIfChanged(ref aspect, value);
+            }
+        }
 
-        public string Exsudat { get => exsudat; private set => this.RaiseAndSetIfChanged(ref exsudat, value); }
+        public string Exsudat
+        {
+            get
+            {
+                return exsudat;
+            }
+            private set
+            {
+                this.RaiseAndSetIfChanged(ref exsudat, value);
+            }
+        }
 
-        public bool Malodorant { get => isMalodorant; private set => this.RaiseAndSetIfChanged(ref isMalodorant, value); }
+        public bool Malodorant
+        {
+            get
+            {
+                return isMalodorant;
+            }
+            private set
+            {
+                this.RaiseAndSetIfChanged(ref isMalodorant, value);
+            }
+        }
 
-        public bool Saignant { get => isSaignant; private set => this.RaiseAndSetIfChanged(ref isSaignant, value); }
+        public bool Saignant
+        {
+            get
+            {
+                return isSaignant;
+            }
+            private set
+            {
+                this.RaiseAndSetIfChanged(ref isSaignant, value);
+            }
+        }
 
         private static List<SuiviPlaiesStateItem> Rows(eSuiviPlaiesStateRowType _type, params string[] _texts)
         {

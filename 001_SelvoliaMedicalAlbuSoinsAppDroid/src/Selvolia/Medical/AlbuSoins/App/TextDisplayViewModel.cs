@@ -18,7 +18,13 @@ namespace Selvolia.Medical.AlbuSoins.App
             });
         }
 
-        public override string ScreenTitle => title;
+        public override string ScreenTitle
+        {
+            get
+            {
+                return title;
+            }
+        }
 
         [OWPropertyBinding(UIComponentName = "tvwDisplayedText")]
         public string DisplayedText { get; private set; }

@@ -110,22 +110,22 @@ namespace Selvolia.Medical.AlbuSoins.App
     /// </summary>
     public class TimelineItemComparer : IComparer<TimelineItem>
     {
-        public int Compare(TimelineItem x, TimelineItem y)
+        public int Compare(TimelineItem _x, TimelineItem _y)
         {
-            if (x.IsPinSection || y.IsPinSection)
+            if (_x.IsPinSection || _y.IsPinSection)
             {
-                return y.IsPinSection.CompareTo(x.IsPinSection);
+                return _y.IsPinSection.CompareTo(_x.IsPinSection);
             }
-            int byDay = y.DateCreation.Date.CompareTo(x.DateCreation.Date);
+            int byDay = _y.DateCreation.Date.CompareTo(_x.DateCreation.Date);
             if (byDay != 0)
             {
                 return byDay;
             }
-            if (x.IsSection != y.IsSection)
+            if (_x.IsSection != _y.IsSection)
             {
-                return x.IsSection ? -1 : 1;
+                return _x.IsSection ? -1 : 1;
             }
-            return y.DateCreation.CompareTo(x.DateCreation);
+            return _y.DateCreation.CompareTo(_x.DateCreation);
         }
     }
 }

@@ -11,8 +11,20 @@ namespace Selvolia.Medical.AlbuSoins.App
         public Guid EventId { get; set; }
         public Guid AuteurId { get; set; }
         public DateTime DateCreation { get; set; }
-        public virtual bool IsSection => false;
-        public virtual bool IsPinSection => false;
+        public virtual bool IsSection
+        {
+            get
+            {
+                return false;
+            }
+        }
+        public virtual bool IsPinSection
+        {
+            get
+            {
+                return false;
+            }
+        }
         public bool IsPinned { get; set; }
         /// <summary>
         /// Its date was changed.
@@ -27,7 +39,13 @@ namespace Selvolia.Medical.AlbuSoins.App
         /// </summary>
         public bool HighlightBackground { get; set; }
         public bool Loading { get; set; }
-        public float DisabledCellAlpha => IsInSequenceMode && DisabledForSequence ? 0.4f : 1f;
+        public float DisabledCellAlpha
+        {
+            get
+            {
+                return IsInSequenceMode && DisabledForSequence ? 0.4f : 1f;
+            }
+        }
         /// <summary>
         /// The title of the section it is in (the day's, or the pinned entry's star).
         /// </summary>
@@ -35,18 +53,48 @@ namespace Selvolia.Medical.AlbuSoins.App
         public string EventName { get; set; }
         public string EventTimeAuthor { get; set; }
         public string PhotoPath { get; set; }
-        public bool HasPhoto => !string.IsNullOrEmpty(PhotoPath);
+        public bool HasPhoto
+        {
+            get
+            {
+                return !string.IsNullOrEmpty(PhotoPath);
+            }
+        }
         public string Note { get; set; }
-        public bool HasDetailText => !string.IsNullOrEmpty(Note);
+        public bool HasDetailText
+        {
+            get
+            {
+                return !string.IsNullOrEmpty(Note);
+            }
+        }
         public string Description { get; set; }
-        public bool HasDescription => !string.IsNullOrEmpty(Description);
+        public bool HasDescription
+        {
+            get
+            {
+                return !string.IsNullOrEmpty(Description);
+            }
+        }
         public string LeftIconPath { get; set; }
         /// <summary>
         /// The screen a tap on the row opens; none for a note or a care.
         /// </summary>
         public eViewKind? DetailView { get; set; }
-        public virtual string DetailIconPath => DetailView != null ? "ic_timeline_detail" : null;
-        public bool HasDetailIcon => DetailIconPath != null;
+        public virtual string DetailIconPath
+        {
+            get
+            {
+                return DetailView != null ? "ic_timeline_detail" : null;
+            }
+        }
+        public bool HasDetailIcon
+        {
+            get
+            {
+                return DetailIconPath != null;
+            }
+        }
 
         /// <summary>
         /// A tap on the row outside routine mode (the entry is the timeline's SelectedEventId).
@@ -71,7 +119,13 @@ namespace Selvolia.Medical.AlbuSoins.App
             EventName = SectionTitle = _title;
         }
 
-        public override bool IsSection => true;
+        public override bool IsSection
+        {
+            get
+            {
+                return true;
+            }
+        }
     }
 
     /// <summary>
@@ -84,7 +138,13 @@ namespace Selvolia.Medical.AlbuSoins.App
             EventName = _eventName;
         }
 
-        public override bool IsPinSection => true;
+        public override bool IsPinSection
+        {
+            get
+            {
+                return true;
+            }
+        }
     }
 
     public class ConstanteTimelineItem : TimelineItem
@@ -114,9 +174,21 @@ namespace Selvolia.Medical.AlbuSoins.App
             onPlayEnded = _onPlayEnded;
         }
 
-        public bool IsPlaying => player != null;
+        public bool IsPlaying
+        {
+            get
+            {
+                return player != null;
+            }
+        }
 
-        public override string DetailIconPath => IsPlaying ? "ic_memo_stop" : "ic_memo_play";
+        public override string DetailIconPath
+        {
+            get
+            {
+                return IsPlaying ? "ic_memo_stop" : "ic_memo_play";
+            }
+        }
 
         public override void OnClick(TimelineViewModel _vm)
         {

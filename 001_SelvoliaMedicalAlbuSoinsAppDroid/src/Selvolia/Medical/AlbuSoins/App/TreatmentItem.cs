@@ -16,12 +16,24 @@ namespace Selvolia.Medical.AlbuSoins.App
         }
 
         public Traitement Traitement { get; }
-        public string Title => Traitement.Nom;
+        public string Title
+        {
+            get
+            {
+                return Traitement.Nom;
+            }
+        }
 
         /// <summary>
         /// The dosage and the times of day ("500 mg - Matin, Soir").
         /// </summary>
-        public string Subtitle => TreatmentDays.Join(" - ", Traitement.Dosage, TreatmentDays.FormatPeriods(Traitement));
+        public string Subtitle
+        {
+            get
+            {
+                return TreatmentDays.Join(" - ", Traitement.Dosage, TreatmentDays.FormatPeriods(Traitement));
+            }
+        }
 
         public bool PlannedForToday { get; }
         public bool Selected { get; set; }
@@ -36,11 +48,23 @@ namespace Selvolia.Medical.AlbuSoins.App
 
         private static readonly string[] names = { "Lundi", "Mardi", "Mercredi", "Jeudi", "Vendredi", "Samedi", "Dimanche" };
 
-        public static int All => Week.Sum(Flag);
+        public static int All
+        {
+            get
+            {
+                return Week.Sum(Flag);
+            }
+        }
 
-        public static int Flag(DayOfWeek _day) => 1 << (int)_day;
+        public static int Flag(DayOfWeek _day)
+        {
+            return 1 << (int)_day;
+        }
 
-        public static bool Has(int _days, DayOfWeek _day) => (_days & Flag(_day)) != 0;
+        public static bool Has(int _days, DayOfWeek _day)
+        {
+            return (_days & Flag(_day)) != 0;
+        }
 
         /// <summary>
         /// "Tous les jours", else the days in the week's order ("Lundi, Jeudi").

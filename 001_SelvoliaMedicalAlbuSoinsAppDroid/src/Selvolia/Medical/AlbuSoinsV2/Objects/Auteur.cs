@@ -17,6 +17,12 @@ namespace Selvolia.Medical.AlbuSoinsV2.Objects
         public eSyncStatus SyncStatus { get; set; }
 
         [Ignore]
-        public Guid Id => AuteurId;
+        public Guid Id
+        {
+            get
+            {
+                return AuteurId;
+            }
+        }
     }
 }

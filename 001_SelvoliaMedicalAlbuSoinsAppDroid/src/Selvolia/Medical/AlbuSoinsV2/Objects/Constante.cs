@@ -21,6 +21,12 @@ namespace Selvolia.Medical.AlbuSoinsV2.Objects
         public eSyncStatus SyncStatus { get; set; }
 
         [Ignore]
-        public Guid Id => ConstanteId;
+        public Guid Id
+        {
+            get
+            {
+                return ConstanteId;
+            }
+        }
     }
 }

@@ -72,7 +72,13 @@ namespace Selvolia.Medical.AlbuSoinsV2.Objects
         public eSyncStatus SyncStatus { get; set; }
 
         [Ignore]
-        public Guid Id => EvenementId;
+        public Guid Id
+        {
+            get
+            {
+                return EvenementId;
+            }
+        }
 
         /// <summary>
         /// Pins or unpins it in the database; with _updateSyncStatus the change is to be sent.

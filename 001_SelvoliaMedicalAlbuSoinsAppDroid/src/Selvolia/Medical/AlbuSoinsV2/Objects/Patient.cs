@@ -44,7 +44,13 @@ namespace Selvolia.Medical.AlbuSoinsV2.Objects
         public DateTime? LastSyncDateData { get; set; }
 
         [Ignore]
-        public Guid Id => PatientId;
+        public Guid Id
+        {
+            get
+            {
+                return PatientId;
+            }
+        }
 
         /// <summary>
         /// "DUPONT Jean-Marc".

@@ -22,6 +22,12 @@ namespace Selvolia.Medical.AlbuSoinsV2.Objects
         public eSyncStatus SyncStatus { get; set; }
 
         [Ignore]
-        public Guid Id => SequenceId;
+        public Guid Id
+        {
+            get
+            {
+                return SequenceId;
+            }
+        }
     }
 }

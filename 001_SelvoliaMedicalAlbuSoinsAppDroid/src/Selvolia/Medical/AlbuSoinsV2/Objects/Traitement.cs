@@ -33,6 +33,12 @@ namespace Selvolia.Medical.AlbuSoinsV2.Objects
         public eSyncStatus SyncStatus { get; set; }
 
         [Ignore]
-        public Guid Id => TraitementId;
+        public Guid Id
+        {
+            get
+            {
+                return TraitementId;
+            }
+        }
     }
 }

@@ -30,13 +30,28 @@ namespace Selvolia.Mobile.Common.Core
             onClick = _onClick;
         }
 
-        public IObservable<NotifyCollectionChangedEventArgs> Changed => changed;
+        public IObservable<NotifyCollectionChangedEventArgs> Changed
+        {
+            get
+            {
+                return changed;
+            }
+        }
 
-        public int Count => items.Count;
+        public int Count
+        {
+            get
+            {
+                return items.Count;
+            }
+        }
 
         public T this[int _index]
         {
-            get => items[_index];
+            get
+            {
+                return items[_index];
+            }
             set
             {
                 var old = items[_index];
@@ -103,15 +118,30 @@ namespace Selvolia.Mobile.Common.Core
             changed.OnNext(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
         }
 
-        public int IndexOf(T _item) => items.IndexOf(_item);
+        public int IndexOf(T _item)
+        {
+            return items.IndexOf(_item);
+        }
 
-        public int IndexOf(Func<T, bool> _predicate) => items.FindIndex(i => _predicate(i));
+        public int IndexOf(Func<T, bool> _predicate)
+        {
+            return items.FindIndex(i => _predicate(i));
+        }
 
-        public int BinarySearch(T _item, IComparer<T> _comparer) => items.BinarySearch(_item, _comparer);
+        public int BinarySearch(T _item, IComparer<T> _comparer)
+        {
+            return items.BinarySearch(_item, _comparer);
+        }
 
-        public bool Contains(T _item) => items.Contains(_item);
+        public bool Contains(T _item)
+        {
+            return items.Contains(_item);
+        }
 
-        public void CopyTo(T[] _array, int _index) => items.CopyTo(_array, _index);
+        public void CopyTo(T[] _array, int _index)
+        {
+            items.CopyTo(_array, _index);
+        }
 
         /// <summary>
         /// Tells the view that this item's data changed.
@@ -144,21 +174,79 @@ namespace Selvolia.Mobile.Common.Core
             }
         }
 
-        public IEnumerator<T> GetEnumerator() => items.GetEnumerator();
+        public IEnumerator<T> GetEnumerator()
+        {
+            return items.GetEnumerator();
+        }
 
-        IEnumerator IEnumerable.GetEnumerator() => items.GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return items.GetEnumerator();
+        }
 
-        bool ICollection<T>.IsReadOnly => false;
-        bool IList.IsReadOnly => false;
-        bool IList.IsFixedSize => false;
-        bool ICollection.IsSynchronized => false;
-        object ICollection.SyncRoot => ((ICollection)items).SyncRoot;
-        object IList.this[int _index] { get => this[_index]; set => this[_index] = (T)value; }
+        bool ICollection<T>.IsReadOnly
+        {
+            get
+            {
+                return false;
+            }
+        }
+        bool IList.IsReadOnly
+        {
+            get
+            {
+                return false;
+            }
+        }
+        bool IList.IsFixedSize
+        {
+            get
+            {
+                return false;
+            }
+        }
+        bool ICollection.IsSynchronized
+        {
+            get
+            {
+                return false;
+            }
+        }
+        object ICollection.SyncRoot
+        {
+            get
+            {
+                return ((ICollection)items).SyncRoot;
+            }
+        }
+        object IList.this[int _index]
+        {
+            get
+            {
+                return this[_index];
+            }
+            set
+            {
+                this[_index] = (T)value;
+            }
+        }
         int IList.Add(object _value) { Add((T)_value); return items.Count - 1; }
-        bool IList.Contains(object _value) => _value is T item && Contains(item);
-        int IList.IndexOf(object _value) => _value is T item ? IndexOf(item) : -1;
-        void IList.Insert(int _index, object _value) => Insert(_index, (T)_value);
+        bool IList.Contains(object _value)
+        {
+            return _value is T item && Contains(item);
+        }
+        int IList.IndexOf(object _value)
+        {
+            return _value is T item ? IndexOf(item) : -1;
+        }
+        void IList.Insert(int _index, object _value)
+        {
+            Insert(_index, (T)_value);
+        }
         void IList.Remove(object _value) { if (_value is T item) Remove(item); }
-        void ICollection.CopyTo(Array _array, int _index) => ((ICollection)items).CopyTo(_array, _index);
+        void ICollection.CopyTo(Array _array, int _index)
+        {
+            ((ICollection)items).CopyTo(_array, _index);
+        }
     }
 }

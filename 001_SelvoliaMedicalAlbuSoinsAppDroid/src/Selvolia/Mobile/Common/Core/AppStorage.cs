@@ -9,6 +9,12 @@ namespace Selvolia.Mobile.Common.Core
         /// device shell sets it to the device's folder). Personal is not used: on .NET for Linux it
         /// is HOME/Documents, or "" when that folder is missing.
         /// </summary>
-        public static string DataFolder => Environment.GetFolderPath(Environment.SpecialFolder.UserProfile);
+        public static string DataFolder
+        {
+            get
+            {
+                return Environment.GetFolderPath(Environment.SpecialFolder.UserProfile);
+            }
+        }
     }
 }

@@ -13,7 +13,13 @@ namespace Selvolia.Mobile.Common.Core
     {
         private static readonly string[] imageExtensions = { ".jpg", ".jpeg", ".png", ".gif", ".bmp", ".webp" };
 
-        public string ScreenTitle => "Choisir une photo";
+        public string ScreenTitle
+        {
+            get
+            {
+                return "Choisir une photo";
+            }
+        }
 
         [ListBinding(UIComponentName = "rvPhotos")]
         public AppReactiveList<PhotoPickerItem> Photos { get; private set; }
@@ -54,6 +60,12 @@ namespace Selvolia.Mobile.Common.Core
     public class PhotoPickerItem
     {
         public string Path { get; set; }
-        public bool IsCamera => Path == null;
+        public bool IsCamera
+        {
+            get
+            {
+                return Path == null;
+            }
+        }
     }
 }

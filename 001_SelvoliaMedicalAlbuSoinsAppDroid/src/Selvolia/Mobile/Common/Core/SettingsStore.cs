@@ -12,7 +12,13 @@ namespace Selvolia.Mobile.Common.Core
     {
         private static readonly object fileLock = new object();
 
-        public static string FilePath => Path.Combine(AppStorage.DataFolder, "settings.json");
+        public static string FilePath
+        {
+            get
+            {
+                return Path.Combine(AppStorage.DataFolder, "settings.json");
+            }
+        }
 
         public static T Get<T>(string _key, T _default = default)
         {

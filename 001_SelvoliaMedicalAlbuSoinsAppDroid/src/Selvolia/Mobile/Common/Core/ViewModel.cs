@@ -21,9 +21,21 @@ namespace Selvolia.Mobile.Common.Core
     {
         private readonly List<KeyValuePair<Type, Action<object>>> initiators = new List<KeyValuePair<Type, Action<object>>>();
 
-        public TFactory Factory => Factory<TFactory, TViewKind, TDb, TLog, TKey>.Singleton;
+        public TFactory Factory
+        {
+            get
+            {
+                return Factory<TFactory, TViewKind, TDb, TLog, TKey>.Singleton;
+            }
+        }
 
-        public virtual string ScreenTitle => null;
+        public virtual string ScreenTitle
+        {
+            get
+            {
+                return null;
+            }
+        }
 
         /// <summary>
         /// Registers how this view model takes its data from a calling view model of type TCaller.
@@ -83,9 +95,15 @@ namespace Selvolia.Mobile.Common.Core
 
             public event EventHandler CanExecuteChanged { add { } remove { } }
 
-            public bool CanExecute(object _parameter) => true;
+            public bool CanExecute(object _parameter)
+            {
+                return true;
+            }
 
-            public void Execute(object _parameter) => action();
+            public void Execute(object _parameter)
+            {
+                action();
+            }
         }
     }
 }

@@ -13,6 +13,12 @@ namespace Selvolia.Mobile.Common.Droid
         {
         }
 
-        public AppCompatImageView IvRightButton => SelectionImageView;
+        public AppCompatImageView IvRightButton
+        {
+            get
+            {
+                return SelectionImageView;
+            }
+        }
     }
 }

@@ -16,10 +16,28 @@ namespace Selvolia.Mobile.Common.Droid
         {
         }
 
-        public AppEditText EditText => Enumerable.Range(0, ChildCount).Select(GetChildAt).OfType<AppEditText>().FirstOrDefault();
+        public AppEditText EditText
+        {
+            get
+            {
+                return Enumerable.Range(0, ChildCount).Select(GetChildAt).OfType<AppEditText>().FirstOrDefault();
+            }
+        }
 
-        public AppCompatImageView SelectionImageView => Enumerable.Range(0, ChildCount).Select(GetChildAt).OfType<AppCompatImageView>().FirstOrDefault();
+        public AppCompatImageView SelectionImageView
+        {
+            get
+            {
+                return Enumerable.Range(0, ChildCount).Select(GetChildAt).OfType<AppCompatImageView>().FirstOrDefault();
+            }
+        }
 
-        public AppCompatImageView DeleteImageView => Enumerable.Range(0, ChildCount).Select(GetChildAt).OfType<AppCompatImageView>().Skip(1).FirstOrDefault();
+        public AppCompatImageView DeleteImageView
+        {
+            get
+            {
+                return Enumerable.Range(0, ChildCount).Select(GetChildAt).OfType<AppCompatImageView>().Skip(1).FirstOrDefault();
+            }
+        }
     }
 }

@@ -23,9 +23,15 @@ namespace Selvolia.Mobile.Common.Droid
         /// </summary>
         public Color? BorderColor { get; private set; }
 
-        public void AddBorder(Color _color) => BorderColor = _color;
+        public void AddBorder(Color _color)
+        {
+            BorderColor = _color;
+        }
 
-        public void RemoveBorder() => BorderColor = null;
+        public void RemoveBorder()
+        {
+            BorderColor = null;
+        }
 
         /// <summary>
         /// Opens the cell when closed, closes it when open.

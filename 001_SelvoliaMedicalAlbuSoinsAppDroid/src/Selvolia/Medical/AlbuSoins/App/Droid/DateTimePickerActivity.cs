@@ -13,24 +13,30 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
         public AppEditText edtDate;
         public AppEditText edtTime;
 
-        protected override int LayoutRessourceId => Resource.Layout.a_date_time_picker;
-
-        public override bool OnCreateOptionsMenu(IMenu menu)
+        protected override int LayoutRessourceId
         {
-            var item = menu.Add(0, MENU_VALIDATE, 0, "Valider");
-            item.SetIcon(Resource.Drawable.ic_action_done);
-            item.SetShowAsActionFlags(ShowAsAction.IfRoom);
-            return base.OnCreateOptionsMenu(menu);
+            get
+            {
+                return Resource.Layout.a_date_time_picker;
+            }
         }
 
-        public override bool OnOptionsItemSelected(IMenuItem item)
+        public override bool OnCreateOptionsMenu(IMenu _menu)
         {
-            if (item.ItemId == MENU_VALIDATE)
+            var item = _menu.Add(0, MENU_VALIDATE, 0, "Valider");
+            item.SetIcon(Resource.Drawable.ic_action_done);
+            item.SetShowAsActionFlags(ShowAsAction.IfRoom);
+            return base.OnCreateOptionsMenu(_menu);
+        }
+
+        public override bool OnOptionsItemSelected(IMenuItem _item)
+        {
+            if (_item.ItemId == MENU_VALIDATE)
             {
                 ViewModel.Validate();
                 return true;
             }
-            return base.OnOptionsItemSelected(item);
+            return base.OnOptionsItemSelected(_item);
         }
 
         protected override void FindActivityViews()

@@ -12,7 +12,13 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
         public TextView tvwExportInfo;
         public Button btContinue;
 
-        protected override int LayoutRessourceId => Resource.Layout.a_export_timeline_info;
+        protected override int LayoutRessourceId
+        {
+            get
+            {
+                return Resource.Layout.a_export_timeline_info;
+            }
+        }
 
         protected override void FindActivityViews()
         {

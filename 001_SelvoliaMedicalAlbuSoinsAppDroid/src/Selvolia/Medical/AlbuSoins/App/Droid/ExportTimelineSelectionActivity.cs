@@ -14,22 +14,28 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
 
         public RecyclerView rvTimeline;
 
-        protected override int LayoutRessourceId => Resource.Layout.a_export_timeline_selection;
-
-        public override bool OnCreateOptionsMenu(IMenu menu)
+        protected override int LayoutRessourceId
         {
-            menu.Add(0, MENU_EXPORT, 0, "Exporter").SetShowAsActionFlags(ShowAsAction.Always);
-            return base.OnCreateOptionsMenu(menu);
+            get
+            {
+                return Resource.Layout.a_export_timeline_selection;
+            }
         }
 
-        public override bool OnOptionsItemSelected(IMenuItem item)
+        public override bool OnCreateOptionsMenu(IMenu _menu)
         {
-            if (item.ItemId == MENU_EXPORT)
+            _menu.Add(0, MENU_EXPORT, 0, "Exporter").SetShowAsActionFlags(ShowAsAction.Always);
+            return base.OnCreateOptionsMenu(_menu);
+        }
+
+        public override bool OnOptionsItemSelected(IMenuItem _item)
+        {
+            if (_item.ItemId == MENU_EXPORT)
             {
                 ViewModel.Export();
                 return true;
             }
-            return base.OnOptionsItemSelected(item);
+            return base.OnOptionsItemSelected(_item);
         }
 
         protected override void FindActivityViews()

@@ -15,7 +15,13 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
         public TextView vEmptyPlaceHolder;
         public ProgressBar pbLoading;
 
-        protected override int LayoutRessourceId => Resource.Layout.f_patients;
+        protected override int LayoutRessourceId
+        {
+            get
+            {
+                return Resource.Layout.f_patients;
+            }
+        }
 
         protected override void FindFragmentViews(View _view)
         {
@@ -27,11 +33,17 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
 
     public class AllPatientsFragment : PatientsFragment<AllPatientsFragment, AllPatientsViewModel>
     {
-        public static AllPatientsFragment NewInstance() => new AllPatientsFragment();
+        public static AllPatientsFragment NewInstance()
+        {
+            return new AllPatientsFragment();
+        }
     }
 
     public class RecentPatientsFragment : PatientsFragment<RecentPatientsFragment, RecentPatientsViewModel>
     {
-        public static RecentPatientsFragment NewInstance() => new RecentPatientsFragment();
+        public static RecentPatientsFragment NewInstance()
+        {
+            return new RecentPatientsFragment();
+        }
     }
 }

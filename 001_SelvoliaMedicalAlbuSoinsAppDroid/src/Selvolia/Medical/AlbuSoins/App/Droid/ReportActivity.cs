@@ -13,7 +13,13 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
         public TextView tvwReportFile;
         public RecyclerView rvReport;
 
-        protected override int LayoutRessourceId => Resource.Layout.a_report;
+        protected override int LayoutRessourceId
+        {
+            get
+            {
+                return Resource.Layout.a_report;
+            }
+        }
 
         protected override void FindActivityViews()
         {

@@ -8,7 +8,13 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
     {
         public RecyclerView rvTimeline;
 
-        protected override int LayoutRessourceId => Resource.Layout.a_sequence_recap;
+        protected override int LayoutRessourceId
+        {
+            get
+            {
+                return Resource.Layout.a_sequence_recap;
+            }
+        }
 
         protected override void FindActivityViews()
         {

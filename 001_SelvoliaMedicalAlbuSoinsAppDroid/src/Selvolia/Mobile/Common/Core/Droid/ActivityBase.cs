@@ -34,9 +34,21 @@ namespace Selvolia.Mobile.Common.Core.Droid
 
         protected abstract int LayoutRessourceId { get; }
 
-        protected virtual int ToolbarId => 0;
+        protected virtual int ToolbarId
+        {
+            get
+            {
+                return 0;
+            }
+        }
 
-        protected virtual int SyncProgressBarId => 0;
+        protected virtual int SyncProgressBarId
+        {
+            get
+            {
+                return 0;
+            }
+        }
 
         protected abstract TFactory Factory { get; }
 
@@ -51,7 +63,13 @@ namespace Selvolia.Mobile.Common.Core.Droid
 
         public AppCompatDelegate AppCompat { get; private set; }
 
-        object IBoundView.BoundViewModel => ViewModel;
+        object IBoundView.BoundViewModel
+        {
+            get
+            {
+                return ViewModel;
+            }
+        }
 
         protected override void OnCreate(Bundle _bundle)
         {

@@ -36,7 +36,10 @@ namespace Selvolia.Mobile.Common.Core.Droid
         /// </summary>
         protected abstract Activity CurrentActivity { get; }
 
-        public override int GetItemViewType(int _position) => GetItem(_position).IsCamera ? CameraCell : ImageCell;
+        public override int GetItemViewType(int _position)
+        {
+            return GetItem(_position).IsCamera ? CameraCell : ImageCell;
+        }
 
         public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup _parent, int _viewType)
         {

@@ -21,7 +21,13 @@ namespace Selvolia.Mobile.Common.Core.Droid
         public IList Items { get; }
         public TVm ViewModel { get; }
 
-        public override int ItemCount => Items?.Count ?? 0;
+        public override int ItemCount
+        {
+            get
+            {
+                return Items?.Count ?? 0;
+            }
+        }
 
         /// <summary>
         /// The item at that position, or the default for a position no longer in the list.

@@ -229,7 +229,13 @@ namespace Selvolia.Mobile.Common.Core.Droid
                 items = _items;
             }
 
-            public override int ItemCount => items.Count;
+            public override int ItemCount
+            {
+                get
+                {
+                    return items.Count;
+                }
+            }
 
             public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup _parent, int _viewType)
             {

@@ -21,7 +21,13 @@ namespace Selvolia.Mobile.Common.Core.Droid
             currentActivity = _currentActivity;
         }
 
-        private Context Context => (Context)currentActivity() ?? Application.Context;
+        private Context Context
+        {
+            get
+            {
+                return (Context)currentActivity() ?? Application.Context;
+            }
+        }
 
         public override void RunOnUiThread(Action _action, int _delayMs)
         {

@@ -16,7 +16,13 @@ namespace Selvolia.Mobile.Common.Core.Droid
         /// <summary>
         /// The fragment's view model, for its screen's (FragmentedActivity hands them to its own).
         /// </summary>
-        internal virtual object BoundViewModel => null;
+        internal virtual object BoundViewModel
+        {
+            get
+            {
+                return null;
+            }
+        }
 
         protected virtual void FindFragmentViews(View _view)
         {
@@ -47,7 +53,13 @@ namespace Selvolia.Mobile.Common.Core.Droid
         /// </summary>
         public TViewModel ViewModel { get; } = new TViewModel();
 
-        internal override object BoundViewModel => ViewModel;
+        internal override object BoundViewModel
+        {
+            get
+            {
+                return ViewModel;
+            }
+        }
 
         public override void OnViewCreated(View _view, Bundle _savedInstanceState)
         {

@@ -15,8 +15,17 @@ namespace Selvolia.Mobile.Common.Core.Droid
         public int Width { get; }
         public int Height { get; }
 
-        public static UILSize PatientAvatarSmall() => new UILSize(48);
-        public static UILSize PatientAvatarBig() => new UILSize(120);
-        public static UILSize TimelinePhotoSize() => new UILSize(240);
+        public static UILSize PatientAvatarSmall()
+        {
+            return new UILSize(48);
+        }
+        public static UILSize PatientAvatarBig()
+        {
+            return new UILSize(120);
+        }
+        public static UILSize TimelinePhotoSize()
+        {
+            return new UILSize(240);
+        }
     }
 }

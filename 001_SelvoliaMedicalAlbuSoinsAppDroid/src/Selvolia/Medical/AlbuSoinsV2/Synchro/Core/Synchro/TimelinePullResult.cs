@@ -10,6 +10,12 @@ namespace Selvolia.Medical.AlbuSoinsV2.Synchro.Core.Synchro
     {
         public Dictionary<Evenement, eSyncAction> Items { get; } = new Dictionary<Evenement, eSyncAction>();
 
-        public bool HasData => Items.Count > 0;
+        public bool HasData
+        {
+            get
+            {
+                return Items.Count > 0;
+            }
+        }
     }
 }
