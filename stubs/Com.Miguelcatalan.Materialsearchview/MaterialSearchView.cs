@@ -68,12 +68,14 @@ namespace Com.Miguelcatalan.Materialsearchview
                 CloseSearch();
         }
 
+        /// <summary>Told of each change of the search text and of its submission; the share-patient screen implements it.</summary>
         public interface IOnQueryTextListener
         {
             bool OnQueryTextChange(string _newText);
             bool OnQueryTextSubmit(string _query);
         }
 
+        /// <summary>The menu item's click listener that opens the search bar.</summary>
         private sealed class OpenOnClick : Java.Lang.Object, IMenuItemOnMenuItemClickListener
         {
             private readonly MaterialSearchView view;

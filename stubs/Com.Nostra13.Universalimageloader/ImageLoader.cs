@@ -5,6 +5,7 @@ using Android.Widget;
 
 namespace Com.Nostra13.Universalimageloader.Core
 {
+    /// <summary>How an image is to be displayed: here only whether to cache it on disk, which is kept and not acted on.</summary>
     public sealed class DisplayImageOptions : Java.Lang.Object
     {
         private DisplayImageOptions(Builder _builder)
@@ -14,6 +15,7 @@ namespace Com.Nostra13.Universalimageloader.Core
 
         public bool IsCacheOnDisk { get; }
 
+        /// <summary>Builds the display options the app passes to DisplayImage.</summary>
         public class Builder : Java.Lang.Object
         {
             internal bool cacheOnDisk;
@@ -31,6 +33,7 @@ namespace Com.Nostra13.Universalimageloader.Core
         }
     }
 
+    /// <summary>The image loader, one instance: puts a drawable or a local file into an ImageView.</summary>
     public class ImageLoader : Java.Lang.Object
     {
         public static ImageLoader Instance { get; } = new ImageLoader();

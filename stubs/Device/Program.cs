@@ -23,6 +23,7 @@ using MikePhil.Charting.Interfaces.Datasets;
 
 namespace Device
 {
+    /// <summary>The device shell's program: starts the app, prints each screen and runs one typed command a line until "quit".</summary>
     public static class Program
     {
         private static readonly DialogButtonType[] buttonTypes = { DialogButtonType.Positive, DialogButtonType.Negative, DialogButtonType.Neutral };

@@ -57,6 +57,7 @@ namespace I18NPortable
         }
     }
 
+    /// <summary>The string.Translate() extension the app calls on its text keys.</summary>
     public static class I18NExtensions
     {
         /// <summary>The key's text in the app's locale file; a missing key shows as the key itself.</summary>

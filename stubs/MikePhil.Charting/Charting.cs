@@ -14,6 +14,7 @@ using MikePhil.Charting.Util;
 
 namespace MikePhil.Charting.Util
 {
+    /// <summary>The chart's drawing area; here it keeps only the offsets that SetViewPortOffsets sets.</summary>
     public class ViewPortHandler : Java.Lang.Object
     {
         public float OffsetLeft { get; internal set; }
@@ -25,11 +26,13 @@ namespace MikePhil.Charting.Util
 
 namespace MikePhil.Charting.Formatter
 {
+    /// <summary>Turns a point's value into the text drawn over it; the device shell prints a line's values through it.</summary>
     public interface IValueFormatter
     {
         string GetFormattedValue(float _value, Entry _entry, int _dataSetIndex, ViewPortHandler _viewPortHandler);
     }
 
+    /// <summary>Turns an axis value into its label; the device shell prints each point's x label through the x axis's one.</summary>
     public interface IAxisValueFormatter
     {
         string GetFormattedValue(float _value, AxisBase _axis);
@@ -38,6 +41,7 @@ namespace MikePhil.Charting.Formatter
 
 namespace MikePhil.Charting.Highlight
 {
+    /// <summary>A highlighted value of the chart: its x, its y and the index of its line.</summary>
     public class Highlight : Java.Lang.Object
     {
         public Highlight(float _x, float _y, int _dataSetIndex)
@@ -55,6 +59,7 @@ namespace MikePhil.Charting.Highlight
 
 namespace MikePhil.Charting.Interfaces.Datasets
 {
+    /// <summary>A line of a line chart as the chart and the device shell read it: its label, its points and their formatter.</summary>
     public interface ILineDataSet
     {
         string Label { get; }
@@ -66,6 +71,7 @@ namespace MikePhil.Charting.Interfaces.Datasets
 
 namespace MikePhil.Charting.Data
 {
+    /// <summary>One point of a chart line: its x and y values.</summary>
     public class Entry : Java.Lang.Object
     {
         private readonly float x;
@@ -87,6 +93,7 @@ namespace MikePhil.Charting.Data
         }
     }
 
+    /// <summary>A chart line: its points, its label and the look the app gives it, which is kept and not drawn.</summary>
     public class LineDataSet : Java.Lang.Object, ILineDataSet
     {
         private readonly List<Entry> values;
@@ -134,6 +141,7 @@ namespace MikePhil.Charting.Data
         }
     }
 
+    /// <summary>The lines a line chart shows.</summary>
     public class LineData : Java.Lang.Object
     {
         public LineData(IList<ILineDataSet> _dataSets)
@@ -154,6 +162,7 @@ namespace MikePhil.Charting.Data
 
 namespace MikePhil.Charting.Components
 {
+    /// <summary>What every chart component (axis, legend) has: whether it is shown, its text size and its text colour.</summary>
     public abstract class ComponentBase : Java.Lang.Object
     {
         public bool Enabled { get; set; } = true;
@@ -161,6 +170,7 @@ namespace MikePhil.Charting.Components
         public int TextColor { get; set; } = Color.Black.ToArgb();
     }
 
+    /// <summary>An axis of the chart: the label and line settings the app gives it, kept and not drawn, and the formatter of its labels.</summary>
     public abstract class AxisBase : ComponentBase
     {
         public float Granularity { get; set; } = 1f;
@@ -196,8 +206,10 @@ namespace MikePhil.Charting.Components
         }
     }
 
+    /// <summary>The chart's x axis, with its position and its label angle.</summary>
     public class XAxis : AxisBase
     {
+        /// <summary>Where the x axis is drawn.</summary>
         public enum XAxisPosition
         {
             Top,
@@ -208,14 +220,17 @@ namespace MikePhil.Charting.Components
         public float LabelRotationAngle { get; set; }
     }
 
+    /// <summary>A y axis of the chart, on the left or on the right.</summary>
     public class YAxis : AxisBase
     {
+        /// <summary>Which side of the chart a y axis is on.</summary>
         public enum AxisDependency
         {
             Left,
             Right
         }
 
+        /// <summary>Where a y axis's labels are drawn.</summary>
         public enum YAxisLabelPosition
         {
             InsideChart
@@ -235,14 +250,17 @@ namespace MikePhil.Charting.Components
         }
     }
 
+    /// <summary>The chart's legend: its position, form and size, kept and not drawn.</summary>
     public class Legend : ComponentBase
     {
+        /// <summary>Where the legend is drawn.</summary>
         public enum LegendPosition
         {
             RightOfChartInside,
             BelowChartLeft,
         }
 
+        /// <summary>The shape drawn before each legend entry.</summary>
         public enum LegendForm
         {
             Square,
@@ -270,6 +288,7 @@ namespace MikePhil.Charting.Components
 
 namespace MikePhil.Charting.Charts
 {
+    /// <summary>A line chart view: holds its lines, axes and settings; the device shell prints its values and taps them through TapValue.</summary>
     public class LineChart : ViewGroup
     {
         public LineChart(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }

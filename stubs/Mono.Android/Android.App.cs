@@ -19,12 +19,14 @@ using Environment = System.Environment;
 
 namespace Android.App
 {
+    /// <summary>An activity's result code, handed to its caller's OnActivityResult when it finishes.</summary>
     public enum Result
     {
         Canceled = 0,
         Ok = -1
     }
 
+    /// <summary>Marks an activity class: the host starts the MainLauncher one at start and titles each activity with its Label.</summary>
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = false)]
     public sealed class ActivityAttribute : Attribute
     {
@@ -36,6 +38,7 @@ namespace Android.App
         public ScreenOrientation ScreenOrientation { get; set; }
     }
 
+    /// <summary>Marks the app's application class: the host creates it at start, and its Label titles the activities that have none.</summary>
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = false)]
     public sealed class ApplicationAttribute : Attribute
     {
@@ -45,6 +48,7 @@ namespace Android.App
         public bool LargeHeap { get; set; }
     }
 
+    /// <summary>An intent an activity answers: the host hands a link to the activity whose filter takes its action and scheme.</summary>
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = false)]
     public sealed class IntentFilterAttribute : Attribute
     {
@@ -60,6 +64,7 @@ namespace Android.App
         public string DataPathPrefix { get; set; }
     }
 
+    /// <summary>The app's application object: the host creates the app's subclass at start, keeps it as Context and calls OnCreate.</summary>
     public class Application : Context
     {
         public Application()
@@ -188,6 +193,7 @@ namespace Android.App
         }
     }
 
+    /// <summary>A dialog window: the host holds it while it shows, for the device shell to print and answer.</summary>
     public class Dialog : Java.Lang.Object
     {
         public Dialog(Context _context)
@@ -276,6 +282,7 @@ namespace Android.App
             Dismiss();
         }
 
+        /// <summary>Builds an alert dialog from the title, message, buttons and items the app sets.</summary>
         public class Builder : Java.Lang.Object
         {
             private readonly Context context;

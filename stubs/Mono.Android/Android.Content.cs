@@ -13,6 +13,7 @@ using Android.Util;
 
 namespace Android.Content
 {
+    /// <summary>What activities and the application share: the app's resources, the theme it is set to, the location service and starting an activity.</summary>
     public abstract class Context : Java.Lang.Object
     {
         public virtual Android.Content.Res.Resources Resources
@@ -40,6 +41,7 @@ namespace Android.Content
         }
     }
 
+    /// <summary>A request to start an activity: the class it names, or an action and data for the host to resolve, with its extras.</summary>
     public class Intent : Java.Lang.Object
     {
         public const string ActionMain = "android.intent.action.MAIN";
@@ -102,6 +104,7 @@ namespace Android.Content
         }
     }
 
+    /// <summary>Which button of an alert dialog: positive, negative or neutral.</summary>
     public enum DialogButtonType
     {
         Positive = -1,
@@ -109,6 +112,7 @@ namespace Android.Content
         Neutral = -3
     }
 
+    /// <summary>Tells a dialog's click handler which button or item was picked.</summary>
     public class DialogClickEventArgs : EventArgs
     {
         public DialogClickEventArgs(int _which)
@@ -122,6 +126,7 @@ namespace Android.Content
 
 namespace Android.Content.PM
 {
+    /// <summary>The configuration changes an activity declares in its [Activity] attribute that it handles itself.</summary>
     [Flags]
     public enum ConfigChanges
     {
@@ -131,11 +136,13 @@ namespace Android.Content.PM
         ScreenSize = 1024
     }
 
+    /// <summary>Whether a permission is granted; the device grants every one asked.</summary>
     public enum Permission
     {
         Granted = 0
     }
 
+    /// <summary>The screen orientation an activity asks for in its [Activity] attribute.</summary>
     public enum ScreenOrientation
     {
         Unspecified = -1,
@@ -145,12 +152,14 @@ namespace Android.Content.PM
 
 namespace Android.Content.Res
 {
+    /// <summary>The screen's orientation in a configuration.</summary>
     public enum Orientation
     {
         Undefined = 0,
         Portrait = 1
     }
 
+    /// <summary>The device configuration the resources report: here only its orientation, portrait.</summary>
     public class Configuration : Java.Lang.Object
     {
         public Orientation Orientation { get; set; } = Orientation.Portrait;
@@ -176,6 +185,7 @@ namespace Android.Content.Res
         public Configuration Configuration { get; } = new Configuration();
         public DisplayMetrics DisplayMetrics { get; } = new DisplayMetrics();
 
+        /// <summary>A theme of the app's resources; it holds nothing here.</summary>
         public sealed class Theme : Java.Lang.Object
         {
         }
@@ -293,6 +303,7 @@ namespace Android.Content.Res
             return n[0] == "color" ? new ColorDrawable(new Color(GetColor(_id))) : new Drawable(n[1]);
         }
 
+        /// <summary>Thrown when an id names no resource of the kind asked, or no layout.</summary>
         public class NotFoundException : Exception
         {
             public NotFoundException(string _message) : base(_message)

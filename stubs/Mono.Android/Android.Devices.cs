@@ -10,6 +10,7 @@ using Android.Content;
 
 namespace Android.Provider
 {
+    /// <summary>The media store's camera intent: the host hands an image-capture intent to Capture, which plays the camera app.</summary>
     public static class MediaStore
     {
         public const string ActionImageCapture = "android.media.action.IMAGE_CAPTURE";
@@ -38,6 +39,7 @@ namespace Android.Provider
 
 namespace Android.OS
 {
+    /// <summary>The phone's shared storage: its public folders lie in the device's data folder.</summary>
     public static class Environment
     {
         public const string DirectoryPictures = "Pictures";
@@ -52,16 +54,19 @@ namespace Android.OS
 
 namespace Android.Media
 {
+    /// <summary>Where a recording's sound comes from; set by the app, not acted on.</summary>
     public enum AudioSource
     {
         Mic = 1
     }
 
+    /// <summary>The file format a recording is written in; set by the app, not acted on.</summary>
     public enum OutputFormat
     {
         Mpeg4 = 2
     }
 
+    /// <summary>The codec a recording is encoded with; set by the app, not acted on.</summary>
     public enum AudioEncoder
     {
         Aac = 3

@@ -12,6 +12,7 @@ using Java.Lang;
 
 namespace Android.Graphics
 {
+    /// <summary>A color as its ARGB int, parsed from the #hex forms that color resources use.</summary>
     public struct Color
     {
         private readonly int argb;
@@ -60,12 +61,14 @@ namespace Android.Graphics
         }
     }
 
+    /// <summary>A text style, normal or bold, that a text view or a style span is given.</summary>
     public enum TypefaceStyle
     {
         Normal = 0,
         Bold = 1,
     }
 
+    /// <summary>A font; none is made here, and the app passes null with a style.</summary>
     public sealed class Typeface : Java.Lang.Object
     {
         private Typeface()
@@ -84,6 +87,7 @@ namespace Android.Graphics
         public string Path { get; }
     }
 
+    /// <summary>Reads an image file into a Bitmap, or gives null when the file is not there.</summary>
     public static class BitmapFactory
     {
         public static Bitmap DecodeFile(string _pathName)
@@ -118,6 +122,7 @@ namespace Android.Graphics.Drawables
         }
     }
 
+    /// <summary>A drawable filled with one color, named by that color's #AARRGGBB.</summary>
     public class ColorDrawable : Drawable
     {
         public ColorDrawable(Color _color)
@@ -135,6 +140,7 @@ namespace Android.Graphics.Drawables
         }
     }
 
+    /// <summary>A drawable showing a bitmap, named by the bitmap's file path.</summary>
     public class BitmapDrawable : Drawable
     {
         public BitmapDrawable(Android.Content.Res.Resources _res, Bitmap _bitmap)
@@ -241,11 +247,13 @@ namespace Android.Animation
         }
     }
 
+    /// <summary>Works out an animated value between a start value and an end value.</summary>
     public interface ITypeEvaluator
     {
         object Evaluate(float _fraction, object _startValue, object _endValue);
     }
 
+    /// <summary>Works out a color between two ARGB colors, channel by channel.</summary>
     public class ArgbEvaluator : Java.Lang.Object, ITypeEvaluator
     {
         public object Evaluate(float _fraction, object _startValue, object _endValue)
@@ -260,6 +268,7 @@ namespace Android.Animation
         }
     }
 
+    /// <summary>Animates a property of a target object: at its end it sets the property to the last value.</summary>
     public sealed class ObjectAnimator : Animator
     {
         private object target;
@@ -297,24 +306,29 @@ namespace Android.Animation
 
 namespace Android.Text
 {
+    /// <summary>A text that may carry markup spans.</summary>
     public interface ISpanned : ICharSequence
     {
     }
 
+    /// <summary>A text whose markup spans can be set.</summary>
     public interface ISpannable : ISpanned
     {
         void SetSpan(Java.Lang.Object _what, int _start, int _end, SpanTypes _flags);
     }
 
+    /// <summary>A text that can be edited; an edit box hands one to its AfterTextChanged handlers.</summary>
     public interface IEditable : ISpannable
     {
     }
 
+    /// <summary>How a span behaves at the ends of its range; not acted on here.</summary>
     public enum SpanTypes
     {
         ExclusiveExclusive = 33,
     }
 
+    /// <summary>How Html.FromHtml treats the HTML it is given.</summary>
     public enum FromHtmlOptions
     {
         ModeLegacy = 0,
@@ -342,6 +356,7 @@ namespace Android.Text
         }
     }
 
+    /// <summary>A text with spans that Html.FromHtml gives.</summary>
     public class SpannedString : SpannableString
     {
         public SpannedString(string _text) : base(_text)
@@ -349,6 +364,7 @@ namespace Android.Text
         }
     }
 
+    /// <summary>An editable text with spans; an edit box hands its new text in one to AfterTextChanged.</summary>
     public class SpannableStringBuilder : SpannableString, IEditable
     {
         public SpannableStringBuilder(string _text) : base(_text)
@@ -356,6 +372,7 @@ namespace Android.Text
         }
     }
 
+    /// <summary>Turns HTML into a plain text to show: tags go, line breaks and paragraph ends become new lines.</summary>
     public static class Html
     {
         public static ISpanned FromHtml(string _source)
@@ -374,6 +391,7 @@ namespace Android.Text
         }
     }
 
+    /// <summary>Tells a text view's TextChanged handlers the new text and what changed.</summary>
     public class TextChangedEventArgs : EventArgs
     {
         public TextChangedEventArgs(IEnumerable<char> _text, int _start, int _beforeCount, int _afterCount)
@@ -390,6 +408,7 @@ namespace Android.Text
         public int AfterCount { get; }
     }
 
+    /// <summary>Tells a text view's AfterTextChanged handlers the text it now holds.</summary>
     public class AfterTextChangedEventArgs : EventArgs
     {
         public AfterTextChangedEventArgs(IEditable _editable)
@@ -403,6 +422,7 @@ namespace Android.Text
 
 namespace Android.Text.Style
 {
+    /// <summary>A style (bold or normal) applied to a range of a spannable text.</summary>
     public class StyleSpan : Java.Lang.Object
     {
         public StyleSpan(TypefaceStyle _style)

@@ -6,6 +6,7 @@ using Android.Content;
 
 namespace Android.Locations
 {
+    /// <summary>A position of the device: its latitude, its longitude and the provider that gave it.</summary>
     public class Location : Java.Lang.Object
     {
         public Location(string _provider)
@@ -18,6 +19,7 @@ namespace Android.Locations
         public double Longitude { get; set; }
     }
 
+    /// <summary>A postal address found at a position: street number, street, postcode and town.</summary>
     public class Address : Java.Lang.Object
     {
         public string SubThoroughfare { get; set; }

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 
 namespace Android.Media
 {
+    /// <summary>Plays a sound file: from Start until Stop it is among the sounds the host reports as playing.</summary>
     public class MediaPlayer : Java.Lang.Object
     {
         public string DataSource { get; private set; }

@@ -5,6 +5,7 @@ using Android.App;
 
 namespace Android.Runtime
 {
+    /// <summary>How a Java reference is handed to a bound object; the host creates the app's application class with DoNotTransfer.</summary>
     public enum JniHandleOwnership
     {
         DoNotTransfer = 0
@@ -16,6 +17,7 @@ namespace Android
     /// <summary>The platform's own resource ids (android.R).</summary>
     public sealed partial class Resource
     {
+        /// <summary>The platform's view and menu item ids; Home is the toolbar's up button.</summary>
         public sealed partial class Id
         {
             public const int Home = 16908332;
@@ -25,6 +27,7 @@ namespace Android
     /// <summary>The platform's manifest constants (android.Manifest).</summary>
     public sealed partial class Manifest
     {
+        /// <summary>The names of the permissions the app asks for.</summary>
         public static class Permission
         {
             public const string AccessFineLocation = "android.permission.ACCESS_FINE_LOCATION";
@@ -37,6 +40,7 @@ namespace Android
 
 namespace Android.OS
 {
+    /// <summary>A key-value store of strings, ints and parcelables; an intent carries its extras in one.</summary>
     public class Bundle : Java.Lang.Object
     {
         private readonly Dictionary<string, object> values = new Dictionary<string, object>();
@@ -77,6 +81,7 @@ namespace Android.OS
     {
     }
 
+    /// <summary>The Android versions the app compares the device's with.</summary>
     public enum BuildVersionCodes
     {
         Lollipop = 21,
@@ -84,8 +89,10 @@ namespace Android.OS
         P = 28
     }
 
+    /// <summary>Facts about the device's Android build.</summary>
     public static class Build
     {
+        /// <summary>The device's Android version.</summary>
         public static class VERSION
         {
             /// <summary>The stand-in device runs Android 9.</summary>
@@ -99,6 +106,7 @@ namespace Android.OS
         }
     }
 
+    /// <summary>A thread's message loop; here only the main one, which a Handler may be given.</summary>
     public sealed class Looper : Java.Lang.Object
     {
         public static Looper MainLooper { get; } = new Looper();
@@ -125,6 +133,7 @@ namespace Android.OS
 
 namespace Android.Net
 {
+    /// <summary>A URI kept as its text, with its scheme and its decoded path.</summary>
     public class Uri : Java.Lang.Object, Android.OS.IParcelable
     {
         private readonly string text;
@@ -176,17 +185,20 @@ namespace Android.Util
         string GetAttributeValue(string _namespace, string _name);
     }
 
+    /// <summary>The screen's metrics: here only its density, one pixel per dip.</summary>
     public class DisplayMetrics : Java.Lang.Object
     {
         public float Density { get; set; } = 1f;
     }
 
+    /// <summary>The unit of a dimension: pixels or density-independent pixels.</summary>
     public enum ComplexUnitType
     {
         Px = 0,
         Dip = 1,
     }
 
+    /// <summary>Turns a dimension into pixels with the screen's density.</summary>
     public static class TypedValue
     {
         public static float ApplyDimension(ComplexUnitType _unit, float _value, DisplayMetrics _metrics)

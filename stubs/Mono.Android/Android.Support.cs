@@ -47,6 +47,7 @@ namespace Android.Support.V4.App
         public virtual void OnDestroy() { }
     }
 
+    /// <summary>Asks for permissions from an activity; the device grants every one, answering through OnRequestPermissionsResult.</summary>
     public static class ActivityCompat
     {
         public static void RequestPermissions(Activity _activity, string[] _permissions, int _requestCode)
@@ -55,6 +56,7 @@ namespace Android.Support.V4.App
         }
     }
 
+    /// <summary>An activity that holds fragments and passes its resume, pause and destroy on to them.</summary>
     public class FragmentActivity : Activity
     {
         private FragmentManager fragments;
@@ -86,6 +88,7 @@ namespace Android.Support.V4.App
         }
     }
 
+    /// <summary>Holds an activity's fragments: adds each into its container view, driving its lifecycle, and removes it.</summary>
     public class FragmentManager : Java.Lang.Object
     {
         private readonly FragmentActivity activity;
@@ -216,6 +219,7 @@ namespace Android.Support.V4.View
 {
     using View = Android.Views.View;
 
+    /// <summary>Gives a ViewPager its page count, its pages and their titles.</summary>
     public abstract class PagerAdapter : Java.Lang.Object
     {
         public abstract int Count { get; }
@@ -281,6 +285,7 @@ namespace Android.Support.V4.View
                 CurrentItem = System.Math.Max(0, adapter.Count - 1);
         }
 
+        /// <summary>Tells PageSelected handlers the position of the page now shown.</summary>
         public class PageSelectedEventArgs : EventArgs
         {
             public PageSelectedEventArgs(int _position)
@@ -292,6 +297,7 @@ namespace Android.Support.V4.View
         }
     }
 
+    /// <summary>Sets a view's elevation on any Android version.</summary>
     public static class ViewCompat
     {
         public static void SetElevation(View _view, float _elevation)
@@ -303,6 +309,7 @@ namespace Android.Support.V4.View
 
 namespace Android.Support.V4.Content
 {
+    /// <summary>Reads a color resource and checks a permission, which the device always grants.</summary>
     public static class ContextCompat
     {
         public static int GetColor(Context _context, int _id)
@@ -320,6 +327,7 @@ namespace Android.Support.V4.Content
 
 namespace Android.Support.V4.Content.Res
 {
+    /// <summary>Gets a drawable resource; the theme passed is not used.</summary>
     public static class ResourcesCompat
     {
         public static Drawable GetDrawable(Resources _res, int _id, Resources.Theme _theme)
@@ -331,6 +339,7 @@ namespace Android.Support.V4.Content.Res
 
 namespace Android.Support.V4.Widget
 {
+    /// <summary>A layout the user pulls down to refresh its content: PerformRefresh sets Refreshing and raises Refresh.</summary>
     public class SwipeRefreshLayout : ViewGroup
     {
         public SwipeRefreshLayout(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
@@ -360,6 +369,7 @@ namespace Android.Support.V7.App
 {
     using Android.Support.V7.Widget;
 
+    /// <summary>What an AppCompatDelegate calls back on its activity; it asks for nothing here.</summary>
     public interface IAppCompatCallback
     {
     }
@@ -405,6 +415,7 @@ namespace Android.Support.V7.App
         }
     }
 
+    /// <summary>Gives an activity a support action bar, titled with the activity's title, which a toolbar can become.</summary>
     public class AppCompatDelegate : Java.Lang.Object
     {
         private readonly Activity activity;
@@ -431,31 +442,37 @@ namespace Android.Support.V7.App
 
 namespace Android.Support.V7.Widget
 {
+    /// <summary>The support library's text view; the same as TextView here.</summary>
     public class AppCompatTextView : TextView
     {
         public AppCompatTextView(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
     }
 
+    /// <summary>The support library's edit box; the same as EditText here.</summary>
     public class AppCompatEditText : EditText
     {
         public AppCompatEditText(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
     }
 
+    /// <summary>The support library's image view; the same as ImageView here.</summary>
     public class AppCompatImageView : ImageView
     {
         public AppCompatImageView(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
     }
 
+    /// <summary>The support library's check box; the same as CheckBox here.</summary>
     public class AppCompatCheckBox : CheckBox
     {
         public AppCompatCheckBox(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
     }
 
+    /// <summary>An on/off switch: a tap checks or unchecks it.</summary>
     public class SwitchCompat : CompoundButton
     {
         public SwitchCompat(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
     }
 
+    /// <summary>The bar at the top of a screen, with its title from the layout's app:title or from the action bar.</summary>
     public class Toolbar : ViewGroup
     {
         public Toolbar(Context _context, IAttributeSet _attrs) : base(_context, _attrs)
@@ -473,6 +490,7 @@ namespace Android.Support.V7.Widget
         }
     }
 
+    /// <summary>Lays a RecyclerView's rows out in a line; its orientation and direction are kept, not acted on.</summary>
     public class LinearLayoutManager : RecyclerView.LayoutManager
     {
         public const int Horizontal = 0;
@@ -554,10 +572,12 @@ namespace Android.Support.V7.Widget
                 p.AdapterPosition = p.LayoutPosition = NoPosition;
         }
 
+        /// <summary>How a RecyclerView lays out its rows; the list keeps it and lays nothing out.</summary>
         public abstract class LayoutManager : Java.Lang.Object
         {
         }
 
+        /// <summary>Gives a RecyclerView its rows: their count and view types, a holder for each, and the binding of each holder to its item.</summary>
         public abstract class Adapter : Java.Lang.Object
         {
             internal readonly List<RecyclerView> owners = new List<RecyclerView>();
@@ -581,6 +601,7 @@ namespace Android.Support.V7.Widget
             }
         }
 
+        /// <summary>The view of one row of a RecyclerView, with the position it is bound to and its view type.</summary>
         public abstract class ViewHolder : Java.Lang.Object
         {
             public ViewHolder(View _itemView)
@@ -598,6 +619,7 @@ namespace Android.Support.V7.Widget
 
 namespace Android.Support.Design.Widget
 {
+    /// <summary>The round action button floating over a screen, an image button here.</summary>
     public class FloatingActionButton : ImageButton
     {
         public FloatingActionButton(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
@@ -608,6 +630,7 @@ namespace Android.Support.Design.Widget
         }
     }
 
+    /// <summary>The layout holding a screen's toolbar; its children's layout params carry their scroll flags.</summary>
     public class AppBarLayout : LinearLayout
     {
         public AppBarLayout(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
@@ -728,6 +751,7 @@ namespace Android.Support.Design.Widget
                 pager.SetCurrentItem(_tab.Position);
         }
 
+        /// <summary>Told when a tab of a TabLayout is selected, unselected or selected again.</summary>
         public interface IOnTabSelectedListener
         {
             void OnTabSelected(Tab _tab);
@@ -735,6 +759,7 @@ namespace Android.Support.Design.Widget
             void OnTabReselected(Tab _tab);
         }
 
+        /// <summary>One tab of a TabLayout: a text view in the strip that selects the tab when tapped.</summary>
         public sealed class Tab : Java.Lang.Object
         {
             private readonly TabLayout parent;

@@ -15,6 +15,7 @@ using Java.Lang;
 
 namespace Android.Views
 {
+    /// <summary>Whether a view is visible, invisible (keeping its place) or gone.</summary>
     public enum ViewStates
     {
         Visible = 0,
@@ -22,6 +23,7 @@ namespace Android.Views
         Gone = 8
     }
 
+    /// <summary>What holds a view: a view group, itself perhaps held by another.</summary>
     public interface IViewParent
     {
         IViewParent Parent { get; }
@@ -181,6 +183,7 @@ namespace Android.Views
             OnFinishInflate();
         }
 
+        /// <summary>Handed to LongClick handlers, which say whether they handled the long tap.</summary>
         public class LongClickEventArgs : EventArgs
         {
             public LongClickEventArgs(bool _handled)
@@ -192,6 +195,7 @@ namespace Android.Views
         }
     }
 
+    /// <summary>A view holding child views, which FindViewById searches too; the base of every layout.</summary>
     public class ViewGroup : View, IViewParent
     {
         private readonly List<View> children = new List<View>();
@@ -263,6 +267,7 @@ namespace Android.Views
             return found;
         }
 
+        /// <summary>A child's width and height in its parent, read from the layout's layout_width and layout_height.</summary>
         public class LayoutParams : Java.Lang.Object
         {
             public const int MatchParent = -1;
@@ -293,6 +298,7 @@ namespace Android.Views
         }
     }
 
+    /// <summary>Thrown when a layout's XML cannot be built into views: an unknown tag, a failing view constructor or a misplaced merge.</summary>
     public class InflateException : System.Exception
     {
         public InflateException(string _message, System.Exception _inner = null) : base(_message, _inner)
@@ -416,6 +422,7 @@ namespace Android.Views
             }
         }
 
+        /// <summary>The attributes of one element of a layout's XML, handed to the view built from it.</summary>
         private sealed class AttributeSet : Java.Lang.Object, IAttributeSet
         {
             private readonly XAttribute[] attributes;
@@ -432,6 +439,7 @@ namespace Android.Views
         }
     }
 
+    /// <summary>Whether a menu item shows in the toolbar: never, if there is room, or always.</summary>
     [Flags]
     public enum ShowAsAction
     {
@@ -440,11 +448,13 @@ namespace Android.Views
         Always = 2,
     }
 
+    /// <summary>Told when its menu item is picked; true when it handled the click.</summary>
     public interface IMenuItemOnMenuItemClickListener
     {
         bool OnMenuItemClick(IMenuItem _item);
     }
 
+    /// <summary>An item of an options menu: its id, group, order, title, icon, visibility and how it shows.</summary>
     public interface IMenuItem
     {
         int ItemId { get; }
@@ -462,6 +472,7 @@ namespace Android.Views
         IMenuItem SetOnMenuItemClickListener(IMenuItemOnMenuItemClickListener _listener);
     }
 
+    /// <summary>An activity's options menu, which the app fills in OnCreateOptionsMenu.</summary>
     public interface IMenu
     {
         IMenuItem Add(int _groupId, int _itemId, int _order, string _title);
@@ -471,6 +482,7 @@ namespace Android.Views
         void SetGroupVisible(int _group, bool _visible);
     }
 
+    /// <summary>The options menu the host makes for an activity, with its items kept in order.</summary>
     internal sealed class Menu : Java.Lang.Object, IMenu
     {
         private readonly List<MenuItem> items = new List<MenuItem>();
@@ -503,6 +515,7 @@ namespace Android.Views
         }
     }
 
+    /// <summary>An item of the host's options menu: when picked, its own click listener gets it first.</summary>
     internal sealed class MenuItem : Java.Lang.Object, IMenuItem
     {
         private IMenuItemOnMenuItemClickListener listener;
@@ -620,6 +633,7 @@ namespace Android.Views
         }
     }
 
+    /// <summary>Makes circular reveal animations of a view.</summary>
     public static class ViewAnimationUtils
     {
         public static Animator CreateCircularReveal(View _view, int _centerX, int _centerY, float _startRadius, float _endRadius)
@@ -627,11 +641,13 @@ namespace Android.Views
             return new RevealAnimator();
         }
 
+        /// <summary>A circular reveal, which leaves no property of the view changed at its end.</summary>
         private sealed class RevealAnimator : Animator
         {
         }
     }
 
+    /// <summary>An activity's window: its root view, which holds the content view, and its status bar color.</summary>
     public class Window : Java.Lang.Object
     {
         internal Window(Context _context)

@@ -12,6 +12,7 @@ using Java.Lang;
 
 namespace Android.Widget
 {
+    /// <summary>A view showing a text, with its hint, color and style; the layout's android:text and android:hint set them.</summary>
     public class TextView : View
     {
         private ICharSequence text = new Java.Lang.String("");
@@ -75,6 +76,7 @@ namespace Android.Widget
         }
     }
 
+    /// <summary>An edit box: the device shell types into it by setting its text.</summary>
     public class EditText : TextView
     {
         public EditText(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
@@ -89,6 +91,7 @@ namespace Android.Widget
         }
     }
 
+    /// <summary>A text view the user taps.</summary>
     public class Button : TextView
     {
         /// <summary>A button takes taps, unless its layout says android:clickable="false".</summary>
@@ -138,6 +141,7 @@ namespace Android.Widget
             return true;
         }
 
+        /// <summary>Tells CheckedChange handlers whether the button is now checked.</summary>
         public class CheckedChangeEventArgs : EventArgs
         {
             public CheckedChangeEventArgs(bool _isChecked)
@@ -149,6 +153,7 @@ namespace Android.Widget
         }
     }
 
+    /// <summary>A check box: a tap checks or unchecks it.</summary>
     public class CheckBox : CompoundButton
     {
         public CheckBox(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
@@ -200,38 +205,45 @@ namespace Android.Widget
         }
     }
 
+    /// <summary>An image view used as a button.</summary>
     public class ImageButton : ImageView
     {
         public ImageButton(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
     }
 
+    /// <summary>A busy indicator; a plain view here.</summary>
     public class ProgressBar : View
     {
         public ProgressBar(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
     }
 
+    /// <summary>A layout that stacks its children.</summary>
     public class FrameLayout : ViewGroup
     {
         public FrameLayout(Context _context) : base(_context) { }
         public FrameLayout(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
     }
 
+    /// <summary>A layout that lines its children up in a row or a column.</summary>
     public class LinearLayout : ViewGroup
     {
         public LinearLayout(Context _context) : base(_context) { }
         public LinearLayout(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
     }
 
+    /// <summary>A frame layout whose content scrolls up and down; nothing scrolls here.</summary>
     public class ScrollView : FrameLayout
     {
         public ScrollView(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
     }
 
+    /// <summary>A frame layout whose content scrolls sideways; nothing scrolls here.</summary>
     public class HorizontalScrollView : FrameLayout
     {
         public HorizontalScrollView(Context _context, IAttributeSet _attrs) : base(_context, _attrs) { }
     }
 
+    /// <summary>The relative-layout rules the app sets: left of, right of, above or below a view.</summary>
     public enum LayoutRules
     {
         LeftOf = 0,
@@ -240,6 +252,7 @@ namespace Android.Widget
         Below = 3
     }
 
+    /// <summary>A layout that places its children relative to each other; the rules are kept, not laid out.</summary>
     public class RelativeLayout : ViewGroup
     {
         public RelativeLayout(Context _context) : base(_context) { }
@@ -269,12 +282,14 @@ namespace Android.Widget
         }
     }
 
+    /// <summary>How long a toast shows: short or long.</summary>
     public enum ToastLength
     {
         Short = 0,
         Long = 1
     }
 
+    /// <summary>A toast message: the host keeps it for the device shell to print.</summary>
     public class Toast : Java.Lang.Object
     {
         private Toast(string _text, ToastLength _duration)

@@ -22,10 +22,12 @@ namespace Java.Lang
         }
     }
 
+    /// <summary>Java's character sequence: a text a view shows, a Java string or a formatted text.</summary>
     public interface ICharSequence
     {
     }
 
+    /// <summary>A Java string holding a .NET one; a view's Tag set from a string holds one.</summary>
     public sealed class String : Object, ICharSequence
     {
         private readonly string value;
@@ -51,11 +53,13 @@ namespace Java.Lang
         }
     }
 
+    /// <summary>Work to run, as Java's Runnable.</summary>
     public interface IRunnable
     {
         void Run();
     }
 
+    /// <summary>Runs the action it was given, e.g. at the end of a view animation.</summary>
     public class Runnable : Object, IRunnable
     {
         private readonly Action action;
@@ -74,6 +78,7 @@ namespace Java.Lang
 
 namespace Java.IO
 {
+    /// <summary>A file path, as Java's File; its absolute path is the full one.</summary>
     public class File : Java.Lang.Object
     {
         public File(string _path)

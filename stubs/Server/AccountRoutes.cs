@@ -6,6 +6,7 @@ using SQLite;
 
 namespace Server
 {
+    /// <summary>The account routes: sign-in, subscription and forgotten password, against the accounts in the server's data.</summary>
     public static class AccountRoutes
     {
         public static void Map(WebApplication _app, SQLiteConnection _db)
@@ -48,6 +49,7 @@ namespace Server
             return new { _account.UserId, _account.LoginType, _account.Login, Cabinets = _db.Table<Cabinet>().Where(c => c.UserId == _account.UserId).ToList() };
         }
 
+        /// <summary>The body the app sends to the account routes: the login, the password and, at subscription, the account type.</summary>
         public class Credentials
         {
             public string Login { get; set; }

@@ -12,6 +12,7 @@ using SQLite;
 
 namespace Server
 {
+    /// <summary>The server stand-in's program: reads its port and data file, then serves the account, sync and sharing routes.</summary>
     public static class Program
     {
         /// <summary>Options: --port N (default: appsettings.json's Port), --data FILE (default: server.db3 beside the program).</summary>

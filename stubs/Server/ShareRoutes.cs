@@ -9,6 +9,7 @@ using SQLite;
 
 namespace Server
 {
+    /// <summary>The sharing routes: create a share of patients, receive one, and list the patients an account received or pushed.</summary>
     public static class ShareRoutes
     {
         public static void Map(WebApplication _app, SQLiteConnection _db)
@@ -51,6 +52,7 @@ namespace Server
                     .Select(r => JsonDocument.Parse(r.Json).RootElement).ToList();
         }
 
+        /// <summary>The body the app sends to the sharing routes: the account, the share and the patients shared.</summary>
         public class ShareBody
         {
             public Guid UserId { get; set; }

@@ -13,6 +13,7 @@ using SQLite;
 
 namespace Server
 {
+    /// <summary>The sync routes, for any entity name: pull the rows other devices changed, push rows, and discharge the rows a device saved.</summary>
     public static class SyncRoutes
     {
         private const int PageSize = 100;
@@ -83,6 +84,7 @@ namespace Server
             public List<SyncRef> itemsToDischarge { get; set; }
         }
 
+        /// <summary>Who syncs what: the account, the device, the patient and the device's last sync date.</summary>
         public class SyncContext
         {
             public Guid UserId { get; set; }
@@ -98,19 +100,23 @@ namespace Server
             public long Version { get; set; }
         }
 
+        /// <summary>A pulled row: its id and version, with the entity's JSON as last pushed.</summary>
         public class PulledRow : SyncRef
         {
             public JsonElement Entity { get; set; }
         }
 
+        /// <summary>A page of pulled rows, partial when more remain.</summary>
         public class PullResult : Result<PulledRow>
         {
         }
 
+        /// <summary>The id and version the server stored for each row pushed.</summary>
         public class PushResult : Result<SyncRef>
         {
         }
 
+        /// <summary>The row versions the server recorded as saved by the device.</summary>
         public class DischargeResult : Result<SyncRef>
         {
         }

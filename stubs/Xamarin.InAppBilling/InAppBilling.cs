@@ -9,23 +9,27 @@ using Android.OS;
 
 namespace Xamarin.InAppBilling
 {
+    /// <summary>The store's item types; what the app buys are products.</summary>
     public static class ItemType
     {
         public const string Product = "inapp";
     }
 
+    /// <summary>The store's response codes: OK, or cancelled by the user.</summary>
     public static class BillingResult
     {
         public const int OK = 0;
         public const int UserCancelled = 1;
     }
 
+    /// <summary>A product the store sells, known by its id and type.</summary>
     public class Product
     {
         public string ProductId { get; set; }
         public string Type { get; set; }
     }
 
+    /// <summary>A purchase of a product: its order id, product, type, time and the app's payload.</summary>
     public class Purchase
     {
         public string OrderId { get; set; }
