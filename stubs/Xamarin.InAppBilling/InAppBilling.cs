@@ -39,6 +39,7 @@ namespace Xamarin.InAppBilling
         public string DeveloperPayload { get; set; }
     }
 
+    /// <summary>What the billing handler tells the app of a purchase: the store's response code and the purchase.</summary>
     public delegate void OnProductPurchasedDelegate(int _response, Purchase _purchase, string _purchaseData, string _purchaseSignature);
 
     /// <summary>The connection to the store; Connect hands out the billing handler.</summary>
