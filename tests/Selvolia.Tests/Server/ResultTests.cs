@@ -3,8 +3,10 @@ using Xunit;
 
 namespace Selvolia.Tests.Server
 {
+    /// <summary>A sync result's update flag and adding another result's items.</summary>
     public class ResultTests
     {
+        /// <summary>A concrete result of strings, as the generic Result is abstract.</summary>
         class NoteResult : Result<string> { }
 
         [Fact]

@@ -52,6 +52,9 @@ namespace Selvolia.Medical.AlbuSoins.App
         }
     }
 
+    /// <summary>
+    /// A row of a list to pick from (entry kinds, care types...): its text and icon.
+    /// </summary>
     public class AddElementItem
     {
         public string Text { get; set; }

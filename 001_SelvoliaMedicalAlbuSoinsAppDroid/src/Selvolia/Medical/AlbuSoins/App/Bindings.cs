@@ -13,6 +13,9 @@ namespace Selvolia.Medical.AlbuSoins.App
         public SeePatientBinding SeePatient { get; } = new SeePatientBinding();
     }
 
+    /// <summary>
+    /// Whether the timeline shows its routine, add and share buttons.
+    /// </summary>
     public class TimelineBinding : ReactiveObject
     {
         private bool showBtSequence = true, showBtAdd = true, showBtShare = true;
@@ -51,6 +54,9 @@ namespace Selvolia.Medical.AlbuSoins.App
         }
     }
 
+    /// <summary>
+    /// Whether the patients list shows its tabs and its add button.
+    /// </summary>
     public class PatientsListBinding : ReactiveObject
     {
         private bool showTabs = true, showBtAdd = true;
@@ -78,6 +84,9 @@ namespace Selvolia.Medical.AlbuSoins.App
         }
     }
 
+    /// <summary>
+    /// Whether the patient's card and the patients list offer editing the patient.
+    /// </summary>
     public class SeePatientBinding : ReactiveObject
     {
         private bool showBtEdit = true;

@@ -154,12 +154,18 @@ namespace Selvolia.Medical.AlbuSoins.App
         public bool Selected { get; set; }
     }
 
+    /// <summary>
+    /// A line of the chart: a vital sign's values (or one of a blood pressure's two) under its title.
+    /// </summary>
     public class ChartLine
     {
         public string Title { get; set; }
         public List<ChartValue> Values { get; set; }
     }
 
+    /// <summary>
+    /// A point of a chart line: a value and when it was measured.
+    /// </summary>
     public class ChartValue
     {
         public DateTime DateTime { get; set; }

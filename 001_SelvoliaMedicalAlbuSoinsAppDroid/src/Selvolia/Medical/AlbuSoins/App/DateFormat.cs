@@ -1,5 +1,8 @@
 namespace Selvolia.Medical.AlbuSoins.App
 {
+    /// <summary>
+    /// The date formats of the pinned timeline entry and of the errors list.
+    /// </summary>
     public static class DateFormat
     {
         public const string PinnedTimelineEvent = "'Le' dd/MM/yyyy 'à' HH:mm";

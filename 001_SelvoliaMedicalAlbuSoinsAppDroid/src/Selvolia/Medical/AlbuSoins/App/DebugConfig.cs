@@ -1,5 +1,8 @@
 namespace Selvolia.Medical.AlbuSoins.App
 {
+    /// <summary>
+    /// Debugging switches of the sync.
+    /// </summary>
     public static class DebugConfig
     {
         /// <summary>

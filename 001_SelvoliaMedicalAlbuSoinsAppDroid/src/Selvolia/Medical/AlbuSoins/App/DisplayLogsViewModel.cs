@@ -95,6 +95,9 @@ namespace Selvolia.Medical.AlbuSoins.App
         }
     }
 
+    /// <summary>
+    /// A row of the errors list: an error the app kept.
+    /// </summary>
     public class DisplayLogsItem
     {
         public DisplayLogsItem(ErrorLog _errorLog)

@@ -2,6 +2,9 @@ using System;
 
 namespace Selvolia.Medical.AlbuSoins.App
 {
+    /// <summary>
+    /// Fixed values of the app: features it can hide, the sample patient and the edition's name.
+    /// </summary>
     public static class GlobalConsts
     {
         /// <summary>

@@ -44,6 +44,9 @@ namespace Selvolia.Medical.AlbuSoins.App
         }
     }
 
+    /// <summary>
+    /// A row of the sign-up's list: a type of account and its text.
+    /// </summary>
     public class ClientTypeItem
     {
         public ClientTypeItem(eAppCompteType _type, string _text)

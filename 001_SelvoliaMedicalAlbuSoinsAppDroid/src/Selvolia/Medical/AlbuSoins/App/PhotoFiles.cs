@@ -4,6 +4,9 @@ using Selvolia.Mobile.Common.Core;
 
 namespace Selvolia.Medical.AlbuSoins.App
 {
+    /// <summary>
+    /// Keeps the photos of the entries and of the patients in the app's data folder.
+    /// </summary>
     public static class PhotoFiles
     {
         /// <summary>

@@ -119,6 +119,9 @@ namespace Selvolia.Medical.AlbuSoins.App
         }
     }
 
+    /// <summary>
+    /// A row of the patient's card: a section's title, or a detail with its label and icon.
+    /// </summary>
     public class SeePatientItem
     {
         public bool IsSection { get; set; }

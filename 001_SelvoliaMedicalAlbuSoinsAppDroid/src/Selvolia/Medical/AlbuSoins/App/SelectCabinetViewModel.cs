@@ -83,6 +83,9 @@ namespace Selvolia.Medical.AlbuSoins.App
         }
     }
 
+    /// <summary>
+    /// A row of the practices list: a practice of the user's, ticked when the patient is in it.
+    /// </summary>
     public class CabinetListItem
     {
         public CabinetListItem(Guid _cabinetId, string _name, bool _selected)

@@ -137,6 +137,9 @@ namespace Selvolia.Medical.AlbuSoins.App
             return result;
         }
 
+        /// <summary>
+        /// The server's answer to Share/Create: the share made.
+        /// </summary>
         public class ShareResult
         {
             public Guid ShareId { get; set; }

@@ -28,6 +28,9 @@ namespace Selvolia.Medical.AlbuSoins.App
         public AppReactiveList<ReceiveWayItem> Ways { get; }
     }
 
+    /// <summary>
+    /// A way to receive patients: its text and the screen it opens.
+    /// </summary>
     public class ReceiveWayItem
     {
         public ReceiveWayItem(eViewKind _viewKind, string _text)

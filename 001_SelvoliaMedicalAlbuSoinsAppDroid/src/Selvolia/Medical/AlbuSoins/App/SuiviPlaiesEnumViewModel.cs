@@ -4,6 +4,9 @@ using Selvolia.Mobile.Common.Core;
 
 namespace Selvolia.Medical.AlbuSoins.App
 {
+    /// <summary>
+    /// A row of a wound follow-up's list of values, ticked when it is the one picked.
+    /// </summary>
     public class SuiviPlaiesEnumItem
     {
         public string CellTitle { get; set; }
@@ -70,6 +73,9 @@ namespace Selvolia.Medical.AlbuSoins.App
         }
     }
 
+    /// <summary>
+    /// The wound's stage, picked for the follow-up.
+    /// </summary>
     public class SuiviPlaiesStageViewModel : SuiviPlaiesEnumViewModel
     {
         public SuiviPlaiesStageViewModel() : base("Stade 1 (rougeur)", "Stade 2 (phlyctène)", "Stade 3 (perte de peau totale)",
@@ -87,6 +93,9 @@ namespace Selvolia.Medical.AlbuSoins.App
         }
     }
 
+    /// <summary>
+    /// How the wound is cleaned, picked for the follow-up with a free detail.
+    /// </summary>
     public class SuiviPlaiesCleaningViewModel : SuiviPlaiesEnumViewModel
     {
         public SuiviPlaiesCleaningViewModel() : base("Sérum physiologique", "Eau et savon doux", "Antiseptique", "Détersion mécanique")
@@ -107,6 +116,9 @@ namespace Selvolia.Medical.AlbuSoins.App
         }
     }
 
+    /// <summary>
+    /// The dressing put on the wound, picked for the follow-up with a free detail.
+    /// </summary>
     public class SuiviPlaiesBandageViewModel : SuiviPlaiesEnumViewModel
     {
         public SuiviPlaiesBandageViewModel() : base("Compresses", "Interface", "Hydrocolloïde", "Hydrocellulaire", "Hydrogel", "Alginate",

@@ -5,6 +5,9 @@ using Selvolia.Mobile.Common.Core;
 
 namespace Selvolia.Medical.AlbuSoins.App
 {
+    /// <summary>
+    /// How a row of the wound's state shows: a section's title, a checkbox or a switch.
+    /// </summary>
     public enum eSuiviPlaiesStateRowType
     {
         Section,
@@ -12,6 +15,9 @@ namespace Selvolia.Medical.AlbuSoins.App
         Switch
     }
 
+    /// <summary>
+    /// A row of the wound's state: its text, how it shows, and whether it is ticked.
+    /// </summary>
     public class SuiviPlaiesStateItem
     {
         public string Text { get; set; }

@@ -147,10 +147,16 @@ namespace Selvolia.Medical.AlbuSoins.App
         }
     }
 
+    /// <summary>
+    /// A vital sign's value; the timeline offers the chart while it holds one.
+    /// </summary>
     public class ConstanteTimelineItem : TimelineItem
     {
     }
 
+    /// <summary>
+    /// A treatment, which may be stopped.
+    /// </summary>
     public class TraitementTimelineItem : TimelineItem
     {
         /// <summary>

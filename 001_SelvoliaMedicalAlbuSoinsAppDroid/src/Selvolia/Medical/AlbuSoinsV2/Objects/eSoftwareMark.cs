@@ -8,6 +8,9 @@ namespace Selvolia.Medical.AlbuSoinsV2.Objects
         Albudoc
     }
 
+    /// <summary>
+    /// The edition's sub-mark (set by the edition's application class).
+    /// </summary>
     public enum eSubSoftwareMark
     {
         Albudoc

@@ -2,6 +2,9 @@ using System;
 
 namespace Selvolia.Mobile.Common.Core
 {
+    /// <summary>
+    /// Where the app keeps its files.
+    /// </summary>
     public static class AppStorage
     {
         /// <summary>

@@ -30,6 +30,9 @@ namespace Selvolia.Mobile.Common.Core
         ValueDetermined
     }
 
+    /// <summary>
+    /// The direction of an image binding: OneWay, view model to view.
+    /// </summary>
     public enum eBindingWay
     {
         OneWay
@@ -44,6 +47,9 @@ namespace Selvolia.Mobile.Common.Core
         Refreshed
     }
 
+    /// <summary>
+    /// What a specific binding drives: a network activity indicator or a swipe container's state.
+    /// </summary>
     public enum eSpecificBinding
     {
         NetworkActivityIndicator,

@@ -2,6 +2,9 @@ using System.Net.NetworkInformation;
 
 namespace Selvolia.Mobile.Common.Core
 {
+    /// <summary>
+    /// The device's services: the network connection and the app's links.
+    /// </summary>
     public abstract class DeviceManager
     {
         /// <summary>

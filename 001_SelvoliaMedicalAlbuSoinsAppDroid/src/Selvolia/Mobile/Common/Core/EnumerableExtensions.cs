@@ -4,6 +4,9 @@ using System.Linq;
 
 namespace Selvolia.Mobile.Common.Core
 {
+    /// <summary>
+    /// Extensions on sequences: an action on each item, the items joined, the first item of each key.
+    /// </summary>
     public static class EnumerableExtensions
     {
         public static void ForEach<T>(this IEnumerable<T> _items, Action<T> _action)

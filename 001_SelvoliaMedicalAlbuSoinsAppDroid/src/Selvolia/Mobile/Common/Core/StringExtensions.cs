@@ -2,6 +2,9 @@ using System.Text;
 
 namespace Selvolia.Mobile.Common.Core
 {
+    /// <summary>
+    /// Extensions on strings for writing names.
+    /// </summary>
     public static class StringExtensions
     {
         /// <summary>

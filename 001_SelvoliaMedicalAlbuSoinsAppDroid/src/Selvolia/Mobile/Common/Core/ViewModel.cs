@@ -16,6 +16,9 @@ namespace Selvolia.Mobile.Common.Core
         void OnDestroyed();
     }
 
+    /// <summary>
+    /// The base of the screens' view models: data from the caller (initiators), commands, results.
+    /// </summary>
     public abstract class ViewModel<TFactory, TViewKind, TDb, TLog, TKey> : ReactiveObject, IViewModel
         where TFactory : Factory<TFactory, TViewKind, TDb, TLog, TKey>
     {
@@ -84,6 +87,9 @@ namespace Selvolia.Mobile.Common.Core
         {
         }
 
+        /// <summary>
+        /// A command that runs its action, always allowed.
+        /// </summary>
         private sealed class ActionCommand : ICommand
         {
             private readonly Action action;

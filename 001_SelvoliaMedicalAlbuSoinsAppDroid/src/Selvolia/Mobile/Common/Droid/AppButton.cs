@@ -4,6 +4,9 @@ using Android.Widget;
 
 namespace Selvolia.Mobile.Common.Droid
 {
+    /// <summary>
+    /// The app's button, named by its full class name in the layouts.
+    /// </summary>
     public class AppButton : Button
     {
         public AppButton(Context _context, IAttributeSet _attrs) : base(_context, _attrs)

@@ -4,6 +4,9 @@ using Android.Widget;
 
 namespace Selvolia.Mobile.Common.Droid
 {
+    /// <summary>
+    /// The app's text view, named by its full class name in the layouts.
+    /// </summary>
     public class AppTextView : TextView
     {
         public AppTextView(Context _context, IAttributeSet _attrs) : base(_context, _attrs)

@@ -2,6 +2,9 @@ using Android.App;
 
 namespace Selvolia.Mobile.Common.Droid
 {
+    /// <summary>
+    /// Converts sizes in dp to the screen's pixels.
+    /// </summary>
     public static class DimensionHelper
     {
         /// <summary>

@@ -5,6 +5,9 @@ using IMenu = Android.Views.IMenu;
 
 namespace Selvolia.Medical.AlbuSoins.App.Droid
 {
+    /// <summary>
+    /// The screen that picks a date and a time, validated from its menu.
+    /// </summary>
     [Activity(ConfigurationChanges = Selvolia.Mobile.Common.Core.Droid.AppConstants.ActivityChangesConfiguration)]
     public class DateTimePickerActivity : NotMainActivity<DateTimePickerActivity, DateTimePickerViewModel>
     {

@@ -6,6 +6,9 @@ using Selvolia.Medical.AlbuSoinsV2.Objects;
 
 namespace Selvolia.Medical.AlbuSoins.App.Droid
 {
+    /// <summary>
+    /// Android formatting of a patient's name for the patient lists.
+    /// </summary>
     public static class DroidPatientHelper
     {
         /// <summary>

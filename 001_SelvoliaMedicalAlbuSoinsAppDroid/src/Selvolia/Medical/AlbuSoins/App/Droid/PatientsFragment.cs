@@ -31,6 +31,9 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
         }
     }
 
+    /// <summary>
+    /// The patients list's tab of every patient.
+    /// </summary>
     public class AllPatientsFragment : PatientsFragment<AllPatientsFragment, AllPatientsViewModel>
     {
         public static AllPatientsFragment NewInstance()
@@ -39,6 +42,9 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
         }
     }
 
+    /// <summary>
+    /// The patients list's tab of the patients with entries these last days.
+    /// </summary>
     public class RecentPatientsFragment : PatientsFragment<RecentPatientsFragment, RecentPatientsViewModel>
     {
         public static RecentPatientsFragment NewInstance()

@@ -4,8 +4,14 @@ using System.Reflection;
 
 namespace Selvolia.Medical.AlbuSoins.App.Droid
 {
+    /// <summary>
+    /// The app's additions to the Resource class that the build generates from Resources/.
+    /// </summary>
     public partial class Resource
     {
+        /// <summary>
+        /// The drawables' ids, also found by name.
+        /// </summary>
         public partial class Drawable
         {
             private static Dictionary<string, int> idsByName;

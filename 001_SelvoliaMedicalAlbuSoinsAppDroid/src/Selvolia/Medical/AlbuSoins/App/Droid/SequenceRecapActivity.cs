@@ -3,6 +3,9 @@ using Android.Support.V7.Widget;
 
 namespace Selvolia.Medical.AlbuSoins.App.Droid
 {
+    /// <summary>
+    /// The screen that lists the entries of the routine being named.
+    /// </summary>
     [Activity]
     public class SequenceRecapActivity : NotMainActivity<SequenceRecapActivity, SequenceRecapViewModel>
     {

@@ -13,6 +13,9 @@ namespace Selvolia.Medical.AlbuSoinsV2.Objects.Synchro
         public eSplitStatus? SplitStatus { get; set; }
     }
 
+    /// <summary>
+    /// A pulled row with its id and server version, which the discharge sends back.
+    /// </summary>
     public class PullItem<TEntity>
     {
         public Guid Id { get; set; }
@@ -20,6 +23,9 @@ namespace Selvolia.Medical.AlbuSoinsV2.Objects.Synchro
         public TEntity Entity { get; set; }
     }
 
+    /// <summary>
+    /// Whether a pull page is the last (Complete) or more remain (Partial).
+    /// </summary>
     public enum eSplitStatus
     {
         Partial,

@@ -2,6 +2,9 @@ using Android.Content.PM;
 
 namespace Selvolia.Mobile.Common.Core.Droid
 {
+    /// <summary>
+    /// Constants the Android screens share in their attributes.
+    /// </summary>
     public static class AppConstants
     {
         /// <summary>

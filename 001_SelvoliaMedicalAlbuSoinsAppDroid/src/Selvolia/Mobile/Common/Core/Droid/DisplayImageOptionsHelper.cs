@@ -3,6 +3,9 @@ using Com.Nostra13.Universalimageloader.Core;
 
 namespace Selvolia.Mobile.Common.Core.Droid
 {
+    /// <summary>
+    /// The image loader's options, and image paths asking for a size.
+    /// </summary>
     public static class DisplayImageOptionsHelper
     {
         /// <summary>

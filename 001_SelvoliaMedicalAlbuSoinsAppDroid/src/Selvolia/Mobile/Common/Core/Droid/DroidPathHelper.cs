@@ -1,5 +1,8 @@
 namespace Selvolia.Mobile.Common.Core.Droid
 {
+    /// <summary>
+    /// Tells whether an image path goes through the image loader, and gives it as the loader's uri.
+    /// </summary>
     public static class DroidPathHelper
     {
         /// <summary>

@@ -7,6 +7,9 @@ using Android.Support.V4.Content;
 
 namespace Selvolia.Mobile.Common.Core.Droid
 {
+    /// <summary>
+    /// Asks the user for the permissions the app needs.
+    /// </summary>
     public static class DroidPermissionManager
     {
         public const int RequestCode = 100;

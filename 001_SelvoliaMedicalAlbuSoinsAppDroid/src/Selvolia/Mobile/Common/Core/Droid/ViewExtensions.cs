@@ -6,6 +6,9 @@ using Android.Widget;
 
 namespace Selvolia.Mobile.Common.Core.Droid
 {
+    /// <summary>
+    /// Extensions on Android views: a drawable shown without failing, and a view's background colour.
+    /// </summary>
     public static class ViewExtensions
     {
         /// <summary>

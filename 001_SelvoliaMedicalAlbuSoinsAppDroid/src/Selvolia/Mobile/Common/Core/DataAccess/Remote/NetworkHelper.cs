@@ -3,6 +3,9 @@ using System.Linq;
 
 namespace Selvolia.Mobile.Common.Core.DataAccess.Remote
 {
+    /// <summary>
+    /// Helps the sync split the items it sends into requests.
+    /// </summary>
     public static class NetworkHelper
     {
         /// <summary>
