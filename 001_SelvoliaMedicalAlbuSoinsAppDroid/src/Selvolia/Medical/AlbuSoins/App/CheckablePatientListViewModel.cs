@@ -19,6 +19,9 @@ namespace Selvolia.Medical.AlbuSoins.App
         private readonly HashSet<Guid> selected = new HashSet<Guid>();
         private List<Patient> patients = new List<Patient>();
         private string searchString;
+        private bool loading = true;
+        private bool showEmptyPlaceHolder;
+        private string emptyText;
 
         protected CheckablePatientListViewModel()
         {
@@ -40,7 +43,57 @@ namespace Selvolia.Medical.AlbuSoins.App
         /// A search found no patient.
         /// </summary>
         [OWPropertyBinding(UIComponentName = "vEmptySearchPlaceHolder", PropertyNameLogic = ePropertyNameLogic.Visible)]
-        public bool ShowEmptySearchPlaceHolder { get { return Patients.Count == 0 && !string.IsNullOrWhiteSpace(searchString); } }
+        public bool ShowEmptySearchPlaceHolder
+        {
+            get
+            {
+                return Patients.Count == 0 && !string.IsNullOrWhiteSpace(searchString);
+            }
+        }
+
+        /// <summary>
+        /// The message when the list holds no patient, before any search.
+        /// </summary>
+        protected abstract string NoPatientText { get; }
+
+        [OWPropertyBinding(UIComponentName = "pbLoading", PropertyNameLogic = ePropertyNameLogic.Visible)]
+        public bool Loading
+        {
+            get
+            {
+                return loading;
+            }
+            protected set
+            {
+                this.RaiseAndSetIfChanged(ref loading, value);
+            }
+        }
+
+        [OWPropertyBinding(UIComponentName = "vEmptyPlaceHolder", PropertyNameLogic = ePropertyNameLogic.Visible)]
+        public bool ShowEmptyPlaceHolder
+        {
+            get
+            {
+                return showEmptyPlaceHolder;
+            }
+            private set
+            {
+                this.RaiseAndSetIfChanged(ref showEmptyPlaceHolder, value);
+            }
+        }
+
+        [OWPropertyBinding(UIComponentName = "vEmptyPlaceHolderMessage")]
+        public string EmptyText
+        {
+            get
+            {
+                return emptyText;
+            }
+            private set
+            {
+                this.RaiseAndSetIfChanged(ref emptyText, value);
+            }
+        }
 
         public string CheckAllText
         {
@@ -112,10 +165,13 @@ namespace Selvolia.Medical.AlbuSoins.App
         /// <summary>
         /// The list now shows the patients found for that search.
         /// </summary>
-        protected virtual void OnShown(string _search)
+        private void OnShown(string _search)
         {
             this.RaisePropertyChanged(nameof(CheckAllText));
             this.RaisePropertyChanged(nameof(ShowEmptySearchPlaceHolder));
+            EmptyText = string.IsNullOrEmpty(_search) ? NoPatientText : $"Aucun patient ne correspond à « {_search} ».";
+            ShowEmptyPlaceHolder = Patients.Count == 0;
+            Loading = false;
         }
 
         private void Toggle(CheckablePatientListItem _item)

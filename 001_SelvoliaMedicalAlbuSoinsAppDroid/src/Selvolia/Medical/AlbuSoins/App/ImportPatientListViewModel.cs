@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using ReactiveUI;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
-using Selvolia.Mobile.Common.Core;
 
 namespace Selvolia.Medical.AlbuSoins.App
 {
@@ -14,10 +12,6 @@ namespace Selvolia.Medical.AlbuSoins.App
     /// </summary>
     public class ImportPatientListViewModel : CheckablePatientListViewModel
     {
-        private bool loading = true;
-        private bool showEmptyPlaceHolder;
-        private string emptyText;
-
         public ImportPatientListViewModel()
         {
             Load();
@@ -45,30 +39,19 @@ namespace Selvolia.Medical.AlbuSoins.App
         /// <summary>
         /// The message when the server offers no patient.
         /// </summary>
-        protected virtual string NoPatientText { get { return "Vous n'avez aucun patient à importer."; } }
-
-        [OWPropertyBinding(UIComponentName = "pbLoading", PropertyNameLogic = ePropertyNameLogic.Visible)]
-        public bool Loading { get { return loading; } private set { this.RaiseAndSetIfChanged(ref loading, value); } }
-
-        [OWPropertyBinding(UIComponentName = "vEmptyPlaceHolder", PropertyNameLogic = ePropertyNameLogic.Visible)]
-        public bool ShowEmptyPlaceHolder { get { return showEmptyPlaceHolder; } private set { this.RaiseAndSetIfChanged(ref showEmptyPlaceHolder, value); } }
-
-        [OWPropertyBinding(UIComponentName = "vEmptyPlaceHolderMessage")]
-        public string EmptyText { get { return emptyText; } private set { this.RaiseAndSetIfChanged(ref emptyText, value); } }
+        protected override string NoPatientText
+        {
+            get
+            {
+                return "Vous n'avez aucun patient à importer.";
+            }
+        }
 
         protected override async Task<List<Patient>> LoadPatients()
         {
             List<Patient> patients = (await Factory.RemoteManager.AlbuSoins.GetItem<List<Patient>>(Route, new { SettingsHelper.UserId })).Data;
             HashSet<Guid> held = await Task.Run(() => new HashSet<Guid>(Factory.DatabaseManager.Table<Patient>().Select(p => p.PatientId)));
             return patients.Where(p => !held.Contains(p.PatientId)).GroupBy(p => p.PatientId).Select(g => g.First()).ToList();
-        }
-
-        protected override void OnShown(string _search)
-        {
-            base.OnShown(_search);
-            EmptyText = string.IsNullOrEmpty(_search) ? NoPatientText : $"Aucun patient ne correspond à « {_search} ».";
-            ShowEmptyPlaceHolder = Patients.Count == 0;
-            Loading = false;
         }
 
         public async void ImportPatients()

@@ -25,7 +25,13 @@ namespace Selvolia.Medical.AlbuSoins.App
             }
         }
 
-        protected override string NoPatientText { get { return "Aucun nouveau patient ne vous a été partagé."; } }
+        protected override string NoPatientText
+        {
+            get
+            {
+                return "Aucun nouveau patient ne vous a été partagé.";
+            }
+        }
 
         [CommandBinding(UIComponentName = "fab")]
         public ICommand AcceptCommand

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using ReactiveUI;
 using Selvolia.Data.Entity;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
 using Selvolia.Medical.AlbuSoinsV2.Synchro.Core.Synchro;
@@ -17,9 +16,6 @@ namespace Selvolia.Medical.AlbuSoins.App
     /// </summary>
     public class SharePatientListViewModel : CheckablePatientListViewModel
     {
-        private bool loading = true;
-        private bool showEmptyPlaceHolder;
-        private string emptyText;
 
         public SharePatientListViewModel()
         {
@@ -40,42 +36,14 @@ namespace Selvolia.Medical.AlbuSoins.App
         /// </summary>
         public Guid ShareId { get; private set; }
 
-        [OWPropertyBinding(UIComponentName = "pbLoading", PropertyNameLogic = ePropertyNameLogic.Visible)]
-        public bool Loading
+        /// <summary>
+        /// The message when the user has no patient to share.
+        /// </summary>
+        protected override string NoPatientText
         {
             get
             {
-                return loading;
-            }
-            private set
-            {
-                this.RaiseAndSetIfChanged(ref loading, value);
-            }
-        }
-
-        [OWPropertyBinding(UIComponentName = "vEmptyPlaceHolder", PropertyNameLogic = ePropertyNameLogic.Visible)]
-        public bool ShowEmptyPlaceHolder
-        {
-            get
-            {
-                return showEmptyPlaceHolder;
-            }
-            private set
-            {
-                this.RaiseAndSetIfChanged(ref showEmptyPlaceHolder, value);
-            }
-        }
-
-        [OWPropertyBinding(UIComponentName = "vEmptyPlaceHolderMessage")]
-        public string EmptyText
-        {
-            get
-            {
-                return emptyText;
-            }
-            private set
-            {
-                this.RaiseAndSetIfChanged(ref emptyText, value);
+                return "Vous n'avez aucun patient à partager.";
             }
         }
 
@@ -94,14 +62,6 @@ namespace Selvolia.Medical.AlbuSoins.App
         protected override Task<List<Patient>> LoadPatients()
         {
             return Task.Run(() => Factory.DatabaseManager.Table<Patient>().Where(p => p.SyncStatus != eSyncStatus.Deleted && p.PatientId != GlobalConsts.PatientSampleId).ToList());
-        }
-
-        protected override void OnShown(string _search)
-        {
-            base.OnShown(_search);
-            EmptyText = string.IsNullOrEmpty(_search) ? "Vous n'avez aucun patient à partager." : $"Aucun patient ne correspond à « {_search} ».";
-            ShowEmptyPlaceHolder = Patients.Count == 0;
-            Loading = false;
         }
 
         private async void Share()
