@@ -37,7 +37,7 @@ namespace Device
             {
                 Console.Error.WriteLine("usage: Device --data DIR [--server URL] [--link URI]\n"
                     + "then one command a line: tap ID, longtap ID, type ID TEXT, check ID, row LIST N, rowtap LIST N ID, menu TITLE, dialog BUTTON,\n"
-                    + "search TEXT, refresh ID, back, link URI, location LAT LON [STREET; POSTCODE; CITY] (the device's position and the address\n"
+                    + "search TEXT, refresh ID, snackbar (tap the action of the snackbar last shown), back, link URI, location LAT LON [STREET; POSTCODE; CITY] (the device's position and the address\n"
                     + "found there), camera FILE (the picture the camera takes), microphone FILE (the sound the microphone hears), scan TEXT (a code\n"
                     + "with that text before the scanner),\n"
                     + "touch CHART N [LINE] (a tap on value N of the chart's line, the first by default), screen, quit");
@@ -133,6 +133,9 @@ namespace Device
                     break;
                 case "refresh":
                     (Usable(Find(Root(), arg)) as SwipeRefreshLayout ?? throw new InvalidOperationException(arg + " can't be pulled to refresh")).PerformRefresh();
+                    break;
+                case "snackbar":
+                    (AndroidHost.Snackbars.LastOrDefault() ?? throw new InvalidOperationException("no snackbar was shown")).PerformAction();
                     break;
                 case "back":
                     AndroidHost.Back();

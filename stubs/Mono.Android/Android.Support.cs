@@ -787,11 +787,13 @@ namespace Android.Support.Design.Widget
         }
     }
 
-    /// <summary>Shown snackbars are held by the host, which shows their text and action.</summary>
+    /// <summary>Shown snackbars are held by the host, which shows their text and action; PerformAction is the user tapping the action.</summary>
     public sealed class Snackbar : Java.Lang.Object
     {
         public const int LengthIndefinite = -2;
         public const int LengthLong = 0;
+        private Action<Android.Views.View> action;
+
         private Snackbar(string _text)
         {
             Text = _text;
@@ -808,7 +810,16 @@ namespace Android.Support.Design.Widget
         public Snackbar SetAction(string _text, Action<Android.Views.View> _clickHandler)
         {
             ActionText = _text;
+            action = _clickHandler;
             return this;
+        }
+
+        /// <summary>Runs the action, which dismisses the snackbar: a second tap finds none.</summary>
+        public void PerformAction()
+        {
+            Action<Android.Views.View> tapped = action ?? throw new InvalidOperationException("The snackbar has no action.");
+            action = null;
+            tapped(null);
         }
 
         public void Show()

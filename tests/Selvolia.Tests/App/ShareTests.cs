@@ -30,13 +30,14 @@ namespace Selvolia.Tests.App
         [Fact]
         public void Shared_patients_are_received_by_scanning_the_share_QR_code_and_accepted_with_their_events()
         {
-            string link;
+            string link, aliceLogin = Steps.NewLogin();
             Evenement note;
             using (var alice = new Phone(server.Url, true))
             {
-                Steps.SignUp(alice, Steps.NewLogin());
-                Patient dupont = OwnPatient(alice, "Dupont");
+                Steps.SignUp(alice, aliceLogin);
+                // Alice's author row is pushed with the first card, Martin's, which is not shared.
                 OwnPatient(alice, "Martin");
+                Patient dupont = OwnPatient(alice, "Dupont");
                 // A change still waiting is sent before the share.
                 alice.Db.Insert(note = Phone.Note(dupont.PatientId, "Pansement refait"));
                 alice.Send("tap btShare");
@@ -85,6 +86,12 @@ namespace Selvolia.Tests.App
             string none = bob.Send("row rvDataSource 1");
             Assert.Contains("rvPatient  RecyclerView  [0 rows]", none);
             Assert.Contains("\"Aucun nouveau patient ne vous a été partagé.\"", none);
+            // The colleague's entry carries the author's name, and the deletion is left to them.
+            bob.Send("back");
+            bob.Send("back");
+            bob.Send("tap btPatients");
+            Assert.Contains(note.DateCreation.ToString("HH:mm") + " - " + aliceLogin, bob.Send("rowtap rvPatients 1 flPatient"));
+            Assert.Contains("Demandez à " + aliceLogin + " de le supprimer.", bob.Send("rowtap rvTimeline 1 flTimelineDelete"));
         }
 
         [Fact]

@@ -188,11 +188,11 @@ namespace Selvolia.Tests.App
 
         public string Screen { get; private set; }
 
-        /// <summary>Runs the command, then closes the tutorials and offers it opened; gives the screen.</summary>
+        /// <summary>Runs the command, then closes the tutorials and offers it opened, not an error; gives the screen.</summary>
         public string Send(string _command)
         {
             Run(_command);
-            while (Screen.Contains("DIALOG ") && (Screen.Contains("[OK]\n") || Screen.Contains("[Plus tard]\n")))
+            while (Screen.Contains("DIALOG ") && !Screen.Contains("DIALOG Erreur") && (Screen.Contains("[OK]\n") || Screen.Contains("[Plus tard]\n")))
                 Run("dialog " + (Screen.Contains("[OK]\n") ? "OK" : "Plus tard"));
             return Screen;
         }

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
+using Android.App;
 using Selvolia.Data.Entity;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
 using Selvolia.Medical.AlbuSoinsV2.Synchro.Core.Synchro;
@@ -53,7 +54,17 @@ namespace Selvolia.Tests.App
             second.Send("tap btPatients");
             second.Send("rowtap rvPatients 0 flPatient");
             second.Until(() => second.Send("screen").Contains("\"Pansement refait\""));
-            Assert.NotNull(second.Db.Find<Patient>(note.PatientId).LastSyncDateData);
+            DateTime? pulled = second.Db.Find<Patient>(note.PatientId).LastSyncDateData;
+            Assert.NotNull(pulled);
+
+            // A failed pull offers to try again, which pulls once the server answers.
+            second.Send("back");
+            SettingsStore.Set("ServerUrl", "http://127.0.0.1:1");
+            second.Send("rowtap rvPatients 0 flPatient");
+            second.Until(() => AndroidHost.Snackbars.LastOrDefault()?.ActionText == "Réessayer");
+            SettingsStore.Set("ServerUrl", server.Url);
+            second.Send("snackbar");
+            second.Until(() => second.Db.Find<Patient>(note.PatientId).LastSyncDateData > pulled);
         }
 
         [Fact]

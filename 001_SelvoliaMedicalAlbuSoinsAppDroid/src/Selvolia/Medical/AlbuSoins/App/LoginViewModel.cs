@@ -190,8 +190,8 @@ namespace Selvolia.Medical.AlbuSoins.App
         private void SignedIn(LoginResult _account)
         {
             SettingsHelper.UserId = _account.UserId;
-            // The user is the author of what they add: their row names them in the timelines.
-            Factory.DatabaseManager.InsertOrReplace(new Auteur { AuteurId = _account.UserId, FullName = _account.Login, SyncStatus = eSyncStatus.Synced });
+            // The user is the author of what they add: their row, pushed with the timeline, names them in the timelines.
+            Factory.DatabaseManager.InsertOrReplace(new Auteur { AuteurId = _account.UserId, FullName = _account.Login, SyncStatus = eSyncStatus.PushNeeded });
             // The account's practices, as the server keeps them.
             Factory.DatabaseManager.DeleteAll<Cabinet>();
             Factory.DatabaseManager.InsertAll(_account.Cabinets);
