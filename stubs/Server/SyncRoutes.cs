@@ -1,7 +1,8 @@
 // Stands in for the app's server: the sync routes {Entity}/GetPullDatas, {Entity}/Push and {Entity}/Discharge, for
 // any entity name. It keeps the last JSON pushed of each row with a version (a server-wide change counter), and sends
 // a device, 100 a page, the rows of a patient that other devices changed since its last sync and it has not
-// discharged at that version yet, with the author row of each account that pushed rows of that patient.
+// discharged at that version yet, with the author and vital sign rows (pushed with no patient) of each account that
+// pushed rows of that patient.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -30,7 +31,7 @@ namespace Server
                 SyncContext c = _body._context;
                 List<SyncRow> rows = _db.Query<SyncRow>("SELECT r.* FROM SyncRow r LEFT JOIN SyncDischarge d ON d.DeviceId = ? AND d.RowKey = r.Key "
                     + "WHERE r.Entity = ? AND r.DeviceId <> ? AND (d.Version IS NULL OR d.Version < r.Version) AND ((r.PatientId = ? AND r.ChangedAt > ?) "
-                    + "OR (r.Entity = 'Auteur' AND EXISTS (SELECT 1 FROM SyncRow w WHERE w.PatientId = ? AND w.UserId = r.Id))) AND "
+                    + "OR (r.Entity IN ('Auteur', 'Constante') AND EXISTS (SELECT 1 FROM SyncRow w WHERE w.PatientId = ? AND w.UserId = r.UserId))) AND "
                     + string.Format(ShareRoutes.ReadRule, "?", "?") + " ORDER BY r.Version LIMIT ?",
                     c.DeviceId, entity, c.DeviceId, c.PatientId, c.LastSyncDate ?? DateTime.MinValue, c.PatientId, c.PatientId, c.UserId, c.PatientId, c.UserId, PageSize + 1);
                 var page = new PullResult { SplitStatus = rows.Count > PageSize ? eSplitStatus.Partial : eSplitStatus.Complete };

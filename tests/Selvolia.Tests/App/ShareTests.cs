@@ -31,15 +31,22 @@ namespace Selvolia.Tests.App
         public void Shared_patients_are_received_by_scanning_the_share_QR_code_and_accepted_with_their_events()
         {
             string link, aliceLogin = Steps.NewLogin();
-            Evenement note;
+            Evenement note, vital;
             using (var alice = new Phone(server.Url, true))
             {
                 Steps.SignUp(alice, aliceLogin);
-                // Alice's author row is pushed with the first card, Martin's, which is not shared.
+                // Alice's author row and her own vital sign are pushed with the first card, Martin's, which is not shared.
+                var diurese = new Constante { ConstanteId = Guid.NewGuid(), Nom = "Diurèse", SyncStatus = eSyncStatus.None };
+                alice.Db.Insert(diurese);
                 OwnPatient(alice, "Martin");
                 Patient dupont = OwnPatient(alice, "Dupont");
-                // A change still waiting is sent before the share.
+                // Changes still waiting are sent before the share.
                 alice.Db.Insert(note = Phone.Note(dupont.PatientId, "Pansement refait"));
+                vital = Phone.Note(dupont.PatientId, null);
+                vital.Type = eEvenementType.Constante;
+                vital.ConstanteId = diurese.ConstanteId;
+                vital.Valeur = "900";
+                alice.Db.Insert(vital);
                 alice.Send("tap btShare");
                 alice.Send("menu Rechercher");
                 alice.Send("search Dup");
@@ -86,11 +93,13 @@ namespace Selvolia.Tests.App
             string none = bob.Send("row rvDataSource 1");
             Assert.Contains("rvPatient  RecyclerView  [0 rows]", none);
             Assert.Contains("\"Aucun nouveau patient ne vous a été partagé.\"", none);
-            // The colleague's entry carries the author's name, and the deletion is left to them.
+            // The colleague's entries carry the author's name and her own vital sign, and the deletion is left to them.
             bob.Send("back");
             bob.Send("back");
             bob.Send("tap btPatients");
-            Assert.Contains(note.DateCreation.ToString("HH:mm") + " - " + aliceLogin, bob.Send("rowtap rvPatients 1 flPatient"));
+            string timeline = bob.Send("rowtap rvPatients 1 flPatient");
+            Assert.Contains("rvTimeline[1]: \"Diurèse\"  \"" + vital.DateCreation.ToString("HH:mm") + " - " + aliceLogin + "\"  \"900\"", timeline);
+            Assert.Contains(note.DateCreation.ToString("HH:mm") + " - " + aliceLogin, timeline);
             Assert.Contains("Demandez à " + aliceLogin + " de le supprimer.", bob.Send("rowtap rvTimeline 1 flTimelineDelete"));
         }
 
