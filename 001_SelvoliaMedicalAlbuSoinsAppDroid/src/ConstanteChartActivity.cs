@@ -200,18 +200,18 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
             {
                 var entries = new List<Entry>();
                 // First() throws on a line with no values. The baseline is one month before the
-                // line's first reading, so every x value is positive. Each line overwrites the
-                // shared baseline, so the last line's baseline is used for all labels and markers.
-                var baseDate = line.Values.First().DateTime.AddMonths(-1);
+                // earliest first reading of all lines, so every x value is positive. All lines
+                // share this baseline, which labels and markers use too.
+                var baseDate = ViewModel.Lines.Min(l => l.Values.First().DateTime).AddMonths(-1);
                 XAxisValueFormatter.Baseline = baseDate.Date;
                 foreach (var chartValue in line.Values)
                 {
                     entries.Add(new Entry(ViewModel.ConvertDateTimeToFloat(chartValue.DateTime, XAxisValueFormatter.Baseline), chartValue.Value));
                 }
-                // Only the last line's first and last x survive the loop. The axis bounds and zoom
-                // follow that line.
-                minXLabel = entries.First().GetX();
-                maxXLabel = entries.Last().GetX();
+                // The smallest first x and largest last x over all lines set the axis bounds and
+                // zoom.
+                minXLabel = lineDataSets.Count == 0 ? entries.First().GetX() : System.Math.Min(minXLabel, entries.First().GetX());
+                maxXLabel = lineDataSets.Count == 0 ? entries.Last().GetX() : System.Math.Max(maxXLabel, entries.Last().GetX());
 
                 var dataSet = new LineDataSet(entries, line.Title);
                 // The first dataset is blue and every later one is green.
