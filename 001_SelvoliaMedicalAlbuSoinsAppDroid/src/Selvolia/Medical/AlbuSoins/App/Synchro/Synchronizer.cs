@@ -90,14 +90,14 @@ namespace Selvolia.Medical.AlbuSoins.App.Synchro {
                             }
                             else if(dbItem != null) {
                                 item.SyncStatus = eSyncStatus.Synced;
-                                // A failed update is logged and the loop carries on, so one bad
-                                // row does not roll back the rest of the batch; OnDbUpdated still
-                                // runs for it.
+                                // A failed update is logged and rethrown, so the batch rolls back
+                                // and is not discharged.
                                 try {
                                     manager.Update(item);
                                 }
                                 catch(Exception e) {
                                     Factory.Singleton.LogManager.AddError(e);
+                                    throw;
                                 }
                                 OnDbUpdated(_context, item);
                             }
@@ -108,6 +108,7 @@ namespace Selvolia.Medical.AlbuSoins.App.Synchro {
                                 }
                                 catch(Exception e) {
                                     Factory.Singleton.LogManager.AddError(e);
+                                    throw;
                                 }
                                 OnDbAdded(_context, item);
                             }
