@@ -82,6 +82,7 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
                 else
                 {
                     // Paths that need no image loader are drawable resource names.
+                    vh.IvAvatar.Tag = null;
                     vh.IvAvatar.SetImageResourceSafe(Resource.Drawable.Resolve(item.AvatarImgPath));
                 }
             }
