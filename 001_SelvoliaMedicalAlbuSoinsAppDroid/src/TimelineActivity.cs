@@ -150,7 +150,7 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
                             this.menu.SetGroupVisible(0, true);
                             this.menu.SetGroupVisible(1, false);
                             AppCompat.SupportActionBar.SetHomeAsUpIndicator(Resource.Drawable.ic_action_navigation_arrow_back_inverted);
-                            btAddElement.SetVisibility(ViewStates.Visible);
+                            btAddElement.SetVisibility(ViewModel.Timeline.ShowBtAdd ? ViewStates.Visible : ViewStates.Gone);
                             flPatient.Clickable = true;
                         }
                     }
