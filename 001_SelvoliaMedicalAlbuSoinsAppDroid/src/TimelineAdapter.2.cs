@@ -338,9 +338,9 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
                 vh.VClickable.LongClick += (sender, e) =>
                 {
                     TimelineItem item = GetItem(vh.AdapterPosition);
-                    // A long click opens the swipe cell only in sequence mode and only when
+                    // A long click opens the swipe cell only outside sequence mode and only when
                     // swiping is allowed for the item.
-                    if (item != null && !item.DisableSwipe && item.IsInSequenceMode)
+                    if (item != null && !item.DisableSwipe && !item.IsInSequenceMode)
                     {
                         var cell = vh.ItemView as SwipeLayout;
                         cell.Toggle(true);
