@@ -176,7 +176,7 @@ namespace Selvolia.Medical.Objects
 		/// </summary>
 		private static DateTime WithoutMilliseconds(DateTime dt)
 		{
-			return dt.AddMilliseconds(-dt.Millisecond);
+			return dt.AddTicks(-(dt.Ticks % TimeSpan.TicksPerSecond));
 		}
 
 		#endregion
