@@ -460,12 +460,12 @@ namespace Selvolia.Medical.Objects
         {
             var ret = false;
             // Only the stored Mutnum decides whether the regex path is used; a '?' in the argument
-            // is not treated as a wildcard. Without a '?', the formatted argument is compared with
-            // Mutnum as stored, without formatting.
+            // is not treated as a wildcard. Without a '?', both sides are formatted before the
+            // equality test.
             if (Mutnum.Contains('?'))
                 ret = AmcHelper.BuildRegex(AmcHelper.FormatMutnum(Mutnum)).IsMatch(AmcHelper.FormatMutnum(_mutnum));
             else
-                ret = AmcHelper.FormatMutnum(_mutnum) == Mutnum;
+                ret = AmcHelper.FormatMutnum(_mutnum) == AmcHelper.FormatMutnum(Mutnum);
             if (ret)
             {
                 // AmoCode is formatted on both sides before either the regex or the equality test.
