@@ -899,10 +899,9 @@ namespace Selvolia.Medical.Objects
 					{
 						// Both offsets come from the fixed layout of the first kind of value: a
 						// two-character system at offset 1 and a three-character value at offset
-						// 3. Substring throws ArgumentOutOfRangeException when VitaleEdi is
-						// shorter than three characters, so a value of this kind must have at
-						// least that length.
-						String lPecUnitValueSystem = VitaleEdi.Substring( 1, 2 ).Trim();
+						// 3. Both are read with SSubstring, as in the other layout, so a shorter
+						// VitaleEdi does not throw.
+						String lPecUnitValueSystem = VitaleEdi.SSubstring( 1, 2 ).Trim();
 						String lPecUnitValue = VitaleEdi.SSubstring( 3, 3 ).Trim();
 						if( lPecUnitValueSystem.Length > 0 || lPecUnitValue.Length > 0 )
 						{
