@@ -924,11 +924,10 @@ namespace Selvolia.Medical.Objects
             #endregion
 
             #region Signature
-            // Unlike InitWith and IsSame, this region compares the Signature arrays with != and
-            // ==, which for byte[] compare references, not contents.
-            if (_historycalEntity.Signature != _editedEntity.Signature)
+            // As in InitWith and IsSame, this region compares the Signature arrays by content.
+            if (!SameBytes(_historycalEntity.Signature, _editedEntity.Signature))
             {
-                if (_historycalEntity.Signature == _updatedEntity.Signature)
+                if (SameBytes(_historycalEntity.Signature, _updatedEntity.Signature))
                     Signature = _editedEntity.Signature;
                 else
                     Signature = _updatedEntity.Signature;

@@ -63,7 +63,7 @@ namespace Selvolia.Data.Entity
                     Id = _rhs.Id;
                     changed = true;
                 }
-                if (!SameTimeStampDatas(TimeStampDatas, _rhs.TimeStampDatas))
+                if (!SameBytes(TimeStampDatas, _rhs.TimeStampDatas))
                 {
                     TimeStampDatas = _rhs.TimeStampDatas;
                     changed |= _includeTimeStampChanges;
@@ -105,8 +105,8 @@ namespace Selvolia.Data.Entity
         protected virtual void Merge(T _historycalEntity, T _updatedEntity, T _editedEntity)
         {
             Id = MergeValue(_historycalEntity.Id, _updatedEntity.Id, _editedEntity.Id);
-            if (!SameTimeStampDatas(_historycalEntity.TimeStampDatas, _editedEntity.TimeStampDatas)
-                && SameTimeStampDatas(_historycalEntity.TimeStampDatas, _updatedEntity.TimeStampDatas))
+            if (!SameBytes(_historycalEntity.TimeStampDatas, _editedEntity.TimeStampDatas)
+                && SameBytes(_historycalEntity.TimeStampDatas, _updatedEntity.TimeStampDatas))
                 TimeStampDatas = _editedEntity.TimeStampDatas;
             else
                 TimeStampDatas = _updatedEntity.TimeStampDatas;
@@ -124,7 +124,7 @@ namespace Selvolia.Data.Entity
         {
             if (_includeMedicalProperties
                 && (Id != _rhs.Id
-                    || !SameTimeStampDatas(TimeStampDatas, _rhs.TimeStampDatas)
+                    || !SameBytes(TimeStampDatas, _rhs.TimeStampDatas)
                     || UserStamp != _rhs.UserStamp
                     || WithoutMilliseconds(TimeStamp) != WithoutMilliseconds(_rhs.TimeStamp)))
                 return false;
@@ -153,7 +153,8 @@ namespace Selvolia.Data.Entity
             return !Equals(_historycalValue, _editedValue) && Equals(_historycalValue, _updatedValue) ? _editedValue : _updatedValue;
         }
 
-        private static bool SameTimeStampDatas(byte[] _lhs, byte[] _rhs)
+        /// <summary>Byte arrays compared by content; two nulls are the same.</summary>
+        protected static bool SameBytes(byte[] _lhs, byte[] _rhs)
         {
             return _lhs == null ? _rhs == null : _rhs != null && _lhs.SequenceEqual(_rhs);
         }
