@@ -547,7 +547,7 @@ namespace Selvolia.Medical.Objects
         {
             // Codes are separated by ';' and blank entries are dropped: "AMI;;AMX; " gives ["AMI",
             // "AMX"]. A null list gives null, not an empty array.
-            return _ngapAllowanceCodeList?.Split(new string[] { ";" })
+            return _ngapAllowanceCodeList?.Split(new string[] { ";" }, StringSplitOptions.None)
                  .Where(code => !string.IsNullOrWhiteSpace(code))
                  .ToArray();
         }
@@ -562,17 +562,14 @@ namespace Selvolia.Medical.Objects
 
         public static string GetDefaultAllowanceCode(string _allowanceCodeList)
         {
-            // A null list yields null through '?.'. A list with no non-blank code makes First
-            // throw InvalidOperationException.
-            return ToAllowanceCodes(_allowanceCodeList)?.First();
+            // A null list, or one holding only blanks, yields null.
+            return ToAllowanceCodes(_allowanceCodeList)?.FirstOrDefault();
         }
 
         public string GetDefaultAllowanceCode()
         {
-            // No null guard here: a null AllowanceCodeList makes First throw
-            // ArgumentNullException, and a list of blanks makes it throw
-            // InvalidOperationException.
-            return AllowanceCodes.First();
+            // A null AllowanceCodeList, or one holding only blanks, yields null.
+            return AllowanceCodes?.FirstOrDefault();
         }
 
         public bool IsIfdCode()
