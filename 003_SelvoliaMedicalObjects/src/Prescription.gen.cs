@@ -297,6 +297,7 @@ namespace Selvolia.Medical.Objects
             IgnoreADRiDatas = _rhs.IgnoreADRiDatas;
             State = _rhs.State;
             IsRemoteInspection = _rhs.IsRemoteInspection;
+            OriginalPrescriptionId = _rhs.OriginalPrescriptionId;
         }
 
         /// <summary>
@@ -561,6 +562,11 @@ namespace Selvolia.Medical.Objects
             if (IsRemoteInspection != _rhs.IsRemoteInspection)
             {
                 IsRemoteInspection = _rhs.IsRemoteInspection;
+                changed = true;
+            }
+            if (OriginalPrescriptionId != _rhs.OriginalPrescriptionId)
+            {
+                OriginalPrescriptionId = _rhs.OriginalPrescriptionId;
                 changed = true;
             }
 
@@ -969,6 +975,15 @@ namespace Selvolia.Medical.Objects
             }
             else
                 IsRemoteInspection = _updatedEntity.IsRemoteInspection;
+            if (_historycalEntity.OriginalPrescriptionId != _editedEntity.OriginalPrescriptionId)
+            {
+                if (_historycalEntity.OriginalPrescriptionId == _updatedEntity.OriginalPrescriptionId)
+                    OriginalPrescriptionId = _editedEntity.OriginalPrescriptionId;
+                else
+                    OriginalPrescriptionId = _updatedEntity.OriginalPrescriptionId;
+            }
+            else
+                OriginalPrescriptionId = _updatedEntity.OriginalPrescriptionId;
         }
 
         /// <summary>
@@ -1031,6 +1046,7 @@ namespace Selvolia.Medical.Objects
             if (IgnoreADRiDatas != _rhs.IgnoreADRiDatas) return false;
             if (State != _rhs.State) return false;
             if (IsRemoteInspection != _rhs.IsRemoteInspection) return false;
+            if (OriginalPrescriptionId != _rhs.OriginalPrescriptionId) return false;
 
             return true;
         }
