@@ -195,9 +195,9 @@ namespace Selvolia.Medical.Objects
 			if(_historycalEntity.FinalRecipient != _editedEntity.FinalRecipient) { if(_historycalEntity.FinalRecipient == _updatedEntity.FinalRecipient) FinalRecipient = _editedEntity.FinalRecipient; else FinalRecipient = _updatedEntity.FinalRecipient; } else FinalRecipient = _updatedEntity.FinalRecipient ;
 			if(_historycalEntity.Action != _editedEntity.Action) { if(_historycalEntity.Action == _updatedEntity.Action) Action = _editedEntity.Action; else Action = _updatedEntity.Action; } else Action = _updatedEntity.Action ;
 			if(_historycalEntity.Status != _editedEntity.Status) { if(_historycalEntity.Status == _updatedEntity.Status) Status = _editedEntity.Status; else Status = _updatedEntity.Status; } else Status = _updatedEntity.Status ;
-			// Here != and == on byte[] compare references, not contents, unlike the comparison in
+			// Here the byte[] values are compared by content, like the comparison in
 			// InitWith and IsSame.
-			if(_historycalEntity.ComplementaryText != _editedEntity.ComplementaryText) { if(_historycalEntity.ComplementaryText == _updatedEntity.ComplementaryText) ComplementaryText = _editedEntity.ComplementaryText; else ComplementaryText = _updatedEntity.ComplementaryText; } else ComplementaryText = _updatedEntity.ComplementaryText ;
+			if(!SameBytes(_historycalEntity.ComplementaryText, _editedEntity.ComplementaryText)) { if(SameBytes(_historycalEntity.ComplementaryText, _updatedEntity.ComplementaryText)) ComplementaryText = _editedEntity.ComplementaryText; else ComplementaryText = _updatedEntity.ComplementaryText; } else ComplementaryText = _updatedEntity.ComplementaryText ;
 		}
 
 		/// <summary>
