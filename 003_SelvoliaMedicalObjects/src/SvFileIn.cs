@@ -247,11 +247,11 @@ namespace Selvolia.Medical.Objects
 			{
 				this.FileName = _updatedEntity.FileName;
 			}
-			// Byte arrays are compared by reference here, not by content, unlike InitWith and
-			// IsSame. Two arrays with equal bytes still count as different.
-			if (_historycalEntity.BinaryDatas != _editedEntity.BinaryDatas)
+			// Byte arrays are compared by content here, as in InitWith and IsSame. Two arrays with
+			// equal bytes count as the same.
+			if (!SameBytes(_historycalEntity.BinaryDatas, _editedEntity.BinaryDatas))
 			{
-				if (_historycalEntity.BinaryDatas == _updatedEntity.BinaryDatas)
+				if (SameBytes(_historycalEntity.BinaryDatas, _updatedEntity.BinaryDatas))
 					this.BinaryDatas = _editedEntity.BinaryDatas;
 				else
 					this.BinaryDatas = _updatedEntity.BinaryDatas;
