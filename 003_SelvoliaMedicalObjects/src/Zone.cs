@@ -108,7 +108,7 @@ namespace Selvolia.Medical.Objects
       {
         // Empty entries are dropped so repeated spaces do not yield empty words; for example
         // "Saint  Denis" gives "SD".
-        var words = Name.Split(new[] { " " }).Where(s => !string.IsNullOrEmpty(s)).ToArray();
+        var words = Name.Split(new[] { " " }, StringSplitOptions.None).Where(s => !string.IsNullOrEmpty(s)).ToArray();
 
         if (words.Length > 1)
         {

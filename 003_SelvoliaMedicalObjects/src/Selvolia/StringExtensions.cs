@@ -52,12 +52,6 @@ namespace Selvolia
             return hash & int.MaxValue;
         }
 
-        /// <summary>Splits on any of the separators, keeping empty entries.</summary>
-        public static string[] Split(this string _text, string[] _separators)
-        {
-            return _text.Split(_separators, StringSplitOptions.None);
-        }
-
         /// <summary>The number zero-padded on the left to _width digits; with _truncate only its last _width digits are kept.</summary>
         public static string PadLeft0(this int _value, int _width, bool _truncate)
         {
