@@ -441,11 +441,9 @@ namespace Selvolia.Medical.Objects
             }
             else
                 this.History = _updatedEntity.History;
-            // Byte arrays are compared by reference here, not by content, so two arrays with equal
-            // bytes but separate instances count as different.
-            if (_historycalEntity.BinaryDatas != _editedEntity.BinaryDatas)
+            if (!SameBytes(_historycalEntity.BinaryDatas, _editedEntity.BinaryDatas))
             {
-                if (_historycalEntity.BinaryDatas == _updatedEntity.BinaryDatas)
+                if (SameBytes(_historycalEntity.BinaryDatas, _updatedEntity.BinaryDatas))
                     this.BinaryDatas = _editedEntity.BinaryDatas;
                 else
                     this.BinaryDatas = _updatedEntity.BinaryDatas;
@@ -542,9 +540,9 @@ namespace Selvolia.Medical.Objects
             }
             else
                 this.TlaLoadedDate = _updatedEntity.TlaLoadedDate;
-            if (_historycalEntity.TlaLoadedStamping != _editedEntity.TlaLoadedStamping)
+            if (!SameBytes(_historycalEntity.TlaLoadedStamping, _editedEntity.TlaLoadedStamping))
             {
-                if (_historycalEntity.TlaLoadedStamping == _updatedEntity.TlaLoadedStamping)
+                if (SameBytes(_historycalEntity.TlaLoadedStamping, _updatedEntity.TlaLoadedStamping))
                     this.TlaLoadedStamping = _editedEntity.TlaLoadedStamping;
                 else
                     this.TlaLoadedStamping = _updatedEntity.TlaLoadedStamping;
@@ -560,9 +558,9 @@ namespace Selvolia.Medical.Objects
             }
             else
                 this.TlaCrl = _updatedEntity.TlaCrl;
-            if (_historycalEntity.InputData != _editedEntity.InputData)
+            if (!SameBytes(_historycalEntity.InputData, _editedEntity.InputData))
             {
-                if (_historycalEntity.InputData == _updatedEntity.InputData)
+                if (SameBytes(_historycalEntity.InputData, _updatedEntity.InputData))
                     this.InputData = _editedEntity.InputData;
                 else
                     this.InputData = _updatedEntity.InputData;

@@ -590,11 +590,9 @@ namespace Selvolia.Medical.Objects
 			}
 			else
 				RecipientOrganizationName = _updatedEntity.RecipientOrganizationName;
-			// Here BinaryDatas is compared with `!=` and `==` on the arrays themselves, which for
-			// byte arrays compares references, not bytes.
-			if (_historycalEntity.BinaryDatas != _editedEntity.BinaryDatas)
+			if (!SameBytes(_historycalEntity.BinaryDatas, _editedEntity.BinaryDatas))
 			{
-				if (_historycalEntity.BinaryDatas == _updatedEntity.BinaryDatas)
+				if (SameBytes(_historycalEntity.BinaryDatas, _updatedEntity.BinaryDatas))
 					BinaryDatas = _editedEntity.BinaryDatas;
 				else
 					BinaryDatas = _updatedEntity.BinaryDatas;
