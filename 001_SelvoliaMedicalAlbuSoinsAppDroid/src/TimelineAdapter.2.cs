@@ -129,6 +129,7 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
                 else
                 {
                     // Paths that need no image loader are treated as drawable resource names.
+                    vh.IvPhoto.Tag = null;
                     vh.IvPhoto.SetImageResourceSafe(Resource.Drawable.Resolve(item.PhotoPath));
                 }
             }
