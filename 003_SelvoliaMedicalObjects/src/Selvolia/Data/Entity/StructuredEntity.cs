@@ -161,7 +161,7 @@ namespace Selvolia.Data.Entity
 
         private static DateTime WithoutMilliseconds(DateTime _date)
         {
-            return _date.AddMilliseconds(-_date.Millisecond);
+            return _date.AddTicks(-(_date.Ticks % TimeSpan.TicksPerSecond));
         }
 
         #endregion
