@@ -119,6 +119,7 @@ namespace Selvolia.Tests.Objects
         {
             Assert.Equal(new[] { "AB/111", "AB/222", "AB/333", "AB/444" }, Criteria(new AmcSupport { VitaleEdi = "2AB  111222333444" }));
             Assert.Null(Criteria(new AmcSupport { VitaleEdi = "3CD123" }));
+            Assert.Equal(new[] { "C/" }, Criteria(new AmcSupport { VitaleEdi = "1C" }));
         }
 
         [Fact]
@@ -131,6 +132,7 @@ namespace Selvolia.Tests.Objects
             var exact = new AmcCorrespondence { Mutnum = "75500017", AmoCode = "017510001" };
             Assert.True(exact.IsLikeMutnumAndAmoCode(" 75500017 ", "017510001 "));
             Assert.False(exact.IsLikeMutnumAndAmoCode("755?????", "017510001"));
+            Assert.True(new AmcCorrespondence { Mutnum = "75500017 ", AmoCode = "017510001" }.IsLikeMutnumAndAmoCode("75500017", "017510001"));
             Assert.True(new AmcGrouping { AmcCode = "ab??" }.IsLikeAmcCode(" AB12 "));
             Assert.False(new AmcGrouping { AmcCode = "ab??" }.IsLikeAmcCode("CD12"));
         }

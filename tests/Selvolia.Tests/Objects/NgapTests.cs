@@ -33,6 +33,8 @@ namespace Selvolia.Tests.Objects
             Assert.Equal("2 AMX 1", ngap.ToCotationText());
             Assert.Null(Ngap.ToAllowanceCodes(null));
             Assert.Null(Ngap.GetDefaultAllowanceCode(null));
+            Assert.Null(new Ngap().GetDefaultAllowanceCode());
+            Assert.Null(Ngap.GetDefaultAllowanceCode(" ; "));
         }
 
         [Fact]

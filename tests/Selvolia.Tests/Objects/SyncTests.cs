@@ -125,6 +125,21 @@ namespace Selvolia.Tests.Objects
         }
 
         [Fact]
+        public void A_merge_keeps_a_local_edit_of_bytes_loaded_apart_and_a_copy_keeps_the_original_prescription()
+        {
+            var historical = new Hp { Signature = new byte[] { 1 } };
+            var updated = new Hp(historical) { Signature = new byte[] { 1 } };
+            var edited = new Hp(historical) { Signature = new byte[] { 2 } };
+            var merged = new Hp();
+            typeof(Hp).GetMethod("Merge", BindingFlags.Instance | BindingFlags.NonPublic, new[] { typeof(Hp), typeof(Hp), typeof(Hp) }).Invoke(merged, new object[] { historical, updated, edited });
+            Assert.Equal(new byte[] { 2 }, merged.Signature);
+
+            var prescription = new Prescription { OriginalPrescriptionId = Guid.NewGuid() };
+            Assert.Equal(prescription.OriginalPrescriptionId, new Prescription(prescription).OriginalPrescriptionId);
+            Assert.False(new Prescription(prescription) { OriginalPrescriptionId = null }.IsSame(prescription, false));
+        }
+
+        [Fact]
         public void Merging_or_comparing_across_medical_types_is_refused()
         {
             Treatment treatment = NewTreatment();
