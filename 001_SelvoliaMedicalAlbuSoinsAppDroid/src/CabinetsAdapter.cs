@@ -34,8 +34,8 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
 
 		public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
 		{
-			var item = Inflater.Inflate(Resource.Layout.i_cabinet, parent, false);
-			var holder = new CabinetViewHolder(item);
+			var view = Inflater.Inflate(Resource.Layout.i_cabinet, parent, false);
+			var holder = new CabinetViewHolder(view);
 			// Clicks are forwarded to the list, which handles the selection; the adapter only
 			// redraws from item.Selected.
 			holder.VClickable.Click += (sender, e) => (Items as IAppReactiveList).OnItemClicked(holder.AdapterPosition);

@@ -65,7 +65,7 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
                 GenerateCharts();
 
                 ViewModel.Lines.Changed
-                    .Subscribe((test) => GenerateCharts());
+                    .Subscribe(_ => GenerateCharts());
             }
 		}
 

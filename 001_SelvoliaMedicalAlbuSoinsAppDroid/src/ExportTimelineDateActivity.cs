@@ -44,9 +44,9 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid {
                 {
                     string infoFormatted = $"{"weWillExportFileOf".Translate()} <b>{ViewModel.Patient.GetFullName()}</b>.<br /> {"selectThePeriod".Translate()} :";
 
-                    // FromHtml with flags exists only from API 24; older devices use the
+                    // FromHtml with flags exists only from API 24; API 24 and older use the
                     // one-argument overload.
-                    if ((int)Build.VERSION.SdkInt > (int)BuildVersionCodes.N)
+                    if (Build.VERSION.SdkInt > BuildVersionCodes.N)
                     {
                         TvDateInfo.TextFormatted = Android.Text.Html.FromHtml(infoFormatted, Android.Text.FromHtmlOptions.ModeLegacy);
 

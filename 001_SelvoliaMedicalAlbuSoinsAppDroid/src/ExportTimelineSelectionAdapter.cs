@@ -25,11 +25,11 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
 			base.OnBindViewHolder(_holder, _position);
 
 			// Color the background of selected items in light gray
-			var _item = GetItem(_position);
+			var item = GetItem(_position);
 			// Only export rows get the selection background; section headers keep the base look.
-			if (_item != null && _holder is ExportTimelineRowVH)
+			if (item != null && _holder is ExportTimelineRowVH)
 			{
-				((ExportTimelineRowVH)_holder).VClickable.SetBackgroundResource(_item.Selected ? Resource.Color.lightergray : Resource.Color.white);
+				((ExportTimelineRowVH)_holder).VClickable.SetBackgroundResource(item.Selected ? Resource.Color.lightergray : Resource.Color.white);
 			}
 		}
 
@@ -74,7 +74,7 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
 		{
 			// View type 1 is an event row; any other type, such as a section header, is built by
 			// the base timeline adapter.
-			if (_viewType == 1)
+			if (_viewType == TimelineRowType.Row)
 			{
 				var view = Inflater.Inflate(Resource.Layout.i_timeline_export_row, _parent, false);
 				var vh = new ExportTimelineRowVH(view);

@@ -60,7 +60,7 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
             // mCheck is null until the menu is created, so the title update is skipped until then;
             // after that it follows CheckAllText.
             this.BuildBinding(vm => vm.CheckAllText, (string text) => { mCheck?.SetTitle(text); });
-            // The floating button and the base 601 item both import the selected patients.
+            // The floating button imports the selected patients.
             FindViewById(Resource.Id.fab).Click += (sender, e) => SaveAction();
             MaterialSearchView = FindViewById<MaterialSearchView>(Resource.Id.msv_search);
             // Search text is pushed to the view model on every change and on submit.
@@ -89,17 +89,17 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
             return base.OnCreateOptionsMenu(menu);
         }
 
-        public bool OnQueryTextChange(string p0)
+        public bool OnQueryTextChange(string newText)
         {
-            OnSearchTextChange(p0);
+            OnSearchTextChange(newText);
             // Returning false on change leaves the search view's default handling in place.
             // Returning true on submit consumes it.
             return false;
         }
 
-        public bool OnQueryTextSubmit(string p0)
+        public bool OnQueryTextSubmit(string query)
         {
-            OnSearchTextChange(p0);
+            OnSearchTextChange(query);
             return true;
         }
 

@@ -29,9 +29,7 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
         {
             // The cast assumes the Android in-app manager is the one registered in Factory, and it
             // throws otherwise.
-            var t = (DroidInAppPurchaseManager)Factory.Singleton.InAppManager;
-
-            t.HandleActivityResult(requestCode, resultCode, data);
+            ((DroidInAppPurchaseManager)Factory.Singleton.InAppManager).HandleActivityResult(requestCode, resultCode, data);
         }
     }
 }

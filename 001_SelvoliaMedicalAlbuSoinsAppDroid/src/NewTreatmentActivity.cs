@@ -92,9 +92,9 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
         public override bool OnCreateOptionsMenu(IMenu menu)
         {
             // The save item has ID 1, which OnOptionsItemSelected matches through MENU_SAVE.
-            IMenuItem searchItem = menu.Add(0, MENU_SAVE, 0, "save".Translate());
-            searchItem.SetIcon(Resource.Drawable.ic_action_done);
-            searchItem.SetShowAsActionFlags(ShowAsAction.IfRoom);
+            IMenuItem saveItem = menu.Add(0, MENU_SAVE, 0, "save".Translate());
+            saveItem.SetIcon(Resource.Drawable.ic_action_done);
+            saveItem.SetShowAsActionFlags(ShowAsAction.IfRoom);
 
             return base.OnCreateOptionsMenu(menu);
         }
@@ -131,7 +131,7 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
         {
             // Circular reveal exists from API 21 on, and it needs a resumed, laid-out view;
             // otherwise visibility is set directly.
-            if (ActivityResumed && (int)Build.VERSION.SdkInt >= 21)
+            if (ActivityResumed && Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
             {
                 // The view must be visible for the whole animation, even when hiding, so the
                 // shrinking circle can be seen.

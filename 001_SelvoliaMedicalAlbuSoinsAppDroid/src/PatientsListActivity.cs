@@ -89,8 +89,7 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
             Pager = FindViewById<ViewPager>(Resource.Id.patientsPager);
             tabLayout = (TabLayout)FindViewById(Resource.Id.patientsTabs);
 
-            var pageAdapter = new PatientsPageAdapter(SupportFragmentManager, AllPatientsFm, RecentPatientsFm, ViewModel.Titles);
-            Pager.Adapter = pageAdapter;
+            Pager.Adapter = new PatientsPageAdapter(SupportFragmentManager, AllPatientsFm, RecentPatientsFm, ViewModel.Titles);
             // The tab is selected without animation so the list opens directly on the page the
             // view model remembers.
             Pager.SetCurrentItem(ViewModel.CurrentFragment, false);
@@ -159,7 +158,7 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
 
         /// <summary>
         /// Opens or closes the create/import menu. Closing always runs; opening only happens when
-        /// NeedToShowPatientImport is true, so otherwise a tap does nothing.
+        /// NeedToShowPatientImport is true, otherwise that call opens the patient form instead.
         /// </summary>
         private void ToggleFabMenu()
         {
@@ -187,7 +186,7 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
                 FabOpen.Animate().SetDuration(duration).Rotation(0);
 
                 // Window.SetStatusBarColor is only available from API 21.
-                if ((int)Android.OS.Build.VERSION.SdkInt >= 21)
+                if (Android.OS.Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
                     Window.SetStatusBarColor(StatusBarDefaultColor);
             }
             else
@@ -217,7 +216,7 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
                     // A 135° turn on opening, reset to 0 on closing.
                     FabOpen.Animate().SetDuration(duration).Rotation(135);
 
-                    if ((int)Android.OS.Build.VERSION.SdkInt >= 21)
+                    if (Android.OS.Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
                         Window.SetStatusBarColor(StatusBarFabMenuColor);
                 }
             }
@@ -286,17 +285,17 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
             return base.OnCreateOptionsMenu(menu);
         }
 
-        public bool OnQueryTextChange(string p0)
+        public bool OnQueryTextChange(string newText)
         {
-            OnSearchTextChange(p0);
+            OnSearchTextChange(newText);
             // False on change lets the search view keep its default handling; true on submit marks
             // the submit as handled here.
             return false;
         }
 
-        public bool OnQueryTextSubmit(string p0)
+        public bool OnQueryTextSubmit(string query)
         {
-            OnSearchTextChange(p0);
+            OnSearchTextChange(query);
             return true;
         }
 

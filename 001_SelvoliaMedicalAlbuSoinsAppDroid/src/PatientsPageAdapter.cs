@@ -37,10 +37,10 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
 			switch (position)
 			{
 				// Recent patients come first, so titles must be ordered recent then all.
-				case 0:
+				case PatientsListViewModel.TabRecents:
 					return recentPatientsFm;
 
-				case 1:
+				case PatientsListViewModel.TabAllPatients:
 					return allPatientsFm;
 
 				default:

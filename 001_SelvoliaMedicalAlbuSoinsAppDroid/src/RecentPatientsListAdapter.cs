@@ -84,9 +84,7 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
 		{
 			if (viewType == 0)
 			{
-				var item = Inflater.Inflate(Resource.Layout.i_timeline_section, parent, false);
-				var holder = new TimelineSectionVH(item);
-				return holder;
+				return new TimelineSectionVH(Inflater.Inflate(Resource.Layout.i_timeline_section, parent, false));
 			}
 			else if (viewType == 1)
 			{
@@ -108,9 +106,9 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
 				{
 					holder.VEdit.Visibility = ViewStates.Visible;
 					holder.VEdit.Click += (sender, e) => {
-						var _item = GetItem(holder.AdapterPosition);
-						if (_item != null)
-							ViewModel.OnEditItem(_item);
+						var clicked = GetItem(holder.AdapterPosition);
+						if (clicked != null)
+							ViewModel.OnEditItem(clicked);
 						};
 				}
 				else
@@ -125,9 +123,9 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
 					holder.VDelete.Visibility = ViewStates.Visible;
 					holder.VDelete.Click += (sender, e) =>
 					{
-						var _item = GetItem(holder.AdapterPosition);
-						if (_item != null)
-							ViewModel.OnDeleteItem(_item);
+						var clicked = GetItem(holder.AdapterPosition);
+						if (clicked != null)
+							ViewModel.OnDeleteItem(clicked);
 					};
 				}
 				// Swiping is disabled when neither edit nor delete is visible, so a swipe never

@@ -18,7 +18,7 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
 
         public override bool OnCreateOptionsMenu(IMenu menu)
         {
-            // Item id 601 is the OK action; subclasses handle it by that id.
+            // Item id 601 is the OK action; BackingResultActivity handles it by calling SaveAction.
             menu.Add(0, 601, 0, "OK")
                 .SetShowAsActionFlags(ShowAsAction.Always);
 

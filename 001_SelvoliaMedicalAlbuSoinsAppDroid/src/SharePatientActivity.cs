@@ -56,11 +56,11 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
             mCheck = menu.Add(0, MENU_CHECK, 2, ViewModel.CheckAllText);
             mCheck.SetShowAsActionFlags(ShowAsAction.Never);
 
-            IMenuItem Search = menu.Add(0, MENU_SEARCH, 0, "Rechercher");
-            Search.SetIcon (Resource.Drawable.ic_search);
-            Search.SetShowAsActionFlags(ShowAsAction.Always);
+            IMenuItem searchItem = menu.Add(0, MENU_SEARCH, 0, "Rechercher");
+            searchItem.SetIcon (Resource.Drawable.ic_search);
+            searchItem.SetShowAsActionFlags(ShowAsAction.Always);
             // Hands the search item to the search view so tapping it opens the search bar.
-            MaterialSearchView.SetMenuItem (Search, this);
+            MaterialSearchView.SetMenuItem (searchItem, this);
 
             return base.OnCreateOptionsMenu(menu);
         }
@@ -77,17 +77,17 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
             return base.OnOptionsItemSelected(item);
         }
 
-        public bool OnQueryTextChange(string p0)
+        public bool OnQueryTextChange(string newText)
         {
-            OnSearchTextChange(p0);
+            OnSearchTextChange(newText);
             // Returning false leaves the default handling in place while still filtering on every
             // keystroke.
             return false;
         }
 
-        public bool OnQueryTextSubmit(string p0)
+        public bool OnQueryTextSubmit(string query)
         {
-            OnSearchTextChange(p0);
+            OnSearchTextChange(query);
             // Returning true marks the submit as handled after applying the same filter as typing.
             return true;
         }

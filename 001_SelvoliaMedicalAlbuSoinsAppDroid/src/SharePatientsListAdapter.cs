@@ -94,7 +94,7 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
 
             vh.VClickable.Click += (sender, e) =>
             {
-                // Utilisation dynamique de l'interface 'ItemClick'
+                // The list runs its click action for the row's current position.
                 ((Items as IAppReactiveList)).OnItemClicked(vh.AdapterPosition);
             };
 

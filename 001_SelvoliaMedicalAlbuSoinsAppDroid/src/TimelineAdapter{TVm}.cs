@@ -75,9 +75,9 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
             // applies to them.
             if (_holder is TimelineSectionVH)
             {
-                TimelineSectionVH _sectionVh = _holder as TimelineSectionVH;
-                _sectionVh.TvSection.Text = item.EventName;
-                SetSectionStarIcon(item, _sectionVh);
+                TimelineSectionVH sectionVh = _holder as TimelineSectionVH;
+                sectionVh.TvSection.Text = item.EventName;
+                SetSectionStarIcon(item, sectionVh);
                 return;
             }
 
@@ -332,7 +332,7 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
 
                 vh.VClickable.Click += (sender, e) =>
                 {
-                    // Utilisation dynamique de l'interface 'ItemClick'
+                    // The list runs its click action for the row's current position.
                     ((Items as IAppReactiveList)).OnItemClicked(vh.AdapterPosition);
                 };
 

@@ -24,17 +24,17 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
 		{
 			base.OnBindViewHolder(holder, position);
 
-			var clickableHolder = (TreatmentsVH)holder;
+			var vh = (TreatmentsVH)holder;
 			var item = GetItem(position);
 
 			if (item != null)
 			{
-				clickableHolder.TvTitle.Text = item.Title;
+				vh.TvTitle.Text = item.Title;
 				// Treatments planned for today are shown in bold, the rest in normal type.
-				clickableHolder.TvTitle.SetTypeface(null, item.PlannedForToday ? TypefaceStyle.Bold : TypefaceStyle.Normal);
-				clickableHolder.TvSubtitle.Text = item.Subtitle;
+				vh.TvTitle.SetTypeface(null, item.PlannedForToday ? TypefaceStyle.Bold : TypefaceStyle.Normal);
+				vh.TvSubtitle.Text = item.Subtitle;
 				
-				clickableHolder.IvSelected.SetImageResourceSafe(item.Selected ? Resource.Drawable.ic_action_done_selected : Resource.Drawable.ic_action_done);
+				vh.IvSelected.SetImageResourceSafe(item.Selected ? Resource.Drawable.ic_action_done_selected : Resource.Drawable.ic_action_done);
 			}
 		}
 

@@ -54,7 +54,7 @@ namespace Selvolia.Medical.AlbuSoins.App
                     charts.Add((constante, values));
                 }
             }
-            Guid? first = events.FirstOrDefault(e => e.EvenementId == _eventId)?.ConstanteId ?? charts.FirstOrDefault().Constante?.ConstanteId;
+            Guid? openedConstanteId = events.FirstOrDefault(e => e.EvenementId == _eventId)?.ConstanteId ?? charts.FirstOrDefault().Constante?.ConstanteId;
             Charts = Factory.Binder.BuildReactiveList(charts.Select(c => new SelectChartItem { IconPath = c.Constante.Icone }), item =>
             {
                 Select(Charts.IndexOf(item));
@@ -63,7 +63,7 @@ namespace Selvolia.Medical.AlbuSoins.App
             if (charts.Count > 0)
             {
                 Lines = Factory.Binder.BuildReactiveList(new List<ChartLine>(), null);
-                Select(charts.FindIndex(c => c.Constante.ConstanteId == first));
+                Select(charts.FindIndex(c => c.Constante.ConstanteId == openedConstanteId));
             }
         }
 

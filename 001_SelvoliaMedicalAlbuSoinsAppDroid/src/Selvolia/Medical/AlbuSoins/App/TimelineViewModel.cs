@@ -100,8 +100,8 @@ namespace Selvolia.Medical.AlbuSoins.App
             }
             set
             {
-                // Without the network version the flag stays false, so no push is started on
-                // destroy.
+                // Without the network version the flag stays false, so timeline changes alone
+                // start no push on destroy; pending routines are still pushed.
                 if (SettingsHelper.HasNetworkVersion)
                 {
                     needToSyncTimeline = value;
@@ -266,9 +266,9 @@ namespace Selvolia.Medical.AlbuSoins.App
         {
             // Rebuilt on every call so events can resolve entries added since the last load.
             // ToDictionary throws on duplicate ids.
-            Constantes = Factory.DatabaseManager.GetConstantes().ToDictionary(c => c.ConstanteId, c => c);
-            Auteurs = Factory.DatabaseManager.Table<Auteur>().ToDictionary(c => c.AuteurId, c => c);
-            Traitements = Factory.DatabaseManager.Table<Traitement>().ToDictionary(c => c.TraitementId, c => c);
+            Constantes = Factory.DatabaseManager.GetConstantes().ToDictionary(c => c.ConstanteId);
+            Auteurs = Factory.DatabaseManager.Table<Auteur>().ToDictionary(a => a.AuteurId);
+            Traitements = Factory.DatabaseManager.Table<Traitement>().ToDictionary(t => t.TraitementId);
         }
 
         private async void LoadTimeline()
@@ -791,18 +791,18 @@ namespace Selvolia.Medical.AlbuSoins.App
                 // A null result leaves the timeline untouched. A returned id equal to the selected
                 // one means the event was changed in place. Any other id is a new event that
                 // replaces the selected one.
-                var archivedId = Factory.DatabaseManager.UpdateEvenement(currentEvent, dt);
-                if (archivedId != null)
+                var shownEventId = Factory.DatabaseManager.UpdateEvenement(currentEvent, dt);
+                if (shownEventId != null)
                 {
-                    Evenement archivedEvent = Factory.DatabaseManager.Find<Evenement>(e => e.EvenementId == archivedId);
+                    Evenement shownEvent = Factory.DatabaseManager.Find<Evenement>(e => e.EvenementId == shownEventId);
 
-                    if (SelectedEventId == archivedId)
+                    if (SelectedEventId == shownEventId)
                     {
-                        ManageTimelineItems(null, new[] {archivedEvent}, null);
+                        ManageTimelineItems(null, new[] {shownEvent}, null);
                     }
                     else
                     {
-                        ManageTimelineItems(new[] {archivedEvent}, null, new[] {currentEvent});
+                        ManageTimelineItems(new[] {shownEvent}, null, new[] {currentEvent});
                     }
 
                     NeedToSyncTimeline = true;
@@ -1172,8 +1172,7 @@ namespace Selvolia.Medical.AlbuSoins.App
         {
             int selectionCount = SelectedSequenceItemIds.Count();
             // The plural suffix is only added for more than one selection.
-            string endChar = selectionCount > 1 ? "s" : null;
-            Factory.UIHelper.SetScreenTitle("selectedItems".Translate(selectionCount, endChar));
+            Factory.UIHelper.SetScreenTitle("selectedItems".Translate(selectionCount, selectionCount > 1 ? "s" : null));
         }
 
         public void SaveSequence()

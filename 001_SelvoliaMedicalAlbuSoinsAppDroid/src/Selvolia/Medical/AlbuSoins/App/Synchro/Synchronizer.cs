@@ -172,8 +172,8 @@ namespace Selvolia.Medical.AlbuSoins.App.Synchro {
             var items = GetItemsToPush(_context);
             // Items are sent in batches of 100; for example 250 items make 3 requests of 100, 100
             // and 50, assuming GetNumberOfRequests rounds up.
-            var _numberOfRequests = NetworkHelper.GetNumberOfRequests(items, _numberPerRequest: 100);
-            for(int i = 0; i < _numberOfRequests; i++) {
+            var numberOfRequests = NetworkHelper.GetNumberOfRequests(items, _numberPerRequest: 100);
+            for(int i = 0; i < numberOfRequests; i++) {
                 var subItems = items.Skip(100 * i).Take(100);
                 await PushEntities(_context, subItems);
             }
