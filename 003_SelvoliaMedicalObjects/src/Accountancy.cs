@@ -56,13 +56,13 @@ namespace Selvolia.Medical.Objects
         /// </summary>
         protected override bool InitWith(Accountancy _rhs, bool _includeNavigationProperties, bool _includeMedicalProperties, bool _includeTimeStampChanges)
         {
-            var b = base.InitWith(_rhs, _includeNavigationProperties, _includeMedicalProperties, _includeTimeStampChanges);
+            var changed = base.InitWith(_rhs, _includeNavigationProperties, _includeMedicalProperties, _includeTimeStampChanges);
             if (_includeMedicalProperties)
             {
                 if (AccountancyId != _rhs.AccountancyId)
                 {
                     AccountancyId = _rhs.AccountancyId;
-                    b = true;
+                    changed = true;
                 }
                 // A timestamp going from null to set, or from set to null, is copied, but it only
                 // counts as a change when _includeTimeStampChanges is true.
@@ -70,7 +70,7 @@ namespace Selvolia.Medical.Objects
                   || AccountancyTs != null && _rhs.AccountancyTs == null)
                 {
                     AccountancyTs = _rhs.AccountancyTs;
-                    b |= _includeTimeStampChanges;
+                    changed |= _includeTimeStampChanges;
                 }
                 else if (_rhs.AccountancyTs != null && AccountancyTs != null)
                 {
@@ -79,7 +79,7 @@ namespace Selvolia.Medical.Objects
                     if (!AccountancyTs.SequenceEqual(_rhs.AccountancyTs))
                     {
                         AccountancyTs = _rhs.AccountancyTs;
-                        b |= _includeTimeStampChanges;
+                        changed |= _includeTimeStampChanges;
                     }
                 }
                 // An empty user stamp on the source never overwrites the local one, so a record
@@ -88,7 +88,7 @@ namespace Selvolia.Medical.Objects
                   && _rhs.AccountancyUs != Guid.Empty)
                 {
                     AccountancyUs = _rhs.AccountancyUs;
-                    b = true;
+                    changed = true;
                 }
                 // Compares with milliseconds stripped, so 10:00:00.123 and 10:00:00.999 count as
                 // equal; only a change of a whole second or more copies the date and reports a
@@ -96,82 +96,82 @@ namespace Selvolia.Medical.Objects
                 if (AccountancyDt.AddMilliseconds(-AccountancyDt.Millisecond) != _rhs.AccountancyDt.AddMilliseconds(-_rhs.AccountancyDt.Millisecond))
                 {
                     AccountancyDt = _rhs.AccountancyDt;
-                    b = true;
+                    changed = true;
                 }
             }
             if (Initials != _rhs.Initials)
             {
                 Initials = _rhs.Initials;
-                b = true;
+                changed = true;
             }
             if (StructureName != _rhs.StructureName)
             {
                 StructureName = _rhs.StructureName;
-                b = true;
+                changed = true;
             }
             if (ActivityEntitled != _rhs.ActivityEntitled)
             {
                 ActivityEntitled = _rhs.ActivityEntitled;
-                b = true;
+                changed = true;
             }
             if (SiretNumber != _rhs.SiretNumber)
             {
                 SiretNumber = _rhs.SiretNumber;
-                b = true;
+                changed = true;
             }
             if (TaxReturnReportType != _rhs.TaxReturnReportType)
             {
                 TaxReturnReportType = _rhs.TaxReturnReportType;
-                b = true;
+                changed = true;
             }
             if (KindType != _rhs.KindType)
             {
                 KindType = _rhs.KindType;
-                b = true;
+                changed = true;
             }
             if (FirstName != _rhs.FirstName)
             {
                 FirstName = _rhs.FirstName;
-                b = true;
+                changed = true;
             }
             if (LastName != _rhs.LastName)
             {
                 LastName = _rhs.LastName;
-                b = true;
+                changed = true;
             }
             if (Address1 != _rhs.Address1)
             {
                 Address1 = _rhs.Address1;
-                b = true;
+                changed = true;
             }
             if (Address2 != _rhs.Address2)
             {
                 Address2 = _rhs.Address2;
-                b = true;
+                changed = true;
             }
             if (LocalityId != _rhs.LocalityId)
             {
                 LocalityId = _rhs.LocalityId;
-                b = true;
+                changed = true;
             }
             if (AccountancyType != _rhs.AccountancyType)
             {
                 AccountancyType = _rhs.AccountancyType;
-                b = true;
+                changed = true;
             }
 
             // Navigation collections are replaced by reference and always reported as a change,
             // even when the source holds the same items.
             if (_includeNavigationProperties)
             {
-                b = true;
+                changed = true;
                 Assets = _rhs.Assets;
                 FiscalYears = _rhs.FiscalYears;
                 AccountancyHps = _rhs.AccountancyHps;
                 AccountancyUserRights = _rhs.AccountancyUserRights;
                 Accounts = _rhs.Accounts;
             }
-            return b;
+            return changed;
         }
 
         /// <summary>

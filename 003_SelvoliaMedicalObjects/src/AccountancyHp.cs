@@ -31,13 +31,13 @@ namespace Selvolia.Medical.Objects
 
         protected override bool InitWith(AccountancyHp _rhs, bool _includeNavigationProperties, bool _includeMedicalProperties, bool _includeTimeStampChanges)
         {
-            var b = base.InitWith(_rhs, _includeNavigationProperties, _includeMedicalProperties, _includeTimeStampChanges);
+            var changed = base.InitWith(_rhs, _includeNavigationProperties, _includeMedicalProperties, _includeTimeStampChanges);
             if (_includeMedicalProperties)
             {
                 if (AccountancyHpId != _rhs.AccountancyHpId)
                 {
                     AccountancyHpId = _rhs.AccountancyHpId;
-                    b = true;
+                    changed = true;
                 }
                 // A timestamp appearing or disappearing is copied but counts as a change only when
                 // _includeTimeStampChanges is true.
@@ -45,7 +45,7 @@ namespace Selvolia.Medical.Objects
                   || AccountancyHpTs != null && _rhs.AccountancyHpTs == null)
                 {
                     AccountancyHpTs = _rhs.AccountancyHpTs;
-                    b |= _includeTimeStampChanges;
+                    changed |= _includeTimeStampChanges;
                 }
                 else if (_rhs.AccountancyHpTs != null && AccountancyHpTs != null)
                 {
@@ -53,7 +53,7 @@ namespace Selvolia.Medical.Objects
                     if (!AccountancyHpTs.SequenceEqual(_rhs.AccountancyHpTs))
                     {
                         AccountancyHpTs = _rhs.AccountancyHpTs;
-                        b |= _includeTimeStampChanges;
+                        changed |= _includeTimeStampChanges;
                     }
                 }
                 // An empty user stamp on the source never overwrites the local one.
@@ -61,40 +61,40 @@ namespace Selvolia.Medical.Objects
                   && _rhs.AccountancyHpUs != Guid.Empty)
                 {
                     AccountancyHpUs = _rhs.AccountancyHpUs;
-                    b = true;
+                    changed = true;
                 }
                 // Milliseconds are stripped before comparing, so only a difference of a whole
                 // second or more is copied.
                 if (AccountancyHpDt.AddMilliseconds(-AccountancyHpDt.Millisecond) != _rhs.AccountancyHpDt.AddMilliseconds(-_rhs.AccountancyHpDt.Millisecond))
                 {
                     AccountancyHpDt = _rhs.AccountancyHpDt;
-                    b = true;
+                    changed = true;
                 }
             }
             if (AccountancyId != _rhs.AccountancyId)
             {
                 AccountancyId = _rhs.AccountancyId;
-                b = true;
+                changed = true;
             }
             if (HpId != _rhs.HpId)
             {
                 HpId = _rhs.HpId;
-                b = true;
+                changed = true;
             }
             if (IntegrationMode != _rhs.IntegrationMode)
             {
                 IntegrationMode = _rhs.IntegrationMode;
-                b = true;
+                changed = true;
             }
 
             // Both references are replaced with those of _rhs and a change is always reported.
             if (_includeNavigationProperties)
             {
-                b = true;
+                changed = true;
                 Accountancy = _rhs.Accountancy;
                 Hp = _rhs.Hp;
             }
-            return b;
+            return changed;
         }
 
         /// <summary>

@@ -381,8 +381,7 @@ namespace Selvolia.Medical.Objects
 		public override bool IsSame(Amc _rhs, bool _includeMedicalProperties)
 		{
 			// The base comparison runs first, and any difference it finds ends the check early.
-			bool isSame = base.IsSame(_rhs, _includeMedicalProperties);
-			if (!isSame) return false;
+			if (!base.IsSame(_rhs, _includeMedicalProperties)) return false;
 
 			if (_includeMedicalProperties)
 			{
@@ -547,7 +546,7 @@ namespace Selvolia.Medical.Objects
 							// code clause applies.
 							if (vitaleEdiConventionAccessCriterions != null && vitaleEdiConventionAccessCriterions.Length == 1) // Is the right criterion ?
 							{
-								AmcConventionAccessCriterion vitaleEdiConventionAccessCriterion = vitaleEdiConventionAccessCriterions.Single(); // The only amc we have.
+								AmcConventionAccessCriterion vitaleEdiConventionAccessCriterion = vitaleEdiConventionAccessCriterions.Single(); // The only criterion.
 								conventionTypeFromAmcSupport = vitaleEdiConventionAccessCriterion.ConventionType;
 								sepFromAmcSupport = vitaleEdiConventionAccessCriterion.SecondaryEndPoint;
 							}
@@ -557,7 +556,7 @@ namespace Selvolia.Medical.Objects
 						// This clause always goes first, so every result excludes "RO" entries and
 						// requires the formatted AMC code. Convention type and secondary end point
 						// are then added only to narrow down ties.
-						whereClauses.Add(amc => amc.ConventionType != "RO" && amc.AmcCode == amcCode);
+						whereClauses.Add(amc => amc.ConventionType != AmcConvention.SingleManagementConventionType && amc.AmcCode == amcCode);
 						if (!string.IsNullOrWhiteSpace(conventionTypeFromAmcSupport))
 						{
 							whereClauses.Add(amc => amc.ConventionType == conventionTypeFromAmcSupport);
@@ -570,10 +569,10 @@ namespace Selvolia.Medical.Objects
 							}
 						}
 						Expression<Func<Amc, bool>> whereClause = null;
-						foreach (var whereClauseT in whereClauses)
+						foreach (var clause in whereClauses)
 						{
-							if (whereClause == null) whereClause = whereClauseT;
-							else whereClause = whereClause.And(whereClauseT);
+							if (whereClause == null) whereClause = clause;
+							else whereClause = whereClause.And(clause);
 							// Each pass filters the previous result, not the full source, and it
 							// stops at the first pass that leaves exactly one Amc. If no pass gets
 							// down to one, the result of the last pass is kept, which may hold
@@ -670,13 +669,13 @@ namespace Selvolia.Medical.Objects
 						// Only "RO" entries take part in the rest of this branch, including the
 						// recursive generic lookups. This is the opposite of the fully managed
 						// branch, which excludes them.
-						Amc[] singleManagementAmcs = getCorrespondingAmcs(_amcsSource, amc => amc.ConventionType == "RO"); // Filter on type convension according to management type
+						Amc[] singleManagementAmcs = getCorrespondingAmcs(_amcsSource, amc => amc.ConventionType == AmcConvention.SingleManagementConventionType); // Filter on type convension according to management type
 						Amc[] cmuAmcs = singleManagementAmcs.Where(
 							amc =>
 							{
 								// A blank secondary end point, or one made of nine '?' characters,
 								// accepts any AMO without building a regex.
-								if (string.IsNullOrWhiteSpace(amc.SecondaryEndPoint) || amc.SecondaryEndPoint == new string('?', 9))
+								if (string.IsNullOrWhiteSpace(amc.SecondaryEndPoint) || amc.SecondaryEndPoint == new string('?', AmcHelper.SecondaryEndPointLength))
 								{
 									return true;
 								}
@@ -782,7 +781,7 @@ namespace Selvolia.Medical.Objects
 							}
 							if (correspondingAmcs.Length > 1)
 							{
-								resolutionAmcs = correspondingAmcs.Where(a => a.SecondaryEndPoint != new string('?', 9)).ToArray();
+								resolutionAmcs = correspondingAmcs.Where(a => a.SecondaryEndPoint != new string('?', AmcHelper.SecondaryEndPointLength)).ToArray();
 								if (resolutionAmcs.Length > 0)
 									correspondingAmcs = resolutionAmcs;
 							}
@@ -805,9 +804,7 @@ namespace Selvolia.Medical.Objects
 
 			// Management types not handled by the switch leave the result null, and null is
 			// returned as an empty array.
-			Amc[] results = (correspondingAmcs == null) ? new Amc[0] : correspondingAmcs;
-
-			return results;
+			return correspondingAmcs ?? new Amc[0];
 		}
 
 		/// <summary>
@@ -859,11 +856,10 @@ namespace Selvolia.Medical.Objects
 			// The mutnum and code are changed on the copy returned by CloneProperties, never on
 			// _amcSupport itself. The management type is kept, so the recursive call goes down the
 			// same branch.
-			AmcSupport amcSupport2 = _amcSupport.CloneProperties();
-			amcSupport2.Mutnum = AmcHelper.BuildPureGenericMutnum();
-			amcSupport2.AmcCode = "";
-			Amc[] correspondingAmcs = GetAmcs(_singleManagementAmcs, amcSupport2, () => _amo);
-			return correspondingAmcs;
+			AmcSupport amcSupportCopy = _amcSupport.CloneProperties();
+			amcSupportCopy.Mutnum = AmcHelper.BuildPureGenericMutnum();
+			amcSupportCopy.AmcCode = "";
+			return GetAmcs(_singleManagementAmcs, amcSupportCopy, () => _amo);
 		}
 
 		/// <summary>
@@ -876,15 +872,14 @@ namespace Selvolia.Medical.Objects
 		/// <returns>The matching amcs.</returns>
 		private static Amc[] GetAmcsForAmcCodeAsMutum(Amc[] _singleManagementAmcs, AmcSupport _amcSupport, Amo _amo, bool _onlyZeroInAmcCodeAllowed)
 		{
-			AmcSupport amcSupport2 = _amcSupport.CloneProperties();
+			AmcSupport amcSupportCopy = _amcSupport.CloneProperties();
 			// The mutnum is built from the code of the copy before that code is cleared. Reversing
 			// these two lines would build it from an empty string.
-			amcSupport2.Mutnum = AmcHelper.BuildAmcCodeAsMutnum(amcSupport2.AmcCode);
-			amcSupport2.AmcCode = "";
+			amcSupportCopy.Mutnum = AmcHelper.BuildAmcCodeAsMutnum(amcSupportCopy.AmcCode);
+			amcSupportCopy.AmcCode = "";
 			// Unlike the generic fallback, this call passes the caller's _onlyZeroInAmcCodeAllowed
 			// flag on.
-			Amc[] correspondingAmcs = GetAmcs(_singleManagementAmcs, amcSupport2, () => _amo, _onlyZeroInAmcCodeAllowed);
-			return correspondingAmcs;
+			return GetAmcs(_singleManagementAmcs, amcSupportCopy, () => _amo, _onlyZeroInAmcCodeAllowed);
 		}
 
 		#endregion

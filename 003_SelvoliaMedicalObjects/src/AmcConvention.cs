@@ -482,12 +482,12 @@ namespace Selvolia.Medical.Objects
             {
                 if (AmcConventionId != _rhs.AmcConventionId)
                     return false;
-                bool r = false;
+                bool timeStampDiffers = false;
                 if ((AmcConventionTs == null && _rhs.AmcConventionTs != null) || (AmcConventionTs != null && _rhs.AmcConventionTs == null))
-                    r = true;
+                    timeStampDiffers = true;
                 if (AmcConventionTs != null && _rhs.AmcConventionTs != null && AmcConventionTs.SequenceEqual(_rhs.AmcConventionTs) == false)
-                    r = true;
-                if (r)
+                    timeStampDiffers = true;
+                if (timeStampDiffers)
                     return false;
                 if (AmcConventionUs != _rhs.AmcConventionUs)
                     return false;
@@ -653,7 +653,7 @@ namespace Selvolia.Medical.Objects
                     + ((int)SpecialityCode).PadLeft0(2, true)
                     + (SignatoryCode ?? "").PadLeft(10, '0')
                     + (ConventionType ?? "").PadRight(2)
-                    + (SecondaryEndPoint ?? "").PadRight(9)
+                    + (SecondaryEndPoint ?? "").PadRight(AmcHelper.SecondaryEndPointLength)
                     + (AmcCode ?? "").PadLeft(10, '0')
                     + (AgreementType ?? "").PadRight(1)
                     ).ToUpper();

@@ -100,15 +100,10 @@ namespace Selvolia.Medical.Objects
                     AmcCorrespondenceUs = _rhs.AmcCorrespondenceUs;
                     ret = true;
                 }
+                if (AmcCorrespondenceDt.AddMilliseconds(-AmcCorrespondenceDt.Millisecond) != _rhs.AmcCorrespondenceDt.AddMilliseconds(-_rhs.AmcCorrespondenceDt.Millisecond))
                 {
-                    var cmp1 = AmcCorrespondenceDt;
-                    var dt1 = cmp1.AddMilliseconds(-AmcCorrespondenceDt.Millisecond);
-                    var cmp2 = _rhs.AmcCorrespondenceDt;
-                    if (dt1 != cmp2.AddMilliseconds(-_rhs.AmcCorrespondenceDt.Millisecond))
-                    {
-                        AmcCorrespondenceDt = _rhs.AmcCorrespondenceDt;
-                        ret = true;
-                    }
+                    AmcCorrespondenceDt = _rhs.AmcCorrespondenceDt;
+                    ret = true;
                 }
             }
             if (Mutnum != _rhs.Mutnum)
@@ -268,15 +263,10 @@ namespace Selvolia.Medical.Objects
                 // side makes the records differ.
                 if (AmcCorrespondenceUs != _rhs.AmcCorrespondenceUs)
                     return false;
-                {
-                    // The same millisecond truncation as InitWith, so records that InitWith would
-                    // leave unchanged also compare as equal.
-                    var cmp1 = AmcCorrespondenceDt;
-                    var dt1 = cmp1.AddMilliseconds(-AmcCorrespondenceDt.Millisecond);
-                    var cmp2 = _rhs.AmcCorrespondenceDt;
-                    if (dt1 != cmp2.AddMilliseconds(-_rhs.AmcCorrespondenceDt.Millisecond))
-                        return false;
-                }
+                // The same millisecond truncation as InitWith, so records that InitWith would
+                // leave unchanged also compare as equal.
+                if (AmcCorrespondenceDt.AddMilliseconds(-AmcCorrespondenceDt.Millisecond) != _rhs.AmcCorrespondenceDt.AddMilliseconds(-_rhs.AmcCorrespondenceDt.Millisecond))
+                    return false;
             }
             if (Mutnum != _rhs.Mutnum)
                 return false;
@@ -485,7 +475,7 @@ namespace Selvolia.Medical.Objects
         /// </summary>
         public override string GetCompositeKey()
         {
-            return ((Mutnum??"").PadLeft(8, '0') + (AmoCode??"").PadLeft(9, '0') + (AmcCode??"").PadLeft(10, '0')).ToUpper();
+            return ((Mutnum??"").PadLeft(AmcHelper.MutnumLength, '0') + (AmoCode??"").PadLeft(AmcHelper.SecondaryEndPointLength, '0') + (AmcCode??"").PadLeft(10, '0')).ToUpper();
         }
         #endregion //Helpers------------------------------------
     }

@@ -100,15 +100,10 @@ namespace Selvolia.Medical.Objects
                     AmcGroupingUs = _rhs.AmcGroupingUs;
                     ret = true;
                 }
+                if (AmcGroupingDt.AddMilliseconds(-AmcGroupingDt.Millisecond) != _rhs.AmcGroupingDt.AddMilliseconds(-_rhs.AmcGroupingDt.Millisecond))
                 {
-                    var cmp1 = AmcGroupingDt;
-                    var dt1 = cmp1.AddMilliseconds(-AmcGroupingDt.Millisecond);
-                    var cmp2 = _rhs.AmcGroupingDt;
-                    if (dt1 != cmp2.AddMilliseconds(-_rhs.AmcGroupingDt.Millisecond))
-                    {
-                        AmcGroupingDt = _rhs.AmcGroupingDt;
-                        ret = true;
-                    }
+                    AmcGroupingDt = _rhs.AmcGroupingDt;
+                    ret = true;
                 }
             }
             // The enum codes are compared by value, so a change of category or specialty marks the
@@ -298,15 +293,10 @@ namespace Selvolia.Medical.Objects
                 // incoming user stamp.
                 if (AmcGroupingUs != _rhs.AmcGroupingUs)
                     return false;
-                {
-                    // The dates are compared with milliseconds removed, matching InitWith, so both
-                    // methods agree on what counts as the same time.
-                    var cmp1 = AmcGroupingDt;
-                    var dt1 = cmp1.AddMilliseconds(-AmcGroupingDt.Millisecond);
-                    var cmp2 = _rhs.AmcGroupingDt;
-                    if (dt1 != cmp2.AddMilliseconds(-_rhs.AmcGroupingDt.Millisecond))
-                        return false;
-                }
+                // The dates are compared with milliseconds removed, matching InitWith, so both
+                // methods agree on what counts as the same time.
+                if (AmcGroupingDt.AddMilliseconds(-AmcGroupingDt.Millisecond) != _rhs.AmcGroupingDt.AddMilliseconds(-_rhs.AmcGroupingDt.Millisecond))
+                    return false;
             }
             if (CategoryCode != _rhs.CategoryCode)
                 return false;
@@ -519,7 +509,7 @@ namespace Selvolia.Medical.Objects
         /// </summary>
         public override string GetCompositeKey()
         {
-            return (((int)CategoryCode).PadLeft0(1, true) + ((int)SpecialityCode).PadLeft0(2, true) + (SignatoryCode??"").PadLeft(10, '0') + (ConventionType??"").PadRight(2) + (SecondaryEndPoint??"").PadRight(9) + (AmcCode??"").PadLeft(10, '0')).ToUpper();
+            return (((int)CategoryCode).PadLeft0(1, true) + ((int)SpecialityCode).PadLeft0(2, true) + (SignatoryCode??"").PadLeft(10, '0') + (ConventionType??"").PadRight(2) + (SecondaryEndPoint??"").PadRight(AmcHelper.SecondaryEndPointLength) + (AmcCode??"").PadLeft(10, '0')).ToUpper();
         }
         #endregion //Helpers-----------------------------------
     }

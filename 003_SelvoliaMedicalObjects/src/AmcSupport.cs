@@ -827,7 +827,7 @@ namespace Selvolia.Medical.Objects
 				_amcSupport.TimeStampDatas = null;
 				if( _amcSupport.AmcSupportFormula != null )
 				{
-					AmcSupportFormula lAmcSupportFormula = ( AmcSupportFormula )_amcSupport.AmcSupportFormula;
+					AmcSupportFormula lAmcSupportFormula = _amcSupport.AmcSupportFormula;
 					// The formula receives the same Id as its support. Both are keyed by one
 					// identifier, which is why its navigation property sets no separate foreign
 					// key.

@@ -777,7 +777,7 @@ namespace Selvolia.Medical.Objects
 		/// must have at least three characters, otherwise Substring throws.
 		/// </summary>
 		public string GetSecondaryEndPoint() {
-			string ausTemp = ""; 
+			string secondaryEndPoint = ""; 
 			if(this.Amo!=null)
 			{
 				string regime = this.Amo.RegimeCode;
@@ -788,9 +788,9 @@ namespace Selvolia.Medical.Objects
 				if (regime == "02" && caisse.Substring(2, 1) == "5"){
 					caisse = caisse.Substring(0, 2) + "1";
 				}
-				ausTemp = regime + caisse + centre;
+				secondaryEndPoint = regime + caisse + centre;
 			}
-			return ausTemp;
+			return secondaryEndPoint;
 		}
 		#endregion
 	}

@@ -806,11 +806,11 @@ namespace Selvolia.Medical.Objects
                     // Purchased on 1 April 2023, the year has 365 days, and 275 days run from 1
                     // April to 1 January 2024, so the rate is 275/365, about 0.7534. A purchase on
                     // 1 January gives exactly 1.
-                    DateTime s1 = new DateTime(this.PurchaseDate.Year, 1, 1);
-                    DateTime e1 = s1.AddMonths(12).AddDays(-1);
-                    int days1 = (e1.AddDays(1) - s1).Days;
-                    int acquisitionDays = (e1.AddDays(1) - this.PurchaseDate).Days;
-                    return (decimal)acquisitionDays / (decimal)days1;
+                    DateTime yearStart = new DateTime(this.PurchaseDate.Year, 1, 1);
+                    DateTime yearEnd = yearStart.AddMonths(12).AddDays(-1);
+                    int yearDays = (yearEnd.AddDays(1) - yearStart).Days;
+                    int acquisitionDays = (yearEnd.AddDays(1) - this.PurchaseDate).Days;
+                    return (decimal)acquisitionDays / (decimal)yearDays;
                 case eAssetDepreciationMode.Degressive:
                     // The purchase month counts as a full month. April gives (12 - 4 + 1) / 12 =
                     // 9/12 = 0.75, and January gives 1.
@@ -824,7 +824,7 @@ namespace Selvolia.Medical.Objects
         /// This returns the last day covered by depreciation. DepreciationDuration must have a
         /// value, or .Value throws.
         /// </summary>
-        private DateTime CalculateDepressionEndDate()
+        private DateTime CalculateDepreciationEndDate()
         {
             switch (this.DepreciationMode)
             {
@@ -861,7 +861,7 @@ namespace Selvolia.Medical.Objects
             DateTime yearStart = new[] { this.PurchaseDate, new DateTime(this.SaleDate.Value.Year, 1, 1) }.MaxOrDefault();
             // The period ends on 31 December of the sale year, or earlier if depreciation ends
             // first. It is never moved before the purchase date.
-            DateTime yearEnd = new[] { new DateTime(this.SaleDate.Value.Year, 12, 31), CalculateDepressionEndDate() }.MinOrDefault();
+            DateTime yearEnd = new[] { new DateTime(this.SaleDate.Value.Year, 12, 31), CalculateDepreciationEndDate() }.MinOrDefault();
             if (yearEnd < this.PurchaseDate)
                 yearEnd = this.PurchaseDate;
             // The counted part stops at the sale date, but never after the period end.
@@ -903,10 +903,10 @@ namespace Selvolia.Medical.Objects
             decimal depreciationAmount = _depreciationAmount;
             if (_depreciationYearIndex == 0)
             {
-                var prorataRat = CalculatePurchaseProrataRate();
+                var prorataRate = CalculatePurchaseProrataRate();
                 // A rate of 1 or more leaves the amount unchanged.
-                if (prorataRat < decimal.One)
-                    depreciationAmount *= prorataRat;
+                if (prorataRate < decimal.One)
+                    depreciationAmount *= prorataRate;
             }
 
             return RoundAmount(depreciationAmount);

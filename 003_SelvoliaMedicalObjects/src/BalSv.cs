@@ -485,8 +485,7 @@ namespace Selvolia.Medical.Objects
 			get
 			{
 				// This record has no single related entity to resolve, so the list is empty.
-				NavigationProperty[] lNavigationProperties = { };
-				return (lNavigationProperties);
+				return new NavigationProperty[0];
 			}
 		}
 		/// <summary>

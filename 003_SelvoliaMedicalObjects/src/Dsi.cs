@@ -150,7 +150,7 @@ namespace Selvolia.Medical.Objects
 		{
 			// The base result seeds the flag, so a change found by the base class is reported even
 			// if no Dsi field differs.
-			var lsTemp = base.InitWith(_rhs,
+			var lChanged = base.InitWith(_rhs,
 				_includeNavigationProperties,
 				_includeMedicalProperties,
 				_includeTimeStampChanges) ;
@@ -160,7 +160,7 @@ namespace Selvolia.Medical.Objects
 				if (this.DsiId != _rhs.DsiId)
 				{
 					this.DsiId = _rhs.DsiId;
-					lsTemp = true;
+					lChanged = true;
 				}
 
 				// Timestamp bytes are compared by content. A null on one side only counts as a
@@ -173,7 +173,7 @@ namespace Selvolia.Medical.Objects
 
 					// A timestamp change alone reports true only when the caller asks for
 					// timestamp changes. The bytes are still copied either way.
-					lsTemp |= _includeTimeStampChanges;
+					lChanged |= _includeTimeStampChanges;
 				}
 				else if (_rhs.DsiTs != null &&
 					 this.DsiTs != null &&
@@ -181,14 +181,14 @@ namespace Selvolia.Medical.Objects
 				{
 					this.DsiTs = _rhs.DsiTs;
 
-					lsTemp |= _includeTimeStampChanges;
+					lChanged |= _includeTimeStampChanges;
 				}
 				// An empty user stamp from _rhs never overwrites the current one. This keeps a
 				// known author when the incoming record carries no user.
 				if (this.DsiUs != _rhs.DsiUs && _rhs.DsiUs != Guid.Empty)
 				{
 					this.DsiUs = _rhs.DsiUs;
-					lsTemp = true;
+					lChanged = true;
 				}
 				// Dates are compared with the millisecond part removed, so a store that drops
 				// milliseconds does not cause a false change. For example, 10:15:30.742 becomes
@@ -199,109 +199,109 @@ namespace Selvolia.Medical.Objects
 					// The untruncated incoming date is stored, not the truncated one used for
 					// comparison.
 					this.DsiDt = _rhs.DsiDt;
-					lsTemp = true;
+					lChanged = true;
 				}
 			}
 			if (this.StateHearing != _rhs.StateHearing)
 			{
 				this.StateHearing = _rhs.StateHearing;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.StateMoodBehavior != _rhs.StateMoodBehavior)
 			{
 				this.StateMoodBehavior = _rhs.StateMoodBehavior;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.StateSensoryCommunication != _rhs.StateSensoryCommunication)
 			{
 				this.StateSensoryCommunication = _rhs.StateSensoryCommunication;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.StateFoodThirst != _rhs.StateFoodThirst)
 			{
 				this.StateFoodThirst = _rhs.StateFoodThirst;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.StateContinent != _rhs.StateContinent)
 			{
 				this.StateContinent = _rhs.StateContinent;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.StateMovingAbility != _rhs.StateMovingAbility)
 			{
 				this.StateMovingAbility = _rhs.StateMovingAbility;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.StateHygiene != _rhs.StateHygiene)
 			{
 				this.StateHygiene = _rhs.StateHygiene;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.StateSkin != _rhs.StateSkin)
 			{
 				this.StateSkin = _rhs.StateSkin;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.StateRiskEsquarre != _rhs.StateRiskEsquarre)
 			{
 				this.StateRiskEsquarre = _rhs.StateRiskEsquarre;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.StateRiskEsquarreNorton != _rhs.StateRiskEsquarreNorton)
 			{
 				this.StateRiskEsquarreNorton = _rhs.StateRiskEsquarreNorton;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.StatePain != _rhs.StatePain)
 			{
 				this.StatePain = _rhs.StatePain;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.StatePainEVA != _rhs.StatePainEVA)
 			{
 				this.StatePainEVA = _rhs.StatePainEVA;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.StateSocialLife != _rhs.StateSocialLife)
 			{
 				this.StateSocialLife = _rhs.StateSocialLife;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.StateSupport != _rhs.StateSupport)
 			{
 				this.StateSupport = _rhs.StateSupport;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.StateAwareHealth != _rhs.StateAwareHealth)
 			{
 				this.StateAwareHealth = _rhs.StateAwareHealth;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.StateAutonomy != _rhs.StateAutonomy)
 			{
 				this.StateAutonomy = _rhs.StateAutonomy;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.StateInterventionOtherThanIDE != _rhs.StateInterventionOtherThanIDE)
 			{
 				this.StateInterventionOtherThanIDE = _rhs.StateInterventionOtherThanIDE;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			// Strings compare by value. Null and "" are different here, so a side that turns empty
@@ -309,259 +309,259 @@ namespace Selvolia.Medical.Objects
 			if (this.StateInterventionOtherThanIDEDetail != _rhs.StateInterventionOtherThanIDEDetail)
 			{
 				this.StateInterventionOtherThanIDEDetail = _rhs.StateInterventionOtherThanIDEDetail;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.StateEnvironment != _rhs.StateEnvironment)
 			{
 				this.StateEnvironment = _rhs.StateEnvironment;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.StateHeight != _rhs.StateHeight)
 			{
 				this.StateHeight = _rhs.StateHeight;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.StateWeight != _rhs.StateWeight)
 			{
 				this.StateWeight = _rhs.StateWeight;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.StatePenibilityPhysical != _rhs.StatePenibilityPhysical)
 			{
 				this.StatePenibilityPhysical = _rhs.StatePenibilityPhysical;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.StatePenibilityPhysicalCause != _rhs.StatePenibilityPhysicalCause)
 			{
 				this.StatePenibilityPhysicalCause = _rhs.StatePenibilityPhysicalCause;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.StatePenibilityPsychologic != _rhs.StatePenibilityPsychologic)
 			{
 				this.StatePenibilityPsychologic = _rhs.StatePenibilityPsychologic;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.StatePenibilityPsychologicCause != _rhs.StatePenibilityPsychologicCause)
 			{
 				this.StatePenibilityPsychologicCause = _rhs.StatePenibilityPsychologicCause;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.StatePenibilityEnvironmental != _rhs.StatePenibilityEnvironmental)
 			{
 				this.StatePenibilityEnvironmental = _rhs.StatePenibilityEnvironmental;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.StatePenibilityEnvironmentalCause != _rhs.StatePenibilityEnvironmentalCause)
 			{
 				this.StatePenibilityEnvironmentalCause = _rhs.StatePenibilityEnvironmentalCause;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.OverviewLearn != _rhs.OverviewLearn)
 			{
 				this.OverviewLearn = _rhs.OverviewLearn;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.OverviewRecreate != _rhs.OverviewRecreate)
 			{
 				this.OverviewRecreate = _rhs.OverviewRecreate;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.OverviewKeepBusy != _rhs.OverviewKeepBusy)
 			{
 				this.OverviewKeepBusy = _rhs.OverviewKeepBusy;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.OverviewAct != _rhs.OverviewAct)
 			{
 				this.OverviewAct = _rhs.OverviewAct;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.OverviewCommunicate != _rhs.OverviewCommunicate)
 			{
 				this.OverviewCommunicate = _rhs.OverviewCommunicate;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.OverviewAvoidDangers != _rhs.OverviewAvoidDangers)
 			{
 				this.OverviewAvoidDangers = _rhs.OverviewAvoidDangers;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.OverviewWash != _rhs.OverviewWash)
 			{
 				this.OverviewWash = _rhs.OverviewWash;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.OverviewKeepWarm != _rhs.OverviewKeepWarm)
 			{
 				this.OverviewKeepWarm = _rhs.OverviewKeepWarm;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.OverviewDressUndress != _rhs.OverviewDressUndress)
 			{
 				this.OverviewDressUndress = _rhs.OverviewDressUndress;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.OverviewSleep != _rhs.OverviewSleep)
 			{
 				this.OverviewSleep = _rhs.OverviewSleep;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.OverviewPosture != _rhs.OverviewPosture)
 			{
 				this.OverviewPosture = _rhs.OverviewPosture;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.OverviewDefecate != _rhs.OverviewDefecate)
 			{
 				this.OverviewDefecate = _rhs.OverviewDefecate;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.OverviewDrinkEat != _rhs.OverviewDrinkEat)
 			{
 				this.OverviewDrinkEat = _rhs.OverviewDrinkEat;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.OverviewBreathe != _rhs.OverviewBreathe)
 			{
 				this.OverviewBreathe = _rhs.OverviewBreathe;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.GoalProtect != _rhs.GoalProtect)
 			{
 				this.GoalProtect = _rhs.GoalProtect;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.GoalMaintain != _rhs.GoalMaintain)
 			{
 				this.GoalMaintain = _rhs.GoalMaintain;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.GoalMonitor != _rhs.GoalMonitor)
 			{
 				this.GoalMonitor = _rhs.GoalMonitor;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.GoalReinsert != _rhs.GoalReinsert)
 			{
 				this.GoalReinsert = _rhs.GoalReinsert;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.GoalRestore != _rhs.GoalRestore)
 			{
 				this.GoalRestore = _rhs.GoalRestore;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.GoalPromote != _rhs.GoalPromote)
 			{
 				this.GoalPromote = _rhs.GoalPromote;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.GoalReadaptation != _rhs.GoalReadaptation)
 			{
 				this.GoalReadaptation = _rhs.GoalReadaptation;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.GoalPrevent != _rhs.GoalPrevent)
 			{
 				this.GoalPrevent = _rhs.GoalPrevent;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.GoalCompensate != _rhs.GoalCompensate)
 			{
 				this.GoalCompensate = _rhs.GoalCompensate;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.GoalTeach != _rhs.GoalTeach)
 			{
 				this.GoalTeach = _rhs.GoalTeach;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.GoalInsertion != _rhs.GoalInsertion)
 			{
 				this.GoalInsertion = _rhs.GoalInsertion;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.NatureSessionNbPerDay != _rhs.NatureSessionNbPerDay)
 			{
 				this.NatureSessionNbPerDay = _rhs.NatureSessionNbPerDay;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.NatureSessionNbPerWeek != _rhs.NatureSessionNbPerWeek)
 			{
 				this.NatureSessionNbPerWeek = _rhs.NatureSessionNbPerWeek;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.NatureSessionNbPassagePerDay != _rhs.NatureSessionNbPassagePerDay)
 			{
 				this.NatureSessionNbPassagePerDay = _rhs.NatureSessionNbPassagePerDay;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.NatureSessionNbWeeks != _rhs.NatureSessionNbWeeks)
 			{
 				this.NatureSessionNbWeeks = _rhs.NatureSessionNbWeeks;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.NatureSessionNbMonths != _rhs.NatureSessionNbMonths)
 			{
 				this.NatureSessionNbMonths = _rhs.NatureSessionNbMonths;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.NatureSessionSundayOrPublicHoliday != _rhs.NatureSessionSundayOrPublicHoliday)
 			{
 				this.NatureSessionSundayOrPublicHoliday = _rhs.NatureSessionSundayOrPublicHoliday;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.NatureSessionNbEvening != _rhs.NatureSessionNbEvening)
 			{
 				this.NatureSessionNbEvening = _rhs.NatureSessionNbEvening;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.NatureSessionNbMorning != _rhs.NatureSessionNbMorning)
 			{
 				this.NatureSessionNbMorning = _rhs.NatureSessionNbMorning;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			// Nullable dates: null equals only null. Otherwise the comparison drops milliseconds
@@ -571,37 +571,37 @@ namespace Selvolia.Medical.Objects
 				(_rhs.NatureSessionStartDate == null ? (DateTime?)null : _rhs.NatureSessionStartDate.Value.AddMilliseconds(-_rhs.NatureSessionStartDate.Value.Millisecond)))
 			{
 				this.NatureSessionStartDate = _rhs.NatureSessionStartDate;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.NatureProgrammNbPerDay != _rhs.NatureProgrammNbPerDay)
 			{
 				this.NatureProgrammNbPerDay = _rhs.NatureProgrammNbPerDay;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.NatureProgrammNbPerWeek != _rhs.NatureProgrammNbPerWeek)
 			{
 				this.NatureProgrammNbPerWeek = _rhs.NatureProgrammNbPerWeek;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.NatureProgrammNbPassagePerDay != _rhs.NatureProgrammNbPassagePerDay)
 			{
 				this.NatureProgrammNbPassagePerDay = _rhs.NatureProgrammNbPassagePerDay;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.NatureProgrammNbDays != _rhs.NatureProgrammNbDays)
 			{
 				this.NatureProgrammNbDays = _rhs.NatureProgrammNbDays;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.NatureProgrammSundayOrPublicHoliday != _rhs.NatureProgrammSundayOrPublicHoliday)
 			{
 				this.NatureProgrammSundayOrPublicHoliday = _rhs.NatureProgrammSundayOrPublicHoliday;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (
@@ -609,19 +609,19 @@ namespace Selvolia.Medical.Objects
 				(_rhs.NatureProgrammStartDate == null ? (DateTime?)null : _rhs.NatureProgrammStartDate.Value.AddMilliseconds(-_rhs.NatureProgrammStartDate.Value.Millisecond)))
 			{
 				this.NatureProgrammStartDate = _rhs.NatureProgrammStartDate;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.NatureSurveillanceNbWeeks != _rhs.NatureSurveillanceNbWeeks)
 			{
 				this.NatureSurveillanceNbWeeks = _rhs.NatureSurveillanceNbWeeks;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.NatureSurveillanceNbMonths != _rhs.NatureSurveillanceNbMonths)
 			{
 				this.NatureSurveillanceNbMonths = _rhs.NatureSurveillanceNbMonths;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (
@@ -629,13 +629,13 @@ namespace Selvolia.Medical.Objects
 				(_rhs.NatureSurveillanceStartDate == null ? (DateTime?)null : _rhs.NatureSurveillanceStartDate.Value.AddMilliseconds(-_rhs.NatureSurveillanceStartDate.Value.Millisecond)))
 			{
 				this.NatureSurveillanceStartDate = _rhs.NatureSurveillanceStartDate;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.PatientLocation != _rhs.PatientLocation)
 			{
 				this.PatientLocation = _rhs.PatientLocation;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (
@@ -643,31 +643,31 @@ namespace Selvolia.Medical.Objects
 				(_rhs.PrescriptionDate == null ? (DateTime?)null : _rhs.PrescriptionDate.Value.AddMilliseconds(-_rhs.PrescriptionDate.Value.Millisecond)))
 			{
 				this.PrescriptionDate = _rhs.PrescriptionDate;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.PlanningOtherRisk != _rhs.PlanningOtherRisk)
 			{
 				this.PlanningOtherRisk = _rhs.PlanningOtherRisk;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.PatientId != _rhs.PatientId)
 			{
 				this.PatientId = _rhs.PatientId;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.PrescriberId != _rhs.PrescriberId)
 			{
 				this.PrescriberId = _rhs.PrescriberId;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.HpId != _rhs.HpId)
 			{
 				this.HpId = _rhs.HpId;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (
@@ -675,62 +675,62 @@ namespace Selvolia.Medical.Objects
 				(_rhs.SignedDt == null ? (DateTime?)null : _rhs.SignedDt.Value.AddMilliseconds(-_rhs.SignedDt.Value.Millisecond)))
 			{
 				this.SignedDt = _rhs.SignedDt;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.Number != _rhs.Number)
 			{
 				this.Number = _rhs.Number;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.Signed != _rhs.Signed)
 			{
 				this.Signed = _rhs.Signed;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.Evaluation1 != _rhs.Evaluation1)
 			{
 				this.Evaluation1 = _rhs.Evaluation1;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.Evaluation2 != _rhs.Evaluation2)
 			{
 				this.Evaluation2 = _rhs.Evaluation2;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.Evaluation3 != _rhs.Evaluation3)
 			{
 				this.Evaluation3 = _rhs.Evaluation3;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.Evaluation4 != _rhs.Evaluation4)
 			{
 				this.Evaluation4 = _rhs.Evaluation4;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.Evaluation5 != _rhs.Evaluation5)
 			{
 				this.Evaluation5 = _rhs.Evaluation5;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			if (this.PrescriptionId != _rhs.PrescriptionId)
 			{
 				this.PrescriptionId = _rhs.PrescriptionId;
-				lsTemp = true;
+				lChanged = true;
 			}
 
 			// Navigation references are assigned from _rhs as shared objects. The result is forced
 			// to true whenever they are included, even if the references are identical.
 			if (_includeNavigationProperties)
 			{
-				lsTemp = true; // les propriétés de navigtion sont considérées comme n'étant pas les propriétés médicales
+				lChanged = true; // les propriétés de navigtion sont considérées comme n'étant pas les propriétés médicales
 				this.Hp = _rhs.Hp;
 				this.Patient = _rhs.Patient;
 				this.Prescriber = _rhs.Prescriber;
@@ -739,7 +739,7 @@ namespace Selvolia.Medical.Objects
 				this.DsiPlannings = _rhs.DsiPlannings;
 				this.Prescription = _rhs.Prescription;
 			}
-			return lsTemp;
+			return lChanged;
 
 		}
 

@@ -65,11 +65,7 @@ namespace Selvolia.Medical.Objects
             if (_property.Body.NodeType== System.Linq.Expressions.ExpressionType.MemberAccess && _property.Body is System.Linq.Expressions.MemberExpression)
             {
                 var me = _property.Body as System.Linq.Expressions.MemberExpression;
-                Func<object> func = () =>
-                {
-                    return me.Member.GetValue(this);
-                };
-                base.AddSerialisation(me.Member.Name, func);
+                base.AddSerialisation(me.Member.Name, () => me.Member.GetValue(this));
             }
             else
                 throw new NotSupportedException("L'expression lambda n'est pas valide");

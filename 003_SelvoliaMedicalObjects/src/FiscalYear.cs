@@ -128,16 +128,16 @@ namespace Selvolia.Medical.Objects
             if (EndDate.AddMilliseconds(-EndDate.Millisecond) != _rhs.EndDate.AddMilliseconds(-_rhs.EndDate.Millisecond)) { EndDate = _rhs.EndDate; changed = true; }
             // Closing date is nullable. Null stays null, and null versus any date counts as a
             // change.
-            DateTime? clsd = ClosingDate == null ? (DateTime?)null : ClosingDate.Value.AddMilliseconds(-ClosingDate.Value.Millisecond);
-            DateTime? rhclsd = _rhs.ClosingDate == null ? (DateTime?)null : _rhs.ClosingDate.Value.AddMilliseconds(-_rhs.ClosingDate.Value.Millisecond);
-            if (clsd != rhclsd) { ClosingDate = _rhs.ClosingDate; changed = true; }
+            DateTime? closingDate = ClosingDate == null ? (DateTime?)null : ClosingDate.Value.AddMilliseconds(-ClosingDate.Value.Millisecond);
+            DateTime? rhsClosingDate = _rhs.ClosingDate == null ? (DateTime?)null : _rhs.ClosingDate.Value.AddMilliseconds(-_rhs.ClosingDate.Value.Millisecond);
+            if (closingDate != rhsClosingDate) { ClosingDate = _rhs.ClosingDate; changed = true; }
             if (AssetGainTaxExempted != _rhs.AssetGainTaxExempted) { AssetGainTaxExempted = _rhs.AssetGainTaxExempted; changed = true; }
             // Casting to int? keeps the lifted comparison, where null equals null and null differs
             // from 0.
             if ((int?)AgaJoinYear != (int?)_rhs.AgaJoinYear) { AgaJoinYear = _rhs.AgaJoinYear; changed = true; }
             if ((int?)EmployeesCount != (int?)_rhs.EmployeesCount) { EmployeesCount = _rhs.EmployeesCount; changed = true; }
             if ((int?)PartnersCount != (int?)_rhs.PartnersCount) { PartnersCount = _rhs.PartnersCount; changed = true; }
-            if ((int?)SalaryReceived != (int?)_rhs.SalaryReceived) { SalaryReceived = _rhs.SalaryReceived; changed = true; }
+            if (SalaryReceived != _rhs.SalaryReceived) { SalaryReceived = _rhs.SalaryReceived; changed = true; }
             if (AgaNumber != _rhs.AgaNumber) { AgaNumber = _rhs.AgaNumber; changed = true; }
 
             // Navigation values are taken by reference from the source, so both objects then share
@@ -159,7 +159,7 @@ namespace Selvolia.Medical.Objects
         /// Merge this instance with the given updated and edited versions.
         ///
         /// There is a merge conflict when the edited value is different from the historical and the updated.
-        /// In this case, the edited value wins over the updated if both are not same.
+        /// When both the edited and updated values differ from the historical one, the updated value wins.
         /// If the edited value is same as either historical or updated, updated is favored.
         /// </summary>
         /// <param name="_historycalEntity">The originating entity the edited and updated versions are base on.</param>
@@ -275,14 +275,14 @@ namespace Selvolia.Medical.Objects
             // InitWith always passes this check.
             if (BeginDate.AddMilliseconds(-BeginDate.Millisecond) != _rhs.BeginDate.AddMilliseconds(-_rhs.BeginDate.Millisecond)) return false;
             if (EndDate.AddMilliseconds(-EndDate.Millisecond) != _rhs.EndDate.AddMilliseconds(-_rhs.EndDate.Millisecond)) return false;
-            DateTime? clsd = ClosingDate == null ? (DateTime?)null : ClosingDate.Value.AddMilliseconds(-ClosingDate.Value.Millisecond);
-            DateTime? rhclsd = _rhs.ClosingDate == null ? (DateTime?)null : _rhs.ClosingDate.Value.AddMilliseconds(-_rhs.ClosingDate.Value.Millisecond);
-            if (clsd != rhclsd) return false;
+            DateTime? closingDate = ClosingDate == null ? (DateTime?)null : ClosingDate.Value.AddMilliseconds(-ClosingDate.Value.Millisecond);
+            DateTime? rhsClosingDate = _rhs.ClosingDate == null ? (DateTime?)null : _rhs.ClosingDate.Value.AddMilliseconds(-_rhs.ClosingDate.Value.Millisecond);
+            if (closingDate != rhsClosingDate) return false;
             if (AssetGainTaxExempted != _rhs.AssetGainTaxExempted) return false;
             if ((int?)AgaJoinYear != (int?)_rhs.AgaJoinYear) return false;
             if ((int?)EmployeesCount != (int?)_rhs.EmployeesCount) return false;
             if ((int?)PartnersCount != (int?)_rhs.PartnersCount) return false;
-            if ((int?)SalaryReceived != (int?)_rhs.SalaryReceived) return false;
+            if (SalaryReceived != _rhs.SalaryReceived) return false;
             if (AgaNumber != _rhs.AgaNumber) return false;
             return true;
         }

@@ -96,32 +96,32 @@ namespace Selvolia.Medical.Objects
 		/// </summary>
 		protected override bool InitWith(Ged _rhs, bool _includeNavigationProperties, bool _includeMedicalProperties, bool _includeTimeStampChanges)
 		{
-			bool r = base.InitWith(_rhs, _includeNavigationProperties, _includeMedicalProperties, _includeTimeStampChanges);
+			bool changed = base.InitWith(_rhs, _includeNavigationProperties, _includeMedicalProperties, _includeTimeStampChanges);
 			if (_includeMedicalProperties)
 			{
 				if (GedId != _rhs.GedId)
 				{
 					GedId = _rhs.GedId;
-					r = true;
+					changed = true;
 				}
 				// A timestamp change is applied either way, but it counts as a change only when
 				// _includeTimeStampChanges is set.
 				if ((GedTs == null && _rhs.GedTs != null) || (GedTs != null && _rhs.GedTs == null))
 				{
 					GedTs = _rhs.GedTs;
-					r |= _includeTimeStampChanges;
+					changed |= _includeTimeStampChanges;
 				}
 				else if (_rhs.GedTs != null && GedTs != null && !GedTs.SequenceEqual(_rhs.GedTs))
 				{
 					GedTs = _rhs.GedTs;
-					r |= _includeTimeStampChanges;
+					changed |= _includeTimeStampChanges;
 				}
 				// An empty user stamp in _rhs never overwrites a known one. IsSame still treats
 				// the two as different.
 				if (GedUs != _rhs.GedUs && _rhs.GedUs != Guid.Empty)
 				{
 					GedUs = _rhs.GedUs;
-					r = true;
+					changed = true;
 				}
 				// This drops only the millisecond part before comparing. For example, 10:00:00.250
 				// and 10:00:00.900 count as equal, but ticks finer than a millisecond still make
@@ -129,91 +129,91 @@ namespace Selvolia.Medical.Objects
 				if (GedDt.AddMilliseconds(-GedDt.Millisecond) != _rhs.GedDt.AddMilliseconds(-_rhs.GedDt.Millisecond))
 				{
 					GedDt = _rhs.GedDt;
-					r = true;
+					changed = true;
 				}
 			}
 			if (OwnerId != _rhs.OwnerId)
 			{
 				OwnerId = _rhs.OwnerId;
-				r = true;
+				changed = true;
 			}
 			if (FileName != _rhs.FileName)
 			{
 				FileName = _rhs.FileName;
-				r = true;
+				changed = true;
 			}
 			if (Extension != _rhs.Extension)
 			{
 				Extension = _rhs.Extension;
-				r = true;
+				changed = true;
 			}
 			if (IdentifiantScor != _rhs.IdentifiantScor)
 			{
 				IdentifiantScor = _rhs.IdentifiantScor;
-				r = true;
+				changed = true;
 			}
 			if (Nature != _rhs.Nature)
 			{
 				Nature = _rhs.Nature;
-				r = true;
+				changed = true;
 			}
 			if (Rotation != _rhs.Rotation)
 			{
 				Rotation = _rhs.Rotation;
-				r = true;
+				changed = true;
 			}
 			if (SendState != _rhs.SendState)
 			{
 				SendState = _rhs.SendState;
-				r = true;
+				changed = true;
 			}
 			if (Comment != _rhs.Comment)
 			{
 				Comment = _rhs.Comment;
-				r = true;
+				changed = true;
 			}
 			if (PageNumber != _rhs.PageNumber)
 			{
 				PageNumber = _rhs.PageNumber;
-				r = true;
+				changed = true;
 			}
 			if (CreationDate.AddMilliseconds(-CreationDate.Millisecond) != _rhs.CreationDate.AddMilliseconds(-_rhs.CreationDate.Millisecond))
 			{
 				CreationDate = _rhs.CreationDate;
-				r = true;
+				changed = true;
 			}
 			// Null and non-null differ. Two values are compared the same way as CreationDate,
 			// ignoring milliseconds.
 			if (PrescriptionDate.HasValue != _rhs.PrescriptionDate.HasValue || (PrescriptionDate.HasValue && _rhs.PrescriptionDate.HasValue && PrescriptionDate.Value.AddMilliseconds(-PrescriptionDate.Value.Millisecond) != _rhs.PrescriptionDate.Value.AddMilliseconds(-_rhs.PrescriptionDate.Value.Millisecond)))
 			{
 				PrescriptionDate = _rhs.PrescriptionDate;
-				r = true;
+				changed = true;
 			}
 			if (RdvId != _rhs.RdvId)
 			{
 				RdvId = _rhs.RdvId;
-				r = true;
+				changed = true;
 			}
 			if (CreatorUserId != _rhs.CreatorUserId)
 			{
 				CreatorUserId = _rhs.CreatorUserId;
-				r = true;
+				changed = true;
 			}
 			if (IsGeneric != _rhs.IsGeneric)
 			{
 				IsGeneric = _rhs.IsGeneric;
-				r = true;
+				changed = true;
 			}
 			// Navigation members are assigned by reference, not copied, and always report a
 			// change, even when they were already identical.
 			if (_includeNavigationProperties)
 			{
-				r = true;
+				changed = true;
 				ScorPjs = _rhs.ScorPjs;
 				RdvAssociations = _rhs.RdvAssociations;
 				Rdv = _rhs.Rdv;
 			}
-			return r;
+			return changed;
 		}
 
 		/// <summary>

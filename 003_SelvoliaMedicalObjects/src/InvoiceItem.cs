@@ -87,19 +87,19 @@ namespace Selvolia.Medical.Objects
             // The string columns start as empty strings rather than null. The `!=` comparisons in
             // InitWith, IsSame and Merge treat null and "" as different values, so a new record
             // compared with a stored empty string gives no false difference.
-            AllowanceCode = (string)"";
-            IncreaseCode = (string)"";
-            QualifierCode = (string)"";
-            ExemptionCode = (string)"";
-            AmcFormulaCode = (string)"";
-            AmcFormulaText = (string)"";
-            AmcFormulaExpression = (string)"";
-            AmcFormulaParams = (string)"";
-            StsDiagnosticCode = (string)"";
-            StsDiagnosticLevel = (string)"";
-            StsDiagnosticText = (string)"";
-            AmcForcingCode = (string)"";
-            AmoForcingCode = (string)"";
+            AllowanceCode = "";
+            IncreaseCode = "";
+            QualifierCode = "";
+            ExemptionCode = "";
+            AmcFormulaCode = "";
+            AmcFormulaText = "";
+            AmcFormulaExpression = "";
+            AmcFormulaParams = "";
+            StsDiagnosticCode = "";
+            StsDiagnosticLevel = "";
+            StsDiagnosticText = "";
+            AmcForcingCode = "";
+            AmoForcingCode = "";
             // Both dates start at a fixed value in 1899 rather than DateTime.MinValue. Comparisons
             // and merges then see that same value on every record that was never given a date.
             RightsReferenceDate = new DateTime(1899, 12, 31);

@@ -581,7 +581,7 @@ namespace Selvolia.Medical.Objects
         public string GetDefaultIfdCode()
         {
             // Falls back to "IFA" whenever IfdCode is null or empty.
-            return IsIfdCode() ? IfdCode : "IFA";
+            return IsIfdCode() ? IfdCode : eAllowanceCode.IFA;
 
         }
         #endregion

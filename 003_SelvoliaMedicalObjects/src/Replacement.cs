@@ -241,7 +241,7 @@ namespace Selvolia.Medical.Objects {
     override protected IEnumerable<NavigationProperty> NavigationProperties {
       get {
         return new NavigationProperty[] {
-          new NavigationProperty(type => HpExecute = (HpExecute)type, () => HpExecute, id => HpExecuteId = id)
+          new NavigationProperty(entity => HpExecute = (HpExecute)entity, () => HpExecute, id => HpExecuteId = id)
         };
       }
     }

@@ -411,9 +411,9 @@ namespace Selvolia.Medical.Objects {
     override protected IEnumerable<NavigationProperty> NavigationProperties {
       get {
         return new NavigationProperty[] {
-          new NavigationProperty(type => FseDre = (FseDre)type, () => FseDre, id => FseDreId = id),
-          new NavigationProperty(type => Ged = (Ged)type, () => Ged, id => GedId = id),
-          new NavigationProperty(type => LotScor = (LotScor)type, () => LotScor, id => LotScorId = id)
+          new NavigationProperty(entity => FseDre = (FseDre)entity, () => FseDre, id => FseDreId = id),
+          new NavigationProperty(entity => Ged = (Ged)entity, () => Ged, id => GedId = id),
+          new NavigationProperty(entity => LotScor = (LotScor)entity, () => LotScor, id => LotScorId = id)
         };
       }
     }

@@ -80,9 +80,9 @@ namespace Selvolia.Medical.Objects
         public SvMessageService()
             : base()
         {
-            // The text fields start as empty strings instead of null. Combined with
-            // ConvertEmptyStringToNull = false, this keeps "" and null from being treated as
-            // different values in the ordinal comparisons of IsSame and InitWith.
+            // The text fields start as empty strings rather than null. The `!=` comparisons in
+            // InitWith, IsSame and Merge treat null and "" as different values, so a new record
+            // compared with a stored empty string gives no false difference.
             ServiceLabel = "";
             ServiceText = "";
             ServiceType = "";
@@ -92,7 +92,7 @@ namespace Selvolia.Medical.Objects
         /// Constructeur de recopie.
         /// </summary>
         /// <param name="_rhs">Object à recopier</param>
-        /// <remarks>On n'utilise pas le constructeur par défaut. La référence <see cref = "TimeStampDatas" /> étant la
+        /// <remarks>La référence <see cref = "TimeStampDatas" /> étant la
         /// même que celle de <paramref name = "_rhs" />, il n'y aura pas de recopie profonde du tableau correspondant.</remarks>
         public SvMessageService(SvMessageService _rhs)
             : this()

@@ -230,7 +230,7 @@ namespace Selvolia.Medical.Objects
 
             // This is the same millisecond-truncating comparison as for the stamp date, lifted to
             // DateTime?. Null equals only null, and null against any date counts as a change.
-            if((((this.ProcessedDate == null) ? null : new DateTime?(((DateTime)this.ProcessedDate).AddMilliseconds(-((DateTime)this.ProcessedDate).Millisecond))) as DateTime?) != (((_rhs.ProcessedDate == null) ? null : new DateTime?(((DateTime)_rhs.ProcessedDate).AddMilliseconds(-((DateTime)_rhs.ProcessedDate).Millisecond))) as DateTime?))
+            if((((this.ProcessedDate == null) ? null : new DateTime?(((DateTime)this.ProcessedDate).AddMilliseconds(-((DateTime)this.ProcessedDate).Millisecond)))) != (((_rhs.ProcessedDate == null) ? null : new DateTime?(((DateTime)_rhs.ProcessedDate).AddMilliseconds(-((DateTime)_rhs.ProcessedDate).Millisecond)))))
             {
                 this.ProcessedDate = _rhs.ProcessedDate;
                 toRet = true;
@@ -487,7 +487,7 @@ namespace Selvolia.Medical.Objects
             if(this.Processed != _rhs.Processed)
                 return false;
 
-            if((((this.ProcessedDate == null) ? null : new DateTime?(((DateTime)this.ProcessedDate).AddMilliseconds(-((DateTime)this.ProcessedDate).Millisecond))) as DateTime?) != (((_rhs.ProcessedDate == null) ? null : new DateTime?(((DateTime)_rhs.ProcessedDate).AddMilliseconds(-((DateTime)_rhs.ProcessedDate).Millisecond))) as DateTime?))
+            if((((this.ProcessedDate == null) ? null : new DateTime?(((DateTime)this.ProcessedDate).AddMilliseconds(-((DateTime)this.ProcessedDate).Millisecond)))) != (((_rhs.ProcessedDate == null) ? null : new DateTime?(((DateTime)_rhs.ProcessedDate).AddMilliseconds(-((DateTime)_rhs.ProcessedDate).Millisecond)))))
                 return false;
 
             if(this.FileName != _rhs.FileName)

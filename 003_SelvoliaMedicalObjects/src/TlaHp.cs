@@ -184,9 +184,8 @@ namespace Selvolia.Medical.Objects
                     TlaHpId = _rhs.TlaHpId;
                     modificationApported = true;
                 }
-                // The null and mismatched-length cases are checked first because SequenceEqual
-                // cannot be called on a null array. Two null arrays count as equal and are left as
-                // they are.
+                // The null cases are checked first because SequenceEqual cannot be called on a
+                // null array. Two null arrays count as equal and are left as they are.
                 if ( ( TlaHpTs == null && _rhs.TlaHpTs != null ) || ( TlaHpTs != null && _rhs.TlaHpTs == null ) )
                 {
                     TlaHpTs = _rhs.TlaHpTs;
@@ -324,8 +323,7 @@ namespace Selvolia.Medical.Objects
             {
                 // This link has no child collections, so the base class receives an empty set and
                 // walks nothing.
-                IEnumerable<IStructuredEntity>[] enumerations = new IEnumerable< IStructuredEntity >[0];
-                return enumerations;
+                return new IEnumerable< IStructuredEntity >[0];
             }
         }
 
@@ -336,11 +334,10 @@ namespace Selvolia.Medical.Objects
                 // Each entry pairs a setter for the loaded object, a getter for it, and a setter
                 // for its id. This lets the base class attach Hp and Tla and keep HpId and TlaId
                 // in step.
-                NavigationProperty[] properties = new NavigationProperty[]{
+                return new NavigationProperty[]{
                 new NavigationProperty( (e) => { this.Hp = (Hp)e; }, () => { return this.Hp; }, ( id ) => { this.HpId = id; } ) ,
                 new NavigationProperty( (e) => { this.Tla = (Tla)e; }, () => { return this.Tla; }, ( id ) => { this.TlaId=id; } )
                 };
-                return properties;
             }
         }
 

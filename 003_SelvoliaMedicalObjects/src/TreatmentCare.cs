@@ -117,8 +117,8 @@ namespace Selvolia.Medical.Objects
                 // 10:00:00.750 and 10:00:00.120 count as equal and leave the stored value and
                 // retVal untouched. Ticks below one millisecond are not removed and still make two
                 // values differ.
-                if (((DateTime)(TreatmentCareDt)).AddMilliseconds(-((DateTime)(TreatmentCareDt)).Millisecond) !=
-                     ((DateTime)(_rhs.TreatmentCareDt)).AddMilliseconds(-((DateTime)(_rhs.TreatmentCareDt)).Millisecond))
+                if (TreatmentCareDt.AddMilliseconds(-TreatmentCareDt.Millisecond) !=
+                     _rhs.TreatmentCareDt.AddMilliseconds(-_rhs.TreatmentCareDt.Millisecond))
                 {
                     TreatmentCareDt = _rhs.TreatmentCareDt;
                     retVal = true;
@@ -507,8 +507,8 @@ namespace Selvolia.Medical.Objects
                         return false;
                     // The same comparison as in InitWith, which ignores milliseconds, so InitWith
                     // and IsSame agree on when the date differs.
-                    if (((DateTime)(TreatmentCareDt)).AddMilliseconds(-((DateTime)(TreatmentCareDt)).Millisecond) !=
-                         ((DateTime)(_rhs.TreatmentCareDt)).AddMilliseconds(-((DateTime)(_rhs.TreatmentCareDt)).Millisecond))
+                    if (TreatmentCareDt.AddMilliseconds(-TreatmentCareDt.Millisecond) !=
+                         _rhs.TreatmentCareDt.AddMilliseconds(-_rhs.TreatmentCareDt.Millisecond))
                         return false;
                 }
                 if (TreatmentId != _rhs.TreatmentId)

@@ -347,7 +347,7 @@ namespace Selvolia.Medical.Objects
         {
             // Assigning the related HpExecute goes through this setter, which also keeps
             // HpExecuteId in line with it.
-            get { return new[] { new NavigationProperty(e => HpExecute = (HpExecute)e, () => HpExecute, set => HpExecuteId = set) }; }
+            get { return new[] { new NavigationProperty(e => HpExecute = (HpExecute)e, () => HpExecute, id => HpExecuteId = id) }; }
         }
 
     }

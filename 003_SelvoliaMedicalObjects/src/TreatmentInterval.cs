@@ -259,7 +259,7 @@ namespace Selvolia.Medical.Objects
 		protected override IEnumerable<NavigationProperty> NavigationProperties
         {
             // Setting Treatment through this property also updates TreatmentId to match it.
-            get { return new[] { new NavigationProperty(e => Treatment = (Treatment)e, () => Treatment, set => TreatmentId = set) }; }
+            get { return new[] { new NavigationProperty(e => Treatment = (Treatment)e, () => Treatment, id => TreatmentId = id) }; }
         }
 	}
 }

@@ -297,7 +297,7 @@ namespace Selvolia.Medical.Objects
                     if (VitaleWorkAccidentUs != _rhs.VitaleWorkAccidentUs) return false;
                     if (VitaleWorkAccidentDt.AddMilliseconds(-VitaleWorkAccidentDt.Millisecond) != _rhs.VitaleWorkAccidentDt.AddMilliseconds(-_rhs.VitaleWorkAccidentDt.Millisecond)) return false;
                 }
-                // String comparisons are case- and culture-sensitive by ordinal value, and null
+                // String comparisons are ordinal and case-sensitive, and null
                 // differs from an empty string.
                 if (AmoCode != _rhs.AmoCode) return false;
                 if (BgdhCode != _rhs.BgdhCode) return false;

@@ -122,26 +122,26 @@ namespace Selvolia.Medical.Objects
         /// </summary>
         protected override bool InitWith(WithoutNgapTreatmentCareInfo _rhs, bool _includeNavigationProperties, bool _includeMedicalProperties, bool _includeTimeStampChanges)
         {
-            Boolean lNewOne = base.InitWith(_rhs, _includeNavigationProperties, _includeMedicalProperties, _includeTimeStampChanges);
+            Boolean lChanged = base.InitWith(_rhs, _includeNavigationProperties, _includeMedicalProperties, _includeTimeStampChanges);
 
             if (_includeMedicalProperties)
             {
                 if (WithoutNgapTreatmentCareInfoId != _rhs.WithoutNgapTreatmentCareInfoId)
                 {
                     WithoutNgapTreatmentCareInfoId = _rhs.WithoutNgapTreatmentCareInfoId;
-                    lNewOne = true;
+                    lChanged = true;
                 }
                 if (WithoutNgapTreatmentCareInfoTs == null && _rhs.WithoutNgapTreatmentCareInfoTs != null || WithoutNgapTreatmentCareInfoTs != null && _rhs.WithoutNgapTreatmentCareInfoTs == null)
                 {
                     WithoutNgapTreatmentCareInfoTs = _rhs.WithoutNgapTreatmentCareInfoTs;
                     // Timestamp differences only count as a change when the caller asks for
                     // timestamp changes.
-                    lNewOne |= _includeTimeStampChanges;
+                    lChanged |= _includeTimeStampChanges;
                 }
                 else if (_rhs.WithoutNgapTreatmentCareInfoTs != null && WithoutNgapTreatmentCareInfoTs != null && !WithoutNgapTreatmentCareInfoTs.SequenceEqual(_rhs.WithoutNgapTreatmentCareInfoTs))
                 {
                     WithoutNgapTreatmentCareInfoTs = _rhs.WithoutNgapTreatmentCareInfoTs;
-                    lNewOne |= _includeTimeStampChanges;
+                    lChanged |= _includeTimeStampChanges;
                 }
                 if (WithoutNgapTreatmentCareInfoUs != _rhs.WithoutNgapTreatmentCareInfoUs)
                 {
@@ -150,7 +150,7 @@ namespace Selvolia.Medical.Objects
                     if (_rhs.WithoutNgapTreatmentCareInfoUs != System.Guid.Empty)
                     {
                         WithoutNgapTreatmentCareInfoUs = _rhs.WithoutNgapTreatmentCareInfoUs;
-                        lNewOne = true;
+                        lChanged = true;
                     }
                 }
                 // Dates are compared with milliseconds stripped, so 10:00:00.250 and 10:00:00.900
@@ -158,28 +158,28 @@ namespace Selvolia.Medical.Objects
                 if (WithoutNgapTreatmentCareInfoDt.AddMilliseconds(- WithoutNgapTreatmentCareInfoDt.Millisecond) != _rhs.WithoutNgapTreatmentCareInfoDt.AddMilliseconds(-_rhs.WithoutNgapTreatmentCareInfoDt.Millisecond))
                 {
                     WithoutNgapTreatmentCareInfoDt = _rhs.WithoutNgapTreatmentCareInfoDt;
-                    lNewOne = true;
+                    lChanged = true;
                 }
             }
             if (Quantity != _rhs.Quantity)
             {
                 Quantity = _rhs.Quantity;
-                lNewOne = true;
+                lChanged = true;
             }
             if (Coefficient != _rhs.Coefficient)
             {
                 Coefficient = _rhs.Coefficient;
-                lNewOne = true;
+                lChanged = true;
             }
 
             // With navigation properties requested the result is always true, even though this
             // type has none to copy.
             if (_includeNavigationProperties)
             {
-                lNewOne = true;
+                lChanged = true;
             }
 
-            return lNewOne;
+            return lChanged;
         }
 
         /// <summary>

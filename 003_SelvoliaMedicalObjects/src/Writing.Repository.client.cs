@@ -133,31 +133,31 @@ namespace Selvolia.Medical.Objects
         /// </summary>
         protected override bool InitWith(Writing _rhs, bool _includeNavigationProperties, bool _includeMedicalProperties, bool _includeTimeStampChanges)
         {
-            Boolean lNewOne = base.InitWith(_rhs, _includeNavigationProperties, _includeMedicalProperties, _includeTimeStampChanges);
+            Boolean lChanged = base.InitWith(_rhs, _includeNavigationProperties, _includeMedicalProperties, _includeTimeStampChanges);
 
             if (_includeMedicalProperties)
             {
                 if (WritingId != _rhs.WritingId)
                 {
                     WritingId = _rhs.WritingId;
-                    lNewOne = true;
+                    lChanged = true;
                 }
                 if (WritingTs == null && _rhs.WritingTs != null || WritingTs != null && _rhs.WritingTs == null)
                 {
                     WritingTs = _rhs.WritingTs;
-                    lNewOne |= _includeTimeStampChanges;
+                    lChanged |= _includeTimeStampChanges;
                 }
                 else if (_rhs.WritingTs != null && WritingTs != null && !WritingTs.SequenceEqual(_rhs.WritingTs))
                 {
                     WritingTs = _rhs.WritingTs;
-                    lNewOne |= _includeTimeStampChanges;
+                    lChanged |= _includeTimeStampChanges;
                 }
                 if (WritingUs != _rhs.WritingUs)
                 {
                     if (_rhs.WritingUs != System.Guid.Empty)
                     {
                         WritingUs = _rhs.WritingUs;
-                        lNewOne = true;
+                        lChanged = true;
                     }
                 }
                 // Milliseconds are dropped from both sides, so values differing only below one
@@ -165,69 +165,69 @@ namespace Selvolia.Medical.Objects
                 if (WritingDt.AddMilliseconds(-WritingDt.Millisecond) != _rhs.WritingDt.AddMilliseconds(-_rhs.WritingDt.Millisecond))
                 {
                     WritingDt = _rhs.WritingDt;
-                    lNewOne = true;
+                    lChanged = true;
                 }
             }
             if (Target != _rhs.Target)
             {
                 Target = _rhs.Target;
-                lNewOne = true;
+                lChanged = true;
             }
             if (Mode != _rhs.Mode)
             {
                 Mode = _rhs.Mode;
-                lNewOne = true;
+                lChanged = true;
             }
             if (EncasementDate.AddMilliseconds(-EncasementDate.Millisecond) != _rhs.EncasementDate.AddMilliseconds(-_rhs.EncasementDate.Millisecond))
             {
                 EncasementDate = _rhs.EncasementDate;
-                lNewOne = true;
+                lChanged = true;
             }
             if (DebitAmount != _rhs.DebitAmount)
             {
                 DebitAmount = _rhs.DebitAmount;
-                lNewOne = true;
+                lChanged = true;
             }
             if (CreditAmount != _rhs.CreditAmount)
             {
                 CreditAmount = _rhs.CreditAmount;
-                lNewOne = true;
+                lChanged = true;
             }
             if (Comment != _rhs.Comment)
             {
                 Comment = _rhs.Comment;
-                lNewOne = true;
+                lChanged = true;
             }
             if (InvoiceId != _rhs.InvoiceId)
             {
                 InvoiceId = _rhs.InvoiceId;
-                lNewOne = true;
+                lChanged = true;
             }
             if (HpId != _rhs.HpId)
             {
                 HpId = _rhs.HpId;
-                lNewOne = true;
+                lChanged = true;
             }
             if (BankCheckNumber != _rhs.BankCheckNumber)
             {
                 BankCheckNumber = _rhs.BankCheckNumber;
-                lNewOne = true;
+                lChanged = true;
             }
             // Nullable date: null equals only null; otherwise compared to the second as above.
             if ((UnpaidArchivedDate == null ? null : (DateTime?)UnpaidArchivedDate.Value.AddMilliseconds(-UnpaidArchivedDate.Value.Millisecond)) != (_rhs.UnpaidArchivedDate == null ? null : (DateTime?)_rhs.UnpaidArchivedDate.Value.AddMilliseconds(-_rhs.UnpaidArchivedDate.Value.Millisecond)))
             {
                 UnpaidArchivedDate = _rhs.UnpaidArchivedDate;
-                lNewOne = true;
+                lChanged = true;
             }
             if (SvRspId != _rhs.SvRspId)
             {
                 SvRspId = _rhs.SvRspId;
-                lNewOne = true;
+                lChanged = true;
             }
             if (DepositId != _rhs.DepositId)
             {
                 DepositId = _rhs.DepositId;
-                lNewOne = true;
+                lChanged = true;
             }
 
             // Navigation references and the line collection are shared with the source object, not
@@ -239,10 +239,10 @@ namespace Selvolia.Medical.Objects
                 this.SvRsp = _rhs.SvRsp;
                 this.Deposit = _rhs.Deposit;
                 AccountancyWritingLines = _rhs.AccountancyWritingLines;
-                lNewOne = true;
+                lChanged = true;
             }
 
-            return lNewOne;
+            return lChanged;
         }
 
         /// <summary>

@@ -3,8 +3,8 @@ namespace Selvolia.Medical.Objects
 	public static class eAgendaTimeSlotExtensions
 	{
 		/// <summary>
-		/// The result is in minutes. The enum names do not follow numeric order, so the case order
-		/// is not significant.
+		/// The result is in minutes. The enum is declared in increasing order (15, 20, 30); the
+		/// cases below are not, which does not matter.
 		/// </summary>
 		public static byte ToMinutes(this eAgendaTimeSlot _this)
 		{

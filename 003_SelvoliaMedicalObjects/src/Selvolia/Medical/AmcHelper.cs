@@ -9,8 +9,8 @@ namespace Selvolia.Medical
     {
         #region Fields
 
-        private const int MutnumLength = 8;
-        private const int SecondaryEndPointLength = 9;
+        internal const int MutnumLength = 8;
+        internal const int SecondaryEndPointLength = 9;
 
         #endregion
 
