@@ -98,10 +98,10 @@ namespace Device
 
         private static void Run(string _line)
         {
-            string[] p = _line.Split(' ', 2);
-            string arg = p.Length > 1 ? p[1] : "";
-            string[] a = arg.Split(' ', 3);
-            switch (p[0])
+            string[] commandAndArg = _line.Split(' ', 2);
+            string arg = commandAndArg.Length > 1 ? commandAndArg[1] : "";
+            string[] args = arg.Split(' ', 3);
+            switch (commandAndArg[0])
             {
                 case "tap":
                     Tap(Find(Root(), arg));
@@ -110,17 +110,17 @@ namespace Device
                     Usable(Find(Root(), arg)).PerformLongClick();
                     break;
                 case "type":
-                    string[] t = arg.Split(' ', 2);
-                    (Usable(Find(Root(), t[0])) as EditText ?? throw new InvalidOperationException(t[0] + " is not a text field")).Text = t.Length > 1 ? t[1] : "";
+                    string[] fieldAndText = arg.Split(' ', 2);
+                    (Usable(Find(Root(), fieldAndText[0])) as EditText ?? throw new InvalidOperationException(fieldAndText[0] + " is not a text field")).Text = fieldAndText.Length > 1 ? fieldAndText[1] : "";
                     break;
                 case "check":
                     Tap(Find(Root(), arg) as CompoundButton ?? throw new InvalidOperationException(arg + " is not a check box"));
                     break;
                 case "row":
-                    Tap(Row(a[0], int.Parse(a[1])));
+                    Tap(Row(args[0], int.Parse(args[1])));
                     break;
                 case "rowtap":
-                    Tap(Find(Row(a[0], int.Parse(a[1])), a[2]));
+                    Tap(Find(Row(args[0], int.Parse(args[1])), args[2]));
                     break;
                 case "menu":
                     SelectMenu(arg);
@@ -144,8 +144,8 @@ namespace Device
                     AndroidHost.OpenLink(arg);
                     break;
                 case "location":
-                    string[] place = a.Length > 2 ? a[2].Split(';') : null;
-                    AndroidHost.SetLocation(double.Parse(a[0], CultureInfo.InvariantCulture), double.Parse(a[1], CultureInfo.InvariantCulture), place == null ? null
+                    string[] place = args.Length > 2 ? args[2].Split(';') : null;
+                    AndroidHost.SetLocation(double.Parse(args[0], CultureInfo.InvariantCulture), double.Parse(args[1], CultureInfo.InvariantCulture), place == null ? null
                         : new Android.Locations.Address { Thoroughfare = place[0].Trim(), PostalCode = place.ElementAtOrDefault(1)?.Trim(), Locality = place.ElementAtOrDefault(2)?.Trim() });
                     break;
                 case "camera":
@@ -158,18 +158,18 @@ namespace Device
                     AndroidHost.Scan(arg);
                     break;
                 case "touch":
-                    var chart = Find(Root(), a[0]) as LineChart ?? throw new InvalidOperationException(a[0] + " is not a chart");
-                    int set = a.Length > 2 ? int.Parse(a[2]) : 0, value = int.Parse(a[1]);
+                    var chart = Find(Root(), args[0]) as LineChart ?? throw new InvalidOperationException(args[0] + " is not a chart");
+                    int set = args.Length > 2 ? int.Parse(args[2]) : 0, value = int.Parse(args[1]);
                     if (set >= (chart.Data?.DataSetCount ?? 0) || value < 0 || value >= chart.Data.DataSets[set].EntryCount)
-                        throw new InvalidOperationException(a[0] + " has no value " + value + " on line " + set);
+                        throw new InvalidOperationException(args[0] + " has no value " + value + " on line " + set);
                     if (!chart.TapValue(set, value))
-                        throw new InvalidOperationException(a[0] + " does not answer a tap");
+                        throw new InvalidOperationException(args[0] + " does not answer a tap");
                     break;
                 case "screen":
                 case "":
                     break;
                 default:
-                    throw new InvalidOperationException("unknown command " + p[0]);
+                    throw new InvalidOperationException("unknown command " + commandAndArg[0]);
             }
         }
 

@@ -352,7 +352,7 @@ namespace Android.App
         private static readonly List<Dialog> dialogs = new List<Dialog>();
         private static long seq;
         private static int operations;
-        private static int uiThread = Environment.CurrentManagedThreadId;
+        private static int uiThreadId = Environment.CurrentManagedThreadId;
 
         public static string DataDir { get; private set; } = Path.Combine(Path.GetTempPath(), "androidhost");
         public static Activity Current
@@ -394,7 +394,7 @@ namespace Android.App
             {
                 queue.Clear();
             }
-            uiThread = Environment.CurrentManagedThreadId;
+            uiThreadId = Environment.CurrentManagedThreadId;
             operations = 0;
             SynchronizationContext.SetSynchronizationContext(new UiContext());
             // The app runs in the phone's locale, French, whatever the machine's.
@@ -509,7 +509,7 @@ namespace Android.App
         /// <summary>Runs at once on the UI thread (the one that called Start), else queues.</summary>
         public static void RunOnUiThread(Action _work)
         {
-            if (Environment.CurrentManagedThreadId == uiThread)
+            if (Environment.CurrentManagedThreadId == uiThreadId)
                 _work();
             else
                 Post(_work, 0);

@@ -80,15 +80,15 @@ namespace Android.Content
             return this;
         }
 
-        private Bundle Put()
+        private Bundle ExtrasOrNew()
         {
             Extras = Extras ?? new Bundle();
             return Extras;
         }
 
-        public Intent PutExtra(string _name, string _value) { Put().PutString(_name, _value); return this; }
-        public Intent PutExtra(string _name, int _value) { Put().PutInt(_name, _value); return this; }
-        public Intent PutExtra(string _name, IParcelable _value) { Put().PutParcelable(_name, _value); return this; }
+        public Intent PutExtra(string _name, string _value) { ExtrasOrNew().PutString(_name, _value); return this; }
+        public Intent PutExtra(string _name, int _value) { ExtrasOrNew().PutInt(_name, _value); return this; }
+        public Intent PutExtra(string _name, IParcelable _value) { ExtrasOrNew().PutParcelable(_name, _value); return this; }
 
         public string GetStringExtra(string _name)
         {

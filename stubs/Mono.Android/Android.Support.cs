@@ -59,31 +59,31 @@ namespace Android.Support.V4.App
     /// <summary>An activity that holds fragments and passes its resume, pause and destroy on to them.</summary>
     public class FragmentActivity : Activity
     {
-        private FragmentManager fragments;
+        private FragmentManager fragmentManager;
 
         public FragmentManager SupportFragmentManager
         {
             get
             {
-                return fragments ?? (fragments = new FragmentManager(this));
+                return fragmentManager ?? (fragmentManager = new FragmentManager(this));
             }
         }
 
         internal override void PerformResume()
         {
             base.PerformResume();
-            fragments?.Each(f => f.OnResume());
+            fragmentManager?.Each(f => f.OnResume());
         }
 
         internal override void PerformPause()
         {
-            fragments?.Each(f => f.OnPause());
+            fragmentManager?.Each(f => f.OnPause());
             base.PerformPause();
         }
 
         internal override void PerformDestroy()
         {
-            fragments?.Each(f => f.OnDestroy());
+            fragmentManager?.Each(f => f.OnDestroy());
             base.PerformDestroy();
         }
     }

@@ -306,7 +306,7 @@ namespace Android.Views
         }
     }
 
-    /// <summary>Builds view trees from the app's layout XML (see the host contract for the rules).</summary>
+    /// <summary>Builds view trees from the app's layout XML, expanding &lt;merge&gt; and &lt;include&gt;.</summary>
     public class LayoutInflater : Java.Lang.Object
     {
         private static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();

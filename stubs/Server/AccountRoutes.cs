@@ -2,6 +2,7 @@
 using System;
 using System.Linq;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http;
 using SQLite;
 
 namespace Server
@@ -17,23 +18,23 @@ namespace Server
             {
                 Account account = Find(_db, _body.Login);
                 return account == null || _body.Password == null || !account.HasPassword(_body.Password)
-                    ? Answer.Refuse(401, "Identifiant ou mot de passe incorrect.")
-                    : Answer.Ok(Session(_db, account));
+                    ? Answer.Refuse(StatusCodes.Status401Unauthorized, "Identifiant ou mot de passe incorrect.")
+                    : Answer.Ok(SignedInAccount(_db, account));
             });
             _app.MapPost("Account/Subscribe", (Credentials _body) =>
             {
                 if (Find(_db, _body.Login) != null)
-                    return Answer.Refuse(409, "Cet identifiant est déjà utilisé.");
+                    return Answer.Refuse(StatusCodes.Status409Conflict, "Cet identifiant est déjà utilisé.");
                 var account = new Account { UserId = Guid.NewGuid(), Login = _body.Login, LoginType = _body.ClientType };
                 account.SetPassword(_body.Password);
                 _db.Insert(account);
-                return Answer.Ok(Session(_db, account));
+                return Answer.Ok(SignedInAccount(_db, account));
             });
             _app.MapPost("Account/ForgottenPassword", (Credentials _body) =>
             {
                 Account account = Find(_db, _body.Login);
                 return account == null
-                    ? Answer.Refuse(404, "Aucun compte ne correspond à cet identifiant.")
+                    ? Answer.Refuse(StatusCodes.Status404NotFound, "Aucun compte ne correspond à cet identifiant.")
                     : Answer.Ok(null, "Un e-mail de réinitialisation du mot de passe a été envoyé à " + account.Login + ".");
             });
         }
@@ -44,7 +45,7 @@ namespace Server
         }
 
         /// <summary>The signed-in account, with its practices.</summary>
-        private static object Session(SQLiteConnection _db, Account _account)
+        private static object SignedInAccount(SQLiteConnection _db, Account _account)
         {
             return new { _account.UserId, _account.LoginType, _account.Login, Cabinets = _db.Table<Cabinet>().Where(c => c.UserId == _account.UserId).ToList() };
         }

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http;
 using SQLite;
 
 namespace Server
@@ -19,7 +20,7 @@ namespace Server
             _app.MapPost("Share/Create", (ShareBody _body) =>
             {
                 if (_body.PatientIds == null || _body.PatientIds.Count == 0 || _body.PatientIds.Any(p => !MayRead(_db, _body.UserId, p)))
-                    return Answer.Refuse(403, "Ces patients ne peuvent pas être partagés.");
+                    return Answer.Refuse(StatusCodes.Status403Forbidden, "Ces patients ne peuvent pas être partagés.");
                 var share = new { ShareId = Guid.NewGuid() };
                 _db.InsertAll(_body.PatientIds.Distinct().Select(p => new SharedPatient { Key = share.ShareId + "/" + p, ShareId = share.ShareId, PatientId = p, UserId = _body.UserId }));
                 return Answer.Ok(share);
@@ -27,7 +28,7 @@ namespace Server
             _app.MapPost("Share/Receive", (ShareBody _body) =>
             {
                 if (_db.ExecuteScalar<int>("SELECT COUNT(*) FROM SharedPatient WHERE ShareId = ?", _body.ShareId) == 0)
-                    return Answer.Refuse(404, "Ce partage n'existe pas.");
+                    return Answer.Refuse(StatusCodes.Status404NotFound, "Ce partage n'existe pas.");
                 _db.InsertOrReplace(new ShareReceipt { Key = _body.ShareId + "/" + _body.UserId, ShareId = _body.ShareId, UserId = _body.UserId });
                 return Answer.Ok(Patients(_db, "SELECT PatientId FROM SharedPatient WHERE ShareId = ?", _body.ShareId));
             });
@@ -46,9 +47,9 @@ namespace Server
         }
 
         /// <summary>The last card pushed of the patients the query names, those not deleted.</summary>
-        private static List<JsonElement> Patients(SQLiteConnection _db, string _patientIds, object _arg)
+        private static List<JsonElement> Patients(SQLiteConnection _db, string _patientIdQuery, object _queryArg)
         {
-            return _db.Query<SyncRoutes.SyncRow>("SELECT * FROM SyncRow WHERE Entity = 'Patient' AND Deleted = 0 AND PatientId IN (" + _patientIds + ")", _arg)
+            return _db.Query<SyncRoutes.SyncRow>("SELECT * FROM SyncRow WHERE Entity = 'Patient' AND Deleted = 0 AND PatientId IN (" + _patientIdQuery + ")", _queryArg)
                     .Select(r => JsonDocument.Parse(r.Json).RootElement).ToList();
         }
 

@@ -28,19 +28,19 @@ namespace Server
             _db.CreateTable<SyncDischarge>();
             _app.MapPost("{entity}/GetPullDatas", (string entity, SyncBody _body) =>
             {
-                SyncContext c = _body._context;
+                SyncContext context = _body._context;
                 List<SyncRow> rows = _db.Query<SyncRow>("SELECT r.* FROM SyncRow r LEFT JOIN SyncDischarge d ON d.DeviceId = ? AND d.RowKey = r.Key "
                     + "WHERE r.Entity = ? AND r.DeviceId <> ? AND (d.Version IS NULL OR d.Version < r.Version) AND ((r.PatientId = ? AND r.ChangedAt > ?) "
                     + "OR (r.Entity IN ('Auteur', 'Constante') AND EXISTS (SELECT 1 FROM SyncRow w WHERE w.PatientId = ? AND w.UserId = r.UserId))) AND "
                     + string.Format(ShareRoutes.ReadRule, "?", "?") + " ORDER BY r.Version LIMIT ?",
-                    c.DeviceId, entity, c.DeviceId, c.PatientId, c.LastSyncDate ?? DateTime.MinValue, c.PatientId, c.PatientId, c.UserId, c.PatientId, c.UserId, PageSize + 1);
+                    context.DeviceId, entity, context.DeviceId, context.PatientId, context.LastSyncDate ?? DateTime.MinValue, context.PatientId, context.PatientId, context.UserId, context.PatientId, context.UserId, PageSize + 1);
                 var page = new PullResult { SplitStatus = rows.Count > PageSize ? eSplitStatus.Partial : eSplitStatus.Complete };
                 page.Items.AddRange(rows.Take(PageSize).Select(r => new PulledRow { Id = r.Id, Version = r.Version, Entity = JsonDocument.Parse(r.Json).RootElement }));
                 return Answer.Ok(page);
             });
             _app.MapPost("{entity}/Push", (string entity, SyncBody _body) =>
             {
-                SyncContext c = _body._context;
+                SyncContext context = _body._context;
                 var answer = new PushResult();
                 lock (pushLock)
                 {
@@ -51,7 +51,7 @@ namespace Server
                         {
                             var row = new SyncRow
                             {
-                                Entity = entity, Id = item.GetProperty("Id").GetGuid(), PatientId = c.PatientId, UserId = c.UserId, DeviceId = c.DeviceId,
+                                Entity = entity, Id = item.GetProperty("Id").GetGuid(), PatientId = context.PatientId, UserId = context.UserId, DeviceId = context.DeviceId,
                                 Json = item.GetRawText(), Deleted = item.GetProperty("SyncStatus").GetInt32() == SyncStatusDeleted, Version = ++version, ChangedAt = DateTime.UtcNow
                             };
                             row.Key = entity + "/" + row.Id;
