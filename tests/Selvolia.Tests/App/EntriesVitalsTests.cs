@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Selvolia.Data.Entity;
+using Selvolia.Medical.AlbuSoins.App;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
 using Xunit;
 using static Selvolia.Tests.App.Steps;
@@ -12,7 +13,7 @@ namespace Selvolia.Tests.App
     public class EntriesVitalsTests : AppTests
     {
         private static readonly Guid temperatureId = new Guid("00000000-0000-0000-0001-000000000001");
-        private static readonly Guid tensionId = new Guid("00000000-0000-0000-0001-000000000003");
+        private static readonly Guid tensionId = DatabaseManager.TensionArterielleId;
 
         public EntriesVitalsTests(ServerProcess _server) : base(_server)
         {

@@ -1,4 +1,5 @@
 using System;
+using Selvolia.Medical.AlbuSoins.App;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
 using Xunit;
 using static Selvolia.Tests.App.Steps;
@@ -66,8 +67,8 @@ namespace Selvolia.Tests.App
             SignUp(device, NewLogin());
             device.Send("dialog Plus tard");
             DateTime seen = DateTime.Today.AddHours(9).AddMinutes(5);
-            Seed(device, new Evenement { EvenementId = Guid.NewGuid(), PatientId = new Guid("00000000-0000-0000-0000-000000000001"), DateCreation = seen });
-            Seed(device, new Evenement { EvenementId = Guid.NewGuid(), PatientId = new Guid("00000000-0000-0000-0000-000000000001"), DateCreation = seen.AddDays(-10) });
+            Seed(device, new Evenement { EvenementId = Guid.NewGuid(), PatientId = GlobalConsts.PatientSampleId, DateCreation = seen });
+            Seed(device, new Evenement { EvenementId = Guid.NewGuid(), PatientId = GlobalConsts.PatientSampleId, DateCreation = seen.AddDays(-10) });
 
             string screen = device.Send("tap btPatients");
             Assert.Contains("patientsPager  ViewPager  [page=0]", screen);

@@ -1,4 +1,5 @@
 using System;
+using Selvolia.Medical.AlbuSoins.App;
 using Xunit;
 using static Selvolia.Tests.App.Steps;
 
@@ -63,7 +64,7 @@ namespace Selvolia.Tests.App
         {
             string login = NewLogin();
             // The sample patient, which every device holds.
-            Guid patientId = new Guid("00000000-0000-0000-0000-000000000001");
+            Guid patientId = GlobalConsts.PatientSampleId;
             using var device = new DeviceProcess(server.Url);
             SignUp(device, login);
             device.Send("dialog Plus tard");

@@ -10,7 +10,7 @@ namespace Selvolia.Tests.Objects
         public void The_coding_text_is_built_from_quantity_code_and_coefficient()
         {
             Assert.Equal("3 AMI 2,5", InCulture.Run(() => Ngap.ToCotationText(3, "AMI", 2.5m)));
-            Assert.Equal("2 x (3 AMI 2,5)", InCulture.Run(() => Ngap.ToCotationText((short)2, (short)3, "AMI", 2.5m)));
+            Assert.Equal("2 x (3 AMI 2,5)", InCulture.Run(() => Ngap.ToCotationText(2, 3, "AMI", 2.5m)));
             Assert.Equal(new[] { "AMI", "AMX" }, Ngap.ToAllowanceCodes("AMI;;AMX; "));
             Assert.True(eAllowanceCode.IsBSXCode("BSB"));
         }
@@ -18,7 +18,7 @@ namespace Selvolia.Tests.Objects
         [Fact]
         public void Single_acts_counts_and_missing_coefficients_add_nothing()
         {
-            Assert.Equal("AMI 2,5", Ngap.ToCotationText((short)1, (short)1, "AMI", 2.5m));
+            Assert.Equal("AMI 2,5", Ngap.ToCotationText(1, 1, "AMI", 2.5m));
             Assert.Equal("AMI", Ngap.ToCotationText(null, "AMI", 0m));
             Assert.Equal("2 AMI", Ngap.ToCotationText(2, "AMI", null));
             // The coefficient keeps two decimals and a comma whatever the culture.
