@@ -230,7 +230,6 @@ namespace Selvolia.Tests.App
         public void Dispose()
         {
             InAppBillingHandler.TestSetPaid(false);
-            Factory.Singleton.DatabaseManager.Dispose();
             Environment.SetEnvironmentVariable("HOME", home);
             SynchronizationContext.SetSynchronizationContext(context);
             if (ownsData)

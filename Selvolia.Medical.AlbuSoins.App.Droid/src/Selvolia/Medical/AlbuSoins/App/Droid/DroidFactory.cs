@@ -67,11 +67,11 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
         }
 
         /// <summary>
-        /// Makes a new factory the app's one; the previous one's database connection is closed.
+        /// Makes a new factory the app's one. The previous one's database connection is left to the garbage
+        /// collector, as a sync still running may be using it.
         /// </summary>
         public static void CreateSingleton(eSoftwareMark _softwareMark, eSubSoftwareMark _subSoftwareMark)
         {
-            Singleton?.DatabaseManager.Dispose();
             Singleton = new DroidFactory(_softwareMark, _subSoftwareMark);
             Singleton.InAppManager.CheckNetworkVersion();
         }
