@@ -232,8 +232,17 @@ namespace Selvolia.Tests.App
             InAppBillingHandler.TestSetPaid(false);
             Environment.SetEnvironmentVariable("HOME", home);
             SynchronizationContext.SetSynchronizationContext(context);
-            if (ownsData)
-                Directory.Delete(Data, true);
+            // A background sync may still write a journal file there: it is tried again.
+            for (int tries = 1; ownsData; tries++)
+                try
+                {
+                    Directory.Delete(Data, true);
+                    break;
+                }
+                catch (IOException) when (tries < 20)
+                {
+                    Thread.Sleep(100);
+                }
         }
     }
 }
