@@ -103,6 +103,21 @@ namespace Selvolia.Tests.App
             db.InsertAll(_rows(db.Table<Patient>().Single(p => p.Nom == "Dupont").PatientId));
         }
 
+        /// <summary>Deletes an in-process phone's data folder, tried again while a background sync still writes a journal file there.</summary>
+        public static void DeleteData(string _dataDir)
+        {
+            for (int tries = 1; ; tries++)
+                try
+                {
+                    Directory.Delete(_dataDir, true);
+                    return;
+                }
+                catch (IOException) when (tries < 20)
+                {
+                    Thread.Sleep(100);
+                }
+        }
+
         /// <summary>The device's database, opened directly.</summary>
         public static SQLiteConnection Db(DeviceProcess _device)
         {
@@ -232,17 +247,8 @@ namespace Selvolia.Tests.App
             InAppBillingHandler.TestSetPaid(false);
             Environment.SetEnvironmentVariable("HOME", home);
             SynchronizationContext.SetSynchronizationContext(context);
-            // A background sync may still write a journal file there: it is tried again.
-            for (int tries = 1; ownsData; tries++)
-                try
-                {
-                    Directory.Delete(Data, true);
-                    break;
-                }
-                catch (IOException) when (tries < 20)
-                {
-                    Thread.Sleep(100);
-                }
+            if (ownsData)
+                Steps.DeleteData(Data);
         }
     }
 }

@@ -166,7 +166,7 @@ namespace Selvolia.Tests.App
             }
             finally
             {
-                Directory.Delete(firstData, true);
+                DeleteData(firstData);
             }
         }
     }

@@ -187,7 +187,7 @@ namespace Selvolia.Tests.App
             }
             finally
             {
-                Directory.Delete(data, true);
+                DeleteData(data);
             }
         }
 
