@@ -116,18 +116,18 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
             MaterialSearchView = FindViewById<MaterialSearchView>(Resource.Id.msv_search);
             MaterialSearchView.SetOnQueryTextListener(this);
 
-            // Every true value of ShowBtAdd adds one more Click handler to FabOpen, so repeated
-            // true notifications make one tap toggle the menu several times.
+            // The binding only shows or hides FabOpen; its Click handler is added once, so one
+            // tap toggles the menu once however often ShowBtAdd turns true.
             BuildBinding<bool>(vm => vm.PatientsList.ShowBtAdd, () =>
             {
                 if (ViewModel.PatientsList.ShowBtAdd)
                 {
                     FabOpen.SetVisibility(ViewStates.Visible);
-                    FabOpen.Click += (sender, e) => ToggleFabMenu();
                 }
                 else
                     FabOpen.SetVisibility(ViewStates.Gone);
             });
+            FabOpen.Click += (sender, e) => ToggleFabMenu();
 
             // Tapping the dimmed overlay closes the menu the same way the main button does.
             VFabOverlay.Click += (sender, e) => ToggleFabMenu();
