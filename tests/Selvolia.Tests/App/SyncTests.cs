@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -6,6 +7,7 @@ using System.Net.Sockets;
 using System.Threading.Tasks;
 using Android.App;
 using Selvolia.Data.Entity;
+using Selvolia.Medical.AlbuSoins.App.Droid;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
 using Selvolia.Medical.AlbuSoinsV2.Synchro.Core.Synchro;
 using Selvolia.Mobile.Common.Core;
@@ -52,18 +54,24 @@ namespace Selvolia.Tests.App
             // The patient reached this device as sharing does: the timeline pull brings its entries.
             second.Db.Insert(new Patient { PatientId = note.PatientId, Nom = "Dupont", SyncStatus = eSyncStatus.Synced });
             second.Send("tap btPatients");
-            second.Send("rowtap rvPatients 0 flPatient");
-            second.Until(() => second.Send("screen").Contains("\"Pansement refait\""));
-            DateTime? pulled = second.Db.Find<Patient>(note.PatientId).LastSyncDateData;
-            Assert.NotNull(pulled);
-
-            // A failed pull offers to try again, which pulls once the server answers.
-            second.Send("back");
+            // A failed pull offers to try again, which pulls once the server answers; the pulled note
+            // reaches the list on the UI thread only.
             SettingsStore.Set("ServerUrl", "http://127.0.0.1:1");
             second.Send("rowtap rvPatients 0 flPatient");
             second.Until(() => AndroidHost.Snackbars.LastOrDefault()?.ActionText == "Réessayer");
             SettingsStore.Set("ServerUrl", server.Url);
-            second.Send("snackbar");
+            var threads = new List<int>();
+            using (((TimelineActivity)AndroidHost.Current).ViewModel.Items.Changed.Subscribe(c => threads.Add(Environment.CurrentManagedThreadId)))
+            {
+                second.Send("snackbar");
+                second.Until(() => second.Send("screen").Contains("\"Pansement refait\""));
+            }
+            Assert.All(threads, t => Assert.Equal(Environment.CurrentManagedThreadId, t));
+            DateTime? pulled = second.Db.Find<Patient>(note.PatientId).LastSyncDateData;
+            Assert.NotNull(pulled);
+
+            second.Send("back");
+            second.Send("rowtap rvPatients 0 flPatient");
             second.Until(() => second.Db.Find<Patient>(note.PatientId).LastSyncDateData > pulled);
         }
 

@@ -421,20 +421,22 @@ namespace Selvolia.Medical.AlbuSoins.App
                             Factory.LogManager.AddError(pullResult.Message, null, PatientId);
                         }
 
-                        if (pullResult.HasData)
-                        {
-                            // A lookup returns an empty sequence for a missing key, so none of the
-                            // three buckets passed below is null.
-                            var diffEvents = pullResult.Items.ToLookup(g => g.Value, g => g.Key);
-                            ManageTimelineItems(diffEvents[eSyncAction.Added], diffEvents[eSyncAction.Updated], diffEvents[eSyncAction.Deleted], highlightBackground: true);
-                        }
-
-                        // Re-pins after the pull because the pinned event may have changed on the
-                        // server.
-                        PinCurrentEvent();
-
+                        // The list is changed on the UI thread only, where the screen reads it
+                        // and the user's taps change it too.
                         Factory.UIHelper.RunOnUiThread(() =>
                         {
+                            if (pullResult.HasData)
+                            {
+                                // A lookup returns an empty sequence for a missing key, so none of
+                                // the three buckets passed below is null.
+                                var diffEvents = pullResult.Items.ToLookup(g => g.Value, g => g.Key);
+                                ManageTimelineItems(diffEvents[eSyncAction.Added], diffEvents[eSyncAction.Updated], diffEvents[eSyncAction.Deleted], highlightBackground: true);
+                            }
+
+                            // Re-pins after the pull because the pinned event may have changed on
+                            // the server.
+                            PinCurrentEvent();
+
                             if(manualRefresh)
                             {
                                 ContainerRefreshing = false;
@@ -605,8 +607,8 @@ namespace Selvolia.Medical.AlbuSoins.App
                 }
             }
 
-            // Marshalled to the UI thread because this method is also reached from the pull
-            // callback.
+            // Every caller, the pull's callback included, runs on the UI thread, where this runs
+            // at once.
             Factory.UIHelper.RunOnUiThread(() =>
             {
                 ShowEmptyPlaceHolder = Items.Count == 0;
