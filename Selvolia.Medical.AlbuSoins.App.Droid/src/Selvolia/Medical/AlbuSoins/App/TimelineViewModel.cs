@@ -607,8 +607,8 @@ namespace Selvolia.Medical.AlbuSoins.App
                 }
             }
 
-            // Every caller, the pull's callback included, runs on the UI thread, where this runs
-            // at once.
+            // Every caller, the pull's callback included, runs on the UI thread; the placeholder
+            // is still posted there, so it follows once the queued work before it has run.
             Factory.UIHelper.RunOnUiThread(() =>
             {
                 ShowEmptyPlaceHolder = Items.Count == 0;
